@@ -1,0 +1,220 @@
+using Game.Scripts.Buffs;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.Extensions;
+using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.Common.WeightRandom;
+using GeneralPackage.Scripts.Configs.BuffsConfig;
+using GeneralPackage.Scripts.Rewards;
+using UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Offers a random buff through an ad button for a limited time, then waits out a cooldown before
+/// offering again.
+/// </summary>
+public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
+{
+    [SerializeField] private float _lifeTimeButton;
+    [SerializeField] private float _cooldown;
+    [SerializeField] private string _source;
+    
+    private AdsBuffButtonDatas _datas;
+    private BuffAsset _currentBuff;
+    private bool _isBuffReady;
+    private GameObject _currentBuffView;
+    private AdsButtonLogic _adsButtonLogic;
+    private WaitTimeLogic _waitTimeLogic;
+    private WaitTimeLogic _cooldownLogic;
+    
+    public void Init()
+    {
+        _cooldownLogic = new WaitTimeLogic(_cooldown, OnCooldownEnd);
+        
+        CreateAndInitButton();
+        
+        TryFindDatas();
+    }
+    
+    private void Update()
+    {
+        if (_adsButtonLogic == null)
+        {
+            return;
+        }
+
+        float deltaTime = Time.deltaTime;
+        
+        // Once the cooldown ends, any leftover display timer is skipped.
+        if (_isBuffReady == false && _cooldownLogic.AddTime(deltaTime))
+        {
+            _waitTimeLogic?.Skip();
+        }
+
+        var canShowButton = CanShowAdsButton();
+        
+        // When other views block the button, the current offer's timer is skipped, which clears
+        // the buff.
+        if (CanShowAdsButton() == false)
+        {
+            _waitTimeLogic?.Skip();
+        }
+        
+        if (_currentBuff == null)
+        {
+            _waitTimeLogic?.AddTime(deltaTime);
+
+            // A new offer needs both the cooldown to be done and the screen to be free.
+            if (_isBuffReady == false || canShowButton == false)
+            {
+                return;
+            }
+
+            if (TryStartShowButton() == false)
+            {
+                return;
+            }
+
+            AdsBuffButtonData buffButtonData = TryGetRandomBuffButtonData();
+            
+            if (buffButtonData == null)
+            {
+                return;
+            }
+            
+            TrySpawnNewButtonView(buffButtonData);
+            
+            // The offer lasts _lifeTimeButton; its end clears _currentBuff, which hides the
+            // button.
+            _waitTimeLogic = new WaitTimeLogic(_lifeTimeButton, OnWaitEnd);
+        }
+
+        _adsButtonLogic?.DoUpdate(deltaTime);
+    }
+
+    private void OnDestroy()
+    {
+        if (_currentBuffView)
+        {
+            _adsButtonLogic.DummyAdditiveViewButton.RemoveAllChildren(false);
+            Destroy(_currentBuffView);
+        }
+
+        _adsButtonLogic = null;
+    }
+    
+    /// <summary>
+    /// This only switches the cooldown to ignore time scale; it shows nothing directly.
+    /// </summary>
+    public void ShowButton()
+    {
+        if (_currentBuff != null || _cooldownLogic.IsEnd == false || _currentBuffView)
+        {
+            return;
+        }
+
+        _cooldownLogic.SetIgnoreTimeScale(true);
+
+    }
+    
+    private void CreateAndInitButton()
+    {
+        RVButton rvButton = transform.TryGetComponentInChildren<RVButton>();
+
+        _adsButtonLogic = new AdsButtonLogic();
+        
+        // The button is visible only while a buff is on offer and no other view blocks it; the
+        // null player checker means the energy buff step would throw if reached.
+        _adsButtonLogic.Init(rvButton, OnGiveReward, null, () => _currentBuff != null && CanShowAdsButton(), _source, _source, "", 0);
+    }
+
+    private void TryFindDatas()
+    {
+        BuffsConfig buffsConfig = BuffsConfig.Get();
+        
+        if (!buffsConfig)
+        {
+            return;
+        }
+
+        // Null when no entry matches _source; then no offers are ever picked.
+        _datas = buffsConfig.buttonDatas.datas.Find(i => i.source == _source);
+    }
+
+    private bool CanShowAdsButton()
+    {
+        bool canShowTopView = !TopViewController.Get().CanShow();
+        bool canShowRemovableView = !RemovableViewsController.Get().CanShowView();
+        
+        return canShowTopView && canShowRemovableView;
+    }
+
+    private bool TryStartShowButton()
+    {
+        _isBuffReady = false;
+
+        return true;
+    }
+    
+    private AdsBuffButtonData TryGetRandomBuffButtonData()
+    {
+        if (_datas == null)
+        {
+            return null;
+        }
+        
+        var weightRandom = new WeightRandom<AdsBuffButtonData>();
+        
+        weightRandom.AddElementsRange(_datas.buttonDatas, data => data.chanceReverse);
+            
+        AdsBuffButtonData[] randomElements = weightRandom.GetRandomElements(1);
+
+        return randomElements.Length > 0 ? randomElements[0] : null;
+    }
+    
+    private void TrySpawnNewButtonView(AdsBuffButtonData buffButtonData)
+    {
+        _currentBuff = buffButtonData.buff;
+
+        _adsButtonLogic.SetValue(buffButtonData.value);
+        _adsButtonLogic.SetItemId(buffButtonData.itemId);
+        _adsButtonLogic.SetAdditionalText(buffButtonData.additionalText);
+    }
+    
+    private void OnGiveReward()
+    {
+        TryAddBuff();
+        
+        // The cooldown starts before the timer is skipped, so the next offer waits the full
+        // cooldown.
+        StartCooldownLogic();
+        
+        _waitTimeLogic?.Skip();
+    }
+
+    private void TryAddBuff()
+    {
+        BuffsController.Get().AddBuffAddition(_currentBuff, OnBuffAdded);
+    }
+
+    private void OnWaitEnd()
+    {
+        _currentBuff = null;
+    }
+    
+    private void OnBuffAdded(BuffAsset buffAsset)
+    {
+        
+    }
+    
+    private void StartCooldownLogic()
+    {
+        _isBuffReady = false;
+        _cooldownLogic.Start();
+    }
+    
+    private void OnCooldownEnd()
+    {
+        _isBuffReady = true;
+    }
+}

@@ -1,0 +1,27 @@
+using System.Linq;
+using Game.Scripts.Buffs;
+
+using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Rewards;
+
+public class BuffSpawnRewardHolder : SpawnRewardHolder
+{
+    private GiveBuffRewardData _giveBuffRewardData;
+    private bool _needEnd;
+
+    public override void Clear()
+    {
+        // Unsubscribes before the base class destroys the pickup object.
+        _giveBuffRewardData.BuffAdded -= OnBuffAdded;
+        base.Clear();
+    }
+
+    protected override bool NeedEnd() => _needEnd;
+
+    private void OnBuffAdded(BuffAsset buffAsset)
+    {
+        // Ends only when the added buff's Id matches one of this reward's buff items; any other
+        // buff resets the flag to false.
+        _needEnd = _giveBuffRewardData.ItemAssets.Any(item => item is BuffAsset buff && buffAsset.Id == buff.Id);
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Ready only when every listed condition is ready. A null or empty list counts as ready for
+	/// IsReady.
+	/// </summary>
+	public class OrConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			if (this._conditions != null)
+			{
+				using (List<ConditionData>.Enumerator enumerator = this._conditions.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						if (!enumerator.Current.IsReady())
+						{
+							return false;
+						}
+					}
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// A null list gives 0 here, while IsReady returns true for it. An empty list gives 1.
+		/// </summary>
+		public override int GetCurrentProgress()
+		{
+			if (this._conditions == null)
+			{
+				return 0;
+			}
+			using (List<ConditionData>.Enumerator enumerator = this._conditions.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					// Any child progress below 1 makes the whole result 0.
+					if (enumerator.Current.GetCurrentProgress() < 1)
+					{
+						return 0;
+					}
+				}
+			}
+			return 1;
+		}
+
+		/// <summary>
+		/// All three text methods return null, so callers must handle null text.
+		/// </summary>
+		public override string GetCurrentProgressText()
+		{
+			return null;
+		}
+
+		public override string GetTextCondition()
+		{
+			return null;
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			return null;
+		}
+
+		[SerializeReference]
+		private List<ConditionData> _conditions;
+	}
+}

@@ -1,0 +1,69 @@
+using System;
+using Game.Scripts.Quests;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Looks up the quest by type through QuestManager, so the condition depends on that singleton
+	/// existing at the time of the check.
+	/// </summary>
+	[Serializable]
+	public class QuestTypeConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			// A missing QuestManager gives false. Whatever GetQuest returns is then dereferenced
+			// without a null check.
+			return QuestManager.Instance != null && QuestManager.Instance.GetQuest(this._questType).Completed;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if (QuestManager.Instance == null || !QuestManager.Instance.GetQuest(this._questType).Completed)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete when the quest is not completed, and NotAComplete when it is.
+			if (QuestManager.Instance == null || !QuestManager.Instance.GetQuest(this._questType).Completed)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			return LocalizationWrapper.NotAComplete;
+		}
+
+		public override string GetTextCondition()
+		{
+			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", this._questType.ToString().ToUpper(), "QUESTS_COMPLETED"), new object[]
+			{
+				this._questType.ToString().ToUpper()
+			});
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			// The already localized condition text becomes part of a new key,
+			// "<text>_FOR_ALL_<TYPE>", which is then looked up with no parameters.
+			string textCondition = this.GetTextCondition();
+			return LocalizationProvider.Instance.GetParamText(string.Format("{0}_{1}_{2}_{3}", new object[]
+			{
+				textCondition,
+				"FOR",
+				"ALL",
+				this._questType.ToString().ToUpper()
+			}), new object[0]);
+		}
+
+		[SerializeField]
+		private QuestType _questType;
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using Game.Scripts.Buffs;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Compares the number of in-game purchases recorded on the buff asset against a double
+	/// threshold.
+	/// </summary>
+	[Serializable]
+	public class ReachedBuyBuffCountConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			// The int purchase count is widened to double. A _count of 0 is met once an asset is
+			// assigned.
+			return this._buffAsset != null && this._count <= (double)this._buffAsset.CurrentCountPurchaseInGame;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if (!(this._buffAsset != null) || (double)this._buffAsset.CurrentCountPurchaseInGame < this._count)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete while the purchases are below _count or the asset is missing.
+			if (this._buffAsset == null || (double)this._buffAsset.CurrentCountPurchaseInGame < this._count)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			// Reached only once purchases are at or above _count. For example, 6 purchases against
+			// 4 gives "150%". A _count of zero gives "Infinity%" or "NaN%".
+			return string.Format("{0}%", (float)this._buffAsset.CurrentCountPurchaseInGame / (float)this._count * 100f);
+		}
+
+		public override string GetTextCondition()
+		{
+			if (this._buffAsset != null)
+			{
+				// The key uses the buff type in upper case with ACTIONS_COUNT.
+				string keys = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Type.ToString().ToUpper(), "ACTIONS_COUNT");
+				return LocalizationProvider.Instance.GetParamText(keys, new object[]
+				{
+					this._count.ToString()
+				});
+			}
+			return LocalizationWrapper.MissionForProgression;
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			string textCondition = this.GetTextCondition();
+			if (this._buffAsset != null)
+			{
+				return textCondition + " " + this._buffAsset.Description;
+			}
+			return textCondition;
+		}
+
+		[SerializeField]
+		private BuffAsset _buffAsset;
+
+		[SerializeField]
+		private double _count;
+	}
+}

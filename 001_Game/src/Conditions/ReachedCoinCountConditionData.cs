@@ -1,0 +1,59 @@
+using System;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Compares the value from HardCurrencyUtility.GetCoin with _count. No null checks are needed
+	/// here.
+	/// </summary>
+	[Serializable]
+	public class ReachedCoinCountConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			return (double)HardCurrencyUtility.GetCoin() >= this._count;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if ((double)HardCurrencyUtility.GetCoin() < this._count)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete while the coins are below _count.
+			if ((double)HardCurrencyUtility.GetCoin() < this._count)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			// The ratio is target over current. With 200 coins and a target of 100, this gives
+			// "50%". A balance of zero only reaches here when _count is also 0 or less.
+			return string.Format("{0}%", this._count / (double)HardCurrencyUtility.GetCoin() * 100.0);
+		}
+
+		public override string GetTextCondition()
+		{
+			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedCoinCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			{
+				this._count.ToString()
+			});
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			return this.GetTextCondition();
+		}
+
+		[SerializeField]
+		private double _count;
+	}
+}

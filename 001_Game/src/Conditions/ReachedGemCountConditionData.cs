@@ -1,0 +1,58 @@
+using System;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Uses HardCurrencyUtility.GetSoftCurrency as the gem balance.
+	/// </summary>
+	[Serializable]
+	public class ReachedGemCountConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			return (double)HardCurrencyUtility.GetSoftCurrency() >= this._count;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if ((double)HardCurrencyUtility.GetSoftCurrency() < this._count)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete while the balance is below _count.
+			if ((double)HardCurrencyUtility.GetSoftCurrency() < this._count)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			// The ratio is target over balance. A target of 50 with 100 gems gives "50%".
+			return string.Format("{0}%", this._count / (double)HardCurrencyUtility.GetSoftCurrency() * 100.0);
+		}
+
+		public override string GetTextCondition()
+		{
+			// The key comes from the ReachedGemCount enum name, not from this instance's property.
+			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedGemCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			{
+				this._count.ToString()
+			});
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			return this.GetTextCondition();
+		}
+
+		[SerializeField]
+		private double _count;
+	}
+}

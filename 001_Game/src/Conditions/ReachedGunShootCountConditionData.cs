@@ -1,0 +1,60 @@
+using System;
+using Game.Scripts.Guns;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Reads the shoot count from the GunAssetProvider singleton. If the provider is absent, the
+	/// condition is not ready and progress is 0.
+	/// </summary>
+	[Serializable]
+	public class ReachedGunShootCountConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			return Singleton<GunAssetProvider>.Instance != null && (double)Singleton<GunAssetProvider>.Instance.GetShootCount() >= this._count;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if (Singleton<GunAssetProvider>.Instance == null || (double)Singleton<GunAssetProvider>.Instance.GetShootCount() < this._count)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete while there is no provider or the shoot count is below _count.
+			if (Singleton<GunAssetProvider>.Instance == null || (double)Singleton<GunAssetProvider>.Instance.GetShootCount() < this._count)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			// The ratio is target over shots. A target of 10 with 40 shots gives "25%".
+			return string.Format("{0}%", this._count / (double)Singleton<GunAssetProvider>.Instance.GetShootCount() * 100.0);
+		}
+
+		public override string GetTextCondition()
+		{
+			// The key uses the ReachedShootGunCount enum name in upper case.
+			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedShootGunCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			{
+				this._count.ToString()
+			});
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			return this.GetTextCondition();
+		}
+
+		[SerializeField]
+		private double _count;
+	}
+}

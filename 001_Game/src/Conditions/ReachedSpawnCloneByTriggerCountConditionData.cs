@@ -1,0 +1,60 @@
+using System;
+using Game.Scripts.Objects.Pistol;
+using MapManagerPackage.Scripts.Conditions;
+using UI.Basic;
+using UnityEngine;
+
+namespace Conditions
+{
+	/// <summary>
+	/// Counts via PistolBallMachine.Instance.TriggerByPistolCount. If the machine is absent, the
+	/// condition is not ready.
+	/// </summary>
+	[Serializable]
+	public class ReachedSpawnCloneByTriggerCountConditionData : ConditionData
+	{
+		public override TypeCondition TypeCondition { get; }
+
+		public override bool IsReady()
+		{
+			return PistolBallMachine.Instance != null && (double)PistolBallMachine.Instance.TriggerByPistolCount >= this._count;
+		}
+
+		public override int GetCurrentProgress()
+		{
+			if (PistolBallMachine.Instance == null || (double)PistolBallMachine.Instance.TriggerByPistolCount < this._count)
+			{
+				return 0;
+			}
+			return 1;
+		}
+
+		public override string GetCurrentProgressText()
+		{
+			// This returns Complete while there is no machine or the count is below _count.
+			if (PistolBallMachine.Instance == null || (double)PistolBallMachine.Instance.TriggerByPistolCount < this._count)
+			{
+				return LocalizationWrapper.Complete;
+			}
+			// The ratio is count over target. 30 against a target of 20 gives "150%". A _count of
+			// zero gives "Infinity%" or "NaN%".
+			return string.Format("{0}%", (double)PistolBallMachine.Instance.TriggerByPistolCount / this._count * 100.0);
+		}
+
+		public override string GetTextCondition()
+		{
+			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedSpawnedBallCountUsingPistolMachine.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			{
+				this._count.ToString()
+			});
+		}
+
+		public override string GetExtendedTextCondition()
+		{
+			return this.GetTextCondition();
+		}
+
+		[SerializeField]
+		private double _count;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class EmptyEnemyAbilityData : EnemyAbilityData
+{
+    /// <summary>
+    /// No fields of its own; Type Empty is its only difference.
+    /// </summary>
+    public override EnemyAbilityDataType Type => EnemyAbilityDataType.Empty;
+}

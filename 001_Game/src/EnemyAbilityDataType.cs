@@ -1,0 +1,10 @@
+public enum EnemyAbilityDataType
+{
+    /// <summary>
+    /// None is the default value of this enum.
+    /// </summary>
+    None,
+    Buff,
+    Clone,
+    Cannon
+}

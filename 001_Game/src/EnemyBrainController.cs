@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Game.Scripts.Battle;
+using Game.Scripts.Clone;
+using GeneralPackage.Common.Pool;
+using GeneralPackage.Scripts.Common.Pool;
+using GeneralPackage.Scripts.Common.Singleton;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Drives every rival leader from one place: each frame it ticks all brains, tries one random
+/// ability on a cooldown and lets the spawn logic run.
+/// </summary>
+public class EnemyBrainController : Singleton<EnemyBrainController>
+{
+    [SerializeField] private float _cooldawnUseAbility;
+    [SerializeField] private SpawnCloneLeadersData _spawnCloneLeadersData;
+    [SerializeReference] private List<ConditionData> _activateConditions;
+    [SerializeReference] private List<EnemyAbilityData> _abilityDatas;
+    
+    private List<EnemyAbility> _abilities;
+    private Dictionary<CloneSide, EnemyBrain> _brains;
+    private ConditionSubscriber _conditionSubscriber;
+    private SpawnCloneLeaderLogic _spawnCloneLeaderLogic;
+
+    private float _timeToTryUseAbility;
+    private bool _isInit;
+    private bool IsAvailable => _conditionSubscriber.IsAvailable;
+
+    /// <summary>
+    /// Must run before Update, since Update reads the condition subscriber and the brain map that
+    /// are created here.
+    /// </summary>
+    public void Init()
+    {
+        _isInit = true;
+        _conditionSubscriber = new ConditionSubscriber();
+        _conditionSubscriber.Init(_activateConditions);
+        
+        _abilities = _abilityDatas.Select(abilityData => new EnemyAbility(abilityData)).ToList();
+        // One brain per CloneSide; ToDictionary throws if two pooled leaders share a side.
+        _brains = PoolManager
+            .GetByType<Container<Clone>, Clone>(typeof(CloneLeader))
+            .Select(clone => clone as CloneLeader)
+            .ToDictionary(cloneLeader => cloneLeader.CloneSide, cloneLeader => new EnemyBrain(cloneLeader));
+        _spawnCloneLeaderLogic = new SpawnCloneLeaderLogic();
+        _spawnCloneLeaderLogic.Init(_spawnCloneLeadersData, _brains.Values.ToList());
+    }
+
+    private void OnDestroy()
+    {
+        if (!_isInit)
+            return;
+
+        _abilities?.Clear();
+        _brains?.Clear();
+        _conditionSubscriber.Dispose();
+    }
+
+    private void Update()
+    {
+        if (!IsAvailable)
+            return;
+
+        // Always Time.deltaTime here, because the early return above already handled the
+        // unavailable case.
+        var deltaTime = IsAvailable ? Time.deltaTime : 0;
+
+        UpdateBrains(deltaTime);
+        UpdateUseAbility(deltaTime);
+        _spawnCloneLeaderLogic.DoUpdate(deltaTime);
+    }
+
+    private void UpdateBrains(float deltaTime)
+    {
+        foreach (var brain in _brains.Values)
+        {
+            brain?.DoUpdate(deltaTime);
+        }
+    }
+
+    private void UpdateUseAbility(float deltaTime)
+    {
+        // With a cooldown of 0 this tries an ability every frame; the first try happens on the
+        // first available frame.
+        if (_timeToTryUseAbility > 0)
+        {
+            _timeToTryUseAbility -= deltaTime;
+            return;
+        }
+
+        _timeToTryUseAbility = _cooldawnUseAbility;
+        TryUseRandomAbility();
+    }
+
+    private void TryUseRandomAbility()
+    {
+        var ability = GetRandomAbility();
+        if (ability == null)
+            return;
+
+        var cloneLeader = GetEnemyWithMinCloneCount();
+        if (cloneLeader == null)
+            return;
+        
+        ability.Use(cloneLeader.AbilityPoint);
+        
+        // Called right after the ability is used, on the brain that was chosen.
+        cloneLeader.EndAbility();
+    }
+
+    /// <summary>
+    /// Takes the first usable ability in list order and keeps it if the roll passes its
+    /// Probability; otherwise it readies every cooldown and returns the first usable one again,
+    /// which can be the same ability.
+    /// </summary>
+    private EnemyAbility GetRandomAbility()
+    {
+        EnemyAbility NotNullable() => _abilities.FirstOrDefault(item => item.CanUse);
+        
+        var ability = NotNullable();
+        if (ability == null)
+            return null;
+
+        if (Random.value <= ability.Probability)
+            return ability;
+        
+        _abilities.ForEach(item => item.CooldawnReady());
+
+        return NotNullable();
+    }
+
+    /// <summary>
+    /// Chooses among leaders able to use an ability, favouring the fewest clones; ties are broken
+    /// at random, e.g. counts 2,2,5 pick one of the two with 2.
+    /// </summary>
+    private EnemyBrain GetEnemyWithMinCloneCount()
+    {
+        var dictionary = _brains.Where(i => i.Value.CanUseAbility).ToDictionary(i => i.Key, i => i.Value);
+        if (dictionary.Count <= 0)
+            return null;
+
+        var minCount = dictionary.Min(t => t.Value.CurrentCloneCount);
+        var listWithMin = dictionary.Where(pair => pair.Value.CurrentCloneCount == minCount).ToList();
+        var random = Random.Range(0, listWithMin.Count);
+
+        return listWithMin[random].Value;
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Game.Scripts.ArenaEvent
+{
+    /// <summary>
+    /// Spawns mines at a random selection of Points and destroys them on clear.
+    /// </summary>
+    public class MinesEvent : ArenaEvent
+    {
+        private LinkedList<MineInfo> _mines;
+        private MinesEventData _data;
+
+        public override void Activate()
+        {
+            // Never more mines than points: 5 mines with 3 points places 3.
+            int minesCount = Math.Min(_data.MinesCount, _data.Points.Count);
+            Transform[] selection = GeneralPackage.Scripts.Common.Utils.GetRandomSelection(_data.Points, minesCount);
+            _mines = new LinkedList<MineInfo>();
+            foreach (Transform point in selection)
+            {
+                CreateMine(point);
+            }
+        }
+
+        private void CreateMine(Transform point)
+        {
+            MineInfo info = new MineInfo();
+            // Parented to the point, so the mine takes that point's position.
+            Mine mine = UnityEngine.Object.Instantiate(_data.Prefab, point);
+            info.Mine = mine;
+            // The event and the mine share one MineInfo, so flag changes made by the mine show up
+            // here.
+            mine.Init(_data.MineData, info);
+            _mines.AddLast(info);
+        }
+
+        protected override void OnUpdated(float deltaTime)
+        {
+            UpdateMines();
+        }
+
+        private void UpdateMines()
+        {
+        }
+
+        public override void Clear(bool onDestroy)
+        {
+            ClearAllMines(onDestroy);
+        }
+
+        private void ClearAllMines(bool onDestroy)
+        {
+            // Clear before Activate, or a second Clear, returns here.
+            if (_mines == null) return;
+            foreach (MineInfo minesInfo in _mines)
+            {
+                // Mine objects are destroyed only when onDestroy is set; otherwise the list is
+                // just dropped. The null check skips mines Unity already destroyed.
+                if (onDestroy && minesInfo.Mine != null)
+                    GameObject.Destroy(minesInfo.Mine.gameObject);
+            }
+
+            _mines = null;
+        }
+    }
+}

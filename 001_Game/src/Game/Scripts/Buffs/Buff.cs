@@ -1,0 +1,26 @@
+namespace Game.Scripts.Buffs
+{
+    using GeneralPackage.Items.Scripts.PickUpItems;
+
+    /// <summary>
+    /// Runtime buff that pairs its asset with a saved state holding the end time.
+    /// </summary>
+    public abstract class Buff
+    {
+        public BuffAsset BuffAsset => _buffAsset;
+        public BuffState State => _state;
+        
+        private readonly BuffAsset _buffAsset;
+        protected BuffState _state;
+        
+        public abstract bool IsFinished { get; }
+
+        /// <summary>
+        /// End time is a Unix timestamp taken from the state.
+        /// </summary>
+        public long GetEndTime() => _state.EndUnixTime;
+        
+        public abstract void Activate();
+        public abstract void Deactivate();
+    }
+}

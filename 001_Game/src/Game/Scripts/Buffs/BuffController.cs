@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common.Singleton;
+using UnityEngine;
+
+namespace Game.Scripts.Buffs
+{
+    /// <summary>
+    /// Singleton that owns every active buff, keyed by its asset, and persists each one either to
+    /// cloud state or to per-match state.
+    /// </summary>
+    public class BuffController : Singleton<BuffController>
+    {
+        /// <summary>
+        /// Recreated on every Init, so buffs stored here never survive into a new session.
+        /// </summary>
+        private BuffsState _matchState;
+        private BuffsState _generalState;
+        private Dictionary<BuffAsset, Buff> _buffs;
+        
+        public Action OnBuffEnded;
+        public Action<BuffAsset> OnBuffAdded;
+
+        public void Init()
+        {
+            _matchState = new BuffsState();
+            // Cloud-backed state; buffs whose asset sets IsOnCloudState are restored from it on
+            // Init.
+            _generalState = CloudData.Buffs;
+            
+            InitBuffs();
+        }
+
+        private void InitBuffs()
+        {
+            _buffs = new Dictionary<BuffAsset, Buff>();
+            
+            // Restores buffs still marked active in saved state, building each from its stored
+            // BuffState so remaining time and HP carry over.
+            foreach (BuffAsset asset in ResourcesData.BuffLibrary.List)
+            {
+                BuffsState state = asset.IsOnCloudState ? _generalState : _matchState;
+
+                if (state.TryGetActivatedBuffById(asset.Id, out BuffAsset _))
+                    TryInitBuff(asset.Id, state.BuffsStateData.First(buffState => buffState.Id == asset.Id));
+            }
+        }
+
+        private void TryInitBuff(string id, BuffState state)
+        {
+            BuffAsset buffAsset = ResourcesData.BuffLibrary.List.FirstOrDefault(asset => asset.Id == id);
+
+            if (buffAsset != null)
+                AddBuff(buffAsset.CreateBuff(state));
+        }
+
+        /// <summary>
+        /// Public entry point: refuses a second buff of the same asset class, then either refreshes
+        /// an existing state entry with the same id or creates a new one.
+        /// </summary>
+        public void AddBuff(BuffAsset buffAsset)
+        {
+            if (!CanAddBuff(buffAsset))
+            {
+                Debug.LogError($"{buffAsset.name} can't add");
+                return;
+            }
+
+            BuffsState state = buffAsset.IsOnCloudState ? _generalState : _matchState;
+
+            Buff buff;
+
+            // An entry with this id can exist under a different asset, so the live buff is fetched
+            // by the stored asset and moved onto the new one.
+            if (state.TryGetActivatedBuffById(buffAsset.Id, out var buffAssetActivated))
+            {
+                // Throws if the state reports an activated id whose asset has no live buff in
+                // _buffs.
+                buff = _buffs[buffAssetActivated];
+                buff.SetNewAsset(buffAsset);
+                state.UpdateBuff(buff);
+            }
+            else
+            {
+                buff = buffAsset.CreateBuff();
+                state.AddBuff(buff.State);
+            }
+            
+            AddBuff(buff);
+        }
+
+        private void AddBuff(Buff buff)
+        {
+            // Indexer rather than Add, so a refreshed buff overwrites its entry instead of
+            // throwing on a duplicate key.
+            _buffs[buff.Asset] = buff;
+            
+            buff.Activate();
+            
+            OnBuffAdded?.Invoke(buff.Asset);
+        }
+
+        /// <summary>
+        /// Without isForce, a buff ends only once IsFinished is true; removal happens before
+        /// Deactivate so handlers see it gone.
+        /// </summary>
+        private bool TryEndBuff(Buff buff, bool isForce = false)
+        {
+            if (_buffs.ContainsKey(buff.Asset) == false)
+                return false;
+            
+            if (isForce == false && buff.IsFinished == false)
+                return false;
+            
+            _buffs.Remove(buff.Asset);
+            
+            buff.Deactivate();
+            // Marks the saved state so the buff is not restored on the next Init.
+            buff.State.Deactivated = true;
+
+            return true;
+        }
+
+        private void Update()
+        {
+            // Iterates over a copy because TryEndBuff removes from _buffs; notifies once per ended
+            // buff.
+            foreach (Buff buff in _buffs.Values.ToList())
+                if (TryEndBuff(buff))
+                    NotifyOnBuffEnded();
+        }
+
+        public void TryEndBuffs()
+        {
+            bool hasSomeEnded = false;
+            
+            // Same removal-safe copy, but notifies at most once however many buffs ended.
+            foreach (Buff buff in _buffs.Values.ToList())
+                hasSomeEnded |= TryEndBuff(buff);
+
+            if (hasSomeEnded)
+                NotifyOnBuffEnded();
+        }
+
+        private void NotifyOnBuffEnded()
+        {
+            OnBuffEnded?.Invoke();
+        }
+
+        /// <summary>
+        /// Only one buff per exact asset class; subclasses count as different types.
+        /// </summary>
+        public bool CanAddBuff(BuffAsset buffAsset)
+        {
+            return HasBuffByType(buffAsset.GetType()) == false;
+        }
+
+        public bool HasBuffByType(Type type)
+        {
+            return _buffs.Keys.Any(buff => buff.GetType() == type);
+        }
+        
+        public bool HasBuffById(string id)
+        {
+            return _buffs.Keys.Any(buff => buff.Id == id);
+        }
+
+        public bool HasPlayerBuff()
+        {
+            return HasBuffByType(typeof(DroneBuff)) 
+                || HasBuffByType(typeof(PlayerBuff)) 
+                || HasBuffByType(typeof(PlayerWeaponBuff));
+        }
+
+        /// <summary>
+        /// Exact type match, so subclasses of these buff classes are not ended; ending is forced
+        /// regardless of IsFinished.
+        /// </summary>
+        public void EndAllPlayerBuffs()
+        {
+            foreach (var buff in _buffs.Values.ToList())
+            {
+                if (buff.GetType() == typeof(PlayerBuff) 
+                    || buff.GetType() == typeof(PlayerWeaponBuff)
+                    || buff.GetType() == typeof(DroneBuff))
+                    TryEndBuff(buff, true);
+            }
+        }
+        
+        public bool HasRobotBuff()
+        {
+            return HasBuffByType(typeof(DroneBuff));
+        }
+
+        public bool HasBuff(BuffAsset buffAsset)
+        {
+            return _buffs.ContainsKey(buffAsset);
+        }
+
+        /// <summary>
+        /// Returns the asset of the first active CloneBuff; at most one can exist because of
+        /// CanAddBuff.
+        /// </summary>
+        public bool TryGetActiveCloneBuffAsset(out CloneBuffAsset buffAsset)
+        {
+            buffAsset = null;
+
+            if (HasBuffByType(typeof(CloneBuff)) == false)
+                return false;
+            
+            buffAsset = (CloneBuffAsset) _buffs.Keys.First(buff => buff.GetType() == typeof(CloneBuff));
+            return true;
+        }
+        
+        /// <summary>
+        /// Throws KeyNotFoundException if the asset has no active buff.
+        /// </summary>
+        public bool TryGetCurrentBuffReloadTime(BuffAsset buffAsset, out long reloadTime)
+        {
+            return _buffs[buffAsset].State.ReloadTime.TryGetTimestamp(out reloadTime);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone;
+using Game.Scripts.Upgrades;
+using UnityEngine;
+
+namespace Game.Scripts.Buffs
+{
+    /// <summary>
+    /// Settings passed to Drone.BuiltOn when the buff spawns its drone.
+    /// </summary>
+    [CreateAssetMenu(fileName = "DroneBuffAsset", menuName = "Game/Buffs/DroneBuffAsset")]
+    public class DroneBuffAsset : BuffAsset
+    {
+        public Drone Prefab;
+
+        public Armor Armor;
+
+        public List<Weapon> Weapons;
+
+        public RegenData RegenData;
+
+        public TeleportDestinationType TeleportDestinationType;
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+namespace Game.Scripts.Clone.AI.Abilities
+{
+    [Serializable]
+    public class AttackAbilityData : AbilityData
+    {
+        public string TriggerName;
+        public float Cooldown;
+
+        public override Ability CreateImplementation(AbilityUnitAI u)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using Game.Scripts.Clone.Context;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Managers;
+using UnityEngine;
+
+namespace Game.Scripts.Clone.AI.Abilities
+{
+    public class DieAbility : Ability
+    {
+        private DieAbilityData _data;
+        
+        /// <summary>
+        /// Always unavailable and never playing, so only a direct call to Play uses this ability.
+        /// </summary>
+        public override bool IsAvailable()
+        {
+            return false;
+        }
+
+        public override bool IsPlay()
+        {
+            return false;
+        }
+
+        public override void Play()
+        {
+            // Instructions run in list order, all within a single call.
+            foreach (AbilityInstruction instruction in _data.Instructions)
+            {
+                instruction.Play();
+            }
+        }
+
+        public override void DoUpdate(float delta)
+        {
+            
+        }
+    }
+}

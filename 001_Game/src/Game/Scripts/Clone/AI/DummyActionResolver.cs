@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace Game.Scripts.Clone.AI
+{
+    public class DummyActionResolver : UnitActionResolver
+    {
+        public override void Init() { }
+
+        public override void Clear() { }
+
+        public override UnitActionType GetNextAction()
+        {
+            // Ability1 is the default action for the dummy resolver.
+            var actionType = UnitActionType.Ability1;
+
+            return actionType;
+        }
+
+        public override Vector3 GetNextPosition()
+        {
+            return default;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using AI;
+using UnityEngine;
+
+namespace Game.Scripts.Clone.AI.States
+{
+    /// <summary>
+    /// Has no start or update behaviour, so a unit in this state stays in it until some other code
+    /// switches it out.
+    /// </summary>
+    [Serializable]
+    public class DieAIState : UnitAIState
+    {
+        public override UnitActionType Type { get; }
+        
+        public override void Start()
+        {
+            
+        }
+
+        public override void DoUpdate(float delta)
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using AI;
+using GeneralPackage.Scripts.Common;
+using UnityEngine;
+
+namespace Game.Scripts.Clone.AI.States
+{
+    [Serializable]
+    public class FreeAIState : UnitAIState
+    {
+        [SerializeField] private float _waitTime;
+        
+        /// <summary>
+        /// Recreated on every expiry, so the idle wait repeats for as long as the unit stays free.
+        /// </summary>
+        private WaitTimeLogic _waitTimeLogic;
+
+        public override UnitActionType Type => UnitActionType.Free;
+
+        public override void Start()
+        {
+            _waitTimeLogic = serializable.CreateSimpleWaitTime(_waitTime);
+        }
+
+        public override void DoUpdate(float delta)
+        {
+            // This never switches state; leaving the free state is left to other code.
+            TryEnd();
+        }
+
+        private void TryEnd()
+        {
+            // Once the wait has elapsed, a new timer is started with the same duration, so the
+            // cycle begins again.
+            if (_waitTimeLogic.TryUpdate())
+            {
+                _waitTimeLogic = serializable.CreateSimpleWaitTime(_waitTime);
+            }
+        }
+    }
+}

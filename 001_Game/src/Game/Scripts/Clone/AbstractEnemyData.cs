@@ -1,0 +1,34 @@
+using System;
+using Game.Scripts.Clone.AI;
+using GeneralPackage.Scripts.Inventory;
+
+namespace Game.Scripts.Clone
+{
+    public abstract class AbstractEnemyData
+    {
+        /// <summary>
+        /// Protected so subclasses can query the nearest enemy on demand instead of holding a fixed
+        /// reference.
+        /// </summary>
+        protected                        Func<ITargetData> GetNearestEnemyFunc;
+        private                          ITargetData       _enemy;
+
+        public abstract                  bool              HasEnemy();
+
+        public void SetGetNearestEnemyFunc(Func<ITargetData> func)
+        {
+        }
+
+        public abstract void SetEnemy(ITargetData enemy);
+
+        /// <summary>
+        /// Virtual getter with a protected setter: only subclasses assign the enemy, normally
+        /// through SetEnemy.
+        /// </summary>
+        public virtual ITargetData Enemy
+        {
+            get => _enemy;
+            protected set => _enemy = value;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Game.Scripts.Clone.AI;
+using UnityEngine;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Picks a mineable object as the unit's enemy when nothing else is targeted.
+    /// </summary>
+    public class AttackMiningObjectLogic
+    {
+        private Unit _unit;
+        private bool _isActive;
+
+        private UnitData CurrentData => _unit.Data;
+
+        public bool TryAdd(Collider other)
+        {
+            if (CurrentData.IsActive == false) { return false; }
+
+            bool isSuccess = other.TryGetComponent(out IMouseDownable mouseDownable);
+
+            if (isSuccess == false) { return false; }
+
+            if (_unit.IsEnemyTeleportDestinationTypeChanged(mouseDownable.TeleportDestinationType)) { return false; }
+
+            if (mouseDownable.IsCanBeKillReward == false) { return false; }
+
+            // Never replaces an existing enemy, so mining only fills an empty target slot.
+            if (_unit.EnemyData.HasEnemy()) { return false; }
+
+            ITargetData data = mouseDownable.GetData();
+
+            // Dead objects are ignored so the unit does not lock onto something that cannot be
+            // attacked.
+            if (data.IsDead) { return false; }
+
+            _unit.SetEnemyWithCheck(data);
+            return true;
+        }
+
+        public bool TryRemove(Collider other)
+        {
+            bool isSuccess = other.TryGetComponent(out IMouseDownable mouseDownable);
+
+            if (isSuccess == false) { return false; }
+
+            // Only clears the enemy when the leaving object shares the current enemy's destination
+            // type; a null current enemy never matches a non-null type.
+            if (mouseDownable.TeleportDestinationType != _unit.EnemyData.EnemySelectTargetData?.TeleportDestinationType) { return false; }
+
+            _unit.EnemyData.SetEnemy(null);
+            return true;
+        }
+    }
+}

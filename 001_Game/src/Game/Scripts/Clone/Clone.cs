@@ -1,0 +1,109 @@
+using Game.Scripts.Buildings;
+using Game.Scripts.Buildings.Signs;
+using Game.Scripts.Clone.AI;
+using Game.Scripts.Core;
+using Game.Scripts.Core.Managers.Other;
+using Game.Scripts.Tutorials;
+using Game.Scripts.Upgrades;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Player-side unit driven by configured states; leaders respawn through the leader controller
+    /// when they die.
+    /// </summary>
+    public class Clone : Unit
+    {
+        [SerializeReference]
+        private List<UnitAIState> _states;
+        [SerializeField]
+        private MoveAgent _moveAgent;
+        [Space]
+        [SerializeField]
+        private UnderCloneText _nameText;
+        [SerializeField]
+        private GameObject _circleGameObject;
+        [SerializeField]
+        private ScaleUpObject _spawnScaleUpObject;
+
+        private UnitAI _unitAI;
+        private UnitAIData _data;
+
+        public UnitAIData AIData => _data;
+        public override UnitData Data => _data;
+        public CloneBuffLogic CloneBuffLogic { get; private set; }
+
+        public void Init(CloneSide side, CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, TeleportDestinationType teleportDestinationType,
+            bool isLeader, double killReward, int level)
+        {
+            // Leaders hide the ground circle.
+            if (isLeader) { _circleGameObject.SetActive(false); }
+
+            // Buff logic needs the move agent and animator holder before the data is created.
+            CloneBuffLogic = new CloneBuffLogic(_moveAgent, GetComponent<IAnimatorHolder>());
+            _unitAI = new UnitAI(this, _moveAgent);
+            _data = new UnitAIData(side, this, cloneTargetType, armor, weapons, killReward, _unitAI, _states, isLeader, _moveAgent.SelectMoveableData, level);
+
+            Data.OnDie += OnDie;
+
+            _nameText.Init(_data.AutoNumber);
+        }
+
+        private void Update()
+        {
+            float deltaTime = _data.Tick();
+            _unitAI.Tick(deltaTime);
+        }
+
+        private void OnDie(ITargetData from)
+        {
+            // Zero means no auto number was assigned, so there is nothing to release.
+            if (_data.AutoNumber != 0)
+            {
+                EventBoard.Instance.OnGetCloneAutoNumber?.Invoke(_data.AutoNumber);
+            }
+
+            // A leader's death triggers its respawn and the revive tutorial instead of the
+            // ordinary death event.
+            if (Data.IsLeader)
+            {
+                CloneLeaderController.TryInstantiate(_data.Side, transform.position);
+                AdCrystalReviveTutorial.TryActivate(transform.position);
+            }
+            else
+            {
+                EventBoard.Instance.OnCloneDied?.Invoke(_data.Side);
+            }
+
+            Destroy(gameObject);
+        }
+
+        /// <summary>
+        /// Teardown mirrors Init in reverse; _data is nulled last since earlier steps use it.
+        /// </summary>
+        protected override void Clear()
+        {
+            _moveAgent.Stop();
+
+            _unitAI.SetNewState(null);
+            _data.SetEnemy(null);
+            EnemyData.SetEnemy(null);
+            _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
+            Data.OnDie -= OnDie;
+            _data.Clear();
+
+            _data = null;
+        }
+
+        public override void AttackAnim()
+        {
+        }
+
+        public override void EndAttackAnim()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using Game.Scripts.Buildings;
+using Game.Scripts.Buildings.Signs;
+using Game.Scripts.Clone.AI;
+using Game.Scripts.Clone.AI.Datas;
+using Game.Scripts.UI;
+using UnityEngine;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Tracks one enemy target, holding its event subscriptions and this unit's entity slot on it.
+    /// </summary>
+    public class CloneEnemyData : AbstractEnemyData
+    {
+        public override bool HasEnemy()
+        {
+            if (EnemySelectTargetData == null) { return false; }
+
+            // A dead enemy is released and its death raised with this unit as source, so it
+            // reports no enemy.
+            if (EnemySelectTargetData.IsDead)
+            {
+                ITargetData enemy = EnemySelectTargetData;
+                SetEnemy(null);
+                enemy.RaiseDie(TargetData);
+
+                return false;
+            }
+
+            return true;
+        }
+
+        public override void SetEnemy(ITargetData newEnemy)
+        {
+            if (EnemySelectTargetData != null)
+            {
+                // Reassigning the same enemy keeps existing subscriptions and avoids duplicate
+                // handlers.
+                if (EnemySelectTargetData == newEnemy) { return; }
+
+                EnemySelectTargetData.OnTeleportDestinationTypeChanged -= OnEnemyTeleportDestinationTypeChanged;
+                EnemySelectTargetData.OnDie -= OnEnemyDie;
+                EnemySelectTargetData.RemoveEntity(TargetData);
+            }
+
+            // The field is set before the base checks, so a rejected enemy stays stored but
+            // unsubscribed.
+            EnemySelectTargetData = newEnemy;
+
+            if (newEnemy == null) { return; }
+
+            // Units at the base are limited by two flags: one to base targets, the other to
+            // targets outside it.
+            if (_data.TeleportDestinationType == TeleportDestinationType.Base)
+            {
+                if (TargetData.IsAttackToUnitInBase == false)
+                {
+                    if (newEnemy.TeleportDestinationType != TeleportDestinationType.Base)
+                    {
+                        return;
+                    }
+                }
+
+                if (TargetData.CanAttackUnitInBase == false)
+                {
+                    if (newEnemy.TeleportDestinationType == TeleportDestinationType.Base)
+                    {
+                        return;
+                    }
+                }
+            }
+
+
+            // If the enemy refuses the entity, no events are hooked.
+            if (newEnemy.TryAddEntity(TargetData) == false) { return; }
+
+            newEnemy.OnTeleportDestinationTypeChanged += OnEnemyTeleportDestinationTypeChanged;
+            newEnemy.OnDie += OnEnemyDie;
+        }
+
+        private void OnEnemyDie(ITargetData from)
+        {
+            // Unhooks from the sender before retargeting, since SetEnemy only unhooks the current
+            // enemy.
+            from.OnDie -= OnEnemyDie;
+            TrySetNewEnemy();
+        }
+
+        private void OnEnemyTeleportDestinationTypeChanged(TeleportDestinationType teleportDestinationType)
+        {
+            TrySetNewEnemy();
+        }
+
+        private void TrySetNewEnemy()
+        {
+            SetEnemy(null);
+            _data.TrySetNewEnemy(TargetFilterableUnitPriority.Default);
+        }
+    }
+}

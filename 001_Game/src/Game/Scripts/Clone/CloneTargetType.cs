@@ -1,0 +1,18 @@
+using System;
+using Il2CppDummyDll;
+
+namespace Game.Scripts.Clone
+{
+	/// <summary>
+	/// A Flags enum, so Clone | MiningObject (value 3) targets both kinds; keep new members as
+	/// powers of two.
+	/// </summary>
+	[Flags]
+	[Token(Token = "0x2000291")]
+	public enum CloneTargetType
+	{
+		None = 0,
+		Clone = 1,
+		MiningObject = 2
+	}
+}

@@ -1,0 +1,116 @@
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone.AI;
+using Game.Scripts.Clone.AI.Abilities;
+using Game.Scripts.Effects.Particle;
+using Game.Scripts.Upgrades;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Ability-driven unit with stacking health regeneration effects that expire on their own.
+    /// </summary>
+    public class Drone : Unit
+    {
+        [SerializeReference]
+        private List<AbilityData> _abilityDatas;
+        [SerializeField]
+        private DroneMove _droneMove;
+        [SerializeField]
+        private Transform _spawnEffectPoint;
+        [SerializeField]
+        private Transform _resourceCounterPoint;
+
+        private AbilityUnitAI _unitAI;
+        private Game.Scripts.Clone.AI.DroneAIData _data;
+        /// <summary>
+        /// A linked list lets expired regen effects be removed while iterating.
+        /// </summary>
+        private LinkedList<HealthRegenLogic> _healthRegenLogics;
+
+        public Transform SpawnEffectPoint => _spawnEffectPoint;
+        public AI.DroneAIData AIData { get => _data; private set => _data = value; }
+
+        public override UnitData Data => AIData;
+
+        public LinkedList<HealthRegenLogic> HealthRegenLogics => _healthRegenLogics;
+
+        public void Init(CloneTargetType cloneTargetType, TeleportDestinationType teleportDestinationType, Armor armor, List<Weapon> weapons, double killReward)
+        {
+            _unitAI = new AbilityUnitAI(this, _droneMove);
+            _data = new Game.Scripts.Clone.AI.DroneAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
+                _unitAI, _droneMove.SelectMoveableData, TargetFilterableUnitPriority.Default, teleportDestinationType, null, false);
+
+            Data.OnDie += OnDie;
+
+            _healthRegenLogics = new LinkedList<HealthRegenLogic>();
+        }
+
+        public void PostInit()
+        {
+            _data.StartMove();
+        }
+
+        private void Update()
+        {
+            float deltaTime = _data.Tick();
+
+            // Regeneration runs before the AI so this frame's decisions see the healed health.
+            UpdateHealthRegenLogics(deltaTime);
+
+            _unitAI.Tick(deltaTime);
+        }
+
+        private void UpdateHealthRegenLogics(float deltaTime)
+        {
+            LinkedListNode<HealthRegenLogic> node = _healthRegenLogics.First;
+            LinkedListNode<HealthRegenLogic> nextNode;
+
+            while (node != null)
+            {
+                HealthRegenLogic healthRegenLogic = node.Value;
+                // The next node is saved first because removing the current node detaches it.
+                nextNode = node.Next;
+
+                // Tick returning false means the effect is finished and is dropped.
+                if (healthRegenLogic.Tick(deltaTime) == false)
+                {
+                    _healthRegenLogics.Remove(node);
+                }
+
+                node = nextNode;
+            }
+        }
+
+        private void OnDie(ITargetData from)
+        {
+            Destroy(gameObject);
+        }
+
+        /// <summary>
+        /// Stop movement and clear targets before unsubscribing, then null the data last.
+        /// </summary>
+        protected override void Clear()
+        {
+            _droneMove.Stop();
+
+            _unitAI.SetNewState(null);
+            _data.SetEnemy(null);
+            EnemyData.SetEnemy(null);
+            _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
+            Data.OnDie -= OnDie;
+            _data.Clear();
+
+            _data = null;
+        }
+
+        public override void AttackAnim()
+        {
+        }
+
+        public override void EndAttackAnim()
+        {
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using GeneralPackage.Buildings.Main.Scripts;
+using UnityEngine;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Per-target spawn slot whose readiness depends on the owning spawner being unlocked.
+    /// </summary>
+    public class EnemySpawnHolder
+    {
+        #region Public Fields
+
+        public Transform SpawnPoint;
+        public ParticleSystem SpawnEffect;
+
+        #endregion
+
+        #region Private Fields
+
+        private CurrentEnemySpawnLogic _currentEnemySpawnLogic;
+
+        private IGetUnlocked _getUnlocked;
+
+        #endregion
+
+        #region Public Properties
+
+        public EnemySpawnHolderData Data { get; private set; }
+
+        public CurrentEnemySpawnLogic CurrentEnemySpawnLogic => _currentEnemySpawnLogic;
+
+        #endregion
+
+        #region Other
+
+        public void Init(IGetUnlocked getUnlocked)
+        {
+            _getUnlocked = getUnlocked;
+        }
+
+        public bool CanStartSpawn()
+        {
+            // Checks in order: owner unlocked, target transform present, then the spawn logic's
+            // own readiness; Data and the spawn logic must be assigned before this is called.
+            return _getUnlocked.GetIsUnlocked && Data.GetTargetTransform && _currentEnemySpawnLogic.CanStartSpawn();
+        }
+
+        public void Clear()
+        {
+        }
+
+        #endregion
+    }
+}

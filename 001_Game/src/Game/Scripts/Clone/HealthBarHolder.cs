@@ -1,0 +1,58 @@
+using GeneralPackage.Scripts.UI.ResourceCounter;
+
+namespace Game.Scripts.Clone
+{
+    /// <summary>
+    /// Chooses between updating and removing a bar depending on whether HP is above zero.
+    /// </summary>
+    public class HealthBarHolder
+    {
+        #region Private Fields
+
+        private HealthBar _healthBar;
+
+        private bool _isCloneHealthBar;
+        private bool _isBossHealthBar;
+
+        private IGetCurrentHp _getCurrentHp;
+        private IGetMaxHp _getMaxHp;
+
+        #endregion
+        
+        #region Public Properties
+
+        public HealthBar HealthBar => _healthBar;
+
+        #endregion
+        
+        #region Other
+
+        public void UpdateEnemyHealthBar()
+        {
+            // Zero or negative HP removes the bar instead of showing an empty one.
+            if (_getCurrentHp.CurrentHp <= 0)
+            {
+                _healthBar.DestroyEnemyHealthBar();
+            }
+            else
+            {
+                _healthBar.UpdateEnemyHealthBar(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp);
+            }
+        }
+
+        public void UpdateHealthBar()
+        {
+            if (_getCurrentHp.CurrentHp <= 0)
+            {
+                _healthBar.DestroyHealthBar();
+            }
+            else
+            {
+                // Boss and clone flags let the bar pick its style.
+                _healthBar.UpdateHealthBar(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp, _isBossHealthBar, _isCloneHealthBar);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
+using Game.Scripts.Configs;
+using Game.Scripts.Game;
+using Game.Scripts.Player;
+using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.Common.Utils;
+using SaveManagerPackage.Scripts.SaveStates;
+using UnityEngine;
+
+namespace Game.Scripts.UI
+{
+    /// <summary>
+    /// Singleton panel that lists one purchasable potion row per stored player buff; other code can
+    /// watch IsInit or OnInit to know when the rows exist.
+    /// </summary>
+    public class BuyPotionPanel : Singleton<BuyPotionPanel>
+    {
+        [SerializeField] private BuyPotionItemUI _prefab;
+        [SerializeField] private Transform _parent;
+        [SerializeField] private List<PlayerBuffAsset> _buffAssets;
+
+        private List<BuyPotionItemUI> _items = new();
+        public System.Action OnInit;
+
+        private bool _isInit;
+
+        public bool IsInit => _isInit;
+
+        private void Awake()
+        {
+        }
+
+        private void Init()
+        {
+            // Rows are only built for AnyMatch and Tutorial modes; in any other mode the list
+            // stays empty, but the event subscriptions are still made.
+            var currentMode = (GameMode)Storage.General.LastGameMode.Get();
+
+            if (currentMode == GameMode.AnyMatch || currentMode == GameMode.Tutorial)
+            {
+                var buffs = SaveStateStorage.Instance.Buffs;
+
+                foreach (var data in buffs.BuyPlayerBuffs)
+                {
+                    CreateItem(data.Value.Asset);
+                }
+            }
+
+            GameEvents.UpdateCollectRewardState.OnUpdateCollectableRewards += OnBuyPlayerBuff;
+            GameEvents.UpdateGameMode.OnGameModeUpdated += OnModeUpdated;
+
+            _isInit = true;
+        }
+
+        private void CreateItem(PlayerBuffAsset buffAsset)
+        {
+            // The row is instantiated and initialised before the null check, so a null asset still
+            // leaves an orphan row under _parent that is not tracked in _items.
+            var item = Instantiate(_prefab, _parent);
+            item.Init(buffAsset, 1000);
+
+            if (buffAsset == null)
+            {
+                Debug.LogError("EMPTY PRICES");
+                return;
+            }
+            item.LoadPrices();
+
+            _items.Add(item);
+        }
+
+        private void OnBuyPlayerBuff(BuffAsset buildingAsset)
+        {
+            UpdateView();
+        }
+
+        private void UpdateView()
+        {
+            foreach (var item in _items)
+            {
+                item.UpdateView();
+            }
+        }
+
+        private void OnModeUpdated(GameMode mode)
+        {
+            UpdateView();
+        }
+
+        /// <summary>
+        /// The count is cast to int, so fractional or very large values are truncated or wrap.
+        /// </summary>
+        private void UpdatePrices(string itemId, double count)
+        {
+            foreach (var item in _items)
+            {
+                // Every row whose asset id matches is updated, so duplicate ids each receive the
+                // same count.
+                if (item.BuffAsset.Id != itemId)
+                {
+                    continue;
+                }
+
+                item.DisplayCurrentValueOfPurchasedItems((int)count);
+            }
+        }
+
+        /// <summary>
+        /// Unsubscribing here stops the static game events from keeping a destroyed panel alive and
+        /// calling into it.
+        /// </summary>
+        private void OnDestroy()
+        {
+            GameEvents.UpdateCollectRewardState.OnUpdateCollectableRewards -= OnBuyPlayerBuff;
+            GameEvents.UpdateGameMode.OnGameModeUpdated -= OnModeUpdated;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using Game.Scripts.Clone;
+using Game.Scripts.Controllers;
+using Game.Scripts.Core.Utils;
+using Game.Scripts.Game;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Game;
+using SaveManagerPackage.Scripts.SaveStates;
+using TMPro;
+using UnityEngine;
+
+namespace Game.Scripts.UI
+{
+    /// <summary>
+    /// World-space board showing the kill and death counts of one clone side, plus an optional
+    /// mining progress line.
+    /// </summary>
+    public class KillDieScoreboard : MonoBehaviour, IPostInit
+    {
+        [SerializeField] private CloneSide _cloneSide;
+        [SerializeField] private TextMeshPro _killText;
+        [SerializeField] private TextMeshPro _dieText;
+        
+        [Header("Mining")]
+        [SerializeField] private bool _isShowMiningInfo;
+        [SerializeField] private TextMeshPro _miningText;
+        
+        private SideStatisticMatchState _state;
+        private MiningQuestScoreboardLogic _miningQuestScoreboardLogic;
+
+        private void Awake()
+        {
+            // This subscribes in Awake, before Init sets _state; a quest completing first would
+            // make UpdateView read a null _state. It is also never unsubscribed in OnDestroy.
+            QuestsSystem.Instance.OnComplete += UpdateView;
+        }
+
+        public void Init()
+        {
+            _state = _cloneSide.StatisticInfo;
+            _killText.text = _state.KillAccumulator.ToString();
+            _dieText.text = _state.DieAccumulator.ToString();
+
+            if (_isShowMiningInfo)
+            {
+                // The mining logic is fetched once and reused, so calling Init again does not
+                // replace it.
+                _miningQuestScoreboardLogic ??= GameController.Instance.Game.Quests.MiningQuestScoreboardLogic;
+                _miningQuestScoreboardLogic.Init(true, _miningText);
+            }
+            
+            // Calling Init twice subscribes OnKill and OnDie twice, and each event then refreshes
+            // the view twice.
+            GameEvents.KillDieCloneActions.OnKill += OnKill;
+            GameEvents.KillDieCloneActions.OnDie += OnDie;
+        }
+
+        /// <summary>
+        /// Any kill or death by any side triggers a refresh; the numbers come from this side's
+        /// state, so the redraw is always correct, just not filtered.
+        /// </summary>
+        private void OnKill(CloneSide from, CloneSide to)
+        {
+            UpdateView();
+        }
+        
+        private void OnDie(CloneSide from, CloneSide to)
+        {
+            UpdateView();
+        }
+
+        private void UpdateView()
+        {
+            _killText.text = _state.KillAccumulator.ToString();
+            _dieText.text = _state.DieAccumulator.ToString();
+        }
+
+        private void OnDestroy()
+        {
+            GameEvents.KillDieCloneActions.OnKill -= OnKill;
+            GameEvents.KillDieCloneActions.OnDie -= OnDie;
+            _miningQuestScoreboardLogic?.Clear();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using Game.Scripts.Components;
+using Game.Scripts.Controllers;
+using TMPro;
+using UnityEngine;
+
+namespace Game.Scripts.UI
+{
+    /// <summary>
+    /// Writes the nickname on every keystroke, so partial input is saved as well.
+    /// </summary>
+    public class NicknameUI : MonoBehaviour
+    {
+        [SerializeField] private TMP_InputField _inputField;
+
+        private void Awake()
+        {
+            Init();
+        }
+
+        private void Init()
+        {
+            _inputField.onValueChanged.AddListener(OnValueChanged);
+        }
+
+        private void OnValueChanged(string newValue)
+        {
+            PlayerPrefsHelper.Instance.SetNickname(newValue);
+        }
+
+        private void OnDestroy()
+        {
+            // RemoveAllListeners also clears any listeners that were added in the inspector.
+            _inputField.onValueChanged.RemoveAllListeners();
+        }
+    }
+}

@@ -1,0 +1,159 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone;
+using Game.Scripts.Registry;
+using GeneralPackage.Scripts.Event;
+using GeneralPackage.Scripts.UI;
+using SaveManagerPackage.Scripts.SaveStates;
+using UnityEngine;
+
+namespace Game.Scripts.UI
+{
+    /// <summary>
+    /// Scoreboard with one line per side, rebuilt each time the game mode enters FullPause, Start
+    /// or Gameplay and hidden in any other mode.
+    /// </summary>
+    public class ScoreboardUI : ActivateView
+    {        
+        [SerializeField] private Transform _parent;
+        [SerializeField] private ScoreboardLineUI _prefab;
+        
+        [SerializeField] private float _showDelay;
+        
+        private MatchState _state;
+        
+        private List<ScoreboardLineUI> _lines = new List<ScoreboardLineUI>();
+        
+        #region MonoBehaviour
+
+        private void Awake()
+        {
+            EventBus.Subscribe<GameMode>(OnModeUpdated);
+        }
+
+        #endregion
+        
+        /// <summary>
+        /// Destroys the old line objects and clears the list before creating new ones, so repeated
+        /// mode changes never stack duplicate lines.
+        /// </summary>
+        private void SetContent()
+        {       
+            _state = GameState.MatchState;
+            
+            _parent.DestroyAllChild();
+            _lines.Clear();
+            
+            CreateLine(CloneSide.Player, _state.Player);
+            CreateLine(CloneSide.Enemy, _state.Enemy);
+        }
+        
+        private void CreateLine(CloneSide side, SideStatisticMatchState state)
+        {
+            var line = Instantiate(_prefab, _parent);
+            line.Setup(side, state, Clone.Unit.ColorMap[side]);
+            
+            _lines.Add(line);
+        }
+        
+        /// <summary>
+        /// Puts the player line first and the enemy line second, then matches the sibling order so
+        /// the layout follows the list order.
+        /// </summary>
+        private void UpdateView()
+        {
+            _lines = _lines.OrderBy(line =>
+            {
+                if (line.Side == CloneSide.Player)
+                    return 0;
+                return 1;
+            }).ToList();
+            
+            foreach (var line in _lines)
+            {
+                line.transform.SetSiblingIndex(
+                    _lines.IndexOf(line)
+                );
+            }
+        }
+
+        private void OnKill(CloneSide from, CloneSide to)
+        {
+            UpdateView();
+        }
+        
+        private void OnDie(CloneSide from, CloneSide to)
+        {
+            UpdateView();
+        }
+
+        /// <summary>
+        /// Kill and death handlers are added here on every show but removed only in OnDestroy, so
+        /// each later show adds another subscription.
+        /// </summary>
+        protected override void OnShow()
+        {
+            base.OnShow();
+            
+            Clone.Unit.OnKill += OnKill;
+            Clone.Unit.OnDie += OnDie;
+        }
+
+        /// <summary>
+        /// FullPause and Start also rebuild the content, but the delayed show below displays the
+        /// panel only if the mode is Gameplay when the delay ends.
+        /// </summary>
+        private void OnModeUpdated(GameMode mode)
+        {
+            switch (mode)
+            {
+                case GameMode.FullPause:
+                case GameMode.Start:
+                case GameMode.Gameplay:
+                    break;
+                
+                default:
+                    Hide();
+                    return;
+            }      
+          
+            SetContent();
+            
+            StartCoroutine(ShowWithDelay(_showDelay));
+        }
+
+        /// <summary>
+        /// Counts the delay down by frame time rather than with a fixed wait, and checks the mode
+        /// again when it ends, because the mode may have changed during the wait.
+        /// </summary>
+        private IEnumerator ShowWithDelay(float delay)
+        {
+            while(true)
+            {
+                // A delay of zero or less shows the panel on the first frame.
+                if(delay > 0f)
+                    delay -= Time.deltaTime;
+                
+                if(delay <= 0f)
+                {
+                    if (GameMode.Gameplay == Buildings.Game.Instance.Mode)
+                        Show();
+                    
+                    break;
+                }
+                
+                yield return null;
+            }
+        }
+
+        private void OnDestroy()
+        {
+            EventBus.Unsubscribe<GameMode>(OnModeUpdated);
+
+            Clone.Unit.OnKill -= OnKill;
+            Clone.Unit.OnDie -= OnDie;
+        }
+    }
+}

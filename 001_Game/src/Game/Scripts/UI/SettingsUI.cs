@@ -1,0 +1,72 @@
+using Game.Scripts.Registry;
+using GeneralPackage.Scripts.Helpers;
+using GeneralPackage.Scripts.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game.Scripts.UI
+{
+    public class SettingsUI : ActivateView
+    {
+        [SerializeField] private Button _closeButton;
+        [SerializeField] private Button _privacyPolicyButton;
+        [SerializeField] private Button _restorePurchasesButton;
+
+        #region MonoBehaviour
+
+        /// <summary>
+        /// The restore button calls the popup's handler directly, so the popup registry must be
+        /// ready before this Awake runs.
+        /// </summary>
+        private void Awake()
+        {
+            _closeButton.onClick.AddListener(Close);
+            _privacyPolicyButton.onClick.AddListener(OnPrivacyPolicyClicked);
+            _restorePurchasesButton.onClick.AddListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
+            
+            Buildings.Game.OnModeUpdated += OnModeUpdated;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The panel stays open in Gameplay, FullPause and Start and hides itself on any other mode
+        /// change.
+        /// </summary>
+        private void OnModeUpdated(Buildings.GameMode mode)
+        {
+            switch(mode)
+            {
+                case Buildings.GameMode.Gameplay:
+                case Buildings.GameMode.FullPause:
+                case Buildings.GameMode.Start:
+                    return;
+            }
+            
+            Hide();
+        }
+
+        private void Close()
+        {
+            Hide();
+        }
+
+        private void OnPrivacyPolicyClicked()
+        {
+            Application.OpenURL(GeneralConstants.LinkPrivacyPolicy);
+        }
+
+        /// <summary>
+        /// Each listener added in Awake is removed here with the same delegate so that none stay
+        /// attached after destroy.
+        /// </summary>
+        private void OnDestroy()
+        {
+            _closeButton.onClick.RemoveListener(Close);
+            _privacyPolicyButton.onClick.RemoveListener(OnPrivacyPolicyClicked);
+            _restorePurchasesButton.onClick.RemoveListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
+            
+            Buildings.Game.OnModeUpdated -= OnModeUpdated;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using Game.Scripts.Registry;
+using GeneralPackage.Scripts.Event;
+using SaveManagerPackage.Scripts.Request;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game.Scripts.UI.Shop
+{
+    public class ShopButtonUI : MonoBehaviour
+    {
+        [SerializeField] private Button _button;
+        [SerializeField] private GameObject _notification;
+        
+        #region MonoBehaviour
+
+        /// <summary>
+        /// The button shows only after wave 1. The one-second update subscribes only if the button
+        /// is already visible here, so a button hidden at Awake never appears later in this
+        /// instance.
+        /// </summary>
+        private void Awake()
+        {
+            _button.onClick.AddListener(OnButtonClicked);
+            Show(CanShowButton());
+            
+            if (CanShowButton())
+            {
+                EventBus.Subscribe(OnUpdateEveryOneSecond);
+            }
+        }
+
+        private bool CanShowButton()
+        {
+            return GameState.WaveState.WaveNumber > 1;
+        }
+
+        /// <summary>
+        /// Toggles the object only when its state actually changes, so repeated calls cost nothing.
+        /// </summary>
+        private void Show(bool isActive)
+        {
+            if (gameObject.activeSelf != isActive)
+                gameObject.SetActive(isActive);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Clicking clears the notification badge before the shop opens.
+        /// </summary>
+        private void OnButtonClicked()
+        {
+            UpdateNotification(false);
+            Registry.Registry.PopupUI.Shop.Show();
+        }
+
+        private void UpdateNotification(bool isShow)
+        {
+            if(_notification != null)
+                _notification.SetActive(isShow);
+        }
+
+        private void OnUpdateEveryOneSecond()
+        {
+            Show(CanShowButton());
+        }
+
+        private void OnDestroy()
+        {
+            _button.onClick.RemoveListener(OnButtonClicked);
+            EventBus.Unsubscribe(OnUpdateEveryOneSecond);
+        }
+    }
+}

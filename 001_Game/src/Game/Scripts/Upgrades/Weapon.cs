@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using GeneralPackage.Buildings.Main.Scripts;
+using Game.Scripts.Clone.AI;
+using GeneralPackage.Scripts.Controllers;
+using TestPlayerMovementPackage.Scripts.Player;
+using UnityEngine;
+
+namespace Game.Scripts.Upgrades
+{
+    /// <summary>
+    /// Stats and attack behaviour of one weapon; subclasses can change damage, setup, cleanup and
+    /// target search through the virtual members.
+    /// </summary>
+    public class Weapon : MonoBehaviour
+    {
+        [SerializeField] private int _level;
+        [SerializeField] private float _damage;
+        [SerializeField] private WeaponType _weaponType;
+        [SerializeField] private Transform _hitPoint;
+        [SerializeField] private double _killReward;
+        [SerializeField] private AttackType _attackType;
+        [SerializeField] private bool _withBullet;
+        [SerializeField] private GameObject _bulletPrefab;
+        [SerializeField] private Transform _shotPoint;
+        [SerializeField] private float _timeFlightBullet;
+        [SerializeField] private bool _useAnotherAttackAnimationTrigger;
+        [SerializeField] private string _newAttackAnimationTrigger;
+        [SerializeField] private List<CustomEffectData> _startAttackEffectDatas;
+        [SerializeField] private float _attackRadius;
+        [SerializeField] private float _attackAngle;
+        [SerializeField] private CustomEffect _hitEffect;
+        
+        public int Level => _level;
+        public virtual float Damage => _damage;
+        public WeaponType WeaponType => _weaponType;
+        public Transform HitPoint => _hitPoint;
+        public double KillReward => _killReward;
+        public AttackType AttackType => _attackType;
+        public bool WithBullet => _withBullet;
+        public GameObject BulletPrefab => _bulletPrefab;
+        public Transform ShotPoint => _shotPoint;
+        public float TimeFlightBullet => _timeFlightBullet;
+        public bool UseAnotherAttackAnimationTrigger => _useAnotherAttackAnimationTrigger;
+        public string NewAttackAnimationTrigger => _newAttackAnimationTrigger;
+        public float AttackRadius => _attackRadius;
+        public float AttackAngle => _attackAngle;
+        public CustomEffect HitEffect => _hitEffect;
+
+        /// <summary>
+        /// Checks the aim angle as well, so a target only counts when it is inside the cone the
+        /// player faces.
+        /// </summary>
+        public bool CanShowForPlayer(PlayerAttackData data, out List<ITargetData> targets) =>
+            TryFindPlayerTarget(data, out targets, true);
+
+        private void Awake() => Init();
+
+        protected virtual void Init()
+        {
+        }
+
+        /// <summary>
+        /// Player weapons search for clones by default; a subclass can route this to the mining
+        /// search instead.
+        /// </summary>
+        public virtual bool TryFindPlayerTarget(PlayerAttackData data, out List<ITargetData> targets, bool checkAngle) =>
+            TryFindPlayerAttackTarget(data, out targets, checkAngle);
+
+        /// <summary>
+        /// Returns at most one target: the first live clone in storage order that is in range and,
+        /// when asked, inside the cone. targets stays null on false.
+        /// </summary>
+        protected virtual bool TryFindPlayerAttackTarget(PlayerAttackData data, out List<ITargetData> targets,
+            bool checkAngle)
+        {
+            targets = null;
+            float radiusSqr = AttackRadius * AttackRadius;
+            // Half the cone, as the target may lie either side of the aim direction; an angle of
+            // 90 gives 45 degrees, about 0.785 radians.
+            float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
+            Vector3 position = data.Transform.position;
+
+            foreach (Clone.Clone clone in CloneStorage.Instance.GetClones())
+            {
+                if (clone.IsDied)
+                    continue;
+
+                // Subtracting the squared clone radius lets large clones count from their edge.
+                // With radius 3, clone radius 1 and a 3.5 distance, 12.25 - 1 = 11.25 is not above
+                // 9, so it is hit.
+                if ((position - clone.transform.position).sqrMagnitude - clone.Radius * clone.Radius > radiusSqr)
+                    continue;
+
+                // Both sides of the angle test are in radians, so the two conversions cancel and
+                // the test matches comparing degrees.
+                if (checkAngle && Vector3.Angle(data.TargetDirection, clone.transform.position - position) * Mathf.Deg2Rad >
+                    minAngleRadian)
+                    continue;
+
+                targets = new List<ITargetData> { clone.Controller as ITargetData };
+
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Same rules as the clone search, but over mining targets, skipping any whose resource has
+        /// run out.
+        /// </summary>
+        protected virtual bool TryFindPlayerMiningTarget(PlayerAttackData data, out List<ITargetData> targets,
+            bool checkAngle)
+        {
+            targets = null;
+            float radiusSqr = AttackRadius * AttackRadius;
+            float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
+            Vector3 position = data.Transform.position;
+
+            foreach (MiningTarget currentTarget in MiningTargetsStorage.Instance.MiningTargets)
+            {
+                if (currentTarget.CurrentResource <= 0)
+                    continue;
+
+                if ((position - currentTarget.transform.position).sqrMagnitude - currentTarget.Radius * currentTarget.Radius > radiusSqr)
+                    continue;
+
+                if (checkAngle && Vector3.Angle(data.TargetDirection, currentTarget.transform.position - position) * Mathf.Deg2Rad >
+                    minAngleRadian)
+                    continue;
+
+                targets = new List<ITargetData> { currentTarget };
+
+                return true;
+            }
+
+            return false;
+        }
+        
+        /// <summary>
+        /// Starts the on-attack effects listed for this weapon; with no list set it does nothing,
+        /// and kinds not listed in the switch are ignored.
+        /// </summary>
+        public void StartAttackEffect()
+        {
+            if (_startAttackEffectDatas == null)
+                return;
+
+            foreach (var effectData in _startAttackEffectDatas)
+            {
+                switch (effectData.CustomEffect)
+                {
+                    case CustomEffect.AOEDamageVFX:
+                        // The area effect uses the weapon's attack radius, so the visual matches
+                        // the reach of the hit.
+                        AOEEffect.Instance.StartEffectAfter(effectData.Delay, AttackRadius, HitEffect);
+                        break;
+                }
+            }
+        }
+
+        private void OnDestroy() => Clear();
+
+        protected virtual void Clear()
+        {
+        }
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using AppsFlyerSDK;
+using BuildingPlaceMechanics.Scripts;
+using Game.Scripts.Locations;
+using Game.Scripts.ToolsCommon;
+using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
+using GeneralPackage.Scripts.BuildPassBench;
+using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Inventory.Actions;
+using GeneralPackage.Scripts.Quest;
+using GeneralPackage.Scripts.Quest.QuestsAssets;
+using GeneralPackage.Scripts.Root;
+using MapManagerPackage.Scripts.Buildings;
+using MapManagerPackage.Scripts.Zones;
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    /// <summary>
+    /// Generic building that creates its typed state and wires its callbacks into it. T needs a
+    /// public parameterless constructor.
+    /// </summary>
+    public class Building<T> : AbstractBuilding, IGetProgress where T : BuildingState, new()
+    {
+        [SerializeField]
+        private BuildingStagesView _stagesView;
+        [SerializeField]
+        private BuildingPlace _buildingPlace;
+        
+        private T _state;
+        
+        public T State => _state;
+
+        protected override void Prepare()
+        {
+            base.Prepare();
+            // The callbacks are handed to the state, so the state decides when OnInit and
+            // OnBuildingComplete run.
+            _state = new T
+            {
+                Asset = Asset,
+                StagesView = _stagesView,
+                BuildingPlace = _buildingPlace,
+                Building = this,
+                OnInit = OnInit,
+                OnBuildingComplete = OnBuildingComplete,
+            };
+
+            // The lambda is never unsubscribed, so the handler lives as long as the event.
+            StatesActions.OnInventoryChanged += (x, y) => TryInitPrice();
+        }
+
+        /// <summary>
+        /// On a placed building, re-inits the state when the full cost can no longer be withdrawn.
+        /// </summary>
+        private void TryInitPrice()
+        {
+            if (State.IsPlaced == false)
+            {
+                return;
+            }
+
+            if (Asset.Cost.CanWithdraw(Asset.Cost.Count) == false)
+            {
+                _state.Init();
+            }
+        }
+
+        protected override void OnInit()
+        {
+            TryInitPrice();
+
+            if (State.IsPlaced)
+            {
+                OnBuildingComplete();
+            }
+        }
+
+        protected override void OnBuildingComplete()
+        {
+            TryAddPassiveIncome();
+        }
+
+        /// <summary>
+        /// Zero income means no regular income source is registered.
+        /// </summary>
+        private void TryAddPassiveIncome()
+        {
+            if (Asset.IncomePerSecondInstance.Count == 0)
+            {
+                return;
+            }
+            // The key combines the asset id with a fixed suffix, so each building type registers
+            // one income source.
+            StatesActions.OnTryAddRegularIncome(Asset.IncomePerSecondInstance, new KeyGenerator.Key(Asset.GetId, "building_passive_income"));
+        }
+        
+        public float GetProgress()
+        {
+            return State.Progress;
+        }
+        
+
+        public bool IsHideAll
+        {
+            get
+            {
+                return State.IsHideAll;
+            }
+        }
+
+        protected virtual void OnHideAll()
+        {
+            _buildingPlace.Clear();
+        }
+
+        protected override void Clear()
+        {
+            _buildingPlace.Clear();
+        }
+    }
+}

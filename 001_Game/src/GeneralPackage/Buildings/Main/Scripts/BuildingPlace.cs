@@ -1,0 +1,244 @@
+using System;
+using System.Collections;
+using BuildingPlaceMechanics.Scripts;
+using DataManagerPackage.Scripts;
+using Game.Scripts;
+using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
+using GeneralPackage.Scripts;
+using GeneralPackage.Scripts.Coroutine_;
+using GeneralPackage.Scripts.Data;
+using GeneralPackage.Scripts.Data.DataManagerDynamic;
+using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Inventory.Actions;
+using GeneralPackage.Scripts.Quest;
+using GeneralPackage.Scripts.Shops.ShopViews;
+using GeneralPackage.Scripts.UI;
+using GeneralPackage.Scripts.VirtualInput.Touch;
+using MapManagerPackage.Scripts;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    /// <summary>
+    /// Construction site that withdraws resources in small portions while the player stands at it.
+    /// </summary>
+    public class BuildingPlace : ActivateView, IGetProgress
+    {
+        [SerializeField]
+        private float _delayTryBuildingAfterShow = 1;
+
+        [SerializeField]
+        private BuildingPlaceView _buildingPlaceView;
+        
+        [SerializeField]
+        private PlayerChecker _playerChecker;
+
+        [SerializeField]
+        private Transform _adsButtonDummy;
+
+        private BuildingPlaceState _state;
+        private BuildingAsset _asset;
+        
+        private float _timeToTryBuilding;
+        private float _currentSpendResourcesTime;
+
+        private ItemInstance _delayedLeftCount;
+        
+        private ConditionSubscriber _showConditionSubscriber;
+
+        private ItemInstance _previousLeftToBuildItem;
+
+        public Action OnProgressChanged;
+
+        public BuildingAsset Asset => _asset;
+
+        public Transform AdsButtonDummy => _adsButtonDummy;
+
+        /// <summary>
+        /// Fraction still unpaid, for example 250 left of a cost of 1000 gives 0.25. A cost of zero
+        /// divides by zero.
+        /// </summary>
+        public float LeftToBuildNormalValue => (float)LeftToBuildItem.Count / Asset.Cost.Count;
+
+        public ItemInstance LeftToBuildItem { get; private set; }
+
+        public void Init(BuildingPlaceState state, BuildingAsset asset)
+        {
+            _state = state;
+            _asset = asset;
+            LeftToBuildItem = state.LeftToBuildItem;
+
+            var cost = Asset.Cost;
+            var count = LeftToBuildItem.Count;
+            _buildingPlaceView.Init(this, asset.Sprite, cost.Asset, count);
+            
+            
+            _showConditionSubscriber = new ConditionSubscriber(asset.ShowPlaceConditions).AddAction(TryShow);
+
+            _playerChecker.Init(null, OnPlayerEnter, OnPlayerExit);
+            // Called once directly, so the site starts with the full build delay whether or not
+            // the player has entered yet.
+            OnPlayerEnter();
+        }
+
+        private void OnPlayerEnter()
+        {
+            // Waits this long after the player enters before resources start flowing.
+            _timeToTryBuilding = _delayTryBuildingAfterShow;
+            
+            TryShowAdsButton();
+        }
+        
+        private void OnPlayerExit()
+        {
+            // Zero skips the delay, so spending is only gated by the withdraw check in
+            // TryPlaceBuilding.
+            _timeToTryBuilding = 0;
+            
+            TryShowAdsButton();
+        }
+
+        private void Update()
+        {
+            float deltaTime = Time.deltaTime;
+            
+            
+            if (_timeToTryBuilding > 0)
+            {
+                _timeToTryBuilding -= deltaTime;
+                _timeToTryBuilding = Mathf.Max(0, _timeToTryBuilding);
+
+                // Progress is held at zero during the delay.
+                _state.BuildingProgress = 0;
+                OnProgressChanged?.Invoke();
+            }
+            else
+            {
+                TryPlaceBuilding(deltaTime);
+            }
+            
+            TryShow();
+        }
+
+        private void TryShow()
+        {
+            _showConditionSubscriber.Update(deltaTime: Time.deltaTime);
+        }
+
+        protected override void OnShow()
+        {
+            _state.IsShowed = StateValue;
+        }
+
+        /// <summary>
+        /// Accumulates time and spends the rate times elapsed seconds, capped at what is left. For
+        /// example, a rate of 100 over 0.02 s buys 2.
+        /// </summary>
+        private void TryPlaceBuilding(float deltaTime)
+        {
+            _currentSpendResourcesTime += deltaTime;
+            if (_currentSpendResourcesTime < 0.01f || LeftToBuildItem.Count <= 0)
+            {
+                TryShowAdsButton();
+                return;
+            }
+            
+            double needToBuy = Math.Min(DataManager.Instance.GetAsset<ConfigGame>().SpendResources * _currentSpendResourcesTime, LeftToBuildItem.Count);
+            // Reset only after a purchase is attempted, so skipped frames keep adding to the next
+            // amount.
+            _currentSpendResourcesTime = 0;
+            
+            ItemInstance currentWithdrawInstance = InventoryService.GetItemInstance(Asset.Cost.Asset.ID, needToBuy);
+            // Checking first means a short balance spends nothing this frame. The accumulated time
+            // is already cleared by then.
+            if (currentWithdrawInstance.CanWithdraw(currentWithdrawInstance.Count) == false)
+            {
+                TryShowAdsButton();
+                return;
+            }
+            
+            CoroutineManager.Instance.Run(BuyBuildingCoroutine(currentWithdrawInstance, 0.1f));
+            TryShowAdsButton();
+        }
+
+        /// <summary>
+        /// Withdraws a portion, then animates the price text toward the new remainder over about
+        /// one frame, at most 0.05 s.
+        /// </summary>
+        private IEnumerator BuyBuildingCoroutine(ItemInstance currentWithdrawInstance, float time)
+        {
+            if (InventoryService.TryWithdraw(currentWithdrawInstance, () => {}) == false)
+            {
+                Debug.Log("Try withdraw resources for building but can't");
+                yield break;
+            }
+            
+            _previousLeftToBuildItem = LeftToBuildItem;
+            _delayedLeftCount = LeftToBuildItem - currentWithdrawInstance;
+            // A remainder below 1% counts as full progress.
+            _state.BuildingProgress = this.LeftToBuildNormalValue < .01f ? 1f : this.LeftToBuildNormalValue;
+            OnProgressChanged?.Invoke();
+
+            float cur = 0;
+            double value = LeftToBuildItem.Count;
+            // With targetFrameRate at -1 (the default), the bound is negative and the loop never
+            // runs.
+            while (cur < (float)1 / Application.targetFrameRate)
+            {
+                if (cur > (float)0.05)
+                {
+                    break;
+                }
+
+                double delta = (LeftToBuildItem.Count - _delayedLeftCount.Count);
+                _buildingPlaceView.UpdateView(LeftToBuildItem.Count - delta * (cur / time));
+                cur += Time.deltaTime;
+                yield return null;
+            }
+            
+            // The remainder is committed after the animation, so the state and the view agree at
+            // the end.
+            LeftToBuildItem = _delayedLeftCount;
+            _state.LeftToBuildItem = LeftToBuildItem;
+
+            _buildingPlaceView.UpdateView(LeftToBuildItem.Count);
+
+            // Reaching exactly zero marks the building placed, and this in turn drives
+            // OnBuildingComplete through the state.
+            if (LeftToBuildItem.Count == 0)
+            {
+                _state.IsPlaced = true;
+            }
+        }
+
+        private void TryShowAdsButton()
+        {
+            _adsButtonDummy.gameObject.SetActive(CanShowAdsButton());
+        }
+
+        public float GetProgress()
+        {
+            return _state.BuildingProgress;
+        }
+        
+
+        /// <summary>
+        /// Requires the site to be shown, the player present and a non-zero cost.
+        /// </summary>
+        public bool CanShowAdsButton()
+        {
+            return _state.IsShowed && _playerChecker.IsPlayerEnter && Asset.Cost.Count != 0;
+        }
+
+        private void OnDestroy()
+        {
+            Clear();
+        }
+
+        public void Clear()
+        {
+            _showConditionSubscriber?.Clear();
+        }
+    }
+}

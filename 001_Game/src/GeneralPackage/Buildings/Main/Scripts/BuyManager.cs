@@ -1,0 +1,60 @@
+using System;
+using Game.Scripts.Buffs;
+using GeneralPackage.Scripts.Inventory;
+using SaveManagerPackage.Scripts.SaveStates;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    public static class BuyManager
+    {
+        public static Action<BuildingAsset> OnBuyBuilding;
+        public static Action<BuffAsset> OnBuyPlayerBuff;
+        
+        public static bool TryForceBuy(BuildingAsset asset)
+        {
+            if (asset == null)
+                return false;
+            
+            global::BuildingPlaceMechanics.Scripts.BuildingPlaceState state = 
+                StateLoadManager.TryGetState(asset.LoadAsset) as global::BuildingPlaceMechanics.Scripts.BuildingPlaceState;
+            if (TryBuy(asset, state))
+            {
+                // The event fires only when the state lookup returned a BuildingPlaceState.
+                OnBuyBuilding?.Invoke(asset);
+                return true;
+            } 
+            
+            return false;
+        }
+        
+        public static bool TryBuy(BuildingAsset asset, global::BuildingPlaceMechanics.Scripts.BuildingPlaceState state)
+        {
+            // This only checks that both arguments are non-null; no cost is spent.
+            return asset != null && state != null;
+        }
+
+        public static bool CanBuy(PlayerBuffAsset asset)
+        {
+            // A buff counts as buyable only while no saved state with its id exists yet.
+            return asset != null && !StateLoadManager.PlayerState.PlayerBuffStates.TryGetState(asset.Id, out _);
+        }
+        
+        public static void ForceBuy(PlayerBuffAsset asset)
+        {
+            // This skips any cost check and fires the buy event regardless of whether the load
+            // succeeded.
+            StateLoadManager.TryLoad(asset);
+            OnBuyPlayerBuff?.Invoke(asset);
+        }
+
+        public static bool TryBuy(PlayerBuffAsset asset, ChangeCostLogic changeCostLogic)
+        {
+            // Items are spent before the state is loaded, so a failing load still leaves the cost
+            // deducted.
+            if (!changeCostLogic.CurrentCost.Cost.TrySpendItems())
+                return false;
+            
+            return StateLoadManager.TryLoad(asset);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using Game.Scripts.Clone;
+using MapManagerPackage.Scripts.Conditions;
+using SaveManagerPackage.Scripts.SaveStates;
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    public class CapsuleBuilding : Building<CapsuleBuildingState>
+    {
+        [SerializeField] 
+        private Transform _armorParent;
+        
+        [SerializeField] 
+        private CustomEffectData _unlockEffectData;
+        
+        [SerializeField]
+        private CapsuleBuildingView _view;
+        
+        [SerializeField]
+        private CloneTargetType _cloneTargetType;
+        
+        public CapsuleBuildingView View => _view;
+
+        private CapsuleBuildingAsset CapsuleBuildingAsset => BuildingAsset as CapsuleBuildingAsset;
+        
+        private CapsuleBuildingAsset _capsuleBuildingAsset;
+        
+        private ConditionSubscriber _conditionSubscriber;
+
+        private ArmorAndWeaponLogic _armorAndWeaponLogic;
+
+        protected override void OnInit()
+        {
+            // The view must receive the state before OnUpgrade runs, because OnUpgrade refreshes
+            // the view.
+            _view.Init(BuildingState);
+            
+            bool isUnlocked = BuildingState.IsUnlocked;
+            // An already unlocked capsule replays the unlock effect on every init, since OnUpgrade
+            // always plays it.
+            if (isUnlocked)
+                OnUpgrade();
+            else
+            {
+                Action updateCallback = UpdateCloneView;
+                ConditionData conditionData = CapsuleBuildingAsset.UpgradeBuildingConditionData;
+                // While locked, the clone view is refreshed each time the upgrade condition
+                // reports.
+                _conditionSubscriber = new ConditionSubscriber(updateCallback, conditionData);
+            }
+
+            CloneAsset cloneAsset = CapsuleBuildingAsset.CloneAsset;
+            // The clone is set up after the unlock branch, so the UpdateCloneView inside OnUpgrade
+            // finds no logic yet and is skipped by the null check.
+            _armorAndWeaponLogic = CloneManager.InitClone(cloneAsset, _cloneTargetType, _armorParent, isUnlocked);
+        }
+        
+        protected override void CompleteBuilding()
+        {
+            // The condition subscription is dropped first so it cannot fire after the capsule is
+            // unlocked.
+            _conditionSubscriber?.Clear();
+            
+            Unlock();
+            
+            UnlockManager.ShowStar(CapsuleBuildingAsset.LoadAsset);
+        }
+
+        private void Unlock()
+        {
+            BuildingState.IsUnlocked = true;
+            
+            OnUpgrade();
+        }
+        
+        private void OnUpgrade()
+        {
+            // Also set here because OnInit reaches this without going through Unlock.
+            BuildingState.IsUnlocked = true;
+            
+            EffectsManager.Effect(_unlockEffectData);
+            
+            UpdateCloneView();
+
+            _view.UpdateView();
+        }
+        
+        private void UpdateCloneView()
+        {
+            ArmorAndWeaponData data = CapsuleBuildingAsset.CloneAsset.DefaultArmorAndWeaponData;
+            _armorAndWeaponLogic?.UpdateData(data);
+        }
+        
+        protected override void Clear()
+        {
+            _conditionSubscriber?.Clear();
+        }
+    }
+}

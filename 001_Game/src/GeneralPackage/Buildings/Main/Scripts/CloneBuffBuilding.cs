@@ -1,0 +1,105 @@
+using Game.Scripts.Buffs;
+using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.ToolTips;
+using GeneralPackage.Scripts.Inventory;
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    public class CloneBuffBuilding : Building<CloneBuffBuildingState>, IGetUnlocked
+    {
+        [SerializeField]
+        private float _delayStartBuyBuffAfterBuilding;
+        
+        [SerializeField]
+        private CloneBuffBuildingView _view;
+        
+        [SerializeField]
+        private PlayerChecker _playerChecker;
+        
+        [SerializeField, Header("Ads")]
+        private PlayerChecker _adsPlayerChecker;
+
+        [SerializeField]
+        private Transform _dummyAdsButton;
+        
+        private CloneBuffBuildingAsset _cloneBuffBuildingAsset;
+        
+        private BuyBuffLogic _buyBuffLogic;
+        
+        private ChangeCostLogic _changeCostLogic;
+
+        private CloneBuffBuildingAsset CloneBuffBuildingAsset => BuildingAsset as CloneBuffBuildingAsset;
+        
+        private float _timeToStartBuyBuff;
+        
+        /// <summary>
+        /// Unlocked means a player is currently inside the checker, so this can change every frame.
+        /// </summary>
+        public bool GetIsUnlocked => _playerChecker.HasPlayer;
+
+        protected override void OnInit()
+        {
+            // The delay is copied into a field but is not read again in the code shown.
+            _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
+            
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(CloneBuffBuildingAsset.UpgradeBuildingCostConditionData, CloneBuffBuildingAsset.StartCost, CloneBuffBuildingAsset.Cost, _view);
+            
+            _buyBuffLogic = new BuyBuffLogic();
+            // Null is passed for base info and its icon, so the info logic is skipped; the
+            // placement uses the load asset id.
+            _buyBuffLogic.Init(new WaitTimeLogic(), CloneBuffBuildingAsset.BuffAsset, CloneBuffBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff, _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, null, null, CloneBuffBuildingAsset.LoadAsset.Id);
+            
+            _playerChecker.OnPlayerEnter += OnPlayerEnter;
+            
+            _view.Init(_playerChecker);
+        }
+
+        private void UpdateLock()
+        {
+            UpdateLocked(!GetIsUnlocked);
+            
+            // ShowStar can run twice on completion: once here and once in OnBuildingComplete.
+            if (GetIsUnlocked)
+                UnlockManager.ShowStar(CloneBuffBuildingAsset.LoadAsset);
+        }
+
+        protected override void OnBuildingComplete()
+        {
+            UpdateLock();
+            
+            UnlockManager.ShowStar(CloneBuffBuildingAsset.LoadAsset);
+        }
+        
+        private void Update()
+        {
+            // Drives the buy countdown and ad button every frame.
+            _buyBuffLogic.DoUpdate(Time.deltaTime);
+        }
+
+        public void UpdateLocked(bool locked)
+        {
+            BuildingState.Locked = locked;
+        }
+
+        private bool CanStartBuyBuff()
+        {
+            // Always true, so buying is gated only by the countdown and the cost.
+            return true;
+        }
+
+        private void OnPlayerEnter()
+        {
+            // Unsubscribes after the first entry, making this a one-shot handler.
+            _playerChecker.OnPlayerEnter -= OnPlayerEnter;
+        }
+
+        protected override void Clear()
+        {
+            // Unsubscribed again in case the player never entered.
+            _playerChecker.OnPlayerEnter -= OnPlayerEnter;
+        }
+    }
+}

@@ -1,0 +1,432 @@
+using System;
+using System.Collections.Generic;
+using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone;
+using Game.Scripts.Clone.AI;
+using Game.Scripts.Quests;
+using Game.Scripts.Upgrades;
+using TestPlayerMovementPackage.Scripts.Player;
+
+using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.UI.ResourceCounter;
+using SaveManagerPackage.Scripts.SaveStates;
+
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    /// <summary>
+    /// Static entry point for spawning units, bosses, drones, health bars, buffs, quests and spawn
+    /// data, so callers need no scene references of their own.
+    /// </summary>
+    public static class CloneFactory
+    {
+        /// <summary>
+        /// isLeader defaults to false, so callers that spawn ordinary units can leave it out.
+        /// </summary>
+        public static Clone CreateClone(SpawnCloneData data, CloneBuffAsset cloneBuffAsset, bool isLeader = false)
+        {
+            return null;
+        }
+        
+        public static Boss CreateBoss(BossQuestData data,float currentHp)
+        {
+            return null;
+        }
+
+        public static Drone CreateDrone(SpawnDroneData data, float currentHp)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The canvas comes back through the out parameter, so the caller can own it and destroy it
+        /// along with the bar.
+        /// </summary>
+        public static HealthBar CreateHealthBar(Transform followPoint,out GameObject canvas)
+        {
+            canvas = null;
+            return null;
+        }
+
+        /// <summary>
+        /// hideWithoutDamage is passed through so that a bar on an undamaged target can stay
+        /// hidden.
+        /// </summary>
+        public static EnemyHealthBar CreateEnemyHealthBar(Transform followPoint, bool hideWithoutDamage,out GameObject canvas)
+        {
+            canvas = null;
+            return null;
+        }
+        
+        public static EnemyHealthBar CreateDroneHealthBar(Transform followPoint, bool hideWithoutDamage,out GameObject canvas)
+        {
+            canvas = null;
+            return null;
+        }
+
+        public static BossHealthBar CreateBossHealthBar(Transform spawnPoint,out GameObject canvas)
+        {
+            canvas = null;
+            return null;
+        }
+        
+        public static ResourceCounter CreateResourceCounter(Transform followPoint)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The generic constraint accepts any BuffAsset subtype and keeps the caller's static type;
+        /// the BuffState supplies the saved progress.
+        /// </summary>
+        public static Buff CreateBuff<T>(T buffAsset,BuffState buffState) where T : BuffAsset
+        {
+            return null;
+        }
+
+        public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;
+
+        public static PlayerSpawnCloneData CreatePlayerSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, float defaultSpawnTime, float firstSpawnTime)
+        {
+            return null;
+        }
+        
+        /// <summary>
+        /// teleportDestinationType defaults to Base for callers that do not set a destination.
+        /// </summary>
+        public static ConstantSpawnCloneData CreateConstantSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Armor armor, List<Weapon> weapons, float defaultSpawnTime, float firstSpawnTime, double killReward, int level, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Armor and weapons come in as delegates instead of values, so they can be produced when
+        /// asked for rather than fixed at creation.
+        /// </summary>
+        public static DynamicSpawnCloneData CreateDynamicSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Func<Armor> getArmorFunc, Func<List<Weapon>> getWeaponsFunc, float defaultSpawnTime, float firstSpawnTime, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
+        {
+            return null;
+        }
+        
+        public static EnemySpawnCloneData CreateEnemySpawnCloneData(EnemySpawnHolder enemySpawnHolder, CloneSide side)
+        {
+            return null;
+        }
+
+        public static AbstractAttackLogic CreatePlayerAttackLogic(Weapon weapon, IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
+        {
+            return null;
+        }
+
+        public static GameObject CreateRobotConeGameObject(UnitData unitData, GameObject prefab)
+        {
+            return null;
+        }
+    }
+    
+    /// <summary>
+    /// Spawn data whose armor, weapons, timings, reward and level are stored as plain fields on the
+    /// object.
+    /// </summary>
+    public class ConstantSpawnCloneData : SpawnCloneData
+    {
+        public Armor Armor;
+        public List<Weapon> Weapons;
+        /// <summary>
+        /// DefaultSpawnTime is the regular interval; FirstSpawnTime is kept separately so the first
+        /// spawn can use its own delay.
+        /// </summary>
+        public float DefaultSpawnTime;
+        public float FirstSpawnTime;
+        public double KillReward;
+        public int Level;
+
+        public override Armor GetArmor()
+        {
+            return default;
+        }
+
+        public override List<Weapon> GetWeapons()
+        {
+            return default;
+        }
+
+        public override float GetMaxHp()
+        {
+            return default;
+        }
+
+        public override float GetDefaultSpawnTime()
+        {
+            return default;
+        }
+
+        public override float GetFirstSpawnTime()
+        {
+            return default;
+        }
+
+        public override double GetKillReward()
+        {
+            return default;
+        }
+
+        public override int GetLevel()
+        {
+            return default;
+        }
+    }
+
+    /// <summary>
+    /// Serializable so an effect, its spawn point and its parent can be set up in the inspector.
+    /// </summary>
+    [Serializable]
+    public class CustomEffectData
+    {
+        public CustomEffect Effect;
+        public Transform SpawnPoint;
+        public Transform Parent;
+
+        /// <summary>
+        /// withError selects whether a failed check should be reported as an error.
+        /// </summary>
+        public bool Validate(bool withError)
+        {
+            return default;
+        }
+    }
+    
+    /// <summary>
+    /// Central static entry for damage, health bar updates, rewards and kill and death bookkeeping.
+    /// </summary>
+    public static class DamageManager
+    {
+        /// <summary>
+        /// These are public fields, not events, so assigning with '=' replaces every existing
+        /// subscriber; add listeners with '+='. Both actions take the pair of sides in the order
+        /// (from, to).
+        /// </summary>
+        public static Action<CloneSide, CloneSide> OnKill;
+        public static Action<CloneSide, CloneSide> OnDie;
+        
+        /// <summary>
+        /// Static state lives for the whole app domain, not just the current scene.
+        /// </summary>
+        private static DefaultDamageRule _damageRule;
+        
+        /// <summary>
+        /// Overload without an explicit damage amount.
+        /// </summary>
+        public static void Damage(ITargetData from, ITargetData to, CustomEffectData effectData, bool isShowKillText)
+        {
+        }
+        
+        public static void Damage(ITargetData from, ITargetData to, float damage, CustomEffectData effectData, bool isShowKillText)
+        {
+        }
+        
+        public static void TryUpdateEnemyHealthBar(ITargetData to, bool isPlayer, bool isPlayerDrone)
+        {
+        }
+        
+        public static void TryShowHitEffect(CustomEffectData data)
+        {
+        }
+
+        public static void TryGiveReward(CloneSide killSide, Items.Scripts.GiveItemsRewardData killReward)
+        {
+        }
+
+        public static void TrySendPlayerKillAnalytics(bool isPlayer, bool isPlayerDrone)
+        {
+        }
+
+        public static void ForceHideMiningObject(ITargetData to)
+        {
+        }
+
+        /// <summary>
+        /// Argument order matters: fromSide is the attacker and toSide is the target, matching the
+        /// Damage calls.
+        /// </summary>
+        public static void UpdateKillsAndDeaths(CloneSide fromSide, CloneSide toSide)
+        {
+        }
+        
+        public static void NotifyOnKill(CloneSide from, CloneSide to)
+        { 
+        }
+        
+        public static void NotifyOnDie(CloneSide from, CloneSide to)
+        { 
+        }
+    }
+    
+    public class DefaultDamageRule : DamageRule
+    {
+        public override void Damage(DamageInfo damageInfo)
+        {
+        }
+
+        private void Damage(ITargetData from, ITargetData to, float damage, CustomEffectData effectData, bool isShowKillText)
+        {
+        }
+
+        /// <summary>
+        /// wasKill is passed in by the caller rather than recomputed here.
+        /// </summary>
+        private void TryKill(bool wasKill, ITargetData from, ITargetData to, bool isPlayer, bool isPlayerDrone, bool isShowKillText)
+        {
+        }
+        
+        private void TryShowKillText(CloneSide killSide, CloneSide dieSide, CloneTargetType toTargetType, bool isPlayer, GeneralPackage.Items.Scripts.GiveItemsRewardData killReward)
+        {
+        }
+    }
+    
+    /// <summary>
+    /// Drone building that also reports its own unlock state through IGetUnlocked.
+    /// </summary>
+    public class DroneBuilding : Building<DroneBuildingState>, IGetUnlocked
+    {
+        /// <summary>
+        /// The delay after construction finishes before the buff purchase can start.
+        /// </summary>
+        [SerializeField] private float _delayStartBuyBuffAfterBuilding;
+        [SerializeField] private RobotBuildingView _view;
+        [SerializeField] private PlayerChecker _playerChecker;
+        
+        /// <summary>
+        /// A separate checker for the ads zone, so it is tracked apart from the main player
+        /// checker.
+        /// </summary>
+        [SerializeField]
+        [Header("Ads")]
+        private PlayerChecker _adsPlayerChecker;
+        [SerializeField] private Transform _dummyAdsButton;
+        
+        private DroneBuildingAsset _droneBuildingAsset;
+
+        private DroneBuildingAsset DroneBuildingAsset => null;
+        private BuyBuffLogic _buyBuffLogic;
+        private ChangeCostLogic _changeCostLogic;
+        private GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic _startBaseInfoLogic;
+        
+        private float _timeToStartBuyBuff;
+
+        public bool GetIsUnlocked => default;
+        
+        protected override void OnInit()
+        {
+        }
+
+        protected override void OnBuildingComplete()
+        {
+        }
+        
+        private void Update()
+        {
+        }
+
+        private bool CanStartBuyBuff()
+        {
+            return default;
+        }
+
+        private void OnPlayerEnter()
+        {
+        }
+
+        protected override void Clear()
+        {
+        }
+    }
+    
+    /// <summary>
+    /// Can be created from the Game/Buildings menu in the editor.
+    /// </summary>
+    [CreateAssetMenu(fileName = "DroneBuildingAsset", menuName = "Game/Buildings/DroneBuildingAsset")]
+    public class DroneBuildingAsset : BuildingAsset
+    {
+        public DroneBuffAsset BuffAsset;
+        /// <summary>
+        /// StartBuffTime is stored on the asset so it can be tuned without code changes.
+        /// </summary>
+        public float StartBuffTime;
+    }
+    
+    [Serializable]
+    public class DroneBuildingState : BuildingState
+    {
+    }
+    
+    /// <summary>
+    /// Unlike ConstantSpawnCloneData, this has no kill reward or level fields.
+    /// </summary>
+    public class DynamicSpawnCloneData : SpawnCloneData
+    {
+        public Func<Armor> GetArmorFunc;
+        public Func<List<Weapon>> GetWeaponsFunc;
+        public float DefaultSpawnTime;
+        public float FirstSpawnTime;
+
+        public override Armor GetArmor()
+        {
+            return default;
+        }
+
+        public override List<Weapon> GetWeapons()
+        {
+            return default;
+        }
+
+        public override float GetMaxHp()
+        {
+            return default;
+        }
+
+        public override float GetDefaultSpawnTime()
+        {
+            return default;
+        }
+
+        public override float GetFirstSpawnTime()
+        {
+            return default;
+        }
+
+        public override double GetKillReward()
+        {
+            return default;
+        }
+
+        public override int GetLevel()
+        {
+            return default;
+        }
+    }
+    
+    /// <summary>
+    /// A building with only a label, whose text is set from code through SetText.
+    /// </summary>
+    public class EmptyBuilding : Building<EmptyBuildingState>
+    {
+        [SerializeField] private TMPro.TextMeshProUGUI _text;
+        public void SetText(string text)
+        {
+        }
+    }
+    
+    [CreateAssetMenuAttribute(fileName = "EmptyBuildingAsset", menuName = "Game/Buildings/EmptyBuildingAsset")]
+    public class EmptyBuildingAsset : BuildingAsset
+    {
+    }
+    
+    [Serializable]
+    public class EmptyBuildingState : BuildingState
+    {
+    }
+}

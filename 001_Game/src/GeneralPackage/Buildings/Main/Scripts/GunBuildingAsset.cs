@@ -1,0 +1,28 @@
+using GeneralPackage.DBSystem.Scripts;
+using GeneralPackage.Scripts.Inventory;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    [CreateAssetMenu(fileName = "GunBuildingAsset", menuName = "Game/Buildings/GunBuildingAsset")]
+    public class GunBuildingAsset : BuildingAsset
+    {
+        public ItemInstance ShotCost;
+        /// <summary>
+        /// Reload duration; it is also the upper limit passed to the timer.
+        /// </summary>
+        public long ReloadTime;
+        public float StartShotTime;
+        public float AoeEffectDelay;
+        public float ShotAfterEffectDelay;
+        
+        [Space, SerializeReference]
+        public ConditionData UnlockGeneralCostConditionData;
+        
+        /// <summary>
+        /// Cost charged when a shot starts; its count also scales damage.
+        /// </summary>
+        public ItemInstance StartShotCost;
+    }
+}

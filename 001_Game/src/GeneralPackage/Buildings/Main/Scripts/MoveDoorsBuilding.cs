@@ -1,0 +1,48 @@
+namespace GeneralPackage.Buildings.Main.Scripts
+{
+    using System.Collections.Generic;
+    using Game.Scripts.Clone;
+    using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
+    using GeneralPackage.Scripts.Inventory;
+    using GeneralPackage.Scripts.Rewards;
+    using Items.Scripts;
+    using UnityEngine;
+
+    /// <summary>
+    /// Building whose door movers are driven by the player checker entering and leaving its area.
+    /// </summary>
+    public class MoveDoorsBuilding : Building<MoveDoorsBuildingState>
+    {
+        [SerializeField]
+        private PlayerChecker _playerChecker;
+
+        /// <summary>
+        /// Every door in this list moves between its two points together with the others.
+        /// </summary>
+        [SerializeField]
+        private List<TwoPointsMovement> _doors;
+
+        private MoveDoorsBuildingAsset _moveDoorsBuildingAsset;
+
+        /// <summary>
+        /// Private accessor so the cast asset is read through one member.
+        /// </summary>
+        private MoveDoorsBuildingAsset MoveDoorsBuildingAsset => _moveDoorsBuildingAsset;
+
+        protected override void OnInit()
+        {
+        }
+
+        private void OnPlayerEnter()
+        {
+        }
+
+        private void OnPlayerExit()
+        {
+        }
+
+        protected override void Clear()
+        {
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Rewards;
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+namespace GeneralPackage.Items.Scripts
+{
+    [Serializable]
+    public class GiveItemsRewardData : RewardData
+    {
+        [SerializeField]
+        private List<ItemInstance> _giveItems;
+
+        public List<ItemInstance> GiveItems => _giveItems;
+        
+        
+        public void InitItems(List<ItemInstance> items)
+        {
+            _giveItems = items;
+        }
+
+        public override void GiveReward()
+        {
+            // Only an item context is accepted. Any other context, or none, logs an error and
+            // grants nothing.
+            if (!(_contextData is ContextRewardItemData contextData))
+            {
+                GameDebug.LogError("ContextRewardItemData null");
+                return;
+            }
+
+            _giveItems ??= new List<ItemInstance>();
+
+            var magnetItem = contextData.TemporalMagnetItem;
+            var isHaveMagnet = false;
+                
+            foreach (var giveItem in _giveItems)
+            {
+                // Null entries, entries without an asset, and entries with a count of zero or
+                // below are skipped.
+                if (giveItem == null || giveItem.ItemAsset == null || giveItem.Count.Value <= 0)
+                {
+                    continue;
+                }
+                
+                // The magnet is matched by asset reference and only among items that are actually
+                // granted.
+                if (magnetItem != null && magnetItem.ItemAsset == giveItem.ItemAsset)
+                {
+                    isHaveMagnet = true;
+                }
+
+                PlayerInventoryManager.Instance.AddItem(giveItem.ItemAsset.IDName, giveItem.Count.Value);
+            }
+                
+            // Saved once after all items are added rather than once per item.
+            PlayerInventoryManager.Instance.SaveAllToPlayer();
+                
+            if (isHaveMagnet)
+            {
+                TryUpdateCollectorView();
+            }
+            
+            // The effect runs after saving, so it shows only once the inventory has been updated.
+            TryShowCollectEffect();
+        }
+        
+        private void TryUpdateCollectorView()
+        {
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using GeneralPackage.Scripts.Clone;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.InGame.HellMechanics;
+using GeneralPackage.Scripts.InGame.HellMechanics.ToCloneActions;
+using GeneralPackage.Scripts.Rewards;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GeneralPackage.Items.Scripts.PickUpItems
+{
+    public partial class AbstractPickUpItem : MonoBehaviour
+    {
+        [SerializeField] private PickUpItemData _data;
+        [SerializeField] private PickUpItemMovement _pickUpItemMovement;
+        [SerializeField] private List<GameObject> _hideDuringMovementObjects;
+        private PickUpCollector _collector;
+        private bool _isDuringPickUp;
+        private bool _isInit;
+        private bool _isDelayEnded;
+        private RewardData _rewardData;
+        private PickUpItemState _state;
+        private WaitTimeLogic _delayLogic;
+
+        public Action<AbstractPickUpItem> OnDestroy;
+        public PickUpItemMovement Movement => _pickUpItemMovement;
+        public bool AlwaysPickUp => _isDelayEnded;
+
+        private void Awake()
+        {
+            _pickUpItemMovement.Launch(new Vector3(GetRandomSign(), 0, GetRandomSign()));
+        }
+
+        /// <summary>
+        /// Stores the reward on every call, but only the first call loads saved state and builds
+        /// the delay timer; later calls just swap the reward.
+        /// </summary>
+        public void TryInit(RewardData rewardData)
+        {
+            _rewardData = rewardData;
+
+            if (_isInit)
+            {
+                return;
+            }
+
+            _isInit = true;
+            // Delay state is keyed by the item data id, so all items sharing one data share one
+            // saved delay.
+            _state = SavesManager.Saves.Inventory.PickUpItemsState.TryGetOrCreateNew(_data.FullId);
+            _delayLogic = new WaitTimeLogic(_state.Delay, _data.DelayTime.Value, 0);
+            TryStartPickUp();
+        }
+
+        private void Update()
+        {
+            // The timer only advances after init and stops once the delay has ended or a pickup is
+            // running.
+            if (_isInit && _isDelayEnded == false && _isDuringPickUp == false)
+            {
+                _delayLogic.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Sets the flag before retrying pickup, because the pickup gate reads it.
+        /// </summary>
+        private void EndDelay()
+        {
+            _isDelayEnded = true;
+            TryStartPickUp();
+        }
+
+        /// <summary>
+        /// Shows the reward in the collector's counter on entry, then starts the flight if every
+        /// other condition already holds.
+        /// </summary>
+        public void SetCollector(PickUpCollector collector)
+        {
+            _collector = collector;
+            _collector.UpdateView(_rewardData.Items);
+            TryStartPickUp();
+        }
+
+        /// <summary>
+        /// The collector argument is ignored; any exit clears whichever collector is stored.
+        /// </summary>
+        public void ClearCollector(PickUpCollector collector)
+        {
+            _collector = null;
+        }
+
+        /// <summary>
+        /// Listeners run before the object is destroyed, so they still see a live item.
+        /// </summary>
+        public void Destroy()
+        {
+            OnDestroy?.Invoke(this);
+            Destroy(gameObject);
+        }
+
+        /// <summary>
+        /// The reward is granted before the collector's effect and counter run, and the item is
+        /// destroyed last.
+        /// </summary>
+        private void OnMoveToCollectorEnded()
+        {
+            RewardsManager.Instance.GiveReward(_rewardData);
+            _collector.Collect(_rewardData);
+            Destroy();
+        }
+
+        /// <summary>
+        /// Pickup needs init done, the delay ended, a collector present and no flight already
+        /// running; the tutorial flag is checked first.
+        /// </summary>
+        private void TryStartPickUp()
+        {
+            if (SavesManager.Saves.World.IsTutorial == false)
+            {
+                return;
+            }
+
+            // While any condition is missing and no flight is running, physics stays on so the
+            // item keeps resting where it landed.
+            if (_isInit == false || _isDelayEnded == false || _collector == null || _isDuringPickUp)
+            {
+                if (_isDuringPickUp == false)
+                {
+                    _pickUpItemMovement.SetActive(true);
+                }
+
+                return;
+            
+            } 
+
+            // Set before the tween starts so a second trigger or delay end cannot start another
+            // flight.
+            _isDuringPickUp = true;
+            _pickUpItemMovement.MoveToCollector(_collector.PickUpPoint.position, OnMoveToCollectorEnded);
+            _hideDuringMovementObjects.ForEach(o => o.SetActive(false));
+        }
+
+        private void EndPickUp()
+        {
+            _isDuringPickUp = false;
+            _pickUpItemMovement.SetActive(true);
+            _hideDuringMovementObjects.ForEach(o => o.SetActive(true));
+        }
+    }
+}

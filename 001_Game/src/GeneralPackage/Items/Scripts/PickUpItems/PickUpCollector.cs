@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.Linq;
+using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.InGame.HellMechanics;
+using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Rewards;
+using GeneralPackage.Scripts.UI.ResourceCounter;
+using UnityEngine;
+
+namespace GeneralPackage.Items.Scripts.PickUpItems
+{
+    /// <summary>
+    /// Trigger area that hands itself to pick-up items entering it and shows collected rewards on a
+    /// resource counter.
+    /// </summary>
+    public class PickUpCollector : MonoBehaviour
+    {
+        [SerializeField] private Transform _pickUpPoint;
+        [SerializeField] private Transform _resourceCounterPoint;
+        [SerializeField] private CustomEffectData _collectEffectData;
+        
+        private ResourceCounter _resourceCounter;
+
+        public Transform PickUpPoint => _pickUpPoint;
+
+        private void Awake()
+        {
+            _resourceCounter = new ResourceCounter(_resourceCounterPoint);
+        }
+
+        private void OnTriggerEnter(Collider other)
+        {
+            // Colliders without a pick-up item are ignored.
+            if (other.TryGetComponent(out AbstractPickUpItem item) == false)
+            {
+                return;
+            }
+            
+            item.SetCollector(this);
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            if (other.TryGetComponent(out AbstractPickUpItem item) == false)
+            {
+                return;
+            }
+            
+            item.ClearCollector(this);
+        }
+
+        /// <summary>
+        /// The effect plays even when the reward has no items; only the counter update is skipped.
+        /// </summary>
+        public void Collect(RewardData rewardData)
+        {
+            ShowCollectEffect();
+
+            if (TryGetItems(rewardData, out List<ItemInstance> items) == false)
+            {
+                return;
+            }
+            
+            UpdateResourceCounter(items);
+        }
+        
+        public void UpdateView(List<ItemInstance> items)
+        {
+            // Works on clones so the caller's item list and instances are left unchanged.
+            items = items.Select(item => item.Clone().As<ItemInstance>()).ToList();
+            items.ForEach(UpdateStack);
+            UpdateResourceCounter(items);
+        }
+        
+        public void ShowCollectEffect()
+        {
+            EffectsPool.Instance.CreateEffectByPosition(_pickUpPoint.position, _collectEffectData);
+        }
+        
+        /// <summary>
+        /// Returns false with a null list when the reward has no items.
+        /// </summary>
+        private bool TryGetItems(RewardData rewardData, out List<ItemInstance> items)
+        {
+            items = null;
+
+            if (rewardData.Items.IsNullOrEmpty())
+            {
+                return false;
+            }
+            
+            // Clones first so copying the stack onto the info does not change the reward's own
+            // items.
+            items = rewardData.Items.Select(item => item.Clone().As<ItemInstance>()).ToList();
+            items.ForEach(UpdateStack);
+            return true;
+        }
+
+        /// <summary>
+        /// Copies the instance's stack count onto its info before the counter reads it.
+        /// </summary>
+        private void UpdateStack(ItemInstance itemInstance)
+        {
+            itemInstance.Info.Stack = itemInstance.Stack;
+        }
+        
+        private void UpdateResourceCounter(List<ItemInstance> items)
+        {
+            _resourceCounter.Collect.Increase(items);
+        }
+    }
+}

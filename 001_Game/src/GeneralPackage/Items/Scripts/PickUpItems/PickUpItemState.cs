@@ -1,0 +1,16 @@
+using System;
+using SaveManagerPackage.Scripts;
+using SaveManagerPackage.Scripts.SaveStates;
+
+namespace GeneralPackage.Items.Scripts.PickUpItems
+{
+    /// <summary>
+    /// Serializable record of whether the pick-up with this Id has been collected.
+    /// </summary>
+    [Serializable]
+    public class PickUpItemState : ISaveState
+    {
+        public string Id;
+        public bool IsCollected;
+    }
+}

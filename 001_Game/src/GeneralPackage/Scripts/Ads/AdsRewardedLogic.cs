@@ -1,0 +1,281 @@
+using System;
+using System.Collections;
+using Sirenix.OdinInspector;
+using GeneralPackage.Scripts.Ads.UI;
+using MapManagerPackage.Scripts.Conditions;
+using Tools;
+using GameAnalyticsSDK;
+using GameAnalyticsSDK.Events;
+using GeneralPackage.Scripts.AB;
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.Ads
+{
+    public partial class AdsRewardedLogic
+    {
+        private int _retryAttempt;
+        
+        private ConditionSubscriber _conditionSubscriber;
+
+        private FakeRewardedVideoUI _fakeWindow;
+
+        /// <summary>
+        /// With no subscriber yet, this counts as ready. After that, a new request waits until the
+        /// previous request's conditions complete.
+        /// </summary>
+        public bool IsConditionReady => _conditionSubscriber == null || _conditionSubscriber.IsComplete;
+        /// <summary>
+        /// A pending in-app review counts as ready, the same as in the interstitial logic.
+        /// </summary>
+        public static bool IsRewardedVideoReady => IsMediatorRewardedComplete || InAppReview.IsAnyReviewExists;
+
+        //**************************
+        // Инициализация
+        //**************************
+
+        #region Initialization & Loading
+
+        public void Init()
+        {
+            if (AdsManager.Instance.IsSdkInitialized)
+            {
+                InitializeRewardedAds();
+            }
+            else
+            {
+                AdsManager.Initialized += InitOnSdkInitializedEvent;
+            }
+        }
+
+        public void InitOnSdkInitializedEvent()
+        {
+            // Unsubscribe first so that the MAX callbacks are attached only once.
+            AdsManager.Initialized -= InitOnSdkInitializedEvent;
+
+            InitializeRewardedAds();
+        }
+
+        #endregion
+
+        #region Main functional
+
+        // функция активации просмотра рекламы
+        public void ActivateWithRewardedVideo(Action onSuccessfully,
+            string placementName, string source, string itemId, double value, bool withoutConditions = false)
+        {
+            GameDebug.Log("<color=lime>ADS - ActivateWithRewardedVideo - " + placementName + " _ " + source + " SOURCE END</color>");
+            
+            // A pending review replaces the video entirely, and onSuccessfully is not attached in
+            // that case.
+            if (InAppReview.IsAnyReviewExists)
+            {
+                InAppReview.Show();
+                return;
+            }
+            
+            // Rejects a new request while an earlier request's conditions are still outstanding.
+            if (IsConditionReady == false)
+            {
+                GameDebug.LogWarning("ADS - ActivateWithRewardedVideo - NO_CONDITION_ERROR _ " + placementName + "_" + source);
+                return;
+            }
+            
+            // With withoutConditions set, onSuccessfully is not attached here and any previous
+            // subscriber is kept.
+            if (withoutConditions == false)
+            {
+                _conditionSubscriber = AdsManager.CreateConditions(onSuccessfully);
+            }
+            
+            ShowRewardedVideo(placementName, source);
+            
+            // Запуск таймера показа фейковой рекламы
+            AdsManager.TimerPauseRewardedStart();
+        }
+
+        #endregion
+
+        //**************************
+        // Логика показа рекламы
+        //**************************
+
+        #region Rewarded Video Ads
+
+        private void InitializeRewardedAds()
+        {
+            GameDebug.Log("InitializeRewardedAds Maxxxx");
+
+            // Attach callbacks
+            MaxSdkCallbacks.Rewarded.OnAdLoadedEvent += OnRewardedAdLoadedEvent;
+            MaxSdkCallbacks.Rewarded.OnAdLoadFailedEvent += OnRewardedAdFailedEvent;
+            MaxSdkCallbacks.Rewarded.OnAdDisplayedEvent += OnRewardedAdDisplayedEvent;
+            MaxSdkCallbacks.Rewarded.OnAdClickedEvent += OnRewardedAdClickedEvent;
+            MaxSdkCallbacks.Rewarded.OnAdDisplayFailedEvent += OnRewardedAdFailedToDisplayEvent;
+            MaxSdkCallbacks.Rewarded.OnAdHiddenEvent += OnRewardedAdDismissedEvent;
+            MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent += OnRewardedAdReceivedRewardEvent;
+            MaxSdkCallbacks.Rewarded.OnAdRevenuePaidEvent += OnRewardedAdRevenuePaidEvent;
+        }
+
+        // загрузка с задержкой
+        private void LoadRewardedAdWithDelay(float delay)
+        {
+            // The coroutine runs on AdsManager's instance because this class is not a
+            // MonoBehaviour.
+            AdsManager.Instance.StartCoroutine(LoadRewardedWithDelay(LoadRewardedAd, delay));
+        }
+
+        // запрос на загрузку рекламы
+        private void LoadRewardedAd()
+        {
+            AdsManager.Analytics.OnRewardedLoad(AdsManager.WorkMediatorPlatform);
+            Mediator.Ads.LoadRewardedAd();
+        }
+
+        // процесс показа рекламы
+        private static void ShowRewardedVideo(string placementName, string source)
+        {
+            Mediator.Ads.ShowRewardedVideo(true, placementName);
+            // analytics ShowRewardedVideoRequest
+            AnalyticsManager.SendEvent(AnalyticsEventsMapper.ShowRewardedVideoRequest(source, "", 0, placementName));            
+        }
+
+        // процесс показа фейковой рекламы, если реальная реклама не успела подгрузиться
+        private void ShowFakeRewardedVideo()
+        {
+            if (_fakeWindow == null)
+            {
+                _fakeWindow = AGame.Instance.PopupManager.LoadFakeRewardedVideoUIAsWorld();
+            }
+
+            _fakeWindow.Init();
+            // OK completes the conditions and sets the long cooldown. Cancel only sets the short
+            // cooldown.
+            _fakeWindow.SetContent(RewardedAdComplete, RewardedAdDismiss);
+        }
+        #endregion
+        #region Event Handle
+
+        private void RewardedAdDismiss()
+        {
+            // Dismissal moves the rewarded cooldown 60000 forward, in the same units as the
+            // interstitial cooldown.
+            ParamsManager.RewardedTime.Value = DateTime.Now.ToBinary() + 60 * 1000;
+        }
+
+        private void RewardedAdComplete()
+        {
+            // Depends on a subscriber created by an earlier ActivateWithRewardedVideo call.
+            _conditionSubscriber.Complete();
+
+            // Completion uses a ten times longer cooldown: 60 * 1000 * 10 = 600000.
+            ParamsManager.RewardedTime.Value = DateTime.Now.ToBinary() + 60 * 1000 * 10;
+        }
+
+        private void OnRewardedAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+            GameDebug.Log("OnRewardedAdLoadedEvent Maxxxx");
+            
+            AdsManager.Analytics.OnRewardedSuccessLoaded(adUnitId);
+            _retryAttempt = 0;
+        }
+  
+        private void OnRewardedAdFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
+        {
+            GameDebug.Log("OnRewardedAdFailedEvent Maxxxx");
+            
+            AdsManager.Analytics.OnRewardedFailLoaded(errorInfo);
+            
+            // Rewarded ad failed to load 
+            // We recommend retrying with exponentially higher delays up to a maximum delay (in this case 64 seconds).
+            _retryAttempt++;
+            // Consecutive failures wait 2, 4, 8, 16, 32 and then 64 seconds. The delay stays at 64
+            // from the sixth failure on.
+            var retryDelay = Math.Pow(2, Mathf.Min(6, _retryAttempt));
+
+            LoadRewardedAdWithDelay((float) retryDelay);
+        }
+
+        private void OnRewardedAdDisplayedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+        }
+
+        private void OnRewardedAdClickedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+        }
+
+        private void OnRewardedAdFailedToDisplayEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo, MaxSdkBase.AdInfo adInfo)
+        {
+            AdsManager.Analytics.CacheData(adInfo, errorInfo);
+            
+            // A display failure retries after a quarter second and leaves the load backoff counter
+            // unchanged.
+            LoadRewardedAdWithDelay(0.25f);
+        }
+
+        private void OnRewardedAdDismissedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+            AdsManager.Analytics.OnRewardedDismissed();
+
+            RewardedAdDismiss();
+            
+            LoadRewardedAdWithDelay(0.25f);
+        }
+
+        private void OnRewardedAdReceivedRewardEvent(string adUnitId, MaxSdkBase.Reward reward, MaxSdkBase.AdInfo adInfo)
+        {
+            AdsManager.Analytics.OnRewardedComplete();
+        }
+        
+        private void OnRewardedAdRevenuePaidEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+            AdsManager.Analytics.OnRewardedRevenuePaidEvent(
+                "AppLovin",
+                adInfo
+            );
+
+            AdsData adsData = null;
+
+            if (FeatureManager.IsFeatureEnabled(GeneralFeatures.NEW_ADS_ANALYTICS))
+            {
+                adsData = new AdsData(AdsData.AdsTypes.AppLovin);
+                adsData.Format = AdsData.AdsFormats.REWARDED_VIDEO;
+                adsData.Status = AdsData.AdsStatus.Success;
+                adsData.MediationAdapter = adInfo.NetworkName;
+                adsData.AdUnitAdId = adUnitId;
+                adsData.Revenue = adInfo.Revenue;
+
+                AdsManager.Analytics.OnMaxSdkAdRevenuePaidEvent(AdsManager.IncTryCounterAfterEvent(adUnitId), AdsData.FormatRewardedVideo, adsData, adInfo);
+            }
+            
+            adsData ??= new AdsData(AdsData.AdsTypes.AppLovin);
+            adsData.Format = AdsData.AdsFormats.REWARDED_VIDEO;
+            adsData.Status = AdsData.AdsStatus.Success;
+            adsData.MediationAdapter = adInfo.NetworkName;
+            adsData.AdUnitAdId = adUnitId;
+            adsData.Revenue = adInfo.Revenue;
+
+            UpdateRewardedAdsCounterAnalytics(adsData, 0);
+        }
+        
+        #endregion
+
+        #region Coroutines
+        
+        private static IEnumerator LoadRewardedWithDelay(Action callback, float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            callback();
+        }
+
+        #endregion
+
+        #region Static
+
+        private static void UpdateRewardedAdsCounterAnalytics(AdsData adsData, long time)
+        {
+            AdsManager.Analytics.UpdateRewardedAdsCounter(adsData, time);
+        }
+        
+        #endregion
+    }
+}

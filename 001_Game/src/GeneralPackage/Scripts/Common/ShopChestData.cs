@@ -1,0 +1,24 @@
+using System;
+using GeneralPackage.Scripts.Rewards;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace GeneralPackage.Scripts.Common
+{
+    /// <summary>
+    /// Settings for the timed shop chest, read from AdsSettingsAsset.
+    /// </summary>
+    [Serializable]
+    public class ShopChestData
+    {
+        /// <summary>
+        /// Stored as int, unlike the long cooldowns in AdsSettingsAsset.
+        /// </summary>
+        public int Cooldown;
+
+        [SerializeReference]
+        public RewardData RewardData;
+
+        public string PlacementName;
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using Game.Scripts.Clone;
+using Game.Scripts.Content;
+using Game.Scripts.Upgrades;
+using GeneralPackage.Scripts.Common.Singleton;
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.Common.ToolTips
+{
+    /// <summary>
+    /// Picks, per team side, a random armour and avatar icon from the asset and keeps them for the
+    /// match.
+    /// </summary>
+    public class EnemyViewsController : Singleton<EnemyViewsController>
+    {
+        [SerializeField] private EnemyViewsAsset _enemyViewsAsset;
+
+        private Dictionary<CloneSide, EnemyViewData> _enemyArmors;
+        private Dictionary<CloneSide, Sprite> _enemyAvatarIcons;
+
+        private List<int> _armorIndexes;
+        private List<int> _avatarIconIndexes;
+
+        public void Init()
+        {
+            // The index pools are refilled only once they run out, so sides keep getting distinct
+            // picks until every index has been used.
+            if (_armorIndexes.Count == 0)
+                _armorIndexes.AddRange(_enemyViewsAsset.EnemyArmorIndexes);
+            
+            if (_avatarIconIndexes.Count == 0)
+                _avatarIconIndexes.AddRange(_enemyViewsAsset.EnemyAvatarIconIndex);
+
+            foreach (CloneSide side in _enemyViewsAsset.Sides)
+            {
+                EnemyViewData armor = GetRandomArmor(out var armorIndex);
+                _enemyArmors.Add(side, armor);
+                // Removing the chosen index stops a later side from drawing the same armour while
+                // the pool still has entries.
+                _armorIndexes.Remove(armorIndex);
+
+                Sprite avatarIcon = GetRandomAvatarIcon(out var avatarIconIndex);
+                _enemyAvatarIcons.Add(side, avatarIcon);
+                _avatarIconIndexes.Remove(avatarIconIndex);
+            }
+        }
+
+        private EnemyViewData GetRandomArmor(out int viewIndex)
+        {
+            int randomIndex = UnityEngine.Random.Range(0, _armorIndexes.Count);
+            // With an empty pool Random.Range(0, 0) returns 0, so index 0 of the asset data is
+            // used as the fallback pick.
+            viewIndex = _armorIndexes.Count == 0 ? 0 : _armorIndexes[randomIndex];
+
+            return _enemyViewsAsset.EnemyViewsData[viewIndex];
+        }
+
+        /// <summary>
+        /// Throws KeyNotFoundException for a side that Init did not assign.
+        /// </summary>
+        public Armor GetDefaultArmor(CloneSide side) =>
+            _enemyArmors[side].DefaultViewData.Armor;
+        
+        public Armor GetBigArmor(CloneSide side) =>
+            _enemyArmors[side].BigViewData.Armor;
+
+        private Sprite GetRandomAvatarIcon(out int viewIndex)
+        {
+            int randomIndex = UnityEngine.Random.Range(0, _avatarIconIndexes.Count);
+            viewIndex = _avatarIconIndexes.Count == 0 ? 0 : _avatarIconIndexes[randomIndex];
+            
+            return _enemyViewsAsset.EnemyAvatarIcons[viewIndex];
+        }
+
+        public Sprite GetDefaultAvatarIcon(CloneSide side) => _enemyAvatarIcons[side];
+    }
+}

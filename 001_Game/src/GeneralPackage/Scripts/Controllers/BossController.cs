@@ -1,0 +1,163 @@
+using System;
+using Common.Scripts.Helpers;
+using Game.Scripts.Clone.AI;
+using Game.Scripts.Common.StatSystem;
+using Game.Scripts.Constants;
+using Game.Scripts.Controllers;
+using Game.Scripts.Data.AI;
+using Game.Scripts.Data.StatsNameAssets;
+using Game.Scripts.FlightItems;
+using GeneralPackage.Scripts.Common.Singleton;
+using Game.Scripts.Quests;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Inventory;
+using ObjectPooling;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace GeneralPackage.Scripts.Controllers
+{
+    /// <summary>
+    /// Spawns bosses one at a time, forwards health changes, and dissolves the dead boss before
+    /// spawning the next.
+    /// </summary>
+    public class BossController : Singleton<BossController>
+    {
+        private const string DissolveValueField = "_DissolveValue";
+        
+        private static readonly int DissolveValue = Shader.PropertyToID(DissolveValueField);
+        /// <summary>
+        /// Instance event carrying the boss's current health value, not the damage.
+        /// </summary>
+        public Action<float> BossUpdated;
+        /// <summary>
+        /// Static, so subscribers outlive scene changes until OnDestroy clears it.
+        /// </summary>
+        public static Action OnBossDie;
+        public UnitData BossData => _bossData;
+        public bool HasBoss => _bossData != null;
+        public string BossName => _bossName;
+        
+        private UnitData _bossData;
+        private string _bossName;
+        private List<Renderer> _bossRenderers;
+
+        public void Init()
+        {
+            CoroutineController.Start(SpawnFirstBossCoroutine());
+        }
+
+        private IEnumerator SpawnFirstBossCoroutine()
+        {
+            // Plays the death effect once at startup, then waits a second before the first boss.
+            PoolController.Instance.Spawn(PoolObjectTyping.FXOnBossDie);
+            yield return new WaitForSeconds(1f);
+
+            TryCreateBoss();
+        }
+
+        private void TryCreateBoss()
+        {
+            if (!BossSpawner.TryCreateRandomBoss(transform, out _bossData))
+            {
+                return;
+            }
+            // Defaults to every child renderer; a HierarchyMaterialControl list replaces it when
+            // present.
+            _bossRenderers = BossData.Transform.GetComponentsInChildren<Renderer>().ToList_NonAlloc();
+            var hierarchyBossRenderers = BossData.Transform.GetComponent<HierarchyMaterialControl>();
+            if (hierarchyBossRenderers != null)
+            {
+                _bossRenderers = new List<Renderer>(hierarchyBossRenderers.Renderers);
+            }
+
+            // Resets dissolve to 0 so a reused pooled boss is not left invisible.
+            DissolveBoss(0f);
+
+
+            // Handlers are added for each new boss and never removed on death, so a reused boss
+            // object would gather duplicate handlers.
+            _bossData.unitHealth.OnDamage += OnGetDamage;
+            _bossData.unitHealth.OnHealthIsOver += OnDie;
+
+            // Each boss prefab needs a BossName component, or this throws.
+            _bossName = BossData.Transform.GetComponent<BossName>().NameOfBoss;
+        }
+
+        private void OnGetDamage(ITargetData from, float damage)
+        {
+            BossUpdated?.Invoke(_bossData.unitHealth.Value);
+        }
+
+        /// <summary>
+        /// Loot flight and effect use the position before the boss is hidden.
+        /// </summary>
+        private void OnDie(ITargetData targetData)
+        {
+            OnBossDie?.Invoke();
+            WorldFlightItemsController.Instance.ShowFlightItem(_bossData.Transform.position);
+
+            FxController.Instance.PlayFx(FxTypes.OnBossDie, (BossData.Transform.position));
+            
+            CoroutineController.Start(ChangeBossCoroutine());
+            Debug.Log("BOSOOSS DIE");
+        }
+        
+        
+        private IEnumerator ChangeBossCoroutine()
+        {
+            var time = 0f;
+            // Steps 0.01 per frame, so the dissolve lasts about 100 frames no matter the frame
+            // rate.
+            while (time < 1f)
+            {
+                time += 0.01f;
+                DissolveBoss(time);
+                yield return null;
+            }
+            yield return new WaitForSeconds(1f);
+            
+            
+            _bossData.Transform.gameObject.SetActive(false);
+            TryCreateBoss();
+        }
+
+        private void DissolveBoss(float dissolveValue)
+        {
+            if (_bossRenderers == null)
+            {
+                return;
+            }
+
+            foreach (var r in _bossRenderers)
+            {
+                // Renderer.materials makes per-renderer material instances, hence the "(Instance)"
+                // name suffix matched below.
+                foreach (var m  in r.materials)
+                {
+                    if (m.name != "SkinMat1 (Instance)")
+                    {
+                        continue;
+                    }
+                    
+                    // Sets the value by name although the cached property id DissolveValue exists.
+                    m.SetFloat(DissolveValueField, dissolveValue);
+                }
+            }
+        }
+        
+        
+        private void OnDestroy()
+        {
+            if (_bossData is {unitHealth: not null})
+            {
+                _bossData.unitHealth.OnDamage -= OnGetDamage;
+            }
+
+            // Clears every static subscriber, including those of other objects.
+            OnBossDie = null;
+        }
+    }
+}

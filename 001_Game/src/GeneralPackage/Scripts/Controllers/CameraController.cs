@@ -1,0 +1,28 @@
+using Cinemachine;
+using Game.Scripts.Common.Singleton;
+using Game.Scripts.Controllers.Input;
+using Game.Scripts.Data.LevelAssets;
+using Common.Scripts.Helpers;
+using GeneralPackage.Scripts.Common.Singleton;
+using TestPlayerMovementPackage.Scripts.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace GeneralPackage.Scripts.Controllers
+{
+    /// <summary>
+    /// Gives access to the scene camera and its shaker; both are assigned in the inspector.
+    /// </summary>
+    public class CameraController : Singleton<CameraController>
+    {
+        
+        [SerializeField] private Camera _camera;
+        [SerializeField] private CameraShaker _cameraShaker;
+        public Camera Camera => _camera;
+        public CameraShaker CameraShaker => _cameraShaker;
+
+        public void Init()
+        {
+        }
+    }
+}

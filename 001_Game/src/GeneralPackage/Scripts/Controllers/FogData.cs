@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.Controllers
+{
+    /// <summary>
+    /// Fog settings with an active flag and start and end values.
+    /// </summary>
+    [Serializable]
+    public class FogData
+    {
+        public bool IsActive;
+        public float Start;
+        public float End;
+    }
+}

@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using Game.Scripts.Quests;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.SaveStates;
+using SaveManagerPackage.Scripts;
+using SaveManagerPackage.Scripts.SaveStates;
+
+namespace GeneralPackage.Scripts.Controllers
+{
+    /// <summary>
+    /// Runs one quest at a time from the saved queue and moves to the next asset in config order
+    /// once it completes.
+    /// </summary>
+    public class QuestsController : Singleton<QuestsController>
+    {
+        private QuestsState _state;
+        
+        private Quest _quest;
+        public Quest Quest => _quest;
+
+        public void Init()
+        {
+            _state = SavePlayer.Instance.AllGameSavePlayer.InGameState.QuestState;
+            
+            // Save-changed notifications raised in this block are collected and sent once by
+            // Notify below.
+            RestartSaveChangedInvoke restartSaveChangedInvoke = new RestartSaveChangedInvoke();
+            {
+                SetCurrentQuest();
+
+                // SetCurrentQuest already starts the quest, so this calls Start a second time.
+                if (_quest != null)
+                    _quest.Start();
+                else
+                    SetNextQuest();
+            }
+            restartSaveChangedInvoke.Notify();
+        }
+
+        private void SetNextQuest()
+        {
+            _quest = null;
+            
+            QuestAsset nextQuestAsset = GetNextAsset();
+
+            if (nextQuestAsset == null)
+            {
+                // After the whole chain is done, the last configured quest is queued again.
+                nextQuestAsset = GetLastCompletedQuestAsset();
+            }
+            
+            QuestState newStateQuest = new QuestState(nextQuestAsset);
+            
+            _state.CurrentQuests.AddLast(newStateQuest);
+            
+            SaveHelper.InvokeOnChanged();
+
+            SetCurrentQuest();
+        }
+
+        public static QuestAsset GetNextAsset() 
+        {
+            string lastQuestId = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
+            QuestsState questState = SavePlayer.Instance.AllGameSavePlayer.InGameState.QuestState;
+            // Returns null once the last configured quest is already completed at the end of the
+            // queue.
+            if (questState.CurrentQuests.TryGetLast(out QuestState lastQuestState) &&
+                lastQuestState.QuestAsset.name is var asset &&
+                asset == lastQuestId && 
+                lastQuestState.IsCompleted)
+            {
+                return null;
+            }
+            
+            List<QuestAsset> questAssets = ConfigsController.Instance.UnlocalizedProject.QuestAssets;
+            // With no last completed name FindIndex gives -1, so the chain begins at index 0.
+            int nextIndex = questAssets.FindIndex(IsLastCompletedQuest) + 1;
+            return nextIndex < questAssets.Count ? questAssets[nextIndex] : null;
+            
+            bool IsLastCompletedQuest(QuestAsset questAsset) => 
+                questAsset.name == questState.LastCompletedQuestAssetName;
+        }
+
+        public QuestAsset GetLastCompletedQuestAsset() 
+        {
+            string lastQuestId = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
+            return ConfigsController.Instance.UnlocalizedProject.QuestAssets.Find(IsLastQuest);
+            
+            bool IsLastQuest(QuestAsset questAsset) => questAsset.name == lastQuestId;
+        }
+
+        private void SetCurrentQuest()
+        {
+            // Does nothing while a quest is active; OnQuestCompleted clears it first.
+            if(_quest != null)
+                return;
+            
+            _quest = null;
+            
+            if (_state.CurrentQuests.Count == 0 || _state.CurrentQuests.TryFirst(out QuestState state) == false)
+                return;
+            
+            _quest = state.CurrentQuest;
+            _quest.Start();
+            
+            _quest.OnCompleted += OnQuestCompleted;
+        }
+
+        private void OnQuestCompleted()
+        {
+            _quest.OnCompleted -= OnQuestCompleted;
+            // The completed quest is at the head of the queue, since SetCurrentQuest always takes
+            // the first entry.
+            _state.CurrentQuests.RemoveFirst();
+            
+            _state.LastCompletedQuestAssetName = _quest.Asset.name;
+            
+            _quest = null;
+
+            // Must run before SetNextQuest so the new quest does not start with the old selection.
+            SelectQuestHelper.Clear();
+
+            SetNextQuest();
+            
+            SaveHelper.InvokeOnChanged();
+        }
+
+        public bool TryGetCurrentQuestAsset(out QuestAsset questAsset)
+        {
+            questAsset = _quest == null ? null : _quest.Asset;
+            return _quest != null;
+        }
+
+        public QuestType GetCurrentQuestType()
+        {
+            return _quest != null ? _quest.Asset.QuestType : default;
+        }
+
+        public bool IsBossQuestType => GetCurrentQuestType() == QuestType.Boss;
+        
+        private void Clear()
+        {
+            _state.Clear();
+            
+            _state = null;
+            _quest = null;
+        }
+
+        private void OnDestroy()
+        {
+        }
+    }
+}

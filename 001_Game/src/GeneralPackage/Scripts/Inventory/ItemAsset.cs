@@ -1,0 +1,26 @@
+using GeneralPackage.Scripts.FlightItems;
+using UnityEngine;
+
+
+namespace GeneralPackage.Scripts.Inventory
+{
+    [CreateAssetMenu(fileName = "ItemAsset", menuName = "Game/ItemAsset")]
+    public class ItemAsset : ScriptableObject
+    {
+        /// <summary>
+        /// Key into the inventory and ItemResources; it must be unique across item assets.
+        /// </summary>
+        public string Id;
+        public Sprite Sprite;
+        public FlightItem FlightItemPrefab;
+        /// <summary>
+        /// TextMeshPro sprite name; when empty, items print as plain "Id = Count".
+        /// </summary>
+        public string TextSpriteName;
+
+        public string GetIconString()
+        {
+            return string.Empty;
+        }
+    }
+}

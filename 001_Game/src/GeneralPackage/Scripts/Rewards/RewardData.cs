@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.Rewards
+{
+    [Serializable]
+    public abstract partial class RewardData
+    {
+        /// <summary>
+        /// RewardManager sets this only for the span of one GiveReward call and clears it
+        /// afterwards.
+        /// </summary>
+        protected ContextRewardData _contextData;
+        
+        public void InitContext(ContextRewardData contextRewardData)
+        {
+            _contextData = contextRewardData;
+        }
+
+        public void ClearContext()
+        {
+            _contextData = null;
+        }
+
+        public abstract void GiveReward();
+
+        protected void TryShowCollectEffect()
+        {
+            // Without a context, no visual feedback is shown.
+            if (_contextData != null)
+            {
+                if (_contextData.IsNeedShowCollectEffect)
+                {
+                    var points = AGame.Instance.PopupManager.GetCurrentPopupCollectPoints();
+                    UIEffectUtils.ShowCollectEffect(_contextData.CollectEffectData, points);
+                }
+                else
+                {
+                    var currentWindow = AGame.Instance.PopupManager.CurrentPopup;
+                    // This path reveals a named child of the current popup. It needs both an open
+                    // popup and a MainMenuShowId.
+                    if (currentWindow != null && _contextData.MainMenuShowId != null)
+                    {
+                        currentWindow.SetBgAlpha(1);
+                        if (LootBoxInfoPopup.IsShow)
+                        {
+                            LootBoxInfoPopup.Instance.SetBgAlpha(1);
+                        }
+                        var bgGo = AGame.Instance.PopupManager.CurrentPopup.transform.GetChildByName(_contextData.MainMenuShowId);
+
+                        // World-space canvases wait 0.5 s before the child is shown. All other
+                        // canvases use a delay of 0.
+                        var isWorld = bgGo.transform.GetComponentInParent<Canvas>().renderMode == 
+                            RenderMode.WorldSpace;
+                        var delay = isWorld ? 0.5f : 0;
+                        // The coroutine is started on the popup, so Unity stops it if that popup's
+                        // object is destroyed or deactivated.
+                        currentWindow.StartCoroutine(UpdateWithDelay(() =>
+                        {
+                            bgGo.SetActive(true);
+                            
+                            var canvasGroup = currentWindow.gameObject.GetComponent<CanvasGroup>();
+                            if (canvasGroup == null)
+                            {
+                                canvasGroup = currentWindow.gameObject.AddComponent<CanvasGroup>();
+                            }
+
+                            // Makes the popup ignore alpha and interaction settings from parent
+                            // CanvasGroups.
+                            canvasGroup.ignoreParentGroups = true;
+                            
+                            currentWindow.ChangeDepth();
+                            
+                            if (LootBoxInfoPopup.IsShow)
+                            {
+                                LootBoxInfoPopup.Instance.ChangeDepth();
+                            }
+                        }, delay));
+                    }
+                }
+            }
+        }
+    }
+    
+}

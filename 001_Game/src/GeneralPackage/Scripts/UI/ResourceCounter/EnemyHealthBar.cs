@@ -1,0 +1,52 @@
+using GeneralPackage.Scripts.Common;
+using Lean.Touch;
+using UnityEngine;
+namespace GeneralPackage.Scripts.UI.ResourceCounter
+{
+    /// <summary>
+    /// Health bar that can hide after a span without damage.
+    /// </summary>
+    public class EnemyHealthBar : HealthBar
+    {
+        [SerializeField] private float _hideWithoutDamageTime = 3f;
+        [SerializeField] private UIScaler _uiScaler;
+        private WaitTimeLogic _hideLogic;
+
+        public override void Init(Transform followPoint, bool hideWithoutDamage, bool isWorldCanvas)
+        {
+            base.Init(followPoint, hideWithoutDamage, isWorldCanvas);
+            // The timer length comes from _hideWithoutDamageTime, 3 seconds unless set in the
+            // inspector.
+            _hideLogic = new WaitTimeLogic(_hideWithoutDamageTime);
+            _hideLogic.Activate();
+        }
+
+        public void OnDamage(bool hasHp)
+        {
+            // Every hit restarts the timer, the killing one too.
+            RestartHideLogic();
+            if (hasHp)
+            {
+                // The scale pulse plays only while health remains.
+                _uiScaler.ScaleTo(0.75f, new ModuleSequence(null, null));
+            }
+        }
+
+        protected override void OnLateUpdate(float deltaTime)
+        {
+            if (_hideOnNoDamage)
+            {
+                // While IsEndWaiting returns true, alpha is left as is; otherwise it is forced to
+                // 1.
+                if (_hideLogic.IsEndWaiting(deltaTime))
+                    return;
+                _canvasGroup.alpha = 1f;
+            }
+        }
+
+        private void RestartHideLogic()
+        {
+            _hideLogic.Activate();
+        }
+    }
+}

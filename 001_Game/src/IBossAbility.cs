@@ -1,0 +1,9 @@
+using Game.Scripts.Clone.AI;
+
+public interface IBossAbility
+{
+    /// <summary>
+    /// Exposes the BossAIData used by an ability.
+    /// </summary>
+    public BossAIData BossData { get; }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Linq;
+using GeneralPackage.Scripts.Ads.EventWindow;
+
+namespace MapManagerPackage.Scripts.Conditions
+{
+    public static class ConditionExtensions
+    {
+        /// <summary>
+        /// True only when every condition is done and no GetInventoryForAdsOnlyCondition lies
+        /// strictly inside its activation window. An empty list gives true.
+        /// </summary>
+        public static bool IsAllCompleted(this List<ConditionData> conditions)
+        {
+            var senseTime = Time.GetTimeClassify();
+            return conditions.All(x =>
+                x.ConditionDone && !(x is GetInventoryForAdsOnlyCondition win &&
+                                     senseTime > win.Activation.GetDate() &&
+                                     senseTime < win.Deactivation.GetDate()));
+        }
+
+        /// <summary>
+        /// A missing condition is treated as ready.
+        /// </summary>
+        public static bool IsSafeReady(this ConditionData conditionData) => conditionData == null ||
+                                                                            conditionData.ConditionDone;
+    }
+}

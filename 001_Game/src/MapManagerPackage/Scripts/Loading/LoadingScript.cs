@@ -1,0 +1,62 @@
+using System.Collections;
+using System.Collections.Generic;
+using GeneralPackage.Scripts.GameCore;
+using GeneralPackage.Scripts.GameData.Question;
+using GeneralPackage.Scripts.LocalizationSystem;
+using GeneralPackage.Scripts.Localization;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Config.UI;
+using GeneralPackage.Scripts.Pause.UI;
+using GeneralPackage.Scripts.Upgrade.UI;
+using MapManagerPackage.Scripts.Common;
+using GeneralPackage.Scripts.SceneLoader;
+using UnityEngine;
+
+namespace MapManagerPackage.Scripts.Loading
+{
+    public class LoadingScript : MonoBehaviour
+    {
+        [SerializeField] GDPRWindowUI GdprWindowUi;
+        /// <summary>
+        /// Static, so these survive reloading the loading scene and stop each init step from
+        /// running twice in one session.
+        /// </summary>
+        static bool InitBeforeGDPRAlreadyComplete;
+        static bool InitAfterGDPRAlreadyComplete;
+
+        IEnumerator Start()
+        {
+            yield break;
+        }
+
+        bool IsNeedShowGDPR()
+        {
+            return false;
+        }
+
+        void ShowGdpr()
+        {
+        }
+
+        void Init()
+        {
+        }
+
+        void InitBeforeGDPR()
+        {
+        }
+
+        void InitAfterGDPR()
+        {
+        }
+
+        IEnumerator InitAfterGDPRCoroutine()
+        {
+            yield break;
+        }
+
+        void Proceed()
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using GeneralPackage.Scripts.Common.Singleton;
+using UnityEngine;
+
+namespace MapManagerPackage.Scripts.UI
+{
+    public class UICog : Singleton<UICog>
+    {
+        public delegate void OnCogSeDelegate(bool set);
+
+        /// <summary>
+        /// A public delegate field, so assigning with = drops every earlier subscriber; subscribe
+        /// with +=.
+        /// </summary>
+        public static OnCogSeDelegate OnCogSet;
+
+        public void Show()
+        {
+        }
+
+        public void Hide()
+        {
+        }
+
+        /// <summary>
+        /// Static, unlike Show and Hide, so it can be called without going through the singleton
+        /// instance.
+        /// </summary>
+        public static void Set(bool enable)
+        {
+        }
+
+        public static void Remove()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace SaveManagerPackage.Scripts.SaveStates
+{
+    /// <summary>
+    /// Finished quest ids plus the state of the active quest.
+    /// </summary>
+    [Serializable]
+    public class QuestsState : ISaveState
+    {
+        public List<string> CompletedQuests;
+        public QuestState CurrentQuest;
+        public int MiniQuestIndex;
+    }
+}

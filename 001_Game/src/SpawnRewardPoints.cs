@@ -1,0 +1,18 @@
+using GeneralPackage.Common.Pool;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class SpawnRewardPoints : MonoBehaviour
+{
+    [SerializeField] private List<Transform> _points;
+    private List<Transform> _correctPoins;
+
+    public List<Transform> Points => GetCorrectPoints();
+
+    /// <summary>
+    /// Leaves out this object's own transform and caches the result on first read, so later changes
+    /// to _points are not seen.
+    /// </summary>
+    private List<Transform> GetCorrectPoints() => _correctPoins ??= _points.Where(i => i.gameObject != gameObject).ToList();
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.Extensions;
+using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.Common.WeightRandom;
+using GeneralPackage.Scripts.Rewards;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+
+/// <summary>
+/// Keeps timed reward pickups on free spawn points: one spawn attempt per wait, each pickup lives
+/// for the data's relevance time and is destroyed when its holder ends.
+/// </summary>
+public class SpawnRewardsController : Singleton<SpawnRewardsController>
+{
+    private SpawnRewardPoints _rewardPoints;
+    private SpawnRewardsData _rewardsDatas;
+    private LinkedList<SpawnRewardHolder> _holders = new LinkedList<SpawnRewardHolder>();
+    private WaitTimeLogic _trySpawnWaitTimeLogic;
+    private ConditionSubscriber _activateConditionSubscriber;
+
+    public void Init()
+    {
+        CreateSpawnRewardPoints();
+        
+        TryFindDatas();
+    }
+    
+    private void Update()
+    {
+        float deltaTime = Time.deltaTime;
+        
+        // Stays null until the activation condition fires, so no spawning happens before that.
+        _trySpawnWaitTimeLogic?.AddTime(deltaTime);
+        
+        UpdateHolders(deltaTime);
+    }
+    
+    private void OnDestroy()
+    {
+        // Ends every live holder so none keeps running after the controller is gone.
+        foreach (SpawnRewardHolder holder in _holders)
+        {
+            holder.End();
+        }
+
+        _activateConditionSubscriber?.Dispose();
+    }
+
+    private void CreateSpawnRewardPoints()
+    {
+        _rewardPoints = new GameObject("RewardPoints").AddComponent<SpawnRewardPoints>();
+        _rewardPoints.Init();
+    }
+
+    /// <summary>
+    /// Takes the first cell map that has an "available_ad_box" condition subscriber; later maps are
+    /// not checked, and with no match nothing is ever scheduled.
+    /// </summary>
+    private void TryFindDatas()
+    {
+        ConditionsController controller = ConditionsController.Get();
+        
+        if (!controller)
+        {
+            return;
+        }
+        
+        CellMap[] cellMaps = CellMap.GetAllCellMaps();
+        
+        foreach (CellMap cellMap in cellMaps)
+        {
+            if (controller.TryGetConditionSubscriber("available_ad_box", cellMap.data.id, out var conditionSubscriber))
+            {
+                _activateConditionSubscriber = conditionSubscriber;
+                _rewardsDatas = cellMap.data.adBoxRewardsData;
+                break;
+            }
+        }
+        
+        // Each time the condition fires, the spawn timer restarts with a fresh random delay and
+        // the holder list is replaced by an empty one.
+        _activateConditionSubscriber?.Subscribe(value =>
+        {
+            float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
+            _trySpawnWaitTimeLogic = new WaitTimeLogic(timeToWait, OnwaitTrySpawnEnd);
+            _holders = new LinkedList<SpawnRewardHolder>();
+        });
+    }
+
+    private void UpdateHolders(float deltaTime)
+    {
+        foreach (SpawnRewardHolder holder in _holders)
+        {
+            holder.DoUpdate(deltaTime);
+        }
+    }
+
+    private bool TrySpawnReward()
+    {
+        SpawnRewardData spawnRewardData = TryGetRandomReward();
+        
+        if (spawnRewardData == null)
+        {
+            return false;
+        }
+
+        Transform dummy = GetRandomDummy();
+
+        if (!dummy)
+        {
+            return false;
+        }
+        
+        AbstractPickUpItem pickUpItem = CreatePickUpItem(spawnRewardData, dummy);
+        
+        if (!pickUpItem)
+        {
+            return false;
+        }
+        
+        SpawnRewardHolder holder = CreateSpawnRewardHolder(pickUpItem, spawnRewardData.rewardData, dummy);
+        
+        _holders.AddLast(holder);
+        
+        holder.Start();
+        
+        return true;
+    }
+
+    /// <summary>
+    /// A failed attempt (no reward, no free point or no item) retries after one second instead of
+    /// waiting a full random delay.
+    /// </summary>
+    private void OnwaitTrySpawnEnd()
+    {
+        if (!TrySpawnReward())
+        {
+            _trySpawnWaitTimeLogic.SetTimeToWait(1);
+            return;
+        }
+
+        // After a success the next attempt waits a random time between the configured minimum and
+        // maximum, e.g. 20 to 40 seconds.
+        float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
+        _trySpawnWaitTimeLogic.SetTimeToWait(timeToWait);
+    }
+
+    /// <summary>
+    /// Returns null when the weighted pool gives nothing, such as an empty data list.
+    /// </summary>
+    private SpawnRewardData TryGetRandomReward()
+    {
+        WeightRandom<SpawnRewardData> weightRandom = new WeightRandom<SpawnRewardData>();
+        weightRandom.AddElementsRange(_rewardsDatas.spawnRewardDatas, data => data.weight);
+
+        SpawnRewardData[] randomElements = weightRandom.GetRandomElements(1);
+        
+        return randomElements.Length > 0 ? randomElements[0] : null;
+    }
+
+    private SpawnRewardHolder CreateSpawnRewardHolder(AbstractPickUpItem pickUpItem, RewardData rewardData, Transform dummy)
+    {
+        return new SpawnRewardHolder(pickUpItem, rewardData, _rewardsDatas.timeRelevant, OnHolderEnd);
+    }
+
+    private AbstractPickUpItem CreatePickUpItem(SpawnRewardData spawnRewardData, Transform point)
+    {
+        return PickUpItemFactory.CreateRandomPickUpItem(spawnRewardData.possibleSkins, spawnRewardData.chanceReverse, point);
+    }
+
+    /// <summary>
+    /// Despite the name, this returns the first free point in list order, not a random one.
+    /// </summary>
+    private Transform GetRandomDummy()
+    {
+        foreach (Transform dummy in _rewardPoints.dummies)
+        {
+            if (IsDummyFree(dummy))
+            {
+                return dummy;
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// A point counts as free when no live holder references it, so two pickups never share a
+    /// point.
+    /// </summary>
+    private bool IsDummyFree(Transform dummy)
+    {
+        return _holders.All(i => i.Dummy != dummy);
+    }
+
+    private bool IsRewardFree(RewardData rewardData)
+    {
+        return _holders.All(i => i.RewardData != rewardData);
+    }
+
+    /// <summary>
+    /// Removal comes before the item is destroyed so the list never holds a holder whose item is
+    /// gone.
+    /// </summary>
+    private void OnHolderEnd(SpawnRewardHolder holder)
+    {
+        _holders.Remove(holder);
+        
+        Destroy(holder.Item.gameObject);
+    }
+}

@@ -1,0 +1,251 @@
+using System;
+using System.Linq;
+using SaveManagerPackage.Scripts.SaveStates;
+using GeneralPackage.Scripts.Analytics;
+using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.Inventory;
+using UnityEngine;
+
+[Prefab("StatisticController")]
+public class StatisticController : Singleton<StatisticController>
+{
+    private StatisticState _statisticState;
+    /// <summary>
+    /// Play-time thresholds in seconds, ascending from 1 s to 6 h (21600). Each tick compares
+    /// against one entry.
+    /// </summary>
+    private int[] _timesForStatistic =
+         new[] { 1, 3, 5, 15, 30, 60, 3 * 60, 5 * 60, 10 * 60, 30 * 60, 60 * 60, 3 * 60 * 60, 6 * 60 * 60 };
+
+    /// <summary>
+    /// Starts at 0 every session. After a load with a large saved play time, one threshold is sent
+    /// per second until the index catches up.
+    /// </summary>
+    private int _lastSendTimeIndex;
+    private float _currentOneSecond;
+    /// <summary>
+    /// Raised after the play time is stored and any threshold is sent.
+    /// </summary>
+    public Action EveryOneSecond;
+
+    private void Awake()
+    {
+        // _statisticState is assigned only when a saved state is found.
+        if (GeneralPackage.SaveManager.TryFind<StatisticState>(out var statistic))
+        {
+            _statisticState = statistic;
+
+            SetAllProperties();
+        }
+
+        // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.
+        InventoryManager.Inventory.OnChange += OnInventoryChanged;
+    }
+
+    private void Update() =>
+        UpdateEveryOneSecond(Time.deltaTime);
+
+    private void UpdateEveryOneSecond(float deltaTime)
+    {
+        _currentOneSecond += deltaTime;
+        // Reset to 0 rather than reduced by 1, so the overshoot is dropped: a 1.03 s total loses
+        // 0.03 s.
+        if (_currentOneSecond < 1)
+            return;
+
+        OnEveryOneSecond();
+        _currentOneSecond = 0;
+    }
+
+    private void OnEveryOneSecond()
+    {
+        // The value before the increment is compared: if the saved value is 4, 5 is stored and 4
+        // is checked against the threshold.
+        var time = _statisticState.GetTotalPlayTime();
+        _statisticState.SetTotalPlayTime(time + 1);
+
+        //send statistic
+        TrySendStatistic(time);
+        EveryOneSecond?.Invoke();
+    }
+
+    private void TrySendStatistic(float time)
+    {
+        var triggerTime = _timesForStatistic[_lastSendTimeIndex];
+        if (time < triggerTime)
+            return;
+
+        Statistics.SendTotalPlayTimeStats((int)triggerTime, _statisticState);
+        SetLastTimeStampsProperty();
+        CountLastSendTimeIndex();
+    }
+
+    public void SetLastTimeStampsProperty()
+    {
+        var time = _timesForStatistic[_lastSendTimeIndex];
+        _statisticState.SetLastTotalPlayTimeStatsSent((int)time);
+    }
+
+    private void CountLastSendTimeIndex()
+    {
+        // Stops at the last entry and never wraps.
+        if (_lastSendTimeIndex < _timesForStatistic.Length - 1)
+            _lastSendTimeIndex++;
+    }
+
+    private void OnInventoryChanged(string itemId, double count)
+    {
+        // Items other than coins and gems are ignored.
+        switch (itemId)
+        {
+            case ItemsConstants.CoinItemId:
+                SetTotalCoinsCountProperty();
+                SetCurrentCoinsCountProperty();
+                break;
+            case ItemsConstants.GemItemId:
+                SetTotalGemsCountProperty();
+                SetCurrentGemsCountProperty();
+                break;
+        }
+    }
+
+    public void MakeGunShoot()
+    {
+        var count = _statisticState.GetGunShootCount();
+        _statisticState.SetGunShootCount(count + 1);
+    }
+
+    public void SpawnCloneByTrigger()
+    {
+        var count = _statisticState.GetCloneSpawnable();
+        _statisticState.SetCloneSpawnable(count + 1);
+    }
+
+    public void AddBuff(Game.Scripts.Buffs.BuffAsset buffAsset)
+    {
+        var count = _statisticState.GetBuffAdd();
+        _statisticState.SetBuffAdd(count + 1);
+    }
+
+    /// <summary>
+    /// Besides refreshing currency and quest names, the kill, death, ad and payment setters it
+    /// calls each add one to their counters.
+    /// </summary>
+    public void SetAllProperties()
+    {
+        SetTotalCoinsCountProperty();
+        SetTotalGemsCountProperty();
+        SetCurrentCoinsCountProperty();
+        SetCurrentGemsCountProperty();
+        SetPlayerSideKillsProperty();
+        SetPlayerSideDeathsProperty();
+        SetRewardedViewedProperty();
+        SetInterstitialViewedProperty();
+        SetPaymentsProperty();
+        SetLastMiniQuestProperty();
+        SetLastMiniQuestStartedProperty();
+    }
+
+    private void SetTotalCoinsCountProperty()
+    {
+        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.CoinItemId);
+        // Total uses the count ever acquired; the current-count setters below use the amount held
+        // now.
+        var quantity = itemProperty.GetCountAcquired();
+        _statisticState.SetTotalCoinsCount(quantity);
+    }
+
+    private void SetTotalGemsCountProperty()
+    {
+        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.GemItemId);
+        var quantity = itemProperty.GetCountAcquired();
+        _statisticState.SetTotalGemsCount(quantity);
+    }
+
+    private void SetCurrentCoinsCountProperty()
+    {
+        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.CoinItemId);
+        var quantity = itemProperty.GetCountFromInventory();
+        _statisticState.SetCurrentCoinsCount(quantity);
+    }
+
+    private void SetCurrentGemsCountProperty()
+    {
+        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.GemItemId);
+        var quantity = itemProperty.GetCountFromInventory();
+        _statisticState.SetCurrentGemsCount(quantity);
+    }
+
+    public void SetPlayerSideKillsProperty()
+    {
+        var killsPlayer = _statisticState.GetPlayerSideKills();
+        _statisticState.SetPlayerSideKills(killsPlayer + 1);
+    }
+
+    public void SetPlayerSideDeathsProperty()
+    {
+        var deathsPlayer = _statisticState.GetPlayerSideDeaths();
+        _statisticState.SetPlayerSideDeaths(deathsPlayer + 1);
+    }
+
+    public void SetRewardedViewedProperty()
+    {
+        var viewedRewarded = _statisticState.GetInterstitialViewedRewarded();
+        _statisticState.SetInterstitialViewedRewarded(viewedRewarded + 1);
+    }
+
+    public void SetInterstitialViewedProperty()
+    {
+        var viewedInterstitial = _statisticState.GetInterstitialViewedRewarded();
+        _statisticState.SetInterstitialViewedRewarded(viewedInterstitial + 1);
+    }
+
+    public void SetPaymentsProperty()
+    {
+        var payments = _statisticState.GetInterstitialViewedRewarded();
+        _statisticState.SetPaymentsCount(payments + 1);
+    }
+
+    public void SetLastMiniQuestProperty()
+    {
+        var miniQuestCompleted = GetLastMiniQuestCompleted();
+        _statisticState.SetLastMiniQuestCompleted(miniQuestCompleted);
+    }
+
+    public string GetLastMiniQuestCompleted()
+    {
+        var miniQuestProgressManager = MiniQuestManager.MiniQuestProgressManager;
+        // With no completed quests this yields null, unlike GetLastMiniQuestStarted, which returns
+        // an empty string.
+        var lastOrDefault = miniQuestProgressManager.GetCompletedMiniQuests().LastOrDefault();
+        var assetName = lastOrDefault?.GetMiniAsset().GetAssetName();
+        return assetName;
+    }
+
+    public void SetLastMiniQuestStartedProperty()
+    {
+        var lastMiniQuestStarted = GetLastMiniQuestStarted();
+        _statisticState.SetLastMiniQuestStarted(lastMiniQuestStarted);
+    }
+
+    public string GetLastMiniQuestStarted()
+    {
+        var miniQuestProgressManager = MiniQuestManager.MiniQuestProgressManager;
+        var inProgressMiniQuests = miniQuestProgressManager.GetInProgressMiniQuests();
+
+        if (inProgressMiniQuests.Length == 0)
+            return string.Empty;
+
+        // The last array element is taken as the one reported.
+        var result = inProgressMiniQuests[inProgressMiniQuests.Length - 1];
+        var assetName = result.GetMiniAsset().GetAssetName();
+        return assetName;
+    }
+
+    private void OnDestroy()
+    {
+        // Inventory may already be gone during teardown, so it is checked before unsubscribing.
+        if(InventoryManager.Inventory != null)
+            InventoryManager.Inventory.OnChange -= OnInventoryChanged;
+    }
+}

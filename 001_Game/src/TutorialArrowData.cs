@@ -1,0 +1,24 @@
+using System;
+using Game.Scripts.Buildings;
+using GeneralPackage.Scripts.Common;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
+
+/// <summary>
+/// Serializable, so Unity stores and shows these fields inline in whatever component holds the
+/// data.
+/// </summary>
+[Serializable]
+public class TutorialArrowData
+{
+    public float DefaultChangeOffsetDistance;
+    public float LongChangeOffsetDistance;
+    public float ZRotation;
+    public Vector3 DefaultStartOffset;
+    public Vector3 NearStartOffset;
+
+    public float GetChangeOffsetDistance(TutorialPackage.Scripts.Arrow.TutorialArrowRange range)
+    {
+        return 0f;
+    }
+}
