@@ -1,6 +1,3 @@
-using UnityEngine;
-using Game.Scripts.Data.Services.Analytics;
-using GeneralPackage.Scripts.Common.Analytics;
 using UnityEngine.Purchasing;
 
 public static class AdditionalDebugManager

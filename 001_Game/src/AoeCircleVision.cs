@@ -1,4 +1,3 @@
-using Game.CodBatteries.Scripts.Mechanics.Aoe;
 using UnityEngine;
 
 public class AoeCircleVision : MonoBehaviour

@@ -5,6 +5,9 @@ using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
 
+/// <summary>
+/// Singleton base class gives one shared instance reachable from other scripts.
+/// </summary>
 public class CannonShotController : Singleton<CannonShotController>
 {
     [SerializeField] private float _aoeEffectDelay = 0.25f;

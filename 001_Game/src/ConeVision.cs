@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using DitzelGames.FastIK;
-using Game.Cod.Scripts.Entities.Characters.Enemy;
-using Game.Cod.Scripts.Mechanics;
 using UnityEngine;
-using UnityEngine.AI;
 
 public class ConeVision : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using GeneralPackage.Common.Pool;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

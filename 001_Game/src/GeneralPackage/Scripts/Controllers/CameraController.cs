@@ -1,12 +1,6 @@
-using Cinemachine;
-using Game.Scripts.Common.Singleton;
-using Game.Scripts.Controllers.Input;
-using Game.Scripts.Data.LevelAssets;
-using Common.Scripts.Helpers;
 using GeneralPackage.Scripts.Common.Singleton;
 using TestPlayerMovementPackage.Scripts.Player;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace GeneralPackage.Scripts.Controllers
 {

@@ -1,5 +1,3 @@
-using GeneralPackage.Scripts.Bank;
-using UnityEngine;
 
 namespace GeneralPackage.Scripts.Inventory
 {

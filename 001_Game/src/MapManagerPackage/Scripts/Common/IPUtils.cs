@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GeneralPackage.Scripts.Common.Settings;
 using MapManagerPackage.Scripts.Loading;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace MapManagerPackage.Scripts.Common
 {

@@ -1,7 +1,3 @@
-using GeneralPackage.Scripts.Persist;
-using GeneralPackage.Scripts.Config.UI;
-using GeneralPackage.Scripts.GameData;
-using GeneralPackage.Scripts.GameData.Leaderboard;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

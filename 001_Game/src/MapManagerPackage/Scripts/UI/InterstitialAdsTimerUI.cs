@@ -1,5 +1,4 @@
 using GeneralPackage.Scripts.Common.Singleton;
-using GeneralPackage.Scripts.Common.Time;
 using TMPro;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using MapManagerPackage.Scripts;
-using GeneralPackage.Scripts.GameData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using GeneralPackage.Scripts.Common.Singleton;
-using UnityEngine;
 
 namespace MapManagerPackage.Scripts.UI
 {

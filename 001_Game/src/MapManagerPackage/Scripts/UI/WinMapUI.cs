@@ -1,6 +1,4 @@
 using MapManagerPackage.Scripts;
-using GeneralPackage.Scripts.GameData;
-using GeneralPackage.Scripts.SceneLoader;
 using UnityEngine;
 using UnityEngine.UI;
 

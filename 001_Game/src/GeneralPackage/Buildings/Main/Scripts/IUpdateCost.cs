@@ -1,5 +1,4 @@
 using GeneralPackage.Scripts.Inventory;
-using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

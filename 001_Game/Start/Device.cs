@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+    /// <summary>
+    /// Stands in for the phone: the joystick, taps on buttons, the passing of time and a look at the screen.
+    /// </summary>
+    public class Device
+    {
+        public const string Help = "hold X Y SECONDS | tap NAME | wait SECONDS | look | quit";
+
+        /// <summary>Runs one command; answers what it shows, or null on quit.</summary>
+        public string Execute(string line)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                switch (words[0].ToLowerInvariant())
+                {
+                    case "hold":
+                        Hold(Number(words[1]), Number(words[2]), Number(words[3]));
+                        return "";
+                    case "tap":
+                        return Tap(string.Join(' ', words.Skip(1))) ? "" : $"No button to tap on '{string.Join(' ', words.Skip(1))}'.";
+                    case "wait":
+                        Host.Run(Number(words[1]));
+                        return "";
+                    case "look":
+                        return Look();
+                    case "quit":
+                        return null;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+            {
+            }
+            return $"Unknown command '{line}'. Commands: {Help}";
+        }
+
+        /// <summary>Holds the joystick in a direction (x right, y up, each -1..1) for some seconds, then lets go.</summary>
+        public void Hold(float x, float y, float seconds)
+        {
+            Input.SetAxis("Horizontal", x);
+            Input.SetAxis("Vertical", y);
+            Host.Run(seconds);
+            Input.SetAxis("Horizontal", 0);
+            Input.SetAxis("Vertical", 0);
+        }
+
+        /// <summary>Taps the button on the active object of that name, and runs the frame the tap lands in.</summary>
+        public bool Tap(string name)
+        {
+            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+            if (button == null) return false;
+            button.Tap();
+            Host.Step();
+            return true;
+        }
+
+        /// <summary>What the screen shows: the active texts and buttons.</summary>
+        public string Look()
+        {
+            var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.enabled && t.text.Length > 0))
+                screen.Append($"\ntext {text.name}: {text.text}");
+            foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.enabled))
+                screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
+            return screen.ToString();
+        }
+
+        private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+    }
+}

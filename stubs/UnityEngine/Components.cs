@@ -1,0 +1,256 @@
+// Stand-in for the Unity engine's rendering, animation, audio and canvas pieces: they hold their values and
+// draw nothing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    /// <summary>Missing art is a blank sprite.</summary>
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; } = new Texture2D(1, 1);
+        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+    }
+
+    public class Material : Object
+    {
+        private readonly Dictionary<int, object> _values = new Dictionary<int, object>();
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Material() { }
+        public Material(Material source) { foreach (var kv in source._values) _values[kv.Key] = kv.Value; }
+        public void SetColor(string name, Color value) => _values[Shader.PropertyToID(name)] = value;
+        public Color GetColor(string name) => _values.TryGetValue(Shader.PropertyToID(name), out var v) ? (Color)v : Color.white;
+        public void SetFloat(string name, float value) => _values[Shader.PropertyToID(name)] = value;
+        public float GetFloat(string name) => _values.TryGetValue(Shader.PropertyToID(name), out var v) ? (float)v : 0;
+    }
+
+    public sealed class MaterialPropertyBlock
+    {
+        private readonly Dictionary<int, object> _values = new Dictionary<int, object>();
+        public void SetColor(int id, Color value) => _values[id] = value;
+        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
+        public void SetFloat(int id, float value) => _values[id] = value;
+        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
+        public void SetVector(int id, Vector3 value) => _values[id] = value;
+        public Color GetColor(int id) => _values.TryGetValue(id, out var v) ? (Color)v : default;
+        public float GetFloat(int id) => _values.TryGetValue(id, out var v) ? (float)v : 0;
+        public void Clear() => _values.Clear();
+        internal void CopyFrom(MaterialPropertyBlock other)
+        {
+            _values.Clear();
+            if (other != null) foreach (var kv in other._values) _values[kv.Key] = kv.Value;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        private MaterialPropertyBlock _block;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        public Material material { get => sharedMaterial ??= new Material(); set => sharedMaterial = value; }
+        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+        public void SetPropertyBlock(MaterialPropertyBlock block) => _block = block;
+        public void GetPropertyBlock(MaterialPropertyBlock block) => block.CopyFrom(_block);
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = Array.Empty<Vector3>();
+        public int[] triangles { get; set; } = Array.Empty<int>();
+        public Vector2[] uv { get; set; } = Array.Empty<Vector2>();
+        public Vector3[] normals { get; private set; } = Array.Empty<Vector3>();
+        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
+        public void Clear() { vertices = Array.Empty<Vector3>(); triangles = Array.Empty<int>(); uv = Array.Empty<Vector2>(); }
+        public void RecalculateNormals() => normals = vertices.Select(_ => Vector3.up).ToArray();
+        public void RecalculateBounds() { }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get => sharedMesh ??= new Mesh(); set => sharedMesh = value; }
+        public Mesh sharedMesh { get; set; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public bool isStopped => !isPlaying;
+        public bool playOnAwake = true;
+        public float duration = 1;
+        public void Play() => Play(true);
+        public void Play(bool withChildren)
+        {
+            isPlaying = true;
+            if (withChildren) foreach (var p in Children()) p.isPlaying = true;
+        }
+        public void Stop() => Stop(true);
+        public void Stop(bool withChildren)
+        {
+            isPlaying = false;
+            if (withChildren) foreach (var p in Children()) p.isPlaying = false;
+        }
+        public void Clear() { }
+        private IEnumerable<ParticleSystem> Children() => GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this);
+    }
+
+    public enum LightType { Spot, Directional, Point }
+
+    public class Light : Behaviour
+    {
+        public float intensity { get; set; } = 1;
+        public float range { get; set; } = 10;
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main => Object.FindObjectOfType<Camera>();
+        public float fieldOfView { get; set; } = 60;
+        public float orthographicSize { get; set; } = 5;
+        public bool orthographic { get; set; }
+        public float nearClipPlane { get; set; } = 0.3f;
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            var s = WorldToScreenPoint(p);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            var v = transform.InverseTransformPoint(p);
+            var scale = v.z > 0.01f ? Screen.height / (2 * v.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2)) : 0;
+            return new Vector3(Screen.width / 2f + v.x * scale, Screen.height / 2f + v.y * scale, v.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            var unit = 2 * p.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2) / Screen.height;
+            return transform.TransformPoint(new Vector3((p.x - Screen.width / 2f) * unit, (p.y - Screen.height / 2f) * unit, p.z));
+        }
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(p.x, p.y, 1)) - transform.position);
+    }
+
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+        public static Color fogColor { get; set; }
+    }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// <summary>Evaluates linearly between its keys.</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys = Array.Empty<Keyframe>();
+        public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+        public static AnimationCurve Constant(float t0, float t1, float v) => Linear(t0, v, t1, v);
+        public int length => keys.Length;
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0;
+            if (time <= keys[0].time) return keys[0].value;
+            for (var i = 1; i < keys.Length; i++)
+                if (time <= keys[i].time)
+                {
+                    var (a, b) = (keys[i - 1], keys[i]);
+                    return b.time == a.time ? b.value : a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
+                }
+            return keys[keys.Length - 1].value;
+        }
+    }
+
+    public class Motion : Object { }
+    public class AnimationClip : Motion
+    {
+        public float length { get; set; } = 1;
+    }
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = Array.Empty<AnimationClip>();
+    }
+
+    /// <summary>Stores its parameters; a trigger stays set until ResetTrigger.</summary>
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1;
+        public string CurrentState { get; private set; }
+        public void SetTrigger(string name) => _parameters[name] = true;
+        public void ResetTrigger(string name) => _parameters.Remove(name);
+        public void SetBool(string name, bool value) => _parameters[name] = value;
+        public void SetFloat(string name, float value) => _parameters[name] = value;
+        public void SetInteger(string name, int value) => _parameters[name] = value;
+        public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
+        public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public int GetInteger(string name) => _parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
+        public void Play(string stateName) => CurrentState = stateName;
+        public void Play(string stateName, int layer, float normalizedTime) => CurrentState = stateName;
+        public static int StringToHash(string name) => Shader.PropertyToID(name);
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1;
+    }
+
+    /// <summary>Plays nothing; remembers what it was told.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1;
+        public float pitch { get; set; } = 1;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
+        public void Pause() => isPlaying = false;
+        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public int sortingOrder { get; set; }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}
