@@ -46,7 +46,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         float deltaTime = Time.deltaTime;
         
         // Once the cooldown ends, any leftover display timer is skipped.
-        if (_isBuffReady == false && _cooldownLogic.AddTime(deltaTime))
+        if (_isBuffReady == false && _cooldownLogic.DoUpdate(deltaTime))
         {
             _waitTimeLogic?.Skip();
         }
@@ -62,7 +62,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         
         if (_currentBuff == null)
         {
-            _waitTimeLogic?.AddTime(deltaTime);
+            _waitTimeLogic?.DoUpdate(deltaTime);
 
             // A new offer needs both the cooldown to be done and the screen to be free.
             if (_isBuffReady == false || canShowButton == false)
@@ -108,7 +108,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
     /// </summary>
     public void ShowButton()
     {
-        if (_currentBuff != null || _cooldownLogic.IsEnd == false || _currentBuffView)
+        if (_currentBuff != null || _cooldownLogic.IsDuringWait || _currentBuffView)
         {
             return;
         }
@@ -165,7 +165,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         
         var weightRandom = new WeightRandom<AdsBuffButtonData>();
         
-        weightRandom.AddElementsRange(_datas.buttonDatas, data => data.chanceReverse);
+        weightRandom.AddElementsRange(_datas.buttonDatas, data => data.GetWeight);
             
         AdsBuffButtonData[] randomElements = weightRandom.GetRandomElements(1);
 
@@ -210,7 +210,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
     private void StartCooldownLogic()
     {
         _isBuffReady = false;
-        _cooldownLogic.Start();
+        _cooldownLogic.Restart();
     }
     
     private void OnCooldownEnd()

@@ -1,4 +1,3 @@
-using Game.Scripts.Main_manager;
 using GeneralPackage.Scripts.Common.Utils;
 using MapManagerPackage.Scripts.Conditions;
 
@@ -11,7 +10,7 @@ public class EnemyAbility : IGetWeight
     
     private void InitConditionSubscriber()
     {
-        _conditionSubscriber = new ConditionSubscriber(Data.ConditionSetAsset);
+        _conditionSubscriber = new ConditionSubscriber(Data.ActiveConditions);
     }
     
     public void Clear()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Game.Scripts.Battle;
 using Game.Scripts.Clone;
-using GeneralPackage.Common.Pool;
 using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.Singleton;
 using MapManagerPackage.Scripts.Conditions;
@@ -28,7 +27,7 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
 
     private float _timeToTryUseAbility;
     private bool _isInit;
-    private bool IsAvailable => _conditionSubscriber.IsAvailable;
+    private bool IsAvailable => _conditionSubscriber.IsReady;
 
     /// <summary>
     /// Must run before Update, since Update reads the condition subscriber and the brain map that
@@ -42,7 +41,7 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         
         _abilities = _abilityDatas.Select(abilityData => new EnemyAbility(abilityData)).ToList();
         // One brain per CloneSide; ToDictionary throws if two pooled leaders share a side.
-        _brains = PoolManager
+        _brains = PoolController
             .GetByType<Container<Clone>, Clone>(typeof(CloneLeader))
             .Select(clone => clone as CloneLeader)
             .ToDictionary(cloneLeader => cloneLeader.CloneSide, cloneLeader => new EnemyBrain(cloneLeader));
@@ -57,7 +56,7 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
 
         _abilities?.Clear();
         _brains?.Clear();
-        _conditionSubscriber.Dispose();
+        _conditionSubscriber.Clear();
     }
 
     private void Update()

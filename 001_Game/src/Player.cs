@@ -8,8 +8,10 @@ using UnityEngine;
 using TestPlayerMovementPackage.Scripts.Enums;
 using VoxelBusters.EssentialKit.Examples;
 using Game.Scripts.Clone;
+using Game.Scripts.Controllers;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
+using GeneralPackage.Scripts.Inventory;
 using RepeatableTypes;
 using TestPlayerMovementPackage.Scripts.Player;
 using Game.Data;
@@ -52,8 +54,8 @@ public class Player : Unit
         AddHealthRegenLogic(new HealthRegenLogic(this));
         InitArmorAndWeapon();
         _health.OnDie += OnDie;
-        SignalBusInstance.Signals.EnableOrDisable.Subscribe(UpdateCollider);
-        SignalBusInstance.Signals.Upgrade.Subscribe(OnUpgrade);
+        GameEvents.PlayerSignals.OnEnableOrDisable += UpdateCollider;
+        UpgradeController.Instance.OnUpgrade += OnUpgrade;
         // The agent stays off for the player; position is driven through the rigidbody and
         // playerMove.
         agent.enabled = false;
@@ -152,8 +154,8 @@ public class Player : Unit
         gameObject.SetActive(false);
         
         _health.OnDie -= OnDie;
-        SignalBusInstance.Signals.EnableOrDisable.Unsubscribe(UpdateCollider);
-        SignalBusInstance.Signals.Upgrade.Unsubscribe(OnUpgrade);
+        GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
+        UpgradeController.Instance.OnUpgrade -= OnUpgrade;
 
         Respawn();
     }
@@ -165,12 +167,11 @@ public class Player : Unit
         playerTransform.position = GameSettings.GetSafeChapterInfo().PlayerSpawnPoint.transform.position;
         RespawnAfterRobotBuff();
 
-        // The revive cost is charged only without the robot buff. It is negated because
-        // AddCrystals adds its argument.
+        // The revive cost, in gems, is charged only without the robot buff.
         if (GameSettings.GetUseRobotBuff() == false)
         {
-            SignalBusInstance.Signals.RefreshStats.Dispatch();
-            SignalBusInstance.Signals.AddCrystals.Dispatch(-GlobalConstants.Game.CRYSTALS_FOR_REVIVE);
+            GameEvents.PlayerSignals.OnRefreshStats?.Invoke();
+            InventoryManager.Withdraw(InventoryManager.GemId, GlobalConstants.Game.CRYSTALS_FOR_REVIVE);
         }
 
         // Restores the scale and the normal animator controller, which Clear swaps for the robot
@@ -202,8 +203,8 @@ public class Player : Unit
     protected override void Clear()
     {
         _animatorLink.Animator.runtimeAnimatorController = _robotAnimatorController;
-        SignalBusInstance.Signals.EnableOrDisable.Unsubscribe(UpdateCollider);
-        SignalBusInstance.Signals.Upgrade.Unsubscribe(OnUpgrade);
+        GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
+        UpgradeController.Instance.OnUpgrade -= OnUpgrade;
         
         base.Clear();
     }

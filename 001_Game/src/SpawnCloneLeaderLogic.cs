@@ -1,5 +1,4 @@
 using Game.Scripts.Clone;
-using GeneralPackage.Common.Pool;
 using System.Collections.Generic;
 using System.Linq;
 using GeneralPackage.Scripts.Common.Pool;
@@ -49,7 +48,7 @@ public class SpawnCloneLeaderLogic
         var brain = notSpawnedBrains[UnityEngine.Random.Range(0, notSpawnedBrains.Count)];
         var probability = _spawnData.GetCloneSideProbability(brain.CloneLeader.CloneSide);
         
-        var pool = PoolManager.GetByGameObject(_spawnData.Prefab);
+        var pool = PoolController.GetByGameObject(_spawnData.Prefab);
         var clone = pool.GetValue(itemType: typeof(CloneLeader)) as CloneLeader;
 
         // A roll at or below the side's Probability adds a leader, otherwise a clone.

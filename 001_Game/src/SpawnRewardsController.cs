@@ -34,7 +34,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
         float deltaTime = Time.deltaTime;
         
         // Stays null until the activation condition fires, so no spawning happens before that.
-        _trySpawnWaitTimeLogic?.AddTime(deltaTime);
+        _trySpawnWaitTimeLogic?.DoUpdate(deltaTime);
         
         UpdateHolders(deltaTime);
     }
@@ -47,7 +47,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
             holder.End();
         }
 
-        _activateConditionSubscriber?.Dispose();
+        _activateConditionSubscriber?.Clear();
     }
 
     private void CreateSpawnRewardPoints()
@@ -62,18 +62,11 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     /// </summary>
     private void TryFindDatas()
     {
-        ConditionsController controller = ConditionsController.Get();
-        
-        if (!controller)
-        {
-            return;
-        }
-        
         CellMap[] cellMaps = CellMap.GetAllCellMaps();
         
         foreach (CellMap cellMap in cellMaps)
         {
-            if (controller.TryGetConditionSubscriber("available_ad_box", cellMap.data.id, out var conditionSubscriber))
+            if (ConditionManager.TryGetConditionSubscriber("available_ad_box", cellMap.data.id, out var conditionSubscriber))
             {
                 _activateConditionSubscriber = conditionSubscriber;
                 _rewardsDatas = cellMap.data.adBoxRewardsData;
@@ -83,7 +76,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
         
         // Each time the condition fires, the spawn timer restarts with a fresh random delay and
         // the holder list is replaced by an empty one.
-        _activateConditionSubscriber?.Subscribe(value =>
+        _activateConditionSubscriber?.AddAction(() =>
         {
             float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
             _trySpawnWaitTimeLogic = new WaitTimeLogic(timeToWait, OnwaitTrySpawnEnd);
@@ -139,14 +132,14 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     {
         if (!TrySpawnReward())
         {
-            _trySpawnWaitTimeLogic.SetTimeToWait(1);
+            _trySpawnWaitTimeLogic.Start(1);
             return;
         }
 
         // After a success the next attempt waits a random time between the configured minimum and
         // maximum, e.g. 20 to 40 seconds.
         float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
-        _trySpawnWaitTimeLogic.SetTimeToWait(timeToWait);
+        _trySpawnWaitTimeLogic.Start(timeToWait);
     }
 
     /// <summary>
@@ -155,7 +148,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     private SpawnRewardData TryGetRandomReward()
     {
         WeightRandom<SpawnRewardData> weightRandom = new WeightRandom<SpawnRewardData>();
-        weightRandom.AddElementsRange(_rewardsDatas.spawnRewardDatas, data => data.weight);
+        weightRandom.AddElementsRange(_rewardsDatas.spawnRewardDatas, data => data.GetWeight);
 
         SpawnRewardData[] randomElements = weightRandom.GetRandomElements(1);
         

@@ -30,13 +30,8 @@ public class StatisticController : Singleton<StatisticController>
 
     private void Awake()
     {
-        // _statisticState is assigned only when a saved state is found.
-        if (GeneralPackage.SaveManager.TryFind<StatisticState>(out var statistic))
-        {
-            _statisticState = statistic;
-
-            SetAllProperties();
-        }
+        _statisticState = GeneralPackage.SaveManager.GameState.StatisticState;
+        SetAllProperties();
 
         // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.
         InventoryManager.Inventory.OnChange += OnInventoryChanged;

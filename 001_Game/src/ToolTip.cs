@@ -2,7 +2,6 @@ using DG.Tweening;
 using GeneralPackage.Scripts.UI;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class ToolTip : ActivateView
 {

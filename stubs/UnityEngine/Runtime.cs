@@ -158,7 +158,10 @@ namespace UnityEngine
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var c = base.CreateObjectContract(objectType);
-                c.DefaultCreator ??= () => Activator.CreateInstance(objectType, true);
+                if (c.DefaultCreator == null && objectType.IsClass && !objectType.IsAbstract)
+                    c.DefaultCreator = objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                        ? () => Activator.CreateInstance(objectType, true)
+                        : () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
                 return c;
             }
         }

@@ -48,7 +48,7 @@ namespace Conditions
 				// The key is built from the quest type in upper case, so each quest type needs its
 				// own localized entry.
 				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.Type.ToString().ToUpper(), "MINI_QUESTS_COMPLETED");
-				return LocalizationProvider.Instance.GetParamText(keys, new object[]
+				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
 					this.MiniQuestCompleteCount.ToString(),
 					this._questAsset.ParentQuestName

@@ -47,7 +47,7 @@ namespace Conditions
 				// The key combines the quest type in upper case with QUESTS_COMPLETED. The parent
 				// quest name is its only parameter.
 				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.Type.ToString().ToUpper(), "QUESTS_COMPLETED");
-				return LocalizationProvider.Instance.GetParamText(keys, new object[]
+				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
 					this._questAsset.ParentQuestName
 				});

@@ -43,7 +43,7 @@ namespace Conditions
 
 		public override string GetTextCondition()
 		{
-			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", this._questType.ToString().ToUpper(), "QUESTS_COMPLETED"), new object[]
+			return LocalizationWrapper.GetParamText(string.Format("PROGRESS_{0}_{1}", this._questType.ToString().ToUpper(), "QUESTS_COMPLETED"), new object[]
 			{
 				this._questType.ToString().ToUpper()
 			});
@@ -54,7 +54,7 @@ namespace Conditions
 			// The already localized condition text becomes part of a new key,
 			// "<text>_FOR_ALL_<TYPE>", which is then looked up with no parameters.
 			string textCondition = this.GetTextCondition();
-			return LocalizationProvider.Instance.GetParamText(string.Format("{0}_{1}_{2}_{3}", new object[]
+			return LocalizationWrapper.GetParamText(string.Format("{0}_{1}_{2}_{3}", new object[]
 			{
 				textCondition,
 				"FOR",

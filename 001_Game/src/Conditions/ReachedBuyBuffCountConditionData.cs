@@ -49,7 +49,7 @@ namespace Conditions
 			{
 				// The key uses the buff type in upper case with ACTIONS_COUNT.
 				string keys = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Type.ToString().ToUpper(), "ACTIONS_COUNT");
-				return LocalizationProvider.Instance.GetParamText(keys, new object[]
+				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
 					this._count.ToString()
 				});

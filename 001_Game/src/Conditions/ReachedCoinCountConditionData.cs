@@ -42,7 +42,7 @@ namespace Conditions
 
 		public override string GetTextCondition()
 		{
-			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedCoinCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			return LocalizationWrapper.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedCoinCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
 			{
 				this._count.ToString()
 			});

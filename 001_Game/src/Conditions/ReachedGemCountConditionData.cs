@@ -41,7 +41,7 @@ namespace Conditions
 		public override string GetTextCondition()
 		{
 			// The key comes from the ReachedGemCount enum name, not from this instance's property.
-			return LocalizationProvider.Instance.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedGemCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
+			return LocalizationWrapper.GetParamText(string.Format("PROGRESS_{0}_{1}", TypeCondition.ReachedGemCount.ToString().ToUpper(), "ACTIONS_COUNT"), new object[]
 			{
 				this._count.ToString()
 			});

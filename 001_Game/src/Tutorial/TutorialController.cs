@@ -16,7 +16,7 @@ namespace Tutorial
         [SerializeField] private List<TutorialSequence> _sequences;
         
         private TutorialSequence _currentTutorialSequence;
-        private TutorialState _tutorialState = TutorialState.NONE;
+        private TutorialPlayState _tutorialState = TutorialPlayState.NONE;
 
         private List<TutorialSequence> _preparedSequences;
         private Dictionary<TutorialHandType, TutorialHandUI> _hands = new Dictionary<TutorialHandType, TutorialHandUI>();
@@ -83,7 +83,7 @@ namespace Tutorial
         private void CompleteTutorialSequence(TutorialSequence tutorialSequence, bool isForce)
         {
             _preparedSequences.Remove(tutorialSequence);
-            _tutorialState = TutorialState.NONE;
+            _tutorialState = TutorialPlayState.NONE;
             _currentTutorialSequence = null;
             
             Destroy(tutorialSequence.gameObject);
@@ -98,7 +98,7 @@ namespace Tutorial
         
         private void TryPlayTutorialSequence()
         {
-            if (_tutorialState != TutorialState.NONE)
+            if (_tutorialState != TutorialPlayState.NONE)
             {
                 return;
             }
@@ -111,7 +111,7 @@ namespace Tutorial
                 {
                     _currentTutorialSequence = _preparedSequences[i];
                     _currentTutorialSequence.Play();
-                    _tutorialState = TutorialState.PLAY;
+                    _tutorialState = TutorialPlayState.PLAY;
 
                     break;
                 }

@@ -70,7 +70,7 @@ namespace Tutorial
 
         public bool CanForceComplete()
         {
-            return _forceEndConditionData.OnCheckCondition();
+            return _forceEndConditionData.IsReady();
         }
         
         /// <summary>

@@ -1,9 +1,4 @@
-using GeneralPackage.Scripts.SceneLoader;
-using GeneralPackage.Scripts.GameData;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Common.Fade;
-using GeneralPackage.Scripts.Common.Settings;
-using MapManagerPackage.Scripts.Save;
 using MapManagerPackage.Scripts.UI;
 
 namespace MapManagerPackage.Scripts

@@ -1,6 +1,7 @@
 using UnityEngine;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Units;
 
 namespace Game.Scripts.ArenaEvent

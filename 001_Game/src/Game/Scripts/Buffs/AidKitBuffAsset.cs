@@ -1,6 +1,5 @@
 namespace Game.Scripts.Buffs
 {
-    using GeneralPackage.Items.Scripts.Behaviours;
     using GeneralPackage.Items.Scripts.PickUpItems;
     using GeneralPackage.Scripts.Inventory;
     using MapManagerPackage.Scripts.Conditions;

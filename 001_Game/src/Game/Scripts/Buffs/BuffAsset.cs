@@ -1,8 +1,6 @@
-using GeneralPackage.Scripts.Player;
 
 namespace Game.Scripts.Buffs
 {
-    using GeneralPackage.Items.Scripts.Behaviours;
     using GeneralPackage.Items.Scripts.PickUpItems;
     using GeneralPackage.Scripts.Inventory;
     using MapManagerPackage.Scripts.Conditions;

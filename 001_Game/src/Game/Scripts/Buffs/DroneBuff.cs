@@ -34,7 +34,7 @@ namespace Game.Scripts.Buffs
                 _droneBuffAsset.Weapons, _droneBuffAsset.RegenData,
                 _droneBuffAsset.TeleportDestinationType, _healthRegenLogic);
             // Health starts from full armor durability.
-            _drone.Health.Init(_droneBuffAsset.Armor.Durability);
+            _drone.Health.Init(_droneBuffAsset.Armor.MaxHp);
 
             _drone.TakenDamageHandlers += OnGetDamage;
         }

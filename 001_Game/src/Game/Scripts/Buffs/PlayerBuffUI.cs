@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine.UI;
 

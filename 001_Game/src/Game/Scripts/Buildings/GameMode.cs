@@ -15,6 +15,10 @@ namespace Game.Scripts.Buildings
 		Scoreboard,
 		Finish,
 		Shop,
-		Settings
+		Settings,
+		FullPause,
+		Start,
+		AnyMatch,
+		Tutorial
 	}
 }

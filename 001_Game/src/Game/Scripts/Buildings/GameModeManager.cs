@@ -132,7 +132,7 @@ namespace Game.Scripts.Buildings
                         Canvases.Instance.GameplayCanvas.enabled = false;
                     break;
                 case GameMode.Finish:
-                    BossStars.Instance.CloseFinalMenu();
+                    FinishMatchUI.Instance.Hide();
                     if (Canvases.Instance.GameplayCanvas != null)
                         Canvases.Instance.GameplayCanvas.enabled = false;
                     break;
@@ -157,7 +157,7 @@ namespace Game.Scripts.Buildings
                     SceneLoader.EnableScene(gameMode.ToString());
                     break;
                 case GameMode.Finish:
-                    BossStars.Instance.OpenFinalMenu();
+                    FinishMatchUI.Instance.Show();
                     break;
             }
             

@@ -23,7 +23,7 @@ namespace Game.Scripts.Buildings
             // With no condition the button keeps its default visibility.
             if (_showCondition != null)
             {
-                _showSubscriber = _showCondition.GetSubscriber();
+                _showSubscriber = _showCondition.CreateConditionSubscriber();
                 _showSubscriber.SubscribeTo(
                     OnConditionShow,
                     OnConditionHide);

@@ -138,7 +138,7 @@ namespace Game.Scripts.Buildings
 
             // Fraction of the wait done; with TeleportTime 2 and 0.5 s elapsed the bar shows 0.25.
             float normal = _currentPlayerTeleportTime / PlayerStats.Instance.TeleportTime;
-            _progressBarUI.SetProgressBar(normal);
+            _progressBarUI.SetProgress(normal);
 
             // The beacon is cleared only after TeleportObject, so its guard sees it as the pending
             // player.

@@ -1,6 +1,7 @@
 using Game.Scripts.Buildings;
 using Game.Scripts.Buildings.Signs;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Controllers;
 using Game.Scripts.Core;
 using Game.Scripts.Core.Managers.Other;
 using Game.Scripts.Tutorials;
@@ -62,7 +63,7 @@ namespace Game.Scripts.Clone
             // Zero means no auto number was assigned, so there is nothing to release.
             if (_data.AutoNumber != 0)
             {
-                EventBoard.Instance.OnGetCloneAutoNumber?.Invoke(_data.AutoNumber);
+                GameEvents.KillDieCloneActions.OnGetCloneAutoNumber?.Invoke(_data.AutoNumber);
             }
 
             // A leader's death triggers its respawn and the revive tutorial instead of the
@@ -74,7 +75,7 @@ namespace Game.Scripts.Clone
             }
             else
             {
-                EventBoard.Instance.OnCloneDied?.Invoke(_data.Side);
+                GameEvents.KillDieCloneActions.OnCloneDied?.Invoke(_data.Side);
             }
 
             Destroy(gameObject);

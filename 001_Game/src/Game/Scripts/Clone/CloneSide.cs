@@ -3,7 +3,8 @@ using Il2CppDummyDll;
 namespace Game.Scripts.Clone
 {
 	/// <summary>
-	/// Player and Boss form their own sides, with three separate enemy sides between them.
+	/// Player and Boss form their own sides, with three separate enemy sides between them. Enemy is
+	/// the side that fights the player in a match, and Hell the side that fights with the player.
 	/// </summary>
 	[Token(Token = "0x2000290")]
 	public enum CloneSide
@@ -13,6 +14,8 @@ namespace Game.Scripts.Clone
 		Enemy1,
 		Enemy2,
 		Enemy3,
-		Boss
+		Boss,
+		Enemy,
+		Hell
 	}
 }

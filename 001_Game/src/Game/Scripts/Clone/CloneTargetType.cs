@@ -13,6 +13,11 @@ namespace Game.Scripts.Clone
 	{
 		None = 0,
 		Clone = 1,
-		MiningObject = 2
+		MiningObject = 2,
+		BigClone = 4,
+		Point = 8,
+		Player = 16,
+		Random = 32,
+		Kahli = 64
 	}
 }

@@ -32,11 +32,11 @@ namespace Game.Scripts.Clone
             // Zero or negative HP removes the bar instead of showing an empty one.
             if (_getCurrentHp.CurrentHp <= 0)
             {
-                _healthBar.DestroyEnemyHealthBar();
+                _healthBar.DestroyHealthBar();
             }
             else
             {
-                _healthBar.UpdateEnemyHealthBar(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp);
+                _healthBar.OnValueUpdated(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp);
             }
         }
 
@@ -48,8 +48,7 @@ namespace Game.Scripts.Clone
             }
             else
             {
-                // Boss and clone flags let the bar pick its style.
-                _healthBar.UpdateHealthBar(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp, _isBossHealthBar, _isCloneHealthBar);
+                _healthBar.OnValueUpdated(_getCurrentHp.CurrentHp, _getMaxHp.MaxHp);
             }
         }
 

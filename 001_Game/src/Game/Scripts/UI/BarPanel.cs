@@ -20,7 +20,7 @@ namespace Game.Scripts.UI
 		/// </summary>
 		private void Awake()
 		{
-			GameModeController.Instance.OnGameModeChanged += UpdateView;
+			GameModeManager.OnModeUpdated += UpdateView;
 		}
 
 		private void UpdateView(GameMode gameMode)
@@ -38,7 +38,7 @@ namespace Game.Scripts.UI
 
 		private void OnDestroy()
 		{
-			GameModeController.Instance.OnGameModeChanged -= UpdateView;
+			GameModeManager.OnModeUpdated -= UpdateView;
 		}
 	}
 }

@@ -4,6 +4,7 @@ using Game.Scripts.Buildings;
 using Game.Scripts.Configs;
 using Game.Scripts.Game;
 using Game.Scripts.Player;
+using GeneralPackage;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.Utils;
 using SaveManagerPackage.Scripts.SaveStates;
@@ -40,7 +41,7 @@ namespace Game.Scripts.UI
 
             if (currentMode == GameMode.AnyMatch || currentMode == GameMode.Tutorial)
             {
-                var buffs = SaveStateStorage.Instance.Buffs;
+                var buffs = SaveManager.GameState.GeneralBuffsState;
 
                 foreach (var data in buffs.BuyPlayerBuffs)
                 {
@@ -48,8 +49,8 @@ namespace Game.Scripts.UI
                 }
             }
 
-            GameEvents.UpdateCollectRewardState.OnUpdateCollectableRewards += OnBuyPlayerBuff;
-            GameEvents.UpdateGameMode.OnGameModeUpdated += OnModeUpdated;
+            BuffController.Instance.OnBuffAdded += OnBuyPlayerBuff;
+            GameModeManager.OnModeUpdated += OnModeUpdated;
 
             _isInit = true;
         }
@@ -113,8 +114,8 @@ namespace Game.Scripts.UI
         /// </summary>
         private void OnDestroy()
         {
-            GameEvents.UpdateCollectRewardState.OnUpdateCollectableRewards -= OnBuyPlayerBuff;
-            GameEvents.UpdateGameMode.OnGameModeUpdated -= OnModeUpdated;
+            BuffController.Instance.OnBuffAdded -= OnBuyPlayerBuff;
+            GameModeManager.OnModeUpdated -= OnModeUpdated;
         }
     }
 }

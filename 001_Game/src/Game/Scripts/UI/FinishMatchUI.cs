@@ -4,6 +4,7 @@ using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.Utils;
 using Game.Scripts.UI.IconsData;
 using Game.Scripts.UI.ScreenCanvasSystem.CanvasLogics;
+using GeneralPackage;
 using SaveManagerPackage.Scripts.Configs;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
@@ -49,18 +50,17 @@ namespace Game.Scripts.UI
 
         private void UpdateView()
         {
-            // The kill count is read from the CompoundInterest booster state, not from per-side
-            // match statistics.
-            var winState = SaveStateStorage.Instance.Boosters.CompoundInterest.State;
+            // The kill count is the player side's total from the saved match state.
+            var winState = SaveManager.GameState.MatchState.Player;
 
-            _killsText.text = winState.KillAccumulator.ToString();
+            _killsText.text = winState.Kills.ToString();
         }
 
         /// <summary>
         /// HideCurrentScreen closes whatever screen is on top, so the guard stops it closing an
         /// unrelated screen when this one is not shown.
         /// </summary>
-        private void Hide()
+        public void Hide()
         {
             if (!_isShow)
             {

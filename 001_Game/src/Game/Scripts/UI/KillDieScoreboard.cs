@@ -37,8 +37,8 @@ namespace Game.Scripts.UI
         public void Init()
         {
             _state = _cloneSide.StatisticInfo;
-            _killText.text = _state.KillAccumulator.ToString();
-            _dieText.text = _state.DieAccumulator.ToString();
+            _killText.text = _state.Kills.ToString();
+            _dieText.text = _state.Deaths.ToString();
 
             if (_isShowMiningInfo)
             {
@@ -70,8 +70,8 @@ namespace Game.Scripts.UI
 
         private void UpdateView()
         {
-            _killText.text = _state.KillAccumulator.ToString();
-            _dieText.text = _state.DieAccumulator.ToString();
+            _killText.text = _state.Kills.ToString();
+            _dieText.text = _state.Deaths.ToString();
         }
 
         private void OnDestroy()

@@ -68,13 +68,13 @@ namespace Game.Scripts.UI
             
             // Calling SetContent again adds duplicate handlers, because they are only removed in
             // OnDestroy.
-            GameEvents.MiniQuest.OnMiniQuestProgressChanged += UpdateQuestText;
-            GameEvents.MiniQuest.OnMiniQuestComplete += OnMiniQuestCompleted;
+            _questView.OnMiniQuestUpdated += UpdateQuestText;
+            _questView.OnMiniQuestCompleted += OnMiniQuestCompleted;
             // Two handlers on the same collect event run in the order they were added: first the
             // view reset, which clears _isDuringComplete, then the collection, which sets it back
             // to true.
-            GameEvents.MiniQuest.OnMiniQuestCollectReward += OnMiniQuestUpdated;
-            GameEvents.MiniQuest.OnMiniQuestCollectReward += OnMiniQuestCollectReward;
+            _questView.OnMiniQuestCollectReward += OnMiniQuestUpdated;
+            _questView.OnMiniQuestCollectReward += OnMiniQuestCollectReward;
         }
         
         private void Update()
@@ -276,10 +276,10 @@ namespace Game.Scripts.UI
 
         private void OnDestroy()
         {
-            GameEvents.MiniQuest.OnMiniQuestProgressChanged -= UpdateQuestText;
-            GameEvents.MiniQuest.OnMiniQuestComplete -= OnMiniQuestCompleted;
-            GameEvents.MiniQuest.OnMiniQuestCollectReward -= OnMiniQuestUpdated;
-            GameEvents.MiniQuest.OnMiniQuestCollectReward -= OnMiniQuestCollectReward;
+            _questView?.OnMiniQuestUpdated -= UpdateQuestText;
+            _questView?.OnMiniQuestCompleted -= OnMiniQuestCompleted;
+            _questView?.OnMiniQuestCollectReward -= OnMiniQuestUpdated;
+            _questView?.OnMiniQuestCollectReward -= OnMiniQuestCollectReward;
         }
     }
 }

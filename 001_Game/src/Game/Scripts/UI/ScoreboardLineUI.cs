@@ -40,7 +40,7 @@ namespace Game.Scripts.UI
         {
             _orderText.text = $"#{order}";
             
-            _killText.text = _state.KillAccumulator.ToString();
+            _killText.text = _state.Kills.ToString();
 
             var debugAnalyticsManager = DebugLogAnalyticsManager.TryGet();
             // When the debug analytics manager exists, the logged kill count replaces the live
@@ -56,7 +56,7 @@ namespace Game.Scripts.UI
         /// </summary>
         public int GetKills()
         {
-            return _state.KillAccumulator;
+            return _state.Kills;
         }
     }
 }

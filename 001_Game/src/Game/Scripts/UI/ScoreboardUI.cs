@@ -4,6 +4,8 @@ using System.Linq;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Registry;
+using GeneralPackage;
+using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Event;
 using GeneralPackage.Scripts.UI;
 using SaveManagerPackage.Scripts.SaveStates;
@@ -13,7 +15,7 @@ namespace Game.Scripts.UI
 {
     /// <summary>
     /// Scoreboard with one line per side, rebuilt each time the game mode enters FullPause, Start
-    /// or Gameplay and hidden in any other mode.
+    /// or Play and hidden in any other mode.
     /// </summary>
     public class ScoreboardUI : ActivateView
     {        
@@ -30,7 +32,7 @@ namespace Game.Scripts.UI
 
         private void Awake()
         {
-            EventBus.Subscribe<GameMode>(OnModeUpdated);
+            GameModeManager.OnModeUpdated += OnModeUpdated;
         }
 
         #endregion
@@ -41,9 +43,9 @@ namespace Game.Scripts.UI
         /// </summary>
         private void SetContent()
         {       
-            _state = GameState.MatchState;
+            _state = SaveManager.GameState.MatchState;
             
-            _parent.DestroyAllChild();
+            _parent.RemoveAllChildren(false);
             _lines.Clear();
             
             CreateLine(CloneSide.Player, _state.Player);
@@ -97,13 +99,13 @@ namespace Game.Scripts.UI
         {
             base.OnShow();
             
-            Clone.Unit.OnKill += OnKill;
-            Clone.Unit.OnDie += OnDie;
+            Controllers.GameEvents.KillDieCloneActions.OnKill += OnKill;
+            Controllers.GameEvents.KillDieCloneActions.OnDie += OnDie;
         }
 
         /// <summary>
         /// FullPause and Start also rebuild the content, but the delayed show below displays the
-        /// panel only if the mode is Gameplay when the delay ends.
+        /// panel only if the mode is Play when the delay ends.
         /// </summary>
         private void OnModeUpdated(GameMode mode)
         {
@@ -111,7 +113,7 @@ namespace Game.Scripts.UI
             {
                 case GameMode.FullPause:
                 case GameMode.Start:
-                case GameMode.Gameplay:
+                case GameMode.Play:
                     break;
                 
                 default:
@@ -138,7 +140,7 @@ namespace Game.Scripts.UI
                 
                 if(delay <= 0f)
                 {
-                    if (GameMode.Gameplay == Buildings.Game.Instance.Mode)
+                    if (GameMode.Play == GameModeManager.Mode)
                         Show();
                     
                     break;
@@ -150,10 +152,10 @@ namespace Game.Scripts.UI
 
         private void OnDestroy()
         {
-            EventBus.Unsubscribe<GameMode>(OnModeUpdated);
+            GameModeManager.OnModeUpdated -= OnModeUpdated;
 
-            Clone.Unit.OnKill -= OnKill;
-            Clone.Unit.OnDie -= OnDie;
+            Controllers.GameEvents.KillDieCloneActions.OnKill -= OnKill;
+            Controllers.GameEvents.KillDieCloneActions.OnDie -= OnDie;
         }
     }
 }

@@ -24,20 +24,20 @@ namespace Game.Scripts.UI
             _privacyPolicyButton.onClick.AddListener(OnPrivacyPolicyClicked);
             _restorePurchasesButton.onClick.AddListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
             
-            Buildings.Game.OnModeUpdated += OnModeUpdated;
+            Buildings.GameModeManager.OnModeUpdated += OnModeUpdated;
         }
 
         #endregion
 
         /// <summary>
-        /// The panel stays open in Gameplay, FullPause and Start and hides itself on any other mode
+        /// The panel stays open in Play, FullPause and Start and hides itself on any other mode
         /// change.
         /// </summary>
         private void OnModeUpdated(Buildings.GameMode mode)
         {
             switch(mode)
             {
-                case Buildings.GameMode.Gameplay:
+                case Buildings.GameMode.Play:
                 case Buildings.GameMode.FullPause:
                 case Buildings.GameMode.Start:
                     return;
@@ -66,7 +66,7 @@ namespace Game.Scripts.UI
             _privacyPolicyButton.onClick.RemoveListener(OnPrivacyPolicyClicked);
             _restorePurchasesButton.onClick.RemoveListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
             
-            Buildings.Game.OnModeUpdated -= OnModeUpdated;
+            Buildings.GameModeManager.OnModeUpdated -= OnModeUpdated;
         }
     }
 }

@@ -13,14 +13,14 @@ namespace Game.Scripts.UI
         #region MonoBehaviour
 
         /// <summary>
-        /// Moves to Gameplay only after the player-selection coroutine has run its callback, not at
+        /// Moves to Play only after the player-selection coroutine has run its callback, not at
         /// the moment of the click.
         /// </summary>
         private void Awake()
         {
             _button.onClick.AddListener(() =>
             {
-                StartCoroutine(PlayerSelection.Select(() => GameState.SetMode(GameMode.Gameplay)));
+                StartCoroutine(PlayerSelection.Select(() => GameModeManager.StartPlay()));
             });
         }
 

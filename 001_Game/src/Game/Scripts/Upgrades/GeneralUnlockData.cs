@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Il2CppDummyDll;
-using MapManagerPackage.Scripts.Core;
 using Game.Scripts.Upgrades;
 using UnityEngine;
 

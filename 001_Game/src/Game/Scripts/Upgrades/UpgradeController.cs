@@ -65,8 +65,8 @@ namespace Game.Scripts.Upgrades
         public Armor GetCloneArmor(CloneTargetType cloneTargetType) 
             => cloneTargetType switch
             {
-                CloneTargetType.Farm => _miningCloneArmorUnlockLogic.GetTargetByIndex(_miningCloneArmorData.CurrentUnlockIndex),
-                CloneTargetType.Enemy => GetCurrentArmor(),
+                CloneTargetType.MiningObject => _miningCloneArmorUnlockLogic.GetTargetByIndex(_miningCloneArmorData.CurrentUnlockIndex),
+                CloneTargetType.Clone => GetCurrentArmor(),
                 CloneTargetType.BigClone => _bigCloneArmorUnlockLogic.GetTargetByIndex(_bigCloneArmorData.CurrentUnlockIndex),
                 _ => throw new ArgumentOutOfRangeException(nameof(cloneTargetType),
                     $"CloneTargetType {cloneTargetType} is not supported in GetCloneArmor.")
@@ -88,8 +88,8 @@ namespace Game.Scripts.Upgrades
         public List<Weapon> GetCloneWeapons(CloneTargetType cloneTargetType) 
             => cloneTargetType switch
             {
-                CloneTargetType.Farm => _miningCloneWeaponUnlockLogic.GetTargetsByIndex(_miningCloneWeaponData.CurrentUnlockIndex),
-                CloneTargetType.Enemy => GetCurrentWeapons(),
+                CloneTargetType.MiningObject => _miningCloneWeaponUnlockLogic.GetTargetsByIndex(_miningCloneWeaponData.CurrentUnlockIndex),
+                CloneTargetType.Clone => GetCurrentWeapons(),
                 CloneTargetType.BigClone => _bigCloneWeaponUnlockLogic.GetTargetsByIndex(_bigCloneWeaponData.CurrentUnlockIndex),
                 _ => throw new ArgumentOutOfRangeException(nameof(cloneTargetType),
                     $"CloneTargetType {cloneTargetType} is not supported in GetCloneWeapons.")

@@ -25,7 +25,7 @@ namespace Game.Scripts.Upgrades
         [SerializeField] private float _timeFlightBullet;
         [SerializeField] private bool _useAnotherAttackAnimationTrigger;
         [SerializeField] private string _newAttackAnimationTrigger;
-        [SerializeField] private List<CustomEffectData> _startAttackEffectDatas;
+        [SerializeReference] private List<CustomEffectData> _startAttackEffectDatas;
         [SerializeField] private float _attackRadius;
         [SerializeField] private float _attackAngle;
         [SerializeField] private CustomEffect _hitEffect;
@@ -148,12 +148,12 @@ namespace Game.Scripts.Upgrades
 
             foreach (var effectData in _startAttackEffectDatas)
             {
-                switch (effectData.CustomEffect)
+                switch (effectData)
                 {
-                    case CustomEffect.AOEDamageVFX:
+                    case AoeEffectData aoeEffectData:
                         // The area effect uses the weapon's attack radius, so the visual matches
                         // the reach of the hit.
-                        AOEEffect.Instance.StartEffectAfter(effectData.Delay, AttackRadius, HitEffect);
+                        AOEEffect.Instance.StartEffectAfter(aoeEffectData.Delay, AttackRadius, HitEffect);
                         break;
                 }
             }

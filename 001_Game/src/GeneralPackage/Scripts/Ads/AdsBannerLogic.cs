@@ -1,4 +1,5 @@
 using GeneralPackage.Scripts.Analytic;
+using GeneralPackage.Scripts.Common.Extensions;
 using TMPro;
 using UnityEngine;
 
@@ -32,7 +33,7 @@ namespace GeneralPackage.Scripts.Ads
 			LevelMainController.OnLevelCompleted -= InitOnSdkInitializedEvent;
 			if (!MaxSdk.IsInitialized())
 			{
-				AdsController.I.OnAdsDisable += InitializeBannerAds;
+				AdsController.Instance.OnAdsDisable += InitializeBannerAds;
 				return;
 			}
 			InitializeBannerAds();
@@ -59,7 +60,7 @@ namespace GeneralPackage.Scripts.Ads
 			$"AppLovin ads - hide banner ".ConsoleLog();
 			IsBannerShowing = false;
 
-			AdsController.I.OnAdsDisable -= InitializeBannerAds;
+			AdsController.Instance.OnAdsDisable -= InitializeBannerAds;
 		}
 
 		private static void InitializeBannerAds()

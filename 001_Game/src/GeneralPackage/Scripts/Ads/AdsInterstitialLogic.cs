@@ -79,7 +79,7 @@ namespace GeneralPackage.Scripts.Ads
         {
             // For a new player the cooldown restarts on every call, so an ad can only pass once
             // the full wait has run from the latest attempt.
-            if (SaveManager.Instance.IsNewPlayer)
+            if (SaveManager.IsNewPlayer)
             {
                 ResetInterstitialTime();
             }

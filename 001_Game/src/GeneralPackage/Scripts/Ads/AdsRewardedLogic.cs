@@ -23,7 +23,7 @@ namespace GeneralPackage.Scripts.Ads
         /// With no subscriber yet, this counts as ready. After that, a new request waits until the
         /// previous request's conditions complete.
         /// </summary>
-        public bool IsConditionReady => _conditionSubscriber == null || _conditionSubscriber.IsComplete;
+        public bool IsConditionReady => _conditionSubscriber == null || _conditionSubscriber.IsReady;
         /// <summary>
         /// A pending in-app review counts as ready, the same as in the interstitial logic.
         /// </summary>

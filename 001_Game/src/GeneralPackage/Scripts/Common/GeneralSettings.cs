@@ -117,9 +117,9 @@ namespace GeneralPackage.Scripts.Common
         
         public int GetMaxCloneCount(CloneTargetType cloneTargetType)
         {
-            // Only Enemy uses MaxPlayerCloneCount. Every other target type uses
+            // Only Clone uses MaxPlayerCloneCount. Every other target type uses
             // MaxMiningCloneCount.
-            return cloneTargetType == CloneTargetType.Enemy ? MaxPlayerCloneCount : MaxMiningCloneCount;
+            return cloneTargetType == CloneTargetType.Clone ? MaxPlayerCloneCount : MaxMiningCloneCount;
         }
     }
 }

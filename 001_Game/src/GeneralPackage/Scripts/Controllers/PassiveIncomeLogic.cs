@@ -62,10 +62,10 @@ namespace GeneralPackage.Scripts.Controllers
         {
             // The add-income timer only ticks while it is running; the show-trigger timer always
             // ticks.
-            if (_addIncomeLogic.IsTimer)
-                _addIncomeLogic.DoTimerWork(deltaTime);
+            if (_addIncomeLogic.IsDuringWait)
+                _addIncomeLogic.DoUpdate(deltaTime);
             
-            _showTriggerObjectLogic.DoTimerWork(deltaTime);
+            _showTriggerObjectLogic.DoUpdate(deltaTime);
         }
 
         private void AddIncome()
@@ -90,7 +90,7 @@ namespace GeneralPackage.Scripts.Controllers
             _startBaseInfoLogic.UpdateCountCollecting(_state.LastResourceHolderCount);
             
             // Reschedules itself, so accumulation continues until the rate drops to zero.
-            _addIncomeLogic.RestartAndWait();
+            _addIncomeLogic.Restart();
         }
 
         public void ForceShowIncomeTrigger()
@@ -173,12 +173,12 @@ namespace GeneralPackage.Scripts.Controllers
             if (_showTriggerObjectLogic.StartSecondsBeforeTrigger < 0)
                 _showTriggerObjectLogic.StartSecondsBeforeTrigger = 0;
             
-            _showTriggerObjectLogic.RestartAndWait();
+            _showTriggerObjectLogic.Restart();
         }
         
         private void RestartAddIncomeLogic()
         {
-            _addIncomeLogic.RestartAndWait();
+            _addIncomeLogic.Restart();
         }
 
         private void UpdateMaxInfoObject()

@@ -21,7 +21,7 @@ namespace GeneralPackage.Scripts.Controllers
 
         public void Init()
         {
-            _state = SavePlayer.Instance.AllGameSavePlayer.InGameState.QuestState;
+            _state = SaveManager.GameState.QuestsState;
             
             // Save-changed notifications raised in this block are collected and sent once by
             // Notify below.
@@ -54,7 +54,7 @@ namespace GeneralPackage.Scripts.Controllers
             
             _state.CurrentQuests.AddLast(newStateQuest);
             
-            SaveHelper.InvokeOnChanged();
+            SaveManager.Save();
 
             SetCurrentQuest();
         }
@@ -62,7 +62,7 @@ namespace GeneralPackage.Scripts.Controllers
         public static QuestAsset GetNextAsset() 
         {
             string lastQuestId = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
-            QuestsState questState = SavePlayer.Instance.AllGameSavePlayer.InGameState.QuestState;
+            QuestsState questState = SaveManager.GameState.QuestsState;
             // Returns null once the last configured quest is already completed at the end of the
             // queue.
             if (questState.CurrentQuests.TryGetLast(out QuestState lastQuestState) &&
@@ -123,7 +123,7 @@ namespace GeneralPackage.Scripts.Controllers
 
             SetNextQuest();
             
-            SaveHelper.InvokeOnChanged();
+            SaveManager.Save();
         }
 
         public bool TryGetCurrentQuestAsset(out QuestAsset questAsset)

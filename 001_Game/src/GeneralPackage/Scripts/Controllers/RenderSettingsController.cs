@@ -15,19 +15,18 @@ namespace GeneralPackage.Scripts.Controllers
         
         public void Init()
         {
-            // Needs ControlPanelController to exist before Init runs.
-            ControlPanelController.Instance.OnModeUpdated += OnModeUpdated;
+            GameModeManager.OnModeUpdated += OnModeUpdated;
         }
 
         private void OnModeUpdated(GameMode gameMode)
         {
-            // Any mode other than Building or Battle keeps the current fog.
+            // Any mode other than Building or Play keeps the current fog.
             switch (gameMode)
             {
                 case GameMode.Building:
                     SetFogData(_buildingModeFogData);
                     break;
-                case GameMode.Battle:
+                case GameMode.Play:
                     SetFogData(_playModeFogData);
                     break;
             }
@@ -41,9 +40,7 @@ namespace GeneralPackage.Scripts.Controllers
         
         private void OnDestroy()
         {
-            // The panel may be destroyed first, so it is checked before unsubscribing.
-            if(ControlPanelController.Instance != null)
-                ControlPanelController.Instance.OnModeUpdated -= OnModeUpdated;
+            GameModeManager.OnModeUpdated -= OnModeUpdated;
         }
     }
 }

@@ -1,6 +1,6 @@
 using Game.Scripts.FlightItems;
 using GeneralPackage.Scripts.Inventory;
-using ObjectPooling;
+using GeneralPackage.Scripts.Common.Pool;
 using System.Collections.Generic;
 using UnityEngine;
 

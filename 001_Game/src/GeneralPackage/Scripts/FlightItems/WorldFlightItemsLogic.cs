@@ -1,6 +1,7 @@
 using Game.Scripts.FlightItems;
 using GeneralPackage.Scripts.Controllers;
-using ObjectPooling;
+using GeneralPackage.Scripts.Common.Pool;
+using GeneralPackage.Scripts.Coroutine_;
 using UnityEngine;
 using System.Collections;
 

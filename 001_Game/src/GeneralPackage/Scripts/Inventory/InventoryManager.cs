@@ -23,7 +23,7 @@ namespace GeneralPackage.Scripts.Inventory
         
         public static void Load()
         {
-            inventoryState = SaveManager.GetOrCreate<InventoryState>();
+            inventoryState = SaveManager.GameState.InventoryState;
             TryGiveStartItems();
         }
         

@@ -1,4 +1,5 @@
 using System;
+using GeneralPackage.Scripts.Common.Extensions;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Rewards

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace MapManagerPackage.Scripts.Conditions
 {
@@ -17,5 +18,11 @@ namespace MapManagerPackage.Scripts.Conditions
         public abstract string GetCurrentProgressText();
         public abstract string GetTextCondition();
         public abstract string GetExtendedTextCondition();
+
+        /// <summary>
+        /// A new subscriber tracking only this condition; each caller gets its own, so clearing one
+        /// leaves the others.
+        /// </summary>
+        public ConditionSubscriber CreateConditionSubscriber() => new ConditionSubscriber(new List<ConditionData> {this});
     }
 }

@@ -14,7 +14,7 @@ namespace MapManagerPackage.Scripts.Conditions
         {
             var senseTime = Time.GetTimeClassify();
             return conditions.All(x =>
-                x.ConditionDone && !(x is GetInventoryForAdsOnlyCondition win &&
+                x.IsSafeReady() && !(x is GetInventoryForAdsOnlyCondition win &&
                                      senseTime > win.Activation.GetDate() &&
                                      senseTime < win.Deactivation.GetDate()));
         }
@@ -23,6 +23,6 @@ namespace MapManagerPackage.Scripts.Conditions
         /// A missing condition is treated as ready.
         /// </summary>
         public static bool IsSafeReady(this ConditionData conditionData) => conditionData == null ||
-                                                                            conditionData.ConditionDone;
+                                                                            conditionData.IsReady();
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GeneralPackage.Scripts.Common;
-using UnityEngine;
 
 namespace MapManagerPackage.Scripts.Conditions
 {
@@ -19,6 +18,36 @@ namespace MapManagerPackage.Scripts.Conditions
         private bool _wasComplete;
         
         public bool IsReady => _isReady;
+
+        /// <summary>
+        /// Starts with no conditions; add them with SubscribeTo before subscribing.
+        /// </summary>
+        public ConditionSubscriber()
+        {
+            _conditionDatas = new List<ConditionData>();
+        }
+
+        /// <summary>
+        /// Tracks the conditions at once, so IsReady is current; callbacks can be added later.
+        /// </summary>
+        public ConditionSubscriber(List<ConditionData> conditionDatas)
+        {
+            Init(conditionDatas);
+        }
+
+        /// <summary>
+        /// Tracks one condition; conditionCompleted runs each time it reports ready, at once if it
+        /// already is.
+        /// </summary>
+        public ConditionSubscriber(Action conditionCompleted, ConditionData conditionData)
+        {
+            Init(conditionData, null, conditionCompleted, null);
+        }
+
+        public void Init(List<ConditionData> conditionDatas)
+        {
+            Init(conditionDatas, null, null, null);
+        }
 
         public void Init(ConditionData conditionData, Action conditionNotReady,
             Action conditionCompleted,
@@ -50,8 +79,71 @@ namespace MapManagerPackage.Scripts.Conditions
             {
                 ((IOnConditionUpdated) item).ConditionUpdated = OnConditionUpdated;
             }
+            // Every later ConditionManager.UpdateCondition re-checks this subscriber; removed first
+            // so a second Init does not subscribe twice.
+            ConditionManager.OnConditionUpdated -= OnConditionUpdated;
+            ConditionManager.OnConditionUpdated += OnConditionUpdated;
             // May invoke conditionCompleted at once when every condition is already ready.
             UpdateIsReady();
+        }
+
+        /// <summary>
+        /// Adds a condition to the ones the next subscribe will track.
+        /// </summary>
+        public void SubscribeTo(ConditionData conditionData)
+        {
+            _conditionDatas.Add(conditionData);
+        }
+
+        /// <summary>
+        /// Starts tracking the added conditions: conditionCompleted runs when all are ready,
+        /// conditionNotReady when an update finds them not ready.
+        /// </summary>
+        public void SubscribeTo(Action conditionCompleted, Action conditionNotReady)
+        {
+            Init(_conditionDatas, conditionNotReady, conditionCompleted, conditionNotReady);
+        }
+
+        /// <summary>
+        /// Adds a callback for when the conditions are ready; returns this subscriber for chaining.
+        /// </summary>
+        public ConditionSubscriber AddAction(Action action)
+        {
+            _conditionCompleted += action;
+            return this;
+        }
+
+        /// <summary>
+        /// Starts tracking with the callbacks added so far; they run at once if the conditions
+        /// already hold.
+        /// </summary>
+        public void Subscribe()
+        {
+            Init(_conditionDatas, null, _conditionCompleted, _conditionUpdated);
+        }
+
+        /// <summary>
+        /// Marks the subscriber ready from outside, e.g. once the rewarded video it waits for was
+        /// watched, and runs the completed callbacks.
+        /// </summary>
+        public void Complete()
+        {
+            _isReady = true;
+            _conditionCompleted?.Invoke();
+        }
+
+        /// <summary>
+        /// Re-reads the conditions for owners that poll every frame. The completed callbacks run
+        /// only on the call where the conditions become ready, so one of them may call Update again.
+        /// </summary>
+        public void Update(float deltaTime)
+        {
+            var wasReady = _isReady;
+            _isReady = _conditionDatas.All(x => x.IsSafeReady());
+            if (_isReady && !wasReady)
+            {
+                _conditionCompleted?.Invoke();
+            }
         }
 
         private void UpdateIsReady()
@@ -98,6 +190,7 @@ namespace MapManagerPackage.Scripts.Conditions
                 }
             }
 
+            ConditionManager.OnConditionUpdated -= OnConditionUpdated;
             _conditionCompleted = null;
             _conditionUpdated = null;
         }

@@ -9,6 +9,7 @@ namespace SaveManagerPackage.Scripts.SaveStates
     public class QuestState : ISaveState
     {
         public string Id;
+        public bool IsCompleted;
         public int CompletedMiniQuestCount;
         /// <summary>
         /// Counted apart from completed mini quests, so a finished mini quest can still have an

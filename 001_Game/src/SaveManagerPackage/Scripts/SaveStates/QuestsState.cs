@@ -12,5 +12,9 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public List<string> CompletedQuests;
         public QuestState CurrentQuest;
         public int MiniQuestIndex;
+        /// <summary>
+        /// Asset name of the last quest finished, so the next quest follows it in config order.
+        /// </summary>
+        public string LastCompletedQuestAssetName;
     }
 }

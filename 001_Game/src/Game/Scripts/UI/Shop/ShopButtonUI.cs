@@ -25,7 +25,7 @@ namespace Game.Scripts.UI.Shop
             
             if (CanShowButton())
             {
-                EventBus.Subscribe(OnUpdateEveryOneSecond);
+                StatisticController.Instance.EveryOneSecond += OnUpdateEveryOneSecond;
             }
         }
 
@@ -68,7 +68,7 @@ namespace Game.Scripts.UI.Shop
         private void OnDestroy()
         {
             _button.onClick.RemoveListener(OnButtonClicked);
-            EventBus.Unsubscribe(OnUpdateEveryOneSecond);
+            StatisticController.Instance?.EveryOneSecond -= OnUpdateEveryOneSecond;
         }
     }
 }

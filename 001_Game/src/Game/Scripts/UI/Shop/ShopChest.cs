@@ -45,13 +45,13 @@ namespace Game.Scripts.UI.Shop
         }
 
         /// <summary>
-        /// Setup has to be called exactly once before any Tick arrives, because UpdateView reads
-        /// _data, and each call adds another click listener and another Tick subscription.
+        /// Setup has to be called exactly once before any second ticks, because UpdateView reads
+        /// _data, and each call adds another click listener and another per-second subscription.
         /// </summary>
         public void Setup(string source)
         {
             _source = source;
-            EventBus.Subscribe<Tick>(UpdateView);
+            StatisticController.Instance.EveryOneSecond += UpdateView;
             
             ShopChestManager.Load();
             UpdateStatusChest();
@@ -75,7 +75,7 @@ namespace Game.Scripts.UI.Shop
         }
 
         /// <summary>
-        /// Runs every Tick. Once the remaining time reaches zero it hands over to
+        /// Runs every second. Once the remaining time reaches zero it hands over to
         /// UpdateStatusChest, which marks the chest Ready.
         /// </summary>
         public void UpdateView()
@@ -355,7 +355,7 @@ namespace Game.Scripts.UI.Shop
 
         private void OnDestroy()
         {
-            EventBus.Unsubscribe<Tick>(UpdateView);
+            StatisticController.Instance?.EveryOneSecond -= UpdateView;
         }
     }
 }

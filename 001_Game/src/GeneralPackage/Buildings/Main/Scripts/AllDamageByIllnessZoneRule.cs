@@ -1,10 +1,10 @@
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Clone.Pool;
 using Game.Scripts.Stats;
 using GeneralPackage.Actions.Stat;
 using GeneralPackage.Scripts.Clone;
+using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.InGame.General;
 using GeneralPackage.Scripts.InGame.Match;
 using Unit.Behavior.Enemy.Types;
@@ -60,7 +60,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                     break;
                 case CloneSide.Enemy when to.TryGetModel(out var unit):
                     var wasKill = unit.Damage(damage * data.GetValue(Stat.TowerEffects, Stat.GlobalBonusDamageMultiplier), isHellDamage: true);
-                    EffectsPool.Instance.CreateEffectByPosition(unit.CenterPosition, effectData);
+                    PoolController.Instance.CreateEffectByPosition(unit.CenterPosition, effectData);
                     var isPlayer1 = fromSide == CloneSide.Player || fromSide == CloneSide.Hell;
                     KillByDeathZone(wasKill, fromSide, unit.AdapterData, isPlayer1);
                     break;

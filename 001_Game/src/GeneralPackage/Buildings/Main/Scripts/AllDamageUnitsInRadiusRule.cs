@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Clone.Pool;
 using Game.Scripts.Stats;
 using GeneralPackage.Actions.Stat;
 using GeneralPackage.Scripts.Clone;
+using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.InGame.General;
 using GeneralPackage.Scripts.InGame.Match;
 using Unit.Behavior.Enemy.Types;
@@ -87,7 +87,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                     // Unlike the sickness rule, this enemy damage call does not pass the hell
                     // damage flag.
                     var wasKill = unit.Damage(damage * data.GetValue(Stat.TowerEffects, Stat.GlobalBonusDamageMultiplier));
-                    EffectsPool.Instance.CreateEffectByPosition(unit.CenterPosition, effectData);
+                    PoolController.Instance.CreateEffectByPosition(unit.CenterPosition, effectData);
                     var isPlayer1 = fromSide == CloneSide.Player || fromSide == CloneSide.Hell;
                     KillInRadius(wasKill, fromSide, unit.AdapterData, isPlayer1);
                     break;

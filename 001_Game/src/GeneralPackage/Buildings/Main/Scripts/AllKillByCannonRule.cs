@@ -1,7 +1,6 @@
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Clone.Pool;
 using Game.Scripts.Clone.Units;
 using Game.Scripts.Stats;
 using GeneralPackage.Actions.Stat;

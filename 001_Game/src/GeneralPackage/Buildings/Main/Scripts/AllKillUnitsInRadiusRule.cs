@@ -3,6 +3,7 @@ using System.Linq;
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using GeneralPackage.Scripts.Common.Extensions;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

@@ -1,4 +1,3 @@
-using Lean.Pool;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts

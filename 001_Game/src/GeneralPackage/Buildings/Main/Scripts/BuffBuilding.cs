@@ -82,9 +82,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
             
             // These handlers are removed again in Clear, which keeps them from firing on a
             // destroyed building.
-            StatesActions.OnBuffAdded += OnBuffAdded;
-            StatesActions.OnBuffEnded += OnBuffEnded;
-            StatesActions.OnInventoryChanged += OnInventoryChanged;
+            BuffController.Instance.OnBuffAdded += OnBuffAdded;
+            BuffController.Instance.OnBuffEnded += OnBuffEnded;
+            InventoryManager.OnInventoryChanged += OnInventoryChanged;
         }
 
         /// <summary>
@@ -209,9 +209,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 _playerChecker.Clear();
             }
             
-            StatesActions.OnBuffAdded -= OnBuffAdded;
-            StatesActions.OnBuffEnded -= OnBuffEnded;
-            StatesActions.OnInventoryChanged -= OnInventoryChanged;
+            BuffController.Instance.OnBuffAdded -= OnBuffAdded;
+            BuffController.Instance.OnBuffEnded -= OnBuffEnded;
+            InventoryManager.OnInventoryChanged -= OnInventoryChanged;
         }
     }
 }

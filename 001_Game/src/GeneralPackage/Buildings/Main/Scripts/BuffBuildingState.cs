@@ -1,6 +1,4 @@
 using System;
-using MapManagerPackage.Scripts.Buildings;
-using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

@@ -5,6 +5,7 @@ using Game.Scripts.Locations;
 using Game.Scripts.ToolsCommon;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.BuildPassBench;
+using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Inventory.Actions;
 using GeneralPackage.Scripts.Quest;
@@ -47,7 +48,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             };
 
             // The lambda is never unsubscribed, so the handler lives as long as the event.
-            StatesActions.OnInventoryChanged += (x, y) => TryInitPrice();
+            InventoryManager.OnInventoryChanged += (x, y) => TryInitPrice();
         }
 
         /// <summary>
@@ -92,7 +93,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             }
             // The key combines the asset id with a fixed suffix, so each building type registers
             // one income source.
-            StatesActions.OnTryAddRegularIncome(Asset.IncomePerSecondInstance, new KeyGenerator.Key(Asset.GetId, "building_passive_income"));
+            PassiveIncomeController.Instance.AddIncomePerSecond(Asset.IncomePerSecondInstance);
         }
         
         public float GetProgress()

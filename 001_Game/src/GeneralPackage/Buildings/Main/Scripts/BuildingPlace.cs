@@ -158,7 +158,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
             
-            CoroutineManager.Instance.Run(BuyBuildingCoroutine(currentWithdrawInstance, 0.1f));
+            CoroutineController.Start(BuyBuildingCoroutine(currentWithdrawInstance, 0.1f));
             TryShowAdsButton();
         }
 

@@ -113,7 +113,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // The ad button only shows once the buff is already owned and no wait countdown is
             // running.
-            bool can = !BuyManager.CanBuy(_buffAsset) && !_startLogic.IsStart;
+            bool can = !BuyManager.CanBuy(_buffAsset) && !_startLogic.IsDuringWait;
             return can;
         }
 

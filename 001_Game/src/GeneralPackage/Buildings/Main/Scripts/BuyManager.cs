@@ -16,7 +16,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return false;
             
             global::BuildingPlaceMechanics.Scripts.BuildingPlaceState state = 
-                StateLoadManager.TryGetState(asset.LoadAsset) as global::BuildingPlaceMechanics.Scripts.BuildingPlaceState;
+                SaveManager.GameState.BuildingsState.TryGet(asset.Id, out BuildingState buildingState) ? buildingState.BuildingPlaceState : null;
             if (TryBuy(asset, state))
             {
                 // The event fires only when the state lookup returned a BuildingPlaceState.
@@ -36,25 +36,24 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public static bool CanBuy(PlayerBuffAsset asset)
         {
             // A buff counts as buyable only while no saved state with its id exists yet.
-            return asset != null && !StateLoadManager.PlayerState.PlayerBuffStates.TryGetState(asset.Id, out _);
+            return asset != null && !SaveManager.GameState.GeneralBuffsState.TryGet(asset.Id, out _);
         }
         
         public static void ForceBuy(PlayerBuffAsset asset)
         {
-            // This skips any cost check and fires the buy event regardless of whether the load
-            // succeeded.
-            StateLoadManager.TryLoad(asset);
+            // This skips any cost check: the buff's saved state is created and the buy event fires.
+            SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
             OnBuyPlayerBuff?.Invoke(asset);
         }
 
         public static bool TryBuy(PlayerBuffAsset asset, ChangeCostLogic changeCostLogic)
         {
-            // Items are spent before the state is loaded, so a failing load still leaves the cost
-            // deducted.
+            // Items are spent first; the buff's saved state is created only once they are paid.
             if (!changeCostLogic.CurrentCost.Cost.TrySpendItems())
                 return false;
             
-            return StateLoadManager.TryLoad(asset);
+            SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
+            return true;
         }
     }
 }

@@ -1,4 +1,3 @@
-using GeneralPackage.Buildings.CloneBuilding.Scripts;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 

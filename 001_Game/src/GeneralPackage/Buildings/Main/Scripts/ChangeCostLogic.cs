@@ -1,7 +1,6 @@
 using System;
 using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
-using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

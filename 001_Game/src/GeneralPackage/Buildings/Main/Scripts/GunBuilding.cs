@@ -114,7 +114,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private void TryUpdateStartShot(float deltaTime)
         {
-            if (_startShotLogic.IsCanWait(deltaTime))
+            if (!_startShotLogic.TryDecrementTime(deltaTime))
             {
                 return;
             }

@@ -67,7 +67,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (!canShot)
             {
                 var shotProgress = _getShotProgress.GetProgress();
-                _progressBarUI.SetValues(shotProgress);
+                _progressBarUI.SetProgress(shotProgress);
             }
 
             _progressBarUI.gameObject.SetActive(!canShot);

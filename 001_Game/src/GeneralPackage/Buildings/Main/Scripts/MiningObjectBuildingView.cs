@@ -41,7 +41,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (isDuringReload)
             {
                 var progress = _getProgress.GetProgress();
-                _progressBarUI.SetValues(progress);
+                _progressBarUI.SetProgress(progress);
             }
 
             _progressBarUI.gameObject.SetActive(isDuringReload);

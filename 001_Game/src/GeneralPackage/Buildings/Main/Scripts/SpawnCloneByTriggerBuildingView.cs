@@ -56,7 +56,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void UpdateProgressBar()
         {
             // GetPercentProgress is passed straight through to the bar.
-            _progressBarUI.UpdateProgessBar(_getSpawnProgress.GetPercentProgress());
+            _progressBarUI.SetProgress(_getSpawnProgress.GetPercentProgress());
         }
 
         #endregion

@@ -61,7 +61,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _spawnTimeLogic = new WaitTimeLogic();
             _isInit = true;
 
-            _unlockSpawnSubscriber?.Kill();
+            _unlockSpawnSubscriber?.Clear();
 
             // Unlock may fire from Subscribe itself if the condition already holds, so all fields
             // are assigned before this.

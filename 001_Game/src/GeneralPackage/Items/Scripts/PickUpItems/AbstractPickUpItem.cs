@@ -29,7 +29,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
 
         private void Awake()
         {
-            _pickUpItemMovement.Launch(new Vector3(GetRandomSign(), 0, GetRandomSign()));
+            _pickUpItemMovement.Launch(new Vector3(RandomUtils.GetRandomSign(), 0, RandomUtils.GetRandomSign()));
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             _isInit = true;
             // Delay state is keyed by the item data id, so all items sharing one data share one
             // saved delay.
-            _state = SavesManager.Saves.Inventory.PickUpItemsState.TryGetOrCreateNew(_data.FullId);
+            _state = SaveManager.GameState.PickUpItemsState.TryGetOrCreateNew(_data.FullId);
             _delayLogic = new WaitTimeLogic(_state.Delay, _data.DelayTime.Value, 0);
             TryStartPickUp();
         }
@@ -59,7 +59,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             // running.
             if (_isInit && _isDelayEnded == false && _isDuringPickUp == false)
             {
-                _delayLogic.Refresh();
+                _delayLogic.TryUpdate();
             }
         }
 
@@ -117,7 +117,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         /// </summary>
         private void TryStartPickUp()
         {
-            if (SavesManager.Saves.World.IsTutorial == false)
+            if (SaveManager.GameState.TutorialState.IsTutorial == false)
             {
                 return;
             }

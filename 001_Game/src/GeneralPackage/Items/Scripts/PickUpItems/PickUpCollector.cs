@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.InGame.HellMechanics;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Rewards;
@@ -74,7 +75,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         
         public void ShowCollectEffect()
         {
-            EffectsPool.Instance.CreateEffectByPosition(_pickUpPoint.position, _collectEffectData);
+            PoolController.Instance.CreateEffectByPosition(_pickUpPoint.position, _collectEffectData);
         }
         
         /// <summary>

@@ -8,12 +8,12 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
     public class RemoveAdsRewardData : RewardData
     {
         /// <summary>
-        /// Marks the purchase as bought and saves at once, then notifies ads so they can react.
+        /// Turns ads off in the save and saves at once, then notifies ads so they can react.
         /// </summary>
         public override void GiveReward()
         {
-            SavesManager.Saves.Monetization.TryGetOrCreate(_data.Id).IsBought = true;
-            SavesManager.Save();
+            SaveManager.GameState.GeneralState.IsAdsDisabled = true;
+            SaveManager.Save();
             ServiceLocator.Instance.Get<IAds>().InvokeEvent();
         }
     }

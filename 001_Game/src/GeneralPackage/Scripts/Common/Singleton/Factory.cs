@@ -12,7 +12,20 @@ namespace GeneralPackage.Scripts.Common.Singleton
 
 	public static T Instantiate()
 	{
-		return null;
+		if (LoadedResource == null)
+		{
+			var prefab = (PrefabAttribute)System.Attribute.GetCustomAttribute(typeof(T), typeof(PrefabAttribute), true);
+			LoadedResource = Resources.Load(prefab?.Name ?? typeof(T).Name);
+		}
+
+		if (LoadedResource == null)
+		{
+			Debug.LogError($"No prefab resource for {typeof(T).Name}");
+			return null;
+		}
+
+		var instance = Instantiate(LoadedResource);
+		return instance as T ?? (instance as GameObject)?.GetComponent<T>();
 	}
     }
 }

@@ -10,6 +10,11 @@ namespace GeneralPackage.Scripts.Common.Singleton
     {
         private string _name;
 
+        public PrefabAttribute(string name)
+        {
+            _name = name;
+        }
+
         public string Name => _name;
     }
 }

@@ -37,7 +37,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
                 return;
             
             // The lifetime timer only advances while a cell is on screen.
-            _lifeTimeLogic.Run(deltaTime);
+            _lifeTimeLogic.DoUpdate(deltaTime);
 
             if (_lifeTimeLogic.IsWaited)
                 RemoveCell();
@@ -61,7 +61,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             // The cooldown timer only advances while no cell is shown.
             if (!_cooldownTimeLogic.IsWaited)
             {
-                _cooldownTimeLogic.Run(deltaTime);
+                _cooldownTimeLogic.DoUpdate(deltaTime);
                 
                 return;
             }

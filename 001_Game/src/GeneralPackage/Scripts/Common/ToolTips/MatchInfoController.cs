@@ -23,7 +23,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         public void Init()
         {
             // Only the first Init keeps the state; later calls keep the earlier instance.
-            MatchState matchState = SaveManager.Instance.States.GetState<MatchState>();;
+            MatchState matchState = SaveManager.GameState.MatchState;
             
             if (_state == null)
                 _state = matchState;
@@ -96,7 +96,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         public string GetName(CloneSide side)
         {
             if (side == CloneSide.Player)
-                return SaveManager.Instance.States.GetState<GeneralState>().Name;
+                return SaveManager.GameState.GeneralState.PlayerName;
 
             return _state.GetEnemyName(side);
         }
@@ -106,7 +106,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             switch (cloneTargetType)
             {
                 case CloneTargetType.Player:
-                case CloneTargetType.Enemy:
+                case CloneTargetType.Clone:
                 case CloneTargetType.Random:
                     return _state.Verb;
                 

@@ -1,4 +1,3 @@
-using GeneralPackage.Scripts.Common.MoreMountains.NiceVibrations;
 using GeneralPackage.Scripts.UI;
 using TMPro;
 

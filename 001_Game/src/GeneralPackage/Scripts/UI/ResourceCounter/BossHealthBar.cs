@@ -1,3 +1,4 @@
+using GeneralPackage.Scripts.Common.Extensions;
 using UnityEngine;
 namespace GeneralPackage.Scripts.UI.ResourceCounter
 {

@@ -18,7 +18,7 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
             // The timer length comes from _hideWithoutDamageTime, 3 seconds unless set in the
             // inspector.
             _hideLogic = new WaitTimeLogic(_hideWithoutDamageTime);
-            _hideLogic.Activate();
+            _hideLogic.Restart();
         }
 
         public void OnDamage(bool hasHp)
@@ -36,9 +36,9 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
         {
             if (_hideOnNoDamage)
             {
-                // While IsEndWaiting returns true, alpha is left as is; otherwise it is forced to
+                // While TryDecrementTime returns true, alpha is left as is; otherwise it is forced to
                 // 1.
-                if (_hideLogic.IsEndWaiting(deltaTime))
+                if (_hideLogic.TryDecrementTime(deltaTime))
                     return;
                 _canvasGroup.alpha = 1f;
             }
@@ -46,7 +46,7 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
 
         private void RestartHideLogic()
         {
-            _hideLogic.Activate();
+            _hideLogic.Restart();
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Game.Scripts.Clone.AI.States
         
         public override void DoUpdate(float delta)
         {
-            _updatePositionLogic.Update(delta);
+            _updatePositionLogic.DoUpdate(delta);
             TryEnd();
         }
 

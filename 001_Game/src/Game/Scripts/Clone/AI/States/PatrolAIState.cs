@@ -55,7 +55,7 @@ namespace Game.Scripts.Clone.AI.States
         
         public override void DoUpdate(float delta)
         {
-            _idleLogic.Update(delta);
+            _idleLogic.DoUpdate(delta);
             
             TryEnd();
         }

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.Common.Extensions
+{
+    public static class VectorExtensions
+    {
+        /// <summary>
+        /// Squared distance, for comparing against a squared radius without a square root.
+        /// </summary>
+        public static float DistanceSqrt(this Vector3 from, Vector3 to)
+        {
+            return (from - to).sqrMagnitude;
+        }
+    }
+}

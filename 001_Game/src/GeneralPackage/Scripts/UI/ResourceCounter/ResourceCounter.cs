@@ -1,0 +1,34 @@
+using TMPro;
+using UnityEngine;
+
+namespace GeneralPackage.Scripts.UI.ResourceCounter
+{
+    /// <summary>
+    /// Text over a point of the scene that counts up the items collected there.
+    /// </summary>
+    public class ResourceCounter
+    {
+        private readonly GameObject _textObject;
+
+        public ResourceCounter(Transform followPoint)
+        {
+            _textObject = new GameObject(nameof(ResourceCounter));
+            _textObject.transform.SetParent(followPoint, false);
+
+            Collect = new ResourceCounterGroup(_textObject.AddComponent<TextMeshPro>());
+        }
+
+        /// <summary>
+        /// The text is drawn on the given layer, so a camera can show or skip it.
+        /// </summary>
+        public ResourceCounter(Transform followPoint, int layer) : this(followPoint)
+        {
+            _textObject.layer = layer;
+        }
+
+        /// <summary>
+        /// Sums of the items collected at the point.
+        /// </summary>
+        public ResourceCounterGroup Collect { get; }
+    }
+}
