@@ -13,5 +13,5 @@ public class BigCloneEnemyAbilityData : EnemyAbilityData
     public List<Game.Scripts.Upgrades.Weapon> Weapons;
     public ParticleSystem SpawnEffect;
 
-    public override EnemyAbilityDataType Type => EnemyAbilityDataType.BigClone;
+    public override EnemyAbilityDataType Type => EnemyAbilityDataType.Clone;
 }

@@ -12,7 +12,7 @@ public class BuffSpawnRewardHolder : SpawnRewardHolder
     public override void Clear()
     {
         // Unsubscribes before the base class destroys the pickup object.
-        _giveBuffRewardData.BuffAdded -= OnBuffAdded;
+        BuffController.Instance.OnBuffAdded -= OnBuffAdded;
         base.Clear();
     }
 
@@ -20,8 +20,8 @@ public class BuffSpawnRewardHolder : SpawnRewardHolder
 
     private void OnBuffAdded(BuffAsset buffAsset)
     {
-        // Ends only when the added buff's Id matches one of this reward's buff items; any other
-        // buff resets the flag to false.
-        _needEnd = _giveBuffRewardData.ItemAssets.Any(item => item is BuffAsset buff && buffAsset.Id == buff.Id);
+        // Ends only when the added buff's Id matches this reward's buff; any other buff resets the
+        // flag to false.
+        _needEnd = _giveBuffRewardData.BuffAsset != null && buffAsset.Id == _giveBuffRewardData.BuffAsset.Id;
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Scripts.Assets;
 using Game.Scripts.Upgrades;
 
 public static class CloneLevelHelper

@@ -6,5 +6,5 @@ public class EmptyEnemyAbilityData : EnemyAbilityData
     /// <summary>
     /// No fields of its own; Type Empty is its only difference.
     /// </summary>
-    public override EnemyAbilityDataType Type => EnemyAbilityDataType.Empty;
+    public override EnemyAbilityDataType Type => EnemyAbilityDataType.None;
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Scripts.Battle;
 using Game.Scripts.Clone;
 using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.Singleton;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GeneralPackage.Scripts.Button;
 
 public class GoToTarget : MonoBehaviour
 {

@@ -1,23 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Control.Joystick.Scripts;
 using GeneralPackage.Items.Scripts.PickUpItems;
-using Save;
 using UnityEngine;
-using TestPlayerMovementPackage.Scripts.Enums;
-using VoxelBusters.EssentialKit.Examples;
+using UnityEngine.AI;
 using Game.Scripts.Clone;
 using Game.Scripts.Controllers;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
+using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Inventory;
-using RepeatableTypes;
 using TestPlayerMovementPackage.Scripts.Player;
-using Game.Data;
 using UnityEngine.Events;
 
-public class Player : Unit
+public class Player : Unit, ICanRegen
 {
     [SerializeField] private Rigidbody _rigidbody;
     [SerializeField] private ReturnToFloorController returnToFloorController;
@@ -29,10 +25,17 @@ public class Player : Unit
     [SerializeField] private PointsHolder _dronePoints;
     [SerializeField] private RuntimeAnimatorController _runtimeAnimatorController;
     [SerializeField] private RuntimeAnimatorController _robotAnimatorController;
+    [SerializeField] private NavMeshAgent _agent;
+    [SerializeField] private Animator _animator;
+    [SerializeField] private RegenData _regenData;
+    [SerializeField] private Transform _respawnPoint;
+    [SerializeField] private int _reviveGemCost;
+
+    private const string AttackAnimParam = "Attack";
 
     private PlayerData _data;
     public Transform ShowHealPoint => _showHealPoint;
-    public Transform DronePoint => _dronePoints.SelectPoint(_cloneTargetType);
+    public Transform DronePoint => _dronePoints.GetNextPoint();
     public PickUpCollector Collector => _collector;
     public override UnitData Data => _data;
     public Vector3 WorldPosition => transform.position;
@@ -47,22 +50,20 @@ public class Player : Unit
     {
         playerTransform = transform;
         _healthRegenLogics = new LinkedList<HealthRegenLogic>();
-        _data = new PlayerData(
-            _dronePoints.SelectPoint(_cloneTargetType), _cloneTargetType, DataPathType.Developer);
+        _data = new PlayerData(playerMove, _dronePoints.GetNextPoint(), _cloneTargetType);
+        InitArmorAndWeaponLogic();
         // The player always starts at full health, before the regen logic is added.
-        _data.Health.Current.Value = _data.Health.Max.Value;
+        _data.Health.RespawnWithMaxHp();
         AddHealthRegenLogic(new HealthRegenLogic(this));
-        InitArmorAndWeapon();
-        _health.OnDie += OnDie;
+        _data.OnDie += OnDie;
         GameEvents.PlayerSignals.OnEnableOrDisable += UpdateCollider;
         UpgradeController.Instance.OnUpgrade += OnUpgrade;
         // The agent stays off for the player; position is driven through the rigidbody and
         // playerMove.
-        agent.enabled = false;
-        playerMove.Init(this);
+        _agent.enabled = false;
+        playerMove.Init(_armorAndWeaponLogic, _rigidbody, _collider, _playerAttack);
         // Syncs the rigidbody to the current transform position.
         _rigidbody.MovePosition(playerTransform.position);
-        SetBonusWeapon(GameSettings.GetBonusWeapon());
     }
     
     private void Update()
@@ -78,9 +79,23 @@ public class Player : Unit
         foreach (HealthRegenLogic healthRegenLogic in HealthRegenLogics)
         {
             if (healthRegenLogic != null)
-                healthRegenLogic?.Update(deltaTime);
+                healthRegenLogic?.DoUpdate(deltaTime);
         }
     }
+
+    /// <summary>
+    /// Regen runs against the player's health and teleport destination, at the heal point.
+    /// </summary>
+    private void AddHealthRegenLogic(HealthRegenLogic healthRegenLogic)
+    {
+        healthRegenLogic.Init(_data.Health, _data, _regenData, this, _showHealPoint);
+        _healthRegenLogics.AddLast(healthRegenLogic);
+    }
+
+    /// <summary>
+    /// Only a player present in the scene regenerates; a dead one is switched off.
+    /// </summary>
+    public bool CanRegen() => gameObject.activeInHierarchy;
 
     private void FaceTarget(Vector3 target, bool useLerp)
     {
@@ -122,7 +137,7 @@ public class Player : Unit
         }
         else
         {
-            playerMove.EnableOrDisableJoystickControl(enable: isEnable);
+            playerMove.EnableOrDisableJoystickControl(isEnable);
         }
     }
 
@@ -147,13 +162,10 @@ public class Player : Unit
     /// </summary>
     private void OnDie(ITargetData from)
     {
-        _data.Health.OnDied();
-        agent.enabled = false;
-        agent.EditorDisableAllAgentsAndObstacles();
-        playerMove.OnRespawn();
+        _agent.enabled = false;
         gameObject.SetActive(false);
         
-        _health.OnDie -= OnDie;
+        _data.OnDie -= OnDie;
         GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
         UpgradeController.Instance.OnUpgrade -= OnUpgrade;
 
@@ -162,47 +174,42 @@ public class Player : Unit
     
     private void Respawn()
     {
-        _data.Health.OnRespawn();
-        // Moves the transform directly to the chapter spawn point, not through the rigidbody.
-        playerTransform.position = GameSettings.GetSafeChapterInfo().PlayerSpawnPoint.transform.position;
+        // Moves the transform directly to the respawn point, not through the rigidbody.
+        playerTransform.position = _respawnPoint.position;
         RespawnAfterRobotBuff();
 
         // The revive cost, in gems, is charged only without the robot buff.
-        if (GameSettings.GetUseRobotBuff() == false)
+        if (BuffController.Instance.HasBuffByType(typeof(RobotBuff)) == false)
         {
             GameEvents.PlayerSignals.OnRefreshStats?.Invoke();
-            InventoryManager.Withdraw(InventoryManager.GemId, GlobalConstants.Game.CRYSTALS_FOR_REVIVE);
+            InventoryManager.Withdraw(InventoryManager.GemId, _reviveGemCost);
         }
 
         // Restores the scale and the normal animator controller, which Clear swaps for the robot
         // controller.
         playerTransform.localScale = Vector3.one;
-        _animatorLink.Refresh();
-        _animatorLink.Animator.runtimeAnimatorController = _runtimeAnimatorController;
+        _animator.runtimeAnimatorController = _runtimeAnimatorController;
     }
     
     private void RespawnAfterRobotBuff()
     {
         gameObject.SetActive(true);
-        _healthView.Init(_data);
-        _health.Init(_data.Health);
-        if (GameSettings.IsChapterWithBoss())
-            GameSettings.SetRestartPoint(progress => GameSettings.RestartPoint.width, ChangeRestartPoint.DIED_IN_BOSS_BATTLE);
+        _data.Respawn();
     }
 
     protected override void UpdateCollider(bool enabled)
     {
         // Only the enabling case acts; a disable signal changes nothing here.
-        if (enabled && _cache != null)
+        if (enabled && playerTransform != null)
         {
-            agent.enabled = false;
+            _agent.enabled = false;
             _rigidbody.MovePosition(playerTransform.position);
         }
     }
 
     protected override void Clear()
     {
-        _animatorLink.Animator.runtimeAnimatorController = _robotAnimatorController;
+        _animator.runtimeAnimatorController = _robotAnimatorController;
         GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
         UpgradeController.Instance.OnUpgrade -= OnUpgrade;
         
@@ -219,24 +226,18 @@ public class Player : Unit
     
     protected override void InitArmorAndWeaponLogic()
     {
+        base.InitArmorAndWeaponLogic();
         SetArmorAndWeapon();
     }
 
     private void SetArmorAndWeapon()
     {
-        List<ArmorEffect> armors = new List<ArmorEffect>();
-        foreach (StatEffectArmor item in _data.Armor.GetArmor())
-            armors.Add(new ArmorEffect(item.Id));
-        _playerAttack.SetArmor(armors);
-        _playerAttack.SetWeapons(GetWeapons());
+        _data.SetArmorAndWeapons(UpgradeController.Instance.GetCurrentArmor(), GetWeapons());
     }
     
     private List<Weapon> GetWeapons()
     {
-        List<Weapon> weapons = new List<Weapon>();
-        foreach (ReactivePrefs<string> id in _data.UpgradesWeapons.GetEquippedItems())
-            weapons.Add(Weapon.GetWeapon(id.Value, _healthEffectLogics));
-        return weapons;
+        return UpgradeController.Instance.GetCurrentWeapons();
     }
 
     /// <summary>
@@ -244,7 +245,7 @@ public class Player : Unit
     /// </summary>
     private IEnumerator EnableJoystickControlCoroutine(float deltaTime)
     {
-        playerMove.EnableOrDisableJoystickControl(true, true);
+        playerMove.EnableOrDisableJoystickControl(true);
         
         yield return new WaitForSeconds(deltaTime);
         
@@ -254,12 +255,12 @@ public class Player : Unit
     public override void AttackAnim()
     {
         base.AttackAnim();
-        _animatorLink.SetBool(AnimationData.Params.Attack, true);
+        _animator.SetBool(AttackAnimParam, true);
     }
 
     public override void EndAttackAnim()
     {
         base.EndAttackAnim();
-        _animatorLink.SetBool(AnimationData.Params.Attack, false);
+        _animator.SetBool(AttackAnimParam, false);
     }
 }

@@ -34,6 +34,17 @@ public class PlayerChecker : MonoBehaviour
         PlayerNeaby = null;
     }
 
+    /// <summary>
+    /// Starts with the given player inside (none for null) and replaces the enter and exit
+    /// handlers.
+    /// </summary>
+    public void Init(Player player, Action onPlayerEnter, Action onPlayerExit = null)
+    {
+        PlayerNeaby = player;
+        OnPlayerEnter = onPlayerEnter;
+        OnPlayerExit = onPlayerExit;
+    }
+
     public void Clear() => PlayerNeaby = null;
 
     public bool HasPlayer() => PlayerNeaby != null;

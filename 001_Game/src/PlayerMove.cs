@@ -1,8 +1,6 @@
 using UnityEngine;
-using GeneralPackage.Scripts.Common.Logger;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
-using GeneralPackage.Scripts.IOC;
 using TestPlayerMovementPackage.Scripts.Player;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Game.Scripts.Buildings;
-using GeneralPackage.Scripts.Common.Logger;
 using UnityEngine;
 
 public class ReturnToFloorController : MonoBehaviour

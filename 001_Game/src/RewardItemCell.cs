@@ -19,15 +19,15 @@ public class RewardItemCell : MonoBehaviour
 
     public void Init(ItemInstance item)
     {
-        var itemAsset = item.GetItemAsset();
-        var icon = itemAsset.GetIcon();
-        var text = item.GetCount().ToString();
+        var itemAsset = item.ItemAsset;
+        var icon = itemAsset.Sprite;
+        var text = item.Count.ToString();
         Init(icon, text);
     }
 
     public void Init(ItemAsset itemAsset, double quantity, string prefix = "", string postfix = "")
     {
-        var icon = itemAsset.GetIcon();
+        var icon = itemAsset.Sprite;
         var cachedQuantity = quantity;
         // The double is formatted with the current culture, so 2.5 shows as "2.5" or "2,5"; large
         // values are not abbreviated.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GeneralPackage.Buildings.Main.Scripts;
-using GeneralPackage.Buildings.ToScriptTools.Scripts;
 using UnityEngine;
 
 public class ScaleUpObject : MonoBehaviour

@@ -51,8 +51,9 @@ public class SpawnCloneLeaderLogic
         var pool = PoolController.GetByGameObject(_spawnData.Prefab);
         var clone = pool.GetValue(itemType: typeof(CloneLeader)) as CloneLeader;
 
-        // A roll at or below the side's Probability adds a leader, otherwise a clone.
-        var isAdd = UnityEngine.Random.value <= probability.Probability
+        // A roll at or below the side's Probability (a percent, 0 to 100) adds a leader, otherwise
+        // a clone.
+        var isAdd = UnityEngine.Random.value * 100 <= probability.Probability
             ? brain.TryAddLeader(clone)
             : brain.TryAddClone(clone);
         

@@ -15,6 +15,6 @@ public class SpawnCloneLeadersData {
   /// </summary>
   public CloneSideProbability GetCloneSideProbability(CloneSide cloneSide)
   {
-    return _probabilities.FirstOrDefault(i => i.cloneSide == cloneSide);
+    return _probabilities.FirstOrDefault(i => i.CloneSide == cloneSide);
   }
 }

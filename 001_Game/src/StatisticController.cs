@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
 using SaveManagerPackage.Scripts.SaveStates;
-using GeneralPackage.Scripts.Analytics;
+using AnalyticsPackage.Scripts;
+using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Inventory;
 using UnityEngine;
@@ -34,7 +35,7 @@ public class StatisticController : Singleton<StatisticController>
         SetAllProperties();
 
         // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.
-        InventoryManager.Inventory.OnChange += OnInventoryChanged;
+        InventoryManager.OnInventoryChanged += OnInventoryChanged;
     }
 
     private void Update() =>
@@ -70,7 +71,7 @@ public class StatisticController : Singleton<StatisticController>
         if (time < triggerTime)
             return;
 
-        Statistics.SendTotalPlayTimeStats((int)triggerTime, _statisticState);
+        ProxyAnalytics.TimeFunnel((int)triggerTime);
         SetLastTimeStampsProperty();
         CountLastSendTimeIndex();
     }
@@ -93,11 +94,11 @@ public class StatisticController : Singleton<StatisticController>
         // Items other than coins and gems are ignored.
         switch (itemId)
         {
-            case ItemsConstants.CoinItemId:
+            case InventoryManager.CoinId:
                 SetTotalCoinsCountProperty();
                 SetCurrentCoinsCountProperty();
                 break;
-            case ItemsConstants.GemItemId:
+            case InventoryManager.GemId:
                 SetTotalGemsCountProperty();
                 SetCurrentGemsCountProperty();
                 break;
@@ -143,31 +144,38 @@ public class StatisticController : Singleton<StatisticController>
 
     private void SetTotalCoinsCountProperty()
     {
-        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.CoinItemId);
         // Total uses the count ever acquired; the current-count setters below use the amount held
-        // now.
-        var quantity = itemProperty.GetCountAcquired();
+        // now, so the total must be counted before them.
+        var quantity = GetCountAcquired(InventoryManager.CoinId, _statisticState.GetCurrentCoinsCount(),
+            _statisticState.GetTotalCoinsCount());
         _statisticState.SetTotalCoinsCount(quantity);
     }
 
     private void SetTotalGemsCountProperty()
     {
-        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.GemItemId);
-        var quantity = itemProperty.GetCountAcquired();
+        var quantity = GetCountAcquired(InventoryManager.GemId, _statisticState.GetCurrentGemsCount(),
+            _statisticState.GetTotalGemsCount());
         _statisticState.SetTotalGemsCount(quantity);
+    }
+
+    /// <summary>
+    /// The stored total plus any rise of the held count over the last stored current count.
+    /// </summary>
+    private static double GetCountAcquired(string itemId, double lastCount, double lastTotal)
+    {
+        var gained = InventoryManager.GetItemCount(itemId) - lastCount;
+        return gained > 0 ? lastTotal + gained : lastTotal;
     }
 
     private void SetCurrentCoinsCountProperty()
     {
-        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.CoinItemId);
-        var quantity = itemProperty.GetCountFromInventory();
+        var quantity = InventoryManager.GetItemCount(InventoryManager.CoinId);
         _statisticState.SetCurrentCoinsCount(quantity);
     }
 
     private void SetCurrentGemsCountProperty()
     {
-        var itemProperty = InventoryManager.GetItemProperty(ItemsConstants.GemItemId);
-        var quantity = itemProperty.GetCountFromInventory();
+        var quantity = InventoryManager.GetItemCount(InventoryManager.GemId);
         _statisticState.SetCurrentGemsCount(quantity);
     }
 
@@ -197,7 +205,7 @@ public class StatisticController : Singleton<StatisticController>
 
     public void SetPaymentsProperty()
     {
-        var payments = _statisticState.GetInterstitialViewedRewarded();
+        var payments = _statisticState.GetPaymentsCount();
         _statisticState.SetPaymentsCount(payments + 1);
     }
 
@@ -209,11 +217,11 @@ public class StatisticController : Singleton<StatisticController>
 
     public string GetLastMiniQuestCompleted()
     {
-        var miniQuestProgressManager = MiniQuestManager.MiniQuestProgressManager;
-        // With no completed quests this yields null, unlike GetLastMiniQuestStarted, which returns
-        // an empty string.
-        var lastOrDefault = miniQuestProgressManager.GetCompletedMiniQuests().LastOrDefault();
-        var assetName = lastOrDefault?.GetMiniAsset().GetAssetName();
+        var quest = QuestsController.IsAwake ? QuestsController.Instance.Quest : null;
+        // With no completed quests (or no quest yet) this yields null, unlike
+        // GetLastMiniQuestStarted, which returns an empty string.
+        var lastOrDefault = quest?.GetCompletedMiniQuests().LastOrDefault();
+        var assetName = lastOrDefault?.Name;
         return assetName;
     }
 
@@ -225,22 +233,20 @@ public class StatisticController : Singleton<StatisticController>
 
     public string GetLastMiniQuestStarted()
     {
-        var miniQuestProgressManager = MiniQuestManager.MiniQuestProgressManager;
-        var inProgressMiniQuests = miniQuestProgressManager.GetInProgressMiniQuests();
+        var quest = QuestsController.IsAwake ? QuestsController.Instance.Quest : null;
+        var inProgressMiniQuests = quest?.GetInProgressMiniQuests();
 
-        if (inProgressMiniQuests.Length == 0)
+        if (inProgressMiniQuests == null || inProgressMiniQuests.Length == 0)
             return string.Empty;
 
         // The last array element is taken as the one reported.
         var result = inProgressMiniQuests[inProgressMiniQuests.Length - 1];
-        var assetName = result.GetMiniAsset().GetAssetName();
+        var assetName = result.Name;
         return assetName;
     }
 
     private void OnDestroy()
     {
-        // Inventory may already be gone during teardown, so it is checked before unsubscribing.
-        if(InventoryManager.Inventory != null)
-            InventoryManager.Inventory.OnChange -= OnInventoryChanged;
+        InventoryManager.OnInventoryChanged -= OnInventoryChanged;
     }
 }

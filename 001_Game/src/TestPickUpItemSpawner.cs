@@ -23,7 +23,7 @@ public class TestPickUpItemSpawner : MonoBehaviour
     private void Spawn()
     {
         AbstractPickUpItem pickUpItem = Instantiate(_pickUpItem, _spawnPoint.position, Quaternion.identity);
-        var itemInstance = new ItemInstance{ Amount = 1, ItemAssetId = "skin_teal"};
+        var itemInstance = new ItemInstance{ Count = 1, ItemAsset = ItemResources.GetItemAsset("skin_teal")};
         _giveItems.Add(itemInstance);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Game.Scripts.Buffs;
+using GeneralPackage;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -7,8 +8,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Compares the number of in-game purchases recorded on the buff asset against a double
-	/// threshold.
+	/// Compares the saved number of buffs added against a double threshold.
 	/// </summary>
 	[Serializable]
 	public class ReachedBuyBuffCountConditionData : ConditionData
@@ -19,12 +19,12 @@ namespace Conditions
 		{
 			// The int purchase count is widened to double. A _count of 0 is met once an asset is
 			// assigned.
-			return this._buffAsset != null && this._count <= (double)this._buffAsset.CurrentCountPurchaseInGame;
+			return this._buffAsset != null && this._count <= (double)SaveManager.GameState.StatisticState.GetBuffAdd();
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (!(this._buffAsset != null) || (double)this._buffAsset.CurrentCountPurchaseInGame < this._count)
+			if (!(this._buffAsset != null) || (double)SaveManager.GameState.StatisticState.GetBuffAdd() < this._count)
 			{
 				return 0;
 			}
@@ -34,13 +34,13 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete while the purchases are below _count or the asset is missing.
-			if (this._buffAsset == null || (double)this._buffAsset.CurrentCountPurchaseInGame < this._count)
+			if (this._buffAsset == null || (double)SaveManager.GameState.StatisticState.GetBuffAdd() < this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// Reached only once purchases are at or above _count. For example, 6 purchases against
 			// 4 gives "150%". A _count of zero gives "Infinity%" or "NaN%".
-			return string.Format("{0}%", (float)this._buffAsset.CurrentCountPurchaseInGame / (float)this._count * 100f);
+			return string.Format("{0}%", (float)SaveManager.GameState.StatisticState.GetBuffAdd() / (float)this._count * 100f);
 		}
 
 		public override string GetTextCondition()
@@ -48,7 +48,7 @@ namespace Conditions
 			if (this._buffAsset != null)
 			{
 				// The key uses the buff type in upper case with ACTIONS_COUNT.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Type.ToString().ToUpper(), "ACTIONS_COUNT");
+				string keys = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Id.ToUpper(), "ACTIONS_COUNT");
 				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
 					this._count.ToString()
@@ -62,7 +62,7 @@ namespace Conditions
 			string textCondition = this.GetTextCondition();
 			if (this._buffAsset != null)
 			{
-				return textCondition + " " + this._buffAsset.Description;
+				return textCondition + " " + this._buffAsset.GetAdditionalText();
 			}
 			return textCondition;
 		}

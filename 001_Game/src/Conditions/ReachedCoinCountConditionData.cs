@@ -1,4 +1,5 @@
 using System;
+using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -6,7 +7,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Compares the value from HardCurrencyUtility.GetCoin with _count. No null checks are needed
+	/// Compares the coins held in the inventory with _count. No null checks are needed
 	/// here.
 	/// </summary>
 	[Serializable]
@@ -16,12 +17,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return (double)HardCurrencyUtility.GetCoin() >= this._count;
+			return (double)InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if ((double)HardCurrencyUtility.GetCoin() < this._count)
+			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) < this._count)
 			{
 				return 0;
 			}
@@ -31,13 +32,13 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete while the coins are below _count.
-			if ((double)HardCurrencyUtility.GetCoin() < this._count)
+			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) < this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is target over current. With 200 coins and a target of 100, this gives
 			// "50%". A balance of zero only reaches here when _count is also 0 or less.
-			return string.Format("{0}%", this._count / (double)HardCurrencyUtility.GetCoin() * 100.0);
+			return string.Format("{0}%", this._count / (double)InventoryManager.GetItemCount(InventoryManager.CoinId) * 100.0);
 		}
 
 		public override string GetTextCondition()

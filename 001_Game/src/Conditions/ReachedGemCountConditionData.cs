@@ -1,4 +1,5 @@
 using System;
+using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -6,7 +7,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Uses HardCurrencyUtility.GetSoftCurrency as the gem balance.
+	/// Uses the gems held in the inventory as the gem balance.
 	/// </summary>
 	[Serializable]
 	public class ReachedGemCountConditionData : ConditionData
@@ -15,12 +16,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return (double)HardCurrencyUtility.GetSoftCurrency() >= this._count;
+			return (double)InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if ((double)HardCurrencyUtility.GetSoftCurrency() < this._count)
+			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) < this._count)
 			{
 				return 0;
 			}
@@ -30,12 +31,12 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete while the balance is below _count.
-			if ((double)HardCurrencyUtility.GetSoftCurrency() < this._count)
+			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) < this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is target over balance. A target of 50 with 100 gems gives "50%".
-			return string.Format("{0}%", this._count / (double)HardCurrencyUtility.GetSoftCurrency() * 100.0);
+			return string.Format("{0}%", this._count / (double)InventoryManager.GetItemCount(InventoryManager.GemId) * 100.0);
 		}
 
 		public override string GetTextCondition()

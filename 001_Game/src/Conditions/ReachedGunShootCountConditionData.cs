@@ -1,5 +1,5 @@
 using System;
-using Game.Scripts.Guns;
+using GeneralPackage;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -7,8 +7,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Reads the shoot count from the GunAssetProvider singleton. If the provider is absent, the
-	/// condition is not ready and progress is 0.
+	/// Reads the saved count of gun shots.
 	/// </summary>
 	[Serializable]
 	public class ReachedGunShootCountConditionData : ConditionData
@@ -17,12 +16,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return Singleton<GunAssetProvider>.Instance != null && (double)Singleton<GunAssetProvider>.Instance.GetShootCount() >= this._count;
+			return (double)SaveManager.GameState.StatisticState.GetGunShootCount() >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (Singleton<GunAssetProvider>.Instance == null || (double)Singleton<GunAssetProvider>.Instance.GetShootCount() < this._count)
+			if ((double)SaveManager.GameState.StatisticState.GetGunShootCount() < this._count)
 			{
 				return 0;
 			}
@@ -32,12 +31,12 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete while there is no provider or the shoot count is below _count.
-			if (Singleton<GunAssetProvider>.Instance == null || (double)Singleton<GunAssetProvider>.Instance.GetShootCount() < this._count)
+			if ((double)SaveManager.GameState.StatisticState.GetGunShootCount() < this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is target over shots. A target of 10 with 40 shots gives "25%".
-			return string.Format("{0}%", this._count / (double)Singleton<GunAssetProvider>.Instance.GetShootCount() * 100.0);
+			return string.Format("{0}%", this._count / (double)SaveManager.GameState.StatisticState.GetGunShootCount() * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -1,5 +1,5 @@
 using System;
-using Game.Scripts.Objects.Pistol;
+using GeneralPackage;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -7,8 +7,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Counts via PistolBallMachine.Instance.TriggerByPistolCount. If the machine is absent, the
-	/// condition is not ready.
+	/// Counts the saved number of clones spawned by trigger.
 	/// </summary>
 	[Serializable]
 	public class ReachedSpawnCloneByTriggerCountConditionData : ConditionData
@@ -17,12 +16,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return PistolBallMachine.Instance != null && (double)PistolBallMachine.Instance.TriggerByPistolCount >= this._count;
+			return (double)SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (PistolBallMachine.Instance == null || (double)PistolBallMachine.Instance.TriggerByPistolCount < this._count)
+			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() < this._count)
 			{
 				return 0;
 			}
@@ -32,13 +31,13 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete while there is no machine or the count is below _count.
-			if (PistolBallMachine.Instance == null || (double)PistolBallMachine.Instance.TriggerByPistolCount < this._count)
+			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() < this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is count over target. 30 against a target of 20 gives "150%". A _count of
 			// zero gives "Infinity%" or "NaN%".
-			return string.Format("{0}%", (double)PistolBallMachine.Instance.TriggerByPistolCount / this._count * 100.0);
+			return string.Format("{0}%", (double)SaveManager.GameState.StatisticState.GetCloneSpawnable() / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -14,6 +14,7 @@ namespace UnityEngine.AI
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
         public bool updateRotation { get; set; } = true;
+        public int avoidancePriority { get; set; } = 50;
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
         public bool isStopped { get; set; }
         public bool hasPath { get; private set; }

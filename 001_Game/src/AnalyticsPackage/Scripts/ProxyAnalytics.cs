@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Additional.Scripts.Singleton;
 using AmplitudeNS;
 using AnalyticsPackage.Scripts;
 using AppsFlyerSDK;
 using Common.Analytics;
-using Common.Ticker;
 using Game.Scripts.Buildings;
 using UnityEngine;
 
@@ -114,6 +112,19 @@ namespace AnalyticsPackage.Scripts
         {
 #if AMPLITUDE_ENABLED
             AmplitudeService.LogEvent("mode_finish_on");
+#endif
+        }
+
+        public static void SendButtonClick(string buttonName)
+        {
+#if AMPLITUDE_ENABLED
+            AmplitudeService.LogEvent(
+                "button_click",
+                new Dictionary<string, object>
+                {
+                    {"button_name", buttonName}
+                }
+            );
 #endif
         }
 
@@ -304,6 +315,24 @@ namespace AnalyticsPackage.Scripts
         }
 
 
+
+        public static void SendInterstitialCooldown(string currentTime, string serverTime, string cooldownSeconds,
+            string adType, bool isTutorial)
+        {
+#if AMPLITUDE_ENABLED
+            AmplitudeService.LogEvent(
+                "interstitial_cooldown",
+                new Dictionary<string, object>
+                {
+                    {"c_time", currentTime},
+                    {"s_time", serverTime},
+                    {"i_time", cooldownSeconds},
+                    {"ad_type", adType},
+                    {"is_tutorial", isTutorial}
+                }
+            );
+#endif
+        }
 
         private static void TrySendAdsViewed()
         {

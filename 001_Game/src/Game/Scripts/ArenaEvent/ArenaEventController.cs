@@ -1,4 +1,3 @@
-using Game.Scripts.Battle;
 using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common;
 using MapManagerPackage.Scripts.Conditions;

@@ -28,9 +28,9 @@ namespace Game.Scripts.ArenaEvent
 
         private void StartDamageTimeLogic()
         {
-            // The first hit comes DamageCooldown seconds after Init: a cooldown of 2 set at time
+            // The first hit comes DamageInterval seconds after Init: a cooldown of 2 set at time
             // 10 ends at 12.
-            _damageTimeLogic = new WaitTimeLogic(_data.DamageCooldown, _data.DamageCooldown + Time.time, Damage);
+            _damageTimeLogic = new WaitTimeLogic(_data.DamageInterval, _data.DamageInterval + Time.time, Damage);
             _effects = new List<CustomEffect>();
         }
 

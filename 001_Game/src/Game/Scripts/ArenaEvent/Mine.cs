@@ -2,12 +2,11 @@ using UnityEngine;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Controllers;
-using GeneralPackage.Scripts.Units;
 
 namespace Game.Scripts.ArenaEvent
 {
     /// <summary>
-    /// Arms over TimeToActivate seconds while its circle grows, then explodes when the wait ends or
+    /// Arms over ActivateTime seconds while its circle grows, then explodes when the wait ends or
     /// when it is used.
     /// </summary>
     public class Mine : MonoBehaviour
@@ -35,8 +34,8 @@ namespace Game.Scripts.ArenaEvent
 
         private void StartActivation()
         {
-            // A TimeToActivate of 3 set at time 10 ends at 13.
-            _activateTimeLogic = new WaitTimeLogic(_data.TimeToActivate, Time.time + _data.TimeToActivate, Activate);
+            // An ActivateTime of 3 set at time 10 ends at 13.
+            _activateTimeLogic = new WaitTimeLogic(_data.ActivateTime, Time.time + _data.ActivateTime, Activate);
         }
 
         private void Update()
@@ -50,10 +49,10 @@ namespace Game.Scripts.ArenaEvent
         private void UpdateActivation(float deltaTime)
         {
             // Grows from a 2-wide disc to the trigger diameter, with y kept flat at 0.01. A
-            // TriggerRadius of 3 ends 6 wide.
+            // radius of 3 ends 6 wide.
             _activeCircle.transform.localScale = Vector3.Lerp(
                 new Vector3(2, 0.01f, 2), 
-                new Vector3(_data.TriggerRadius * 2, 0.01f, _data.TriggerRadius * 2),
+                new Vector3(_data.DamageInRadiusData.Radius * 2, 0.01f, _data.DamageInRadiusData.Radius * 2),
                 _activateTimeLogic.GetNormalizedTime(deltaTime)
             );
         }
@@ -70,9 +69,8 @@ namespace Game.Scripts.ArenaEvent
 
         private void OnTriggerEnter(Collider other)
         {
-            // Only units whose Owner is a Cat count.
-            if (!other.TryGetComponent(out UnitComponents unitComponents) ||
-                unitComponents.Owner is not Cat.Cat) return;
+            // Only the player counts.
+            if (!other.TryGetComponent(out Player _)) return;
             // Clearing the flag first lets the unforced TryUse below explode at once.
             _info.IsOccupied = false;
             TryUse(false);
@@ -80,8 +78,7 @@ namespace Game.Scripts.ArenaEvent
 
         private void OnTriggerExit(Collider other)
         {
-            if (!other.TryGetComponent(out UnitComponents unitComponents) ||
-                unitComponents.Owner is not Cat.Cat) return;
+            if (!other.TryGetComponent(out Player _)) return;
             _info.IsOccupied = true;
         }
 

@@ -14,6 +14,10 @@ namespace Game.Scripts.ArenaEvent
 		public bool IsUsed;
 
 		public int TargetCount;
+		/// <summary>
+		/// While set, an unforced use does not explode the mine.
+		/// </summary>
+		public bool IsOccupied;
 
 		public Mine Mine;
 	}

@@ -16,7 +16,7 @@ namespace Game.Scripts.ArenaEvent
         {
             // Never more mines than points: 5 mines with 3 points places 3.
             int minesCount = Math.Min(_data.MinesCount, _data.Points.Count);
-            Transform[] selection = GeneralPackage.Scripts.Common.Utils.GetRandomSelection(_data.Points, minesCount);
+            Transform[] selection = GeneralPackage.Scripts.Common.RandomUtils.GetRandomSelection(_data.Points, minesCount);
             _mines = new LinkedList<MineInfo>();
             foreach (Transform point in selection)
             {

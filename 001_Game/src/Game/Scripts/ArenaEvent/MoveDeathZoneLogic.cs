@@ -49,7 +49,7 @@ namespace Game.Scripts.ArenaEvent
         
         private void StartChangeTarget()
         {
-            _changeTargetLogic = new WaitTimeLogic(_data.WaitStay, Time.time + _data.WaitStay, ChangeTarget);
+            _changeTargetLogic = new WaitTimeLogic(_data.ChangeTargetTime, Time.time + _data.ChangeTargetTime, ChangeTarget);
         }
 
         private void ChangeTarget()

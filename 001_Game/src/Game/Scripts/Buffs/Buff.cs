@@ -10,7 +10,7 @@ namespace Game.Scripts.Buffs
         public BuffAsset BuffAsset => _buffAsset;
         public BuffState State => _state;
         
-        private readonly BuffAsset _buffAsset;
+        private BuffAsset _buffAsset;
         protected BuffState _state;
         
         public abstract bool IsFinished { get; }
@@ -20,6 +20,15 @@ namespace Game.Scripts.Buffs
         /// </summary>
         public long GetEndTime() => _state.EndUnixTime;
         
+        /// <summary>
+        /// Moves the buff onto another asset with the same id, keeping its state.
+        /// </summary>
+        public void SetNewAsset(BuffAsset buffAsset)
+        {
+            _buffAsset = buffAsset;
+            _state.Asset = buffAsset;
+        }
+
         public abstract void Activate();
         public abstract void Deactivate();
     }

@@ -1,7 +1,9 @@
 
 namespace Game.Scripts.Buffs
 {
+    using GeneralPackage.Buildings.Main.Scripts;
     using GeneralPackage.Items.Scripts.PickUpItems;
+    using GeneralPackage.Scripts.Common;
     using GeneralPackage.Scripts.Inventory;
     using MapManagerPackage.Scripts.Conditions;
     using UI;
@@ -15,6 +17,11 @@ namespace Game.Scripts.Buffs
         public string Id;
         
         public string DisplayName;
+
+        /// <summary>
+        /// Keeps the buff's state in the saved game instead of the current match only.
+        /// </summary>
+        public bool IsOnCloudState;
 
         /// <summary>
         /// Presumably marks a buff with no time limit; nothing here reads it.
@@ -42,5 +49,22 @@ namespace Game.Scripts.Buffs
         /// Virtual so subclasses can build the text instead of returning the fixed field.
         /// </summary>
         public virtual string GetAdditionalText() => _additionalText;
+
+        /// <summary>
+        /// Builds the live buff of this asset; without a saved state a new one starts now and
+        /// lasts Duration.
+        /// </summary>
+        public Buff CreateBuff(BuffState state = null)
+        {
+            if (state == null)
+            {
+                state = new BuffState(Id);
+                state.LaunchTime = TimeManager.TimeStamp;
+                state.Data.Time.Value = Duration;
+            }
+
+            state.Asset = this;
+            return CloneFactory.CreateBuff(this, state);
+        }
     }
 }

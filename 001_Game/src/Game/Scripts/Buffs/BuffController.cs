@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GeneralPackage;
 using GeneralPackage.Items.Scripts.PickUpItems;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
@@ -28,7 +29,7 @@ namespace Game.Scripts.Buffs
             _matchState = new BuffsState();
             // Cloud-backed state; buffs whose asset sets IsOnCloudState are restored from it on
             // Init.
-            _generalState = CloudData.Buffs;
+            _generalState = SaveManager.GameState.GeneralBuffsState;
             
             InitBuffs();
         }
@@ -95,11 +96,11 @@ namespace Game.Scripts.Buffs
         {
             // Indexer rather than Add, so a refreshed buff overwrites its entry instead of
             // throwing on a duplicate key.
-            _buffs[buff.Asset] = buff;
+            _buffs[buff.BuffAsset] = buff;
             
             buff.Activate();
             
-            OnBuffAdded?.Invoke(buff.Asset);
+            OnBuffAdded?.Invoke(buff.BuffAsset);
         }
 
         /// <summary>
@@ -108,13 +109,13 @@ namespace Game.Scripts.Buffs
         /// </summary>
         private bool TryEndBuff(Buff buff, bool isForce = false)
         {
-            if (_buffs.ContainsKey(buff.Asset) == false)
+            if (_buffs.ContainsKey(buff.BuffAsset) == false)
                 return false;
             
             if (isForce == false && buff.IsFinished == false)
                 return false;
             
-            _buffs.Remove(buff.Asset);
+            _buffs.Remove(buff.BuffAsset);
             
             buff.Deactivate();
             // Marks the saved state so the buff is not restored on the next Init.

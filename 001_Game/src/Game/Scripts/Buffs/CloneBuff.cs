@@ -1,5 +1,3 @@
-using GeneralPackage.Scripts.Buildings;
-using Ut.Purchasing;
 
 namespace Game.Scripts.Buffs
 {

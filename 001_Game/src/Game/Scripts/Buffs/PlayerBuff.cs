@@ -1,6 +1,3 @@
-using GeneralPackage.Scripts.Buildings;
-using GeneralPackage.Scripts.Common.System;
-using Ut.Purchasing;
 
 namespace Game.Scripts.Buffs
 {

@@ -1,6 +1,3 @@
-using GeneralPackage.Items.Scripts.Fractions;
-using GeneralPackage.Scripts.Buildings;
-using Ut.Purchasing;
 
 namespace Game.Scripts.Buffs
 {

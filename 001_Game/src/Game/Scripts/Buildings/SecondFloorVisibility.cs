@@ -1,7 +1,5 @@
 namespace Game.Scripts.Buildings
 {
-    using GameAnalyticsSDK;
-    using GeneralPackage.Scripts.Behaviours;
     using GeneralPackage.Scripts.UI;
     using MapManagerPackage.Scripts.Conditions;
     using UnityEngine;

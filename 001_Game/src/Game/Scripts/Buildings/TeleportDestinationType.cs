@@ -11,6 +11,10 @@ namespace Game.Scripts.Buildings
 		None,
 		Arena,
 		Base,
-		SecondFloor
+		SecondFloor,
+		/// <summary>
+		/// Any one of the places, picked at random.
+		/// </summary>
+		Random
 	}
 }

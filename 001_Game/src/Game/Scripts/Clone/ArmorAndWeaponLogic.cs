@@ -1,11 +1,6 @@
 using System.Collections.Generic;
-using Animancer;
 using UnityEngine;
-using Game.Scripts.Clone.Animations;
-using Game.Scripts.Clone.Skills;
-using Game.Scripts.Load;
 using Game.Scripts.Upgrades;
-using GeneralPackage.Scripts.Extensions;
 
 namespace Game.Scripts.Clone
 {
@@ -35,6 +30,14 @@ namespace Game.Scripts.Clone
 
         private void ClearOldEquipment()
         {
+        }
+
+        /// <summary>
+        /// Takes off the equipment when the unit goes away.
+        /// </summary>
+        public void Clear()
+        {
+            ClearOldEquipment();
         }
 
         /// <summary>

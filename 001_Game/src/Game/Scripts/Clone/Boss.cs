@@ -46,7 +46,7 @@ namespace Game.Scripts.Clone
 
             _unitAI = new AbilityUnitAI(this, _moveAgent);
             _data = new BossAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
-                _unitAI, _moveAgent.SelectMoveableData, TargetFilterableUnitPriority.Default, teleportDestinationType, null, false);
+                _unitAI, _moveAgent, teleportDestinationType);
 
             // Subscriptions follow data creation because Data returns the new data object.
             Data.OnDie += OnDie;
@@ -99,7 +99,7 @@ namespace Game.Scripts.Clone
         /// </summary>
         protected override void Clear()
         {
-            _moveAgent.Stop();
+            _moveAgent.StopMove();
 
             _unitAI.SetNewState(null);
             _data.SetEnemy(null);

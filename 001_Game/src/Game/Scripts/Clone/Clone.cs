@@ -44,8 +44,8 @@ namespace Game.Scripts.Clone
 
             // Buff logic needs the move agent and animator holder before the data is created.
             CloneBuffLogic = new CloneBuffLogic(_moveAgent, GetComponent<IAnimatorHolder>());
-            _unitAI = new UnitAI(this, _moveAgent);
-            _data = new UnitAIData(side, this, cloneTargetType, armor, weapons, killReward, _unitAI, _states, isLeader, _moveAgent.SelectMoveableData, level);
+            _unitAI = new UnitAI();
+            _data = new UnitAIData(side, this, cloneTargetType, armor, weapons, killReward, _unitAI, _states, isLeader, _moveAgent, level);
 
             Data.OnDie += OnDie;
 
@@ -54,8 +54,7 @@ namespace Game.Scripts.Clone
 
         private void Update()
         {
-            float deltaTime = _data.Tick();
-            _unitAI.Tick(deltaTime);
+            _unitAI.DoUpdate(Time.deltaTime);
         }
 
         private void OnDie(ITargetData from)
@@ -68,7 +67,7 @@ namespace Game.Scripts.Clone
 
             // A leader's death triggers its respawn and the revive tutorial instead of the
             // ordinary death event.
-            if (Data.IsLeader)
+            if (_data.IsLeader)
             {
                 CloneLeaderController.TryInstantiate(_data.Side, transform.position);
                 AdCrystalReviveTutorial.TryActivate(transform.position);
@@ -86,9 +85,9 @@ namespace Game.Scripts.Clone
         /// </summary>
         protected override void Clear()
         {
-            _moveAgent.Stop();
+            _moveAgent.StopMove();
 
-            _unitAI.SetNewState(null);
+            _unitAI.ChangeState(UnitActionType.None);
             _data.SetEnemy(null);
             EnemyData.SetEnemy(null);
             _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;

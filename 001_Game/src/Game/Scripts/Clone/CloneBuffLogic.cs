@@ -1,4 +1,3 @@
-using UnityEngine;
 
 namespace Game.Scripts.Clone
 {
@@ -12,6 +11,16 @@ namespace Game.Scripts.Clone
         private float _defaultSpeed;
         private float _addMoveSpeedPercent;
         private float _addAttackSpeedPercent;
+
+        /// <summary>
+        /// The agent's speed at creation is the default every move-speed percent applies to.
+        /// </summary>
+        public CloneBuffLogic(MoveAgent moveAgent, IAnimatorHolder animatorHolder)
+        {
+            _moveAgent = moveAgent;
+            _animatorHolder = animatorHolder;
+            _defaultSpeed = moveAgent.Agent.speed;
+        }
 
         public void AddMoveSpeed(float addMoveSpeedPercent)
         {

@@ -40,7 +40,7 @@ namespace Game.Scripts.Clone
         {
             _unitAI = new AbilityUnitAI(this, _droneMove);
             _data = new Game.Scripts.Clone.AI.DroneAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
-                _unitAI, _droneMove.SelectMoveableData, TargetFilterableUnitPriority.Default, teleportDestinationType, null, false);
+                _unitAI, _droneMove, teleportDestinationType);
 
             Data.OnDie += OnDie;
 

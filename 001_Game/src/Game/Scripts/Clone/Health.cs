@@ -79,8 +79,9 @@ namespace Game.Scripts.Clone
         {
             if (target != null && _reflectDamageLogic != null)
             {
-                // The reflected amount equals the full incoming damage.
-                target.Damage(damage, this as IDamageable);
+                // The reflected amount equals the full incoming damage; it comes from no unit, so
+                // it is not reflected back again.
+                target.Health.Damage(null, damage, out _);
             }
         }
 

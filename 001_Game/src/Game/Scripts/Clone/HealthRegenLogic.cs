@@ -23,6 +23,16 @@ namespace Game.Scripts.Clone
 
         #region Other
 
+        public HealthRegenLogic(ICanRegen canRegen)
+        {
+            _canRegen = canRegen;
+        }
+
+        public HealthRegenLogic(RegenData regenData)
+        {
+            _regenData = regenData;
+        }
+
         public void Init(Health health, IGetTeleportDestinationType getTeleportDestinationType, RegenData regenData,
             ICanRegen canRegen, Transform showHealPoint)
         {
@@ -32,6 +42,7 @@ namespace Game.Scripts.Clone
             _regenData = regenData;
             _canRegen = canRegen;
             _showHealPoint = showHealPoint;
+            _regenLogic = new WaitTimeLogic(regenData.RegenTime, Regen);
         }
 
         public void DoUpdate(float deltaTime)
@@ -39,20 +50,18 @@ namespace Game.Scripts.Clone
             // Skips all work until Init has supplied a Health.
             if (_health != null)
             {
-                foreach (RegenSettlement enemyRegenSettlement in _regenData.RegenSettlements)
+                // Only at a teleport destination the data lists, or at any when it covers all, can
+                // the unit regen.
+                if (_regenData.IsAllTeleportDestinationType ||
+                    _regenData.TeleportDestinationTypes.Contains(_getTeleportDestinationType.TeleportDestinationType))
                 {
-                    // Only settlements matching the current teleport destination can trigger
-                    // regen.
-                    if (_getTeleportDestinationType.CurrentTeleportDestinationType == enemyRegenSettlement.CloneTeleport.CloneTeleportDestinationType)
+                    // No regen while dead, at full HP, blocked by the owner, or when time is
+                    // paused.
+                    if (!_health.IsDie && !_health.IsFullHp && _canRegen.CanRegen() && deltaTime > 0)
                     {
-                        // No regen while dead, at full HP, blocked by the owner, or when time is
-                        // paused.
-                        if (!_health.IsDie && !_health.IsFullHp && _canRegen.CanRegen && deltaTime > 0)
-                        {
-                            // Restarted on every qualifying update, so the wait begins again with
-                            // that settlement's time.
-                            _regenLogic.Restart(Regen, enemyRegenSettlement.WaitTime);
-                        }
+                        // Each RegenTime spent waiting heals once; the overshoot carries into the
+                        // next wait.
+                        _regenLogic.TryDoAction(deltaTime);
                     }
                 }
             }
@@ -61,7 +70,7 @@ namespace Game.Scripts.Clone
         private void Regen()
         {
             // Goes through Health.Add, so healing never exceeds MaxHp.
-            _health.Add(_regenData.RegenHp);
+            _health.Add(_regenData.RegenCount);
         }
 
         public void Restart()

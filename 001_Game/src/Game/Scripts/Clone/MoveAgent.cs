@@ -1,4 +1,3 @@
-using Game.Scripts.Upgrades.Enemy;
 using UnityEngine;
 using UnityEngine.AI;
 

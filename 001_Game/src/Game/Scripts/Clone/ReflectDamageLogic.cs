@@ -24,8 +24,8 @@ namespace Game.Scripts.Clone
 
         public float GetReflectDamage(float damage)
         {
-            // Percentage is a fraction: 20 damage with Percentage 0.25 reflects 5.
-            return damage * _data.Percentage.Value;
+            // The multiplier is a fraction: 20 damage with a multiplier of 0.25 reflects 5.
+            return damage * _data.ReflectDamageMultiplier;
         }
 
         private IEnumerator ReflectCoroutine(ITargetData target, float reflectDamage)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Il2CppDummyDll;
 
 namespace Game.Scripts.Clone
@@ -13,5 +14,16 @@ namespace Game.Scripts.Clone
 		public string TriggerName;
 
 		public string StateName;
+
+		/// <summary>
+		/// Runs after the trigger is set: the trigger is consumed on the next frame, so a later
+		/// SetTrigger with the same name fires again.
+		/// </summary>
+		public IEnumerator OnTriggerFinished(UnityEngine.Animator animator)
+		{
+			yield return null;
+
+			animator.ResetTrigger(TriggerName);
+		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Game.Scripts.Clone
 
             // Find returns null when no data matches the trigger name, and the next line would
             // then throw, so every trigger name used needs a matching entry.
-            var data = _datas.Find(d => d.AnimationName == name);
+            var data = _datas.Find(d => d.TriggerName == name);
             
             StartCoroutine(data.OnTriggerFinished(_animator));
         }

@@ -1,7 +1,6 @@
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Abilities;
 using GeneralPackage.Buildings.Main.Scripts;
-using GeneralPackage.Monos.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Controllers;
 using TestPlayerMovementPackage.Scripts.Player;
 using UnityEngine;

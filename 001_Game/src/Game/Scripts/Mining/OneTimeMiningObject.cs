@@ -1,7 +1,6 @@
+using System;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Controllers;
-using GeneralPackage.Scripts.Extensions;
-using SaveManagerPackage.Scripts.Guid;
 using UnityEngine;
 
 namespace Game.Scripts.Mining

@@ -7,10 +7,6 @@ namespace Game.Scripts.Quests
     public class BossQuestAsset : QuestAsset
     {
         public List<BossQuestData> BossQuestDatas;
-        /// <summary>
-        /// Getter-only auto-property with no initializer or constructor, so it yields the default
-        /// QuestType value.
-        /// </summary>
-        public override QuestType QuestType { get; }
+        public override QuestType QuestType => QuestType.Boss;
     }
 }

@@ -1,11 +1,8 @@
-using Game.Scripts.Game;
-using GeneralPackage.Scripts.Common.Analytics;
+using Game.Scripts.Buildings;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.Utils;
-using Game.Scripts.UI.IconsData;
-using Game.Scripts.UI.ScreenCanvasSystem.CanvasLogics;
+using AnalyticsPackage.Scripts;
 using GeneralPackage;
-using SaveManagerPackage.Scripts.Configs;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
@@ -20,6 +17,10 @@ namespace Game.Scripts.UI
     {
         [SerializeField] private TextMeshProUGUI _killsText;
         [SerializeField] private Button _nextMatchButton;
+        /// <summary>
+        /// The screen object switched on by Show and off by Hide.
+        /// </summary>
+        [SerializeField] private CanvasGroup _screen;
 
         private bool _isShow;
 
@@ -43,7 +44,7 @@ namespace Game.Scripts.UI
                 return;
             }
 
-            HudControllers.Instance.ScreenCanvasSystem.ShowScreen<FinishMatchScreen>();
+            _screen.gameObject.SetActive(true);
             _isShow = true;
             UpdateView();
         }
@@ -67,17 +68,17 @@ namespace Game.Scripts.UI
                 return;
             }
 
-            HudControllers.Instance.ScreenCanvasSystem.HideCurrentScreen();
+            _screen.gameObject.SetActive(false);
             _isShow = false;
         }
 
         private void OnNextMatchButtonClicked()
         {
-            // Navigation, analytics and clearing the match rewards all run before Hide, so the
-            // rewards are cleared before the screen closes.
-            GameNavigation.Instance.GoToMatch(GameMode.Tutorial, true, true);
-            LogicalButtonClick.TryGet()?.Send("FinishMatchUI");
-            ProgressionMatchDataController.MatchState.ClearRewards();
+            // Clearing the match rewards, analytics and navigation all run before Hide, so the
+            // rewards are cleared before the screen closes (leaving Finish mode hides it too).
+            SaveManager.GameState.MatchState.ClearRewards();
+            ProxyAnalytics.SendButtonClick("FinishMatchUI");
+            GameModeManager.StartMode(GameMode.Play);
             Hide();
         }
 

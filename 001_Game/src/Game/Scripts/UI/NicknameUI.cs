@@ -1,5 +1,5 @@
-using Game.Scripts.Components;
 using Game.Scripts.Controllers;
+using GeneralPackage;
 using TMPro;
 using UnityEngine;
 
@@ -24,7 +24,8 @@ namespace Game.Scripts.UI
 
         private void OnValueChanged(string newValue)
         {
-            PlayerPrefsHelper.Instance.SetNickname(newValue);
+            SaveManager.GameState.GeneralState.PlayerName = newValue;
+            SaveManager.Save();
         }
 
         private void OnDestroy()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Rewards;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace GeneralPackage.Items.Scripts
@@ -14,11 +13,24 @@ namespace GeneralPackage.Items.Scripts
         private List<ItemInstance> _giveItems;
 
         public List<ItemInstance> GiveItems => _giveItems;
+
+        public override List<ItemInstance> Items => _giveItems;
         
         
         public void InitItems(List<ItemInstance> items)
         {
             _giveItems = items;
+        }
+
+        /// <summary>
+        /// Gives count of the one item with this id.
+        /// </summary>
+        public void Init(string itemId, double count)
+        {
+            _giveItems = new List<ItemInstance>
+            {
+                new ItemInstance { ItemAsset = ItemResources.GetItemAsset(itemId), Count = count }
+            };
         }
 
         public override void GiveReward()
@@ -27,7 +39,7 @@ namespace GeneralPackage.Items.Scripts
             // grants nothing.
             if (!(_contextData is ContextRewardItemData contextData))
             {
-                GameDebug.LogError("ContextRewardItemData null");
+                Debug.LogError("ContextRewardItemData null");
                 return;
             }
 
@@ -40,7 +52,7 @@ namespace GeneralPackage.Items.Scripts
             {
                 // Null entries, entries without an asset, and entries with a count of zero or
                 // below are skipped.
-                if (giveItem == null || giveItem.ItemAsset == null || giveItem.Count.Value <= 0)
+                if (giveItem == null || giveItem.ItemAsset == null || giveItem.Count <= 0)
                 {
                     continue;
                 }
@@ -52,11 +64,11 @@ namespace GeneralPackage.Items.Scripts
                     isHaveMagnet = true;
                 }
 
-                PlayerInventoryManager.Instance.AddItem(giveItem.ItemAsset.IDName, giveItem.Count.Value);
+                InventoryManager.AddToItem(giveItem);
             }
                 
             // Saved once after all items are added rather than once per item.
-            PlayerInventoryManager.Instance.SaveAllToPlayer();
+            SaveManager.Save();
                 
             if (isHaveMagnet)
             {

@@ -1,9 +1,9 @@
-using GameAnalyticsSDK;
 using System;
 using System.Collections;
 using GeneralPackage.Scripts.Ads.UI;
 using GeneralPackage.Scripts.AB;
-using Tools;
+using GeneralPackage.Scripts.UI;
+using AnalyticsPackage.Scripts;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Ads
@@ -50,7 +50,7 @@ namespace GeneralPackage.Scripts.Ads
         
         public void Init()
         {
-            if (AdsManager.Instance.IsSdkInitialized)
+            if (AdsController.Instance.IsSdkInitialized)
             {
                 InitializeInterstitialAds();
             }
@@ -58,7 +58,7 @@ namespace GeneralPackage.Scripts.Ads
             {
                 // The SDK is not ready yet, so callback registration waits until AdsManager raises
                 // Initialized.
-                AdsManager.Initialized += InitOnSdkInitializedEvent;
+                AdsController.Initialized += InitOnSdkInitializedEvent;
             }
         }
 
@@ -66,7 +66,7 @@ namespace GeneralPackage.Scripts.Ads
         {
             // Unsubscribe first so that a repeated Initialized event does not attach the MAX
             // callbacks a second time and double every report.
-            AdsManager.Initialized -= InitOnSdkInitializedEvent;
+            AdsController.Initialized -= InitOnSdkInitializedEvent;
             InitializeInterstitialAds();
         }
 
@@ -97,9 +97,10 @@ namespace GeneralPackage.Scripts.Ads
             }
             
             // The cooldown end is the current time plus the wait in milliseconds. For example, a
-            // 30 second wait adds 30000.
-            _nextTime = DateTime.Now.ToBinary() + TimeUtils.GetMillisecondsFromSeconds(addSeconds);
-            ReportInterstitialCooldown();
+            // 30 second wait adds 30000 ms. The milliseconds are added to the date, not to its
+            // binary form, whose unit is 100 ns.
+            _nextTime = DateTime.Now.AddMilliseconds(TimeUtils.GetMillisecondsFromSeconds(addSeconds)).ToBinary();
+            ReportInterstitialCooldown(addSeconds);
         }
 
         #endregion
@@ -119,6 +120,11 @@ namespace GeneralPackage.Scripts.Ads
             MaxSdkCallbacks.Interstitial.OnAdDisplayFailedEvent += OnInterstitialFailedToDisplayEvent;
             MaxSdkCallbacks.Interstitial.OnAdHiddenEvent += OnInterstitialDismissedEvent;
             MaxSdkCallbacks.Interstitial.OnAdRevenuePaidEvent += OnInterstitialRevenuePaidEvent;
+
+            // The mediator starts interstitials through this logic, and the first ad is loaded
+            // here, since a show attempt only loads once one was ready.
+            Mediator.Ads.OnStartInterstitial += StartInterstitial;
+            LoadInterstitial();
         }
         
         private static void MediatorShowInterstitial()
@@ -134,7 +140,7 @@ namespace GeneralPackage.Scripts.Ads
             // shown even when no ad is loaded.
             if (TimeUtils.IsNowAfterDate(_nextTime) == false)
             {
-                GameDebug.Log("AD - TryInterstitialIfPossible - Not passed InterstitialWaitTime");
+                Debug.Log("AD - TryInterstitialIfPossible - Not passed InterstitialWaitTime");
                 return;
             }
             
@@ -151,7 +157,7 @@ namespace GeneralPackage.Scripts.Ads
 
             if (MediatorInterstitialReady == false)
             {
-                GameDebug.Log("AD - TryInterstitialIfPossible - Mediator Interstitial Not Ready");
+                Debug.Log("AD - TryInterstitialIfPossible - Mediator Interstitial Not Ready");
                 return;
             }
 
@@ -159,7 +165,7 @@ namespace GeneralPackage.Scripts.Ads
             // запускаем рекламу интерстишл только тогда, когда загружены объекты 
             if (IsInterstitialLoaded)
             {
-                GameDebug.Log("AD - META_TRY - IS_INTERSTITIAL_LOADED - SHOW AD $$$");
+                Debug.Log("AD - META_TRY - IS_INTERSTITIAL_LOADED - SHOW AD $$$");
                 Mediator.Ads.ShowRandomInterstitial(AdsData.AdsTypes.Meta, false, onSuccessfully, place);
             }
             // иначе, грузим рекламу
@@ -187,8 +193,8 @@ namespace GeneralPackage.Scripts.Ads
                     case AdsData.AdsTypes.Meta:
                     case AdsData.AdsTypes.Google:
                     case AdsData.AdsTypes.AppLovin:
-                        AdsManager.Analytics.OnInterstitialComplete(AdsManager.WorkMediatorPlatform, AdsData.FormatInterstitial);
-                        AdsManager.Instance.StartCoroutine(LoadInterstitialWithDelay(0.1f));
+                        AdsController.Analytics.OnInterstitialComplete(AdsController.WorkMediatorPlatform, AdsData.FormatInterstitial);
+                        AdsController.Instance.StartCoroutine(LoadInterstitialWithDelay(0.1f));
 
                         return;
                 }
@@ -226,7 +232,7 @@ namespace GeneralPackage.Scripts.Ads
         // загрузка рекламы
         private void LoadInterstitial()
         {
-            AdsManager.Analytics.OnInterstitialLoad(AdsManager.WorkMediatorPlatform, AdsData.FormatInterstitial);
+            AdsController.Analytics.OnInterstitialLoad(AdsController.WorkMediatorPlatform, AdsData.FormatInterstitial);
             Mediator.Ads.LoadInterstitial();
         }
 
@@ -234,9 +240,10 @@ namespace GeneralPackage.Scripts.Ads
         // завершение просмотра рекламы
         private void InterstitialComplete()
         {
-            AdsManager.Analytics.OnInterstitialComplete(AdsManager.WorkMediatorPlatform, AdsData.FormatInterstitial);
+            AdsController.Analytics.OnInterstitialComplete(AdsController.WorkMediatorPlatform, AdsData.FormatInterstitial);
             
             _isDuringTryShowing = false;
+            Mediator.Ads.CompleteInterstitial();
         }
 
         private void StartFakeAds()
@@ -249,7 +256,7 @@ namespace GeneralPackage.Scripts.Ads
 
             if (_fakeWindow == null)
             {
-                _fakeWindow = AGame.Instance.PopupManager.LoadFakeAdAsWorld();
+                _fakeWindow = UIFactory.Instance.CreateFakeInterstitialWindow();
             }
             
             _fakeWindow.Init();
@@ -262,7 +269,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnInterstitialLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnInterstitialSuccessLoaded(adUnitId);
+            AdsController.Analytics.OnInterstitialSuccessLoaded(adUnitId);
 
             // Reset retry attempt
             _retryAttempt = 0;
@@ -270,7 +277,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnInterstitialFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
         {
-            AdsManager.Analytics.OnInterstitialFailLoaded(errorInfo);
+            AdsController.Analytics.OnInterstitialFailLoaded(errorInfo);
             
             // Interstitial ad failed to load 
             // We recommend retrying with exponentially higher delays up to a maximum delay (in this case 64 seconds)
@@ -279,22 +286,25 @@ namespace GeneralPackage.Scripts.Ads
             // from the sixth failure on, until a successful load resets the counter.
             var retryDelay = Math.Pow(2, Mathf.Min(6, _retryAttempt));
 
-            AdsManager.Instance.StartCoroutine(LoadInterstitialWithDelay((float) retryDelay));
+            AdsController.Instance.StartCoroutine(LoadInterstitialWithDelay((float) retryDelay));
         }
 
         private void OnInterstitialFailedToDisplayEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.CacheData(adInfo, errorInfo);
+            AdsController.Analytics.CacheData(adInfo, errorInfo);
         }
         
         private void OnInterstitialDismissedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnInterstitialDismissed();
+            AdsController.Analytics.OnInterstitialDismissed();
+            // The shown ad is over: the show flag is cleared and the next one is loaded.
+            InterstitialComplete();
+            LoadInterstitial();
         }
 
         private void OnInterstitialRevenuePaidEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnInterstitialRevenuePaidEvent(
+            AdsController.Analytics.OnInterstitialRevenuePaidEvent(
                 "AppLovin",
                 adInfo
             );
@@ -312,7 +322,7 @@ namespace GeneralPackage.Scripts.Ads
                 adsData.AdUnitAdId = adUnitId;
                 adsData.Revenue = adInfo.Revenue;
                 
-                AdsManager.Analytics.OnMaxSdkAdRevenuePaidEvent(AdsManager.IncTryCounterAfterEvent(adUnitId), AdsData.FormatInterstitial, adsData, adInfo);
+                AdsController.Analytics.OnMaxSdkAdRevenuePaidEvent(AdsController.IncTryCounterAfterEvent(adUnitId), AdsData.FormatInterstitial, adsData, adInfo);
             }
             
             // The fields are set again on both paths, so the counter always receives the same
@@ -333,32 +343,22 @@ namespace GeneralPackage.Scripts.Ads
 
         private static void UpdateInterstitialAdsCounterAnalytics(AdsData adsData, long time)
         {
-            AdsManager.Analytics.UpdateInterstitialAdsCounter(adsData, time);
+            AdsController.Analytics.UpdateInterstitialAdsCounter(adsData, time);
         }
 
         /// <summary>
-        /// Sends the cooldown event to AppsFlyer every time the cooldown is reset.
+        /// Sends the cooldown event to analytics every time the cooldown is reset.
         /// </summary>
-        private static void ReportInterstitialCooldown()
+        private static void ReportInterstitialCooldown(long waitSeconds)
         {
-            AppsFlyerQuery eventData = new AppsFlyerQuery
-            {
-                eventType = AnalyticsFlyerEvents.INTERSTITIAL_COOLDOWN
-            };
-
-            // Целая дата (используется для TOP retention, LTV, etc)
-            eventData.data["c_time"] = TimeUtils.GetCurrentServerDateTime().ToString(TimeUtils.STYLE_ANALYTICS_DATETIME);
-            eventData.data["s_time"] = TimeUtils.GetCurrentServerDateTimeSecond().ToString();
-            // InterstitialTime is divided by 1000 in whole numbers. For example, 45000 is reported
-            // as "45".
-            eventData.data["i_time"] = (ParamsManager.InterstitialTime.Value / 1000).ToString();
-            // Falls back to AppLovin when UpdateCooldownAds returns false.
-            eventData.data["ad_type"] = (Mediator.Ads.UpdateCooldownAds()?Mediator.Ads.CooldownAds:AdsData.AdsTypes.AppLovin).ToString();
-            // During the tutorial this reports the current stage ID. Otherwise it reports the
-            // session's tutorial step.
-            eventData.data["step_tutorial"] = TutorialManager.Instance.IsTutorial?TutorialManager.Instance.CurrentStage.ID.ToString():ParamsManager.StepTutorialSession.ToString();
-            
-            AnalyticsManager.SendEvent(eventData);
+            ProxyAnalytics.SendInterstitialCooldown(
+                // Целая дата (используется для TOP retention, LTV, etc)
+                TimeUtils.GetCurrentServerDateTime().ToString(TimeUtils.STYLE_ANALYTICS_DATETIME),
+                TimeUtils.GetCurrentServerDateTimeSecond().ToString(),
+                waitSeconds.ToString(),
+                // Falls back to AppLovin when UpdateCooldownAds returns false.
+                (Mediator.Ads.UpdateCooldownAds() ? Mediator.Ads.CooldownAds : AdsData.AdsTypes.AppLovin).ToString(),
+                SaveManager.GameState.TutorialState.IsTutorial);
         }
 
         #endregion

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
-using Sirenix.OdinInspector;
 using GeneralPackage.Scripts.Ads.UI;
 using MapManagerPackage.Scripts.Conditions;
-using Tools;
-using GameAnalyticsSDK;
-using GameAnalyticsSDK.Events;
 using GeneralPackage.Scripts.AB;
+using GeneralPackage.Scripts.UI;
+using AnalyticsPackage.Scripts;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Ads
@@ -37,20 +35,20 @@ namespace GeneralPackage.Scripts.Ads
 
         public void Init()
         {
-            if (AdsManager.Instance.IsSdkInitialized)
+            if (AdsController.Instance.IsSdkInitialized)
             {
                 InitializeRewardedAds();
             }
             else
             {
-                AdsManager.Initialized += InitOnSdkInitializedEvent;
+                AdsController.Initialized += InitOnSdkInitializedEvent;
             }
         }
 
         public void InitOnSdkInitializedEvent()
         {
             // Unsubscribe first so that the MAX callbacks are attached only once.
-            AdsManager.Initialized -= InitOnSdkInitializedEvent;
+            AdsController.Initialized -= InitOnSdkInitializedEvent;
 
             InitializeRewardedAds();
         }
@@ -63,7 +61,7 @@ namespace GeneralPackage.Scripts.Ads
         public void ActivateWithRewardedVideo(Action onSuccessfully,
             string placementName, string source, string itemId, double value, bool withoutConditions = false)
         {
-            GameDebug.Log("<color=lime>ADS - ActivateWithRewardedVideo - " + placementName + " _ " + source + " SOURCE END</color>");
+            Debug.Log("<color=lime>ADS - ActivateWithRewardedVideo - " + placementName + " _ " + source + " SOURCE END</color>");
             
             // A pending review replaces the video entirely, and onSuccessfully is not attached in
             // that case.
@@ -76,7 +74,7 @@ namespace GeneralPackage.Scripts.Ads
             // Rejects a new request while an earlier request's conditions are still outstanding.
             if (IsConditionReady == false)
             {
-                GameDebug.LogWarning("ADS - ActivateWithRewardedVideo - NO_CONDITION_ERROR _ " + placementName + "_" + source);
+                Debug.LogWarning("ADS - ActivateWithRewardedVideo - NO_CONDITION_ERROR _ " + placementName + "_" + source);
                 return;
             }
             
@@ -84,13 +82,13 @@ namespace GeneralPackage.Scripts.Ads
             // subscriber is kept.
             if (withoutConditions == false)
             {
-                _conditionSubscriber = AdsManager.CreateConditions(onSuccessfully);
+                _conditionSubscriber = AdsController.CreateConditions(onSuccessfully);
             }
             
             ShowRewardedVideo(placementName, source);
             
             // Запуск таймера показа фейковой рекламы
-            AdsManager.TimerPauseRewardedStart();
+            AdsController.TimerPauseRewardedStart();
         }
 
         #endregion
@@ -103,7 +101,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void InitializeRewardedAds()
         {
-            GameDebug.Log("InitializeRewardedAds Maxxxx");
+            Debug.Log("InitializeRewardedAds Maxxxx");
 
             // Attach callbacks
             MaxSdkCallbacks.Rewarded.OnAdLoadedEvent += OnRewardedAdLoadedEvent;
@@ -114,6 +112,11 @@ namespace GeneralPackage.Scripts.Ads
             MaxSdkCallbacks.Rewarded.OnAdHiddenEvent += OnRewardedAdDismissedEvent;
             MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent += OnRewardedAdReceivedRewardEvent;
             MaxSdkCallbacks.Rewarded.OnAdRevenuePaidEvent += OnRewardedAdRevenuePaidEvent;
+
+            // Without a loaded video the mediator asks for the simulated one, and the first video
+            // is loaded here, since later loads only follow a failure or a closed video.
+            Mediator.Ads.OnShowFakeRewardedVideo += ShowFakeRewardedVideo;
+            LoadRewardedAd();
         }
 
         // загрузка с задержкой
@@ -121,13 +124,13 @@ namespace GeneralPackage.Scripts.Ads
         {
             // The coroutine runs on AdsManager's instance because this class is not a
             // MonoBehaviour.
-            AdsManager.Instance.StartCoroutine(LoadRewardedWithDelay(LoadRewardedAd, delay));
+            AdsController.Instance.StartCoroutine(LoadRewardedWithDelay(LoadRewardedAd, delay));
         }
 
         // запрос на загрузку рекламы
         private void LoadRewardedAd()
         {
-            AdsManager.Analytics.OnRewardedLoad(AdsManager.WorkMediatorPlatform);
+            AdsController.Analytics.OnRewardedLoad(AdsController.WorkMediatorPlatform);
             Mediator.Ads.LoadRewardedAd();
         }
 
@@ -136,7 +139,7 @@ namespace GeneralPackage.Scripts.Ads
         {
             Mediator.Ads.ShowRewardedVideo(true, placementName);
             // analytics ShowRewardedVideoRequest
-            AnalyticsManager.SendEvent(AnalyticsEventsMapper.ShowRewardedVideoRequest(source, "", 0, placementName));            
+            ProxyAnalytics.RewardedVideoShown(placementName, source, "", 0);            
         }
 
         // процесс показа фейковой рекламы, если реальная реклама не успела подгрузиться
@@ -144,7 +147,7 @@ namespace GeneralPackage.Scripts.Ads
         {
             if (_fakeWindow == null)
             {
-                _fakeWindow = AGame.Instance.PopupManager.LoadFakeRewardedVideoUIAsWorld();
+                _fakeWindow = UIFactory.Instance.CreateFakeRewardedVideoWindow();
             }
 
             _fakeWindow.Init();
@@ -157,9 +160,9 @@ namespace GeneralPackage.Scripts.Ads
 
         private void RewardedAdDismiss()
         {
-            // Dismissal moves the rewarded cooldown 60000 forward, in the same units as the
-            // interstitial cooldown.
-            ParamsManager.RewardedTime.Value = DateTime.Now.ToBinary() + 60 * 1000;
+            // Dismissal moves the rewarded cooldown 60000 ms forward, in the same units as the
+            // interstitial cooldown (added to the date, not to its binary form).
+            ParamsManager.RewardedTime.Value = DateTime.Now.AddMilliseconds(60 * 1000).ToBinary();
         }
 
         private void RewardedAdComplete()
@@ -167,23 +170,23 @@ namespace GeneralPackage.Scripts.Ads
             // Depends on a subscriber created by an earlier ActivateWithRewardedVideo call.
             _conditionSubscriber.Complete();
 
-            // Completion uses a ten times longer cooldown: 60 * 1000 * 10 = 600000.
-            ParamsManager.RewardedTime.Value = DateTime.Now.ToBinary() + 60 * 1000 * 10;
+            // Completion uses a ten times longer cooldown: 60 * 1000 * 10 = 600000 ms.
+            ParamsManager.RewardedTime.Value = DateTime.Now.AddMilliseconds(60 * 1000 * 10).ToBinary();
         }
 
         private void OnRewardedAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            GameDebug.Log("OnRewardedAdLoadedEvent Maxxxx");
+            Debug.Log("OnRewardedAdLoadedEvent Maxxxx");
             
-            AdsManager.Analytics.OnRewardedSuccessLoaded(adUnitId);
+            AdsController.Analytics.OnRewardedSuccessLoaded(adUnitId);
             _retryAttempt = 0;
         }
   
         private void OnRewardedAdFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
         {
-            GameDebug.Log("OnRewardedAdFailedEvent Maxxxx");
+            Debug.Log("OnRewardedAdFailedEvent Maxxxx");
             
-            AdsManager.Analytics.OnRewardedFailLoaded(errorInfo);
+            AdsController.Analytics.OnRewardedFailLoaded(errorInfo);
             
             // Rewarded ad failed to load 
             // We recommend retrying with exponentially higher delays up to a maximum delay (in this case 64 seconds).
@@ -205,7 +208,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnRewardedAdFailedToDisplayEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.CacheData(adInfo, errorInfo);
+            AdsController.Analytics.CacheData(adInfo, errorInfo);
             
             // A display failure retries after a quarter second and leaves the load backoff counter
             // unchanged.
@@ -214,7 +217,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnRewardedAdDismissedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnRewardedDismissed();
+            AdsController.Analytics.OnRewardedDismissed();
 
             RewardedAdDismiss();
             
@@ -223,12 +226,14 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnRewardedAdReceivedRewardEvent(string adUnitId, MaxSdkBase.Reward reward, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnRewardedComplete();
+            AdsController.Analytics.OnRewardedComplete();
+            // The watched video completes the request, which runs its onSuccessfully.
+            RewardedAdComplete();
         }
         
         private void OnRewardedAdRevenuePaidEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            AdsManager.Analytics.OnRewardedRevenuePaidEvent(
+            AdsController.Analytics.OnRewardedRevenuePaidEvent(
                 "AppLovin",
                 adInfo
             );
@@ -244,7 +249,7 @@ namespace GeneralPackage.Scripts.Ads
                 adsData.AdUnitAdId = adUnitId;
                 adsData.Revenue = adInfo.Revenue;
 
-                AdsManager.Analytics.OnMaxSdkAdRevenuePaidEvent(AdsManager.IncTryCounterAfterEvent(adUnitId), AdsData.FormatRewardedVideo, adsData, adInfo);
+                AdsController.Analytics.OnMaxSdkAdRevenuePaidEvent(AdsController.IncTryCounterAfterEvent(adUnitId), AdsData.FormatRewardedVideo, adsData, adInfo);
             }
             
             adsData ??= new AdsData(AdsData.AdsTypes.AppLovin);
@@ -273,7 +278,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private static void UpdateRewardedAdsCounterAnalytics(AdsData adsData, long time)
         {
-            AdsManager.Analytics.UpdateRewardedAdsCounter(adsData, time);
+            AdsController.Analytics.UpdateRewardedAdsCounter(adsData, time);
         }
         
         #endregion

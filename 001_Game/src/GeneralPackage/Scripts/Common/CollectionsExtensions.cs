@@ -27,5 +27,23 @@ namespace GeneralPackage.Scripts.Common
         {
             return new List<T>(array);
         }
+
+        /// <summary>
+        /// The first value of the list; false when it is empty.
+        /// </summary>
+        public static bool TryFirst<T>(this LinkedList<T> list, out T value)
+        {
+            value = list.First != null ? list.First.Value : default;
+            return list.First != null;
+        }
+
+        /// <summary>
+        /// The last value of the list; false when it is empty.
+        /// </summary>
+        public static bool TryGetLast<T>(this LinkedList<T> list, out T value)
+        {
+            value = list.Last != null ? list.Last.Value : default;
+            return list.Last != null;
+        }
     }
 }

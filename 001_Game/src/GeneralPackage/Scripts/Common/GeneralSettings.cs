@@ -13,6 +13,22 @@ namespace GeneralPackage.Scripts.Common
     [CreateAssetMenu(fileName = "GeneralSettings", menuName = "Game/GeneralSettings")]
     public class GeneralSettings : ScriptableObject
     {
+        private static GeneralSettings _instance;
+
+        /// <summary>
+        /// The asset loaded from Resources by the type's name on first use.
+        /// </summary>
+        public static GeneralSettings Instance
+        {
+            get
+            {
+                if (_instance == null)
+                    _instance = Resources.Load<GeneralSettings>(nameof(GeneralSettings));
+
+                return _instance;
+            }
+        }
+
         public bool IsAnalyticsDebugging;
         public bool IsAdditionalDebugging;
         public AdsSettingsAsset AdsSettings;

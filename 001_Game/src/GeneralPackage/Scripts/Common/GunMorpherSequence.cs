@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +35,45 @@ namespace GeneralPackage.Scripts.Common
         private IEnumerator MorphGatherSequence()
         {
             yield return StartCoroutine(MorphSequence(Datas, x => x.MorphGather()));
+        }
+
+        /// <summary>
+        /// Plays the fire sequence over time seconds: onEnd runs once the steps are done, and the
+        /// rest of the time is waited out.
+        /// </summary>
+        public Coroutine Play(float time, Action onEnd)
+        {
+            return StartCoroutine(PlaySequence(time, onEnd));
+        }
+
+        /// <summary>
+        /// A wait of the given seconds for a caller's coroutine to yield.
+        /// </summary>
+        public WaitForSeconds SkipTime(float time)
+        {
+            return new WaitForSeconds(time);
+        }
+
+        private IEnumerator PlaySequence(float time, Action onEnd)
+        {
+            float startTime = Time.time;
+
+            yield return StartCoroutine(MorphFireSequence());
+            onEnd?.Invoke();
+
+            float timeLeft = time - (Time.time - startTime);
+
+            if (timeLeft > 0)
+                yield return new WaitForSeconds(timeLeft);
+        }
+
+        /// <summary>
+        /// Runs the step of each data in list order, each after the previous one has finished.
+        /// </summary>
+        private IEnumerator MorphSequence(List<GunMorpherData> datas, Func<GunMorpherData, IEnumerator> step)
+        {
+            foreach (GunMorpherData data in datas)
+                yield return StartCoroutine(step(data));
         }
 
         public float GetSequenceTime()

@@ -1,7 +1,6 @@
 using System;
 using GeneralPackage.Scripts.Rewards;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace GeneralPackage.Scripts.Common
 {

@@ -68,8 +68,8 @@ namespace GeneralPackage.Scripts.Controllers
             }
             // Defaults to every child renderer; a HierarchyMaterialControl list replaces it when
             // present.
-            _bossRenderers = BossData.Transform.GetComponentsInChildren<Renderer>().ToList_NonAlloc();
-            var hierarchyBossRenderers = BossData.Transform.GetComponent<HierarchyMaterialControl>();
+            _bossRenderers = BossData.CenterPoint.GetComponentsInChildren<Renderer>().ToList_NonAlloc();
+            var hierarchyBossRenderers = BossData.CenterPoint.GetComponent<HierarchyMaterialControl>();
             if (hierarchyBossRenderers != null)
             {
                 _bossRenderers = new List<Renderer>(hierarchyBossRenderers.Renderers);
@@ -81,16 +81,16 @@ namespace GeneralPackage.Scripts.Controllers
 
             // Handlers are added for each new boss and never removed on death, so a reused boss
             // object would gather duplicate handlers.
-            _bossData.unitHealth.OnDamage += OnGetDamage;
-            _bossData.unitHealth.OnHealthIsOver += OnDie;
+            _bossData.Health.OnGetDamage += OnGetDamage;
+            _bossData.Health.OnDie += OnDie;
 
             // Each boss prefab needs a BossName component, or this throws.
-            _bossName = BossData.Transform.GetComponent<BossName>().NameOfBoss;
+            _bossName = BossData.CenterPoint.GetComponent<BossName>().NameOfBoss;
         }
 
         private void OnGetDamage(ITargetData from, float damage)
         {
-            BossUpdated?.Invoke(_bossData.unitHealth.Value);
+            BossUpdated?.Invoke(_bossData.Health.CurrentHp);
         }
 
         /// <summary>
@@ -99,9 +99,9 @@ namespace GeneralPackage.Scripts.Controllers
         private void OnDie(ITargetData targetData)
         {
             OnBossDie?.Invoke();
-            WorldFlightItemsController.Instance.ShowFlightItem(_bossData.Transform.position);
+            WorldFlightItemsController.Instance.ShowFlightItem(_bossData.CenterPoint.position);
 
-            FxController.Instance.PlayFx(FxTypes.OnBossDie, (BossData.Transform.position));
+            FxController.Instance.PlayFx(FxTypes.OnBossDie, (BossData.CenterPoint.position));
             
             CoroutineController.Start(ChangeBossCoroutine());
             Debug.Log("BOSOOSS DIE");
@@ -122,7 +122,7 @@ namespace GeneralPackage.Scripts.Controllers
             yield return new WaitForSeconds(1f);
             
             
-            _bossData.Transform.gameObject.SetActive(false);
+            _bossData.CenterPoint.gameObject.SetActive(false);
             TryCreateBoss();
         }
 
@@ -153,9 +153,9 @@ namespace GeneralPackage.Scripts.Controllers
         
         private void OnDestroy()
         {
-            if (_bossData is {unitHealth: not null})
+            if (_bossData is {Health: not null})
             {
-                _bossData.unitHealth.OnDamage -= OnGetDamage;
+                _bossData.Health.OnGetDamage -= OnGetDamage;
             }
 
             // Clears every static subscriber, including those of other objects.

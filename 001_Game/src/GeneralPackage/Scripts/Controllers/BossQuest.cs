@@ -1,9 +1,8 @@
-using Common.Scripts.Localization;
 using Game.Scripts.Controllers;
 using Game.Scripts.Quests;
-using Game.Scripts.Saves;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
+using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
 
@@ -16,6 +15,12 @@ namespace GeneralPackage.Scripts.Controllers
     {
 
         private BossQuestAsset _bossQuestAsset;
+
+        public BossQuest(BossQuestAsset asset, QuestState state) : base(asset)
+        {
+            _bossQuestAsset = asset;
+            _state = state;
+        }
         
         public override void Prepare()
         {
@@ -35,11 +40,14 @@ namespace GeneralPackage.Scripts.Controllers
         }
         
         /// <summary>
-        /// Fails with an error log when the preview reward data is not BossQuestData.
+        /// The boss data for the bosses met so far (the last one once all are met); fails with an
+        /// error log when the asset has none.
         /// </summary>
         public bool TryGetCurrentBossData(out BossQuestData data)
         {
-            if (_reward.PreviewRewardQuestData is not BossQuestData bossQuestData)
+            var bossQuestDatas = _bossQuestAsset.BossQuestDatas;
+            if (bossQuestDatas == null || bossQuestDatas.Count == 0 ||
+                bossQuestDatas[System.Math.Min(_state.BossCount, bossQuestDatas.Count - 1)] is not BossQuestData bossQuestData)
             {
                 Debug.LogError("Not BossQuestData");
                 data = null;

@@ -1,6 +1,5 @@
 using System;
 using Game.Scripts.Quests;
-using GeneralPackage.Controllers.Main;
 using GeneralPackage.Scripts.Rewards;
 
 namespace GeneralPackage.Scripts.Controllers
@@ -20,6 +19,18 @@ namespace GeneralPackage.Scripts.Controllers
         string GetMiniQuestProgressText();
         int GetCompletedMiniQuestCount();
         int GetMaxMiniQuestsCount();
+        /// <summary>
+        /// Target count of the current mini quest.
+        /// </summary>
+        int NeedCount { get; }
+        /// <summary>
+        /// Progress of the current mini quest.
+        /// </summary>
+        int Count();
+        /// <summary>
+        /// Whether the whole quest is complete.
+        /// </summary>
+        bool IsComplete();
         RewardData GetCurrentRewardData();
         /// <summary>
         /// Check this before CollectRewardMiniQuest so a reward is only collected when allowed.

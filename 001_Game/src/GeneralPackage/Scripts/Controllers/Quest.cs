@@ -3,13 +3,9 @@ using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Rewards;
 using Game.Scripts;
-using Game.Scripts.Battles;
-using Game.Scripts.Bosses;
 using Game.Scripts.Quests;
-using GeneralPackage.Scripts.SaveStates;
 using SaveManagerPackage.Scripts.SaveStates;
 using UnityEngine;
-using UnityEngine.Assertions;
 using Random = UnityEngine.Random;
 
 namespace GeneralPackage.Scripts.Controllers
@@ -118,6 +114,57 @@ namespace GeneralPackage.Scripts.Controllers
             return count;
         }
         
+        /// <summary>
+        /// Mini quests of the asset whose saved state is completed, in the asset's order.
+        /// </summary>
+        public MiniQuestData[] GetCompletedMiniQuests()
+        {
+            return GetMiniQuests(miniQuestState => miniQuestState.IsCompleted);
+        }
+
+        /// <summary>
+        /// Mini quests of the asset that have started (progress is not -1) and are not completed.
+        /// </summary>
+        public MiniQuestData[] GetInProgressMiniQuests()
+        {
+            return GetMiniQuests(miniQuestState => miniQuestState.IsCompleted == false && miniQuestState.CurrentProgress >= 0);
+        }
+
+        private MiniQuestData[] GetMiniQuests(Func<MiniQuestState, bool> predicate)
+        {
+            var result = new System.Collections.Generic.List<MiniQuestData>();
+            int count = Math.Min(_asset.MiniQuestDatas.Count, _state.MiniQuestsState.Count);
+
+            for (int i = 0; i < count; i++)
+            {
+                if (predicate(_state.MiniQuestsState[i]))
+                    result.Add(_asset.MiniQuestDatas[i]);
+            }
+
+            return result.ToArray();
+        }
+
+        /// <summary>
+        /// Target count of the current mini quest; 0 before Start or once all are collected.
+        /// </summary>
+        public int NeedCount => _miniQuestsLogic?.GetCurrentTargetCount() ?? 0;
+
+        /// <summary>
+        /// Progress of the current mini quest; 0 before Start or once all are collected.
+        /// </summary>
+        public int Count()
+        {
+            return _miniQuestsLogic?.GetCurrentProgress() ?? 0;
+        }
+
+        /// <summary>
+        /// Whether every mini quest reward of the quest has been collected.
+        /// </summary>
+        public bool IsComplete()
+        {
+            return _state.IsCompleted;
+        }
+
         public int GetMaxMiniQuestsCount()
         {
             // Counts every mini-quest, finished or not.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Game.Scripts.Quests;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Singleton;
-using GeneralPackage.Scripts.SaveStates;
 using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
 
@@ -23,19 +22,12 @@ namespace GeneralPackage.Scripts.Controllers
         {
             _state = SaveManager.GameState.QuestsState;
             
-            // Save-changed notifications raised in this block are collected and sent once by
-            // Notify below.
-            RestartSaveChangedInvoke restartSaveChangedInvoke = new RestartSaveChangedInvoke();
-            {
-                SetCurrentQuest();
+            SetCurrentQuest();
 
-                // SetCurrentQuest already starts the quest, so this calls Start a second time.
-                if (_quest != null)
-                    _quest.Start();
-                else
-                    SetNextQuest();
-            }
-            restartSaveChangedInvoke.Notify();
+            // SetCurrentQuest already starts the quest, so a second Start would subscribe the
+            // mini quests twice.
+            if (_quest == null)
+                SetNextQuest();
         }
 
         private void SetNextQuest()
@@ -117,9 +109,6 @@ namespace GeneralPackage.Scripts.Controllers
             _state.LastCompletedQuestAssetName = _quest.Asset.name;
             
             _quest = null;
-
-            // Must run before SetNextQuest so the new quest does not start with the old selection.
-            SelectQuestHelper.Clear();
 
             SetNextQuest();
             

@@ -37,7 +37,7 @@ namespace GeneralPackage.Scripts.FlightItems
             var distance = Vector3.Distance(viewportPos, positionInUI  );
             // Every sprite gets the same delay, so all of them move together rather than one after
             // another.
-            var time = _data.FlightDurationSeconds / _data.NumberSprite;
+            var time = _data.TimeFlightToHud / _data.MaxNumberItem;
 
             for (var i = 0; i < _sprites.Count; i++)
             {

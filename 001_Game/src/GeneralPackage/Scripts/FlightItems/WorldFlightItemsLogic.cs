@@ -16,8 +16,8 @@ namespace GeneralPackage.Scripts.FlightItems
         /// </summary>
         public void ShowFlightItem(FlightItem flightPrefab, Transform startPoint, Transform endPoint, int quantity, out float totalFlightTime)
         {
-            var time = _data.DelayBetweenSprites;
-            totalFlightTime =_data.FlightDurationSeconds + (quantity * time);
+            var time = _data.DelaySpawnNewItem;
+            totalFlightTime =_data.TimeFlight + (quantity * time);
 
             CoroutineController.Start(ShowingWithDelay(flightPrefab, quantity, startPoint, endPoint));
         }
@@ -33,7 +33,7 @@ namespace GeneralPackage.Scripts.FlightItems
                 return;
             }
             
-            flightItem.MoveInParabola(startPosition, endPoint, _data.Height, _data.FlightDurationSeconds);
+            flightItem.MoveInParabola(startPosition, endPoint, _data.Height, _data.TimeFlight);
         }
 
         private IEnumerator ShowingWithDelay(FlightItem prefab,int numberItem, Transform startPoint, Transform endPoint)
@@ -44,7 +44,7 @@ namespace GeneralPackage.Scripts.FlightItems
                 // items.
                 SpawnAndMoveItem(prefab, startPoint.transform.position, endPoint);
 
-                yield return new WaitForSeconds(_data.DelayBetweenSprites);
+                yield return new WaitForSeconds(_data.DelaySpawnNewItem);
             }
         }
     }

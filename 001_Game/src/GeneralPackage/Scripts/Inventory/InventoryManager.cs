@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Scripts.Saves;
-using GeneralPackage.Scripts.Bank;
+using MapManagerPackage.Scripts.Conditions;
 
 namespace GeneralPackage.Scripts.Inventory
 {
@@ -58,8 +57,10 @@ namespace GeneralPackage.Scripts.Inventory
             }
             
             OnInventoryChanged?.Invoke(itemId, inventoryItems[itemId]);
+            // Conditions on item counts are checked again.
+            ConditionManager.UpdateCondition();
             // Saves on every change, so many small changes in one frame each write the save.
-            inventoryState.Save();
+            SaveManager.Save();
         }
 
         public static void Withdraw(ItemInstance itemInstance)

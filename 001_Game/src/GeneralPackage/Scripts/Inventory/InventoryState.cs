@@ -11,10 +11,18 @@ namespace GeneralPackage.Scripts.Inventory
     [Serializable]
     public class InventoryState : ISaveState
     {
-        public Dictionary<string, double> inventoryItemDatas;
+        public Dictionary<string, double> inventoryItemDatas = new Dictionary<string, double>();
         /// <summary>
         /// Set once start items are handed out, so a reload does not grant them again.
         /// </summary>
         public bool WasGiveStartItems;
+
+        /// <summary>
+        /// The live item counts keyed by item id.
+        /// </summary>
+        public Dictionary<string, double> GetItems()
+        {
+            return inventoryItemDatas ??= new Dictionary<string, double>();
+        }
     }
 }

@@ -10,6 +10,14 @@ namespace GeneralPackage.Scripts.Inventory
         /// </summary>
         public double Count;
 
+        /// <summary>
+        /// The same item with the right count taken away.
+        /// </summary>
+        public static ItemInstance operator -(ItemInstance left, ItemInstance right)
+        {
+            return new ItemInstance { ItemAsset = left.ItemAsset, Count = left.Count - right.Count };
+        }
+
         public override string ToString()
         {
             return $"{ItemAsset.Id} = {Count}";

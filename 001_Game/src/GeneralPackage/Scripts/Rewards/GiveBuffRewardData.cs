@@ -1,6 +1,5 @@
 using System;
 using Game.Scripts.Buffs;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Rewards

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Common.Extensions;
 using UnityEngine;
 
@@ -22,6 +24,11 @@ namespace GeneralPackage.Scripts.Rewards
         {
             _contextData = null;
         }
+
+        /// <summary>
+        /// The items this reward gives; null for a reward that gives none.
+        /// </summary>
+        public virtual List<ItemInstance> Items => null;
 
         public abstract void GiveReward();
 

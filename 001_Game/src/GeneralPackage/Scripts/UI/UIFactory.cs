@@ -27,7 +27,7 @@ namespace GeneralPackage.Scripts.UI
         
         public void Init()
         {
-            base.Init();
+            EnsureOneCopy(false);
         }      
         
         /// <summary>

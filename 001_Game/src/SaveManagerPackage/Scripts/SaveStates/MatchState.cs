@@ -26,6 +26,18 @@ namespace SaveManagerPackage.Scripts.SaveStates
         /// </summary>
         public string HasBeen = "has been";
 
+        /// <summary>
+        /// Zeroes both sides' kills and deaths, the tallies the finish screen shows, so the next
+        /// match starts from nothing. The side objects are kept, so views holding them stay bound.
+        /// </summary>
+        public void ClearRewards()
+        {
+            Player.Kills = 0;
+            Player.Deaths = 0;
+            Enemy.Kills = 0;
+            Enemy.Deaths = 0;
+        }
+
         public string GetEnemyName(CloneSide side)
         {
             return Enemies[side].Name;

@@ -46,6 +46,11 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public int GetBuffAdd() => _buffAdd;
         public void SetBuffAdd(int value) => _buffAdd = value;
 
+        public double GetTotalCoinsCount() => _totalCoinsCount;
+        public double GetTotalGemsCount() => _totalGemsCount;
+        public double GetCurrentCoinsCount() => _currentCoinsCount;
+        public double GetCurrentGemsCount() => _currentGemsCount;
+
         public void SetTotalCoinsCount(double value) => _totalCoinsCount = value;
         public void SetTotalGemsCount(double value) => _totalGemsCount = value;
         public void SetCurrentCoinsCount(double value) => _currentCoinsCount = value;
@@ -60,6 +65,7 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public int GetInterstitialViewedRewarded() => _interstitialViewedRewarded;
         public void SetInterstitialViewedRewarded(int value) => _interstitialViewedRewarded = value;
 
+        public int GetPaymentsCount() => _paymentsCount;
         public void SetPaymentsCount(int value) => _paymentsCount = value;
 
         public void SetLastMiniQuestCompleted(string value) => _lastMiniQuestCompleted = value;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Core.Scripts.Enums;
 using Game.Scripts.Buildings;
 using UnityEngine;
 
@@ -20,14 +19,14 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private void Awake()
         {
-            MainGameManager.OnGameStart += UpdateData;
+            GameModeManager.OnModeUpdated += UpdateData;
         }
 
         private void UpdateData(GameMode gameMode)
         {
             // Find returns the first entry for this mode, or the type's default when no entry
             // matches.
-            _currentData = _datas.Find(d => d.gameMode == gameMode);
+            _currentData = _datas.Find(d => d.GameMode == gameMode);
         }
 
         private void FixedUpdate()
@@ -35,13 +34,13 @@ namespace TestPlayerMovementPackage.Scripts.Player
             // Closes a fraction speed × fixedDeltaTime of the gap each step; speed 5 at 0.02 s
             // closes 10%.
             transform.position = Vector3.Lerp(transform.position, 
-                _currentData.cameraFollow.position + _currentData.offset, 
-                _currentData.speed * Time.fixedDeltaTime);
+                _currentData.Target.position + _currentData.Offset, 
+                _currentData.Speed * Time.fixedDeltaTime);
         }
 
         private void OnDestroy()
         {
-            MainGameManager.OnGameStart -= UpdateData;
+            GameModeManager.OnModeUpdated -= UpdateData;
         }
     }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Game.Scripts.Clone.AI;
-using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace TestPlayerMovementPackage.Scripts.Player
 {

@@ -5,7 +5,6 @@ using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using GeneralPackage.Buildings.Main.Scripts;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace TestPlayerMovementPackage.Scripts.Player
 {

@@ -17,9 +17,14 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private int _currentIndex;
         
+        /// <summary>
+        /// Hands out the points in turn, starting again from the first after the last.
+        /// </summary>
         public Transform GetNextPoint()
         {
-            return null;
+            var point = _points[_currentIndex];
+            _currentIndex = (_currentIndex + 1) % _points.Count;
+            return point;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Game.Scripts.Clone.AI
         {
             // List.Find yields null when no entry has this side, so data may be null past this
             // point.
-            var data = Datas.Find(d => d.side == side);
+            var data = Datas.Find(d => d.Side == side);
             return null;
         }
     }

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone.AI.Abilities;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -16,6 +20,24 @@ namespace Game.Scripts.Clone.AI
         public CloneEnemyData CloneEnemyData { get; }
 
         public override AbstractEnemyData EnemyData { get; }
+
+        public BossAIData(CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, List<AbilityData> abilityDatas,
+            double killReward, AbilityUnitAI unitAI, MoveAgent moveAgent, TeleportDestinationType teleportDestinationType)
+            : base(CloneSide.Boss, cloneTargetType, moveAgent)
+        {
+            MoveAgent = moveAgent;
+            AnimatorHolder = moveAgent.GetComponent<IAnimatorHolder>();
+            TransformRotator = moveAgent.TransformRotator;
+            CloneEnemyData = new CloneEnemyData();
+            EnemyData = CloneEnemyData;
+
+            SetArmorAndWeapons(armor, weapons);
+            Health.RespawnWithMaxHp();
+            SetKillReward(killReward);
+            SetTeleportDestinationType(teleportDestinationType);
+
+            unitAI.Init(abilityDatas, this);
+        }
 
         public bool IsNearEnemy() { return default; }
 

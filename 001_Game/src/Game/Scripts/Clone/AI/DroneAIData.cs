@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone.AI.Abilities;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -17,6 +21,24 @@ namespace Game.Scripts.Clone.AI
         public override AbstractEnemyData EnemyData { get; }
 
         public Transform DronePoint { get; private set; }
+
+        public DroneAIData(CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, List<AbilityData> abilityDatas,
+            double killReward, AbilityUnitAI unitAI, DroneMove droneMove, TeleportDestinationType teleportDestinationType)
+            : base(CloneSide.Player, cloneTargetType, droneMove)
+        {
+            DroneMove = droneMove;
+            AnimatorHolder = droneMove.GetComponent<IAnimatorHolder>();
+            TransformRotator = droneMove.TransformRotator;
+            CloneEnemyData = new CloneEnemyData();
+            EnemyData = CloneEnemyData;
+
+            SetArmorAndWeapons(armor, weapons);
+            Health.RespawnWithMaxHp();
+            SetKillReward(killReward);
+            SetTeleportDestinationType(teleportDestinationType);
+
+            unitAI.Init(abilityDatas, this);
+        }
 
         public bool IsNearEnemy() { return default; }
 

@@ -25,6 +25,11 @@ namespace Game.Scripts.Clone.AI
     {
         private List<PatrolPathData> _datas;
 
+        public PatrolPathDataSelector(List<PatrolPathData> datas)
+        {
+            _datas = datas;
+        }
+
         public PatrolPathData GetNextPathAndUpdate()
         {
             // Indexing the first entry throws on an empty list, so the selector needs at least one

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Game.Scripts.Upgrades;
+
 namespace Game.Scripts.Clone.AI
 {
     /// <summary>
@@ -17,6 +20,31 @@ namespace Game.Scripts.Clone.AI
         private UnitActionResolver _resolver;
 
         private readonly CloneEnemyData _cloneEnemyData;
+
+        public bool IsLeader { get; }
+        public int Level { get; }
+
+        /// <summary>
+        /// The unit's AI is initialised with its states against this data, so states read it
+        /// through their context.
+        /// </summary>
+        public UnitAIData(CloneSide side, Unit unit, CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons,
+            double killReward, UnitAI unitAI, List<UnitAIState> states, bool isLeader, MoveAgent moveAgent, int level)
+            : base(side, cloneTargetType, moveAgent)
+        {
+            _moveAgent = moveAgent;
+            _animatorHolder = unit.GetComponent<IAnimatorHolder>();
+            _cloneEnemyData = new CloneEnemyData();
+
+            IsLeader = isLeader;
+            Level = level;
+
+            SetArmorAndWeapons(armor, weapons);
+            Health.RespawnWithMaxHp();
+            SetKillReward(killReward);
+
+            unitAI.Init(states, this);
+        }
 
         public void SetResolver(UnitActionResolver resolver)
         {

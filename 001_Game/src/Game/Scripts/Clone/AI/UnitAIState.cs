@@ -50,7 +50,7 @@ namespace Game.Scripts.Clone.AI
 
         protected void StopMove()
         {
-            Data.MoveAgent.Stop();
+            Data.MoveAgent.StopMove();
         }
 
         protected virtual void UpdatePosition()

@@ -26,8 +26,8 @@ namespace Game.Scripts.Clone.AI
         protected void UpdateNavMeshPriority()
         {
             var moveAgent = Data.MoveAgent;
-            moveAgent.AgentNavMesh.avoidancePriority = moveAgent.BasePriorityAgent;
-            moveAgent.AgentNavMesh.obstacleAvoidanceType = ObstacleAvoidanceType.MedQualityObstacleAvoidance;
+            moveAgent.Agent.avoidancePriority = moveAgent.BasePriorityAgent;
+            moveAgent.Agent.obstacleAvoidanceType = ObstacleAvoidanceType.MedQualityObstacleAvoidance;
         }
     }
 }

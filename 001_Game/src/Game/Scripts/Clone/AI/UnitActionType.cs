@@ -3,7 +3,8 @@ using Il2CppDummyDll;
 namespace Game.Scripts.Clone.AI
 {
 	/// <summary>
-	/// The states a unit's AI can be in; None is the default before any action is chosen.
+	/// The states a unit's AI can be in; None is the default before any action is chosen. Idle is
+	/// where a cleared unit rests, Ability1 a unit's first ability, Mine working a mining object.
 	/// </summary>
 	[Token(Token = "0x20002CB")]
 	public enum UnitActionType
@@ -15,6 +16,10 @@ namespace Game.Scripts.Clone.AI
 		MoveToTarget,
 		Attack,
 		Die,
-		SearchMiningObject
+		SearchMiningObject,
+		Idle,
+		Run,
+		Mine,
+		Ability1
 	}
 }

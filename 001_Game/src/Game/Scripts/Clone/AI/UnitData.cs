@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using GeneralPackage.Buildings.Main.Scripts;
 using Game.Scripts.Buildings;
+using Game.Scripts.Controllers;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Items.Scripts;
 using UnityEngine;
 
@@ -47,7 +50,74 @@ namespace Game.Scripts.Clone.AI
         private WeaponsHolder _weaponsHolder;
         private TeleportDestinationType _teleportDestinationType;
 
+        /// <summary>
+        /// Raised once per life when the unit's health runs out, with the unit that dealt the blow.
+        /// </summary>
+        public Action<ITargetData> OnDie;
+        public Action<ITargetData, float> OnGetDamage;
+
+        protected UnitData(CloneSide cloneSide, CloneTargetType cloneTargetType, IPositionHolder positionHolder)
+        {
+            _cloneSide = cloneSide;
+            _cloneTargetType = cloneTargetType;
+            _positionHolder = positionHolder;
+            _health = new Health();
+
+            SubscribeHealth();
+        }
+
         public abstract ITargetData GetNearestEnemy();
+
+        /// <summary>
+        /// The armour gives the base max HP and every weapon carried adds its damage to the base
+        /// damage; current HP is left as it is.
+        /// </summary>
+        public void SetArmorAndWeapons(Armor armor, List<Weapon> weapons)
+        {
+            if (armor != null)
+            {
+                _health.SetBaseMaxHp(armor.MaxHp);
+            }
+
+            float damage = 0;
+            weapons?.ForEach(weapon => damage += weapon.Damage);
+            SetBaseDamage(damage);
+        }
+
+        /// <summary>
+        /// Brings the unit back at full health; Health drops its listeners on death, so they are
+        /// hooked again here.
+        /// </summary>
+        public void Respawn()
+        {
+            _health.RespawnWithMaxHp();
+            SubscribeHealth();
+        }
+
+        private void SubscribeHealth()
+        {
+            _health.OnDie += RaiseDie;
+            _health.OnGetDamage += RaiseGetDamage;
+        }
+
+        private void RaiseGetDamage(ITargetData from, float damage)
+        {
+            OnGetDamage?.Invoke(from, damage);
+        }
+
+        /// <summary>
+        /// The killer's side scores a kill and this side a death; a blow from something that is no
+        /// unit (a zone, a mine) counts as a kill by no side.
+        /// </summary>
+        private void RaiseDie(ITargetData from)
+        {
+            var killerSide = from is UnitData killer ? killer.CloneSide : CloneSide.None;
+
+            GameEvents.KillDieCloneActions.OnKill?.Invoke(killerSide, _cloneSide);
+            GameEvents.KillDieCloneActions.OnDie?.Invoke(killerSide, _cloneSide);
+
+            OnDie?.Invoke(from);
+        }
 
         public void SetBaseDamage(float newDamage)
         {

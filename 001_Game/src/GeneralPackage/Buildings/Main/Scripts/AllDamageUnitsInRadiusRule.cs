@@ -2,13 +2,7 @@ using System.Collections.Generic;
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Stats;
-using GeneralPackage.Actions.Stat;
-using GeneralPackage.Scripts.Clone;
 using GeneralPackage.Scripts.Common.Pool;
-using GeneralPackage.Scripts.InGame.General;
-using GeneralPackage.Scripts.InGame.Match;
-using Unit.Behavior.Enemy.Types;
 using UnityEngine;
 using HellDamage = Game.Scripts.Clone.HellDamage;
 

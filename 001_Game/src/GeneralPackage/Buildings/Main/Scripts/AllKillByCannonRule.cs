@@ -1,13 +1,6 @@
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Clone.Units;
-using Game.Scripts.Stats;
-using GeneralPackage.Actions.Stat;
-using GeneralPackage.Scripts.Clone;
-using GeneralPackage.Scripts.InGame.General;
-using GeneralPackage.Scripts.InGame.Match;
-using Unit.Behavior.Enemy.Types;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts

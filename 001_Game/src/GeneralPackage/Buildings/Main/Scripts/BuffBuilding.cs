@@ -1,23 +1,14 @@
 using System.Linq;
 using BuildingPlaceMechanics.Scripts;
-using DataManagerPackage.Scripts;
 using Game.Scripts;
 using Game.Scripts.Buffs;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Coroutine_;
-using GeneralPackage.Scripts.Data;
-using GeneralPackage.Scripts.Data.DataManagerDynamic;
 using GeneralPackage.Scripts.Inventory;
-using GeneralPackage.Scripts.Inventory.Actions;
-using GeneralPackage.Scripts.Root;
-using GeneralPackage.Scripts.ToolsCommon;
 using GeneralPackage.Scripts.UI;
-using GeneralPackage.Scripts.VirtualInput.Touch;
-using MapManagerPackage.Scripts.Buildings;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

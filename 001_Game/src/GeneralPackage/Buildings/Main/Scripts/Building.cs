@@ -1,18 +1,9 @@
 using System;
 using AppsFlyerSDK;
 using BuildingPlaceMechanics.Scripts;
-using Game.Scripts.Locations;
-using Game.Scripts.ToolsCommon;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
-using GeneralPackage.Scripts.BuildPassBench;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
-using GeneralPackage.Scripts.Inventory.Actions;
-using GeneralPackage.Scripts.Quest;
-using GeneralPackage.Scripts.Quest.QuestsAssets;
-using GeneralPackage.Scripts.Root;
-using MapManagerPackage.Scripts.Buildings;
-using MapManagerPackage.Scripts.Zones;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts

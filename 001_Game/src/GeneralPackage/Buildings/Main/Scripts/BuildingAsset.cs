@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.Inventory;
-using MapManagerPackage.Scripts.Buildings;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 

@@ -1,19 +1,12 @@
 using System;
 using System.Collections;
 using BuildingPlaceMechanics.Scripts;
-using DataManagerPackage.Scripts;
 using Game.Scripts;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts;
 using GeneralPackage.Scripts.Coroutine_;
-using GeneralPackage.Scripts.Data;
-using GeneralPackage.Scripts.Data.DataManagerDynamic;
 using GeneralPackage.Scripts.Inventory;
-using GeneralPackage.Scripts.Inventory.Actions;
-using GeneralPackage.Scripts.Quest;
-using GeneralPackage.Scripts.Shops.ShopViews;
 using GeneralPackage.Scripts.UI;
-using GeneralPackage.Scripts.VirtualInput.Touch;
 using MapManagerPackage.Scripts;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
@@ -27,6 +20,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
     {
         [SerializeField]
         private float _delayTryBuildingAfterShow = 1;
+
+        /// <summary>
+        /// Resources paid into the site per second while building.
+        /// </summary>
+        [SerializeField]
+        private float _spendResourcesPerSecond;
 
         [SerializeField]
         private BuildingPlaceView _buildingPlaceView;
@@ -59,7 +58,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// Fraction still unpaid, for example 250 left of a cost of 1000 gives 0.25. A cost of zero
         /// divides by zero.
         /// </summary>
-        public float LeftToBuildNormalValue => (float)LeftToBuildItem.Count / Asset.Cost.Count;
+        public float LeftToBuildNormalValue => (float)(LeftToBuildItem.Count / Asset.Cost.Count);
 
         public ItemInstance LeftToBuildItem { get; private set; }
 
@@ -71,7 +70,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             var cost = Asset.Cost;
             var count = LeftToBuildItem.Count;
-            _buildingPlaceView.Init(this, asset.Sprite, cost.Asset, count);
+            _buildingPlaceView.Init(this, asset.Sprite, cost.ItemAsset, count);
             
             
             _showConditionSubscriber = new ConditionSubscriber(asset.ShowPlaceConditions).AddAction(TryShow);
@@ -144,15 +143,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
             
-            double needToBuy = Math.Min(DataManager.Instance.GetAsset<ConfigGame>().SpendResources * _currentSpendResourcesTime, LeftToBuildItem.Count);
+            double needToBuy = Math.Min(_spendResourcesPerSecond * _currentSpendResourcesTime, LeftToBuildItem.Count);
             // Reset only after a purchase is attempted, so skipped frames keep adding to the next
             // amount.
             _currentSpendResourcesTime = 0;
             
-            ItemInstance currentWithdrawInstance = InventoryService.GetItemInstance(Asset.Cost.Asset.ID, needToBuy);
+            ItemInstance currentWithdrawInstance = new ItemInstance { ItemAsset = Asset.Cost.ItemAsset, Count = needToBuy };
             // Checking first means a short balance spends nothing this frame. The accumulated time
             // is already cleared by then.
-            if (currentWithdrawInstance.CanWithdraw(currentWithdrawInstance.Count) == false)
+            if (InventoryManager.HasEnough(currentWithdrawInstance) == false)
             {
                 TryShowAdsButton();
                 return;
@@ -168,11 +167,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private IEnumerator BuyBuildingCoroutine(ItemInstance currentWithdrawInstance, float time)
         {
-            if (InventoryService.TryWithdraw(currentWithdrawInstance, () => {}) == false)
+            if (InventoryManager.HasEnough(currentWithdrawInstance) == false)
             {
                 Debug.Log("Try withdraw resources for building but can't");
                 yield break;
             }
+
+            InventoryManager.Withdraw(currentWithdrawInstance);
             
             _previousLeftToBuildItem = LeftToBuildItem;
             _delayedLeftCount = LeftToBuildItem - currentWithdrawInstance;
@@ -228,7 +229,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public bool CanShowAdsButton()
         {
-            return _state.IsShowed && _playerChecker.IsPlayerEnter && Asset.Cost.Count != 0;
+            return _state.IsShowed && _playerChecker.HasPlayer() && Asset.Cost.Count != 0;
         }
 
         private void OnDestroy()

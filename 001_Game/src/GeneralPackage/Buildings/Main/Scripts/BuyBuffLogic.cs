@@ -3,8 +3,6 @@ using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Inventory;
-using Inventory.Scripts.Utils;
-using ToolTips;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
@@ -81,7 +79,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private bool CanClearStartByPlayerChecker()
         {
-            return !_playerChecker.HasPlayer;
+            return !_playerChecker.HasPlayer();
         }
 
         private void StartBuff()

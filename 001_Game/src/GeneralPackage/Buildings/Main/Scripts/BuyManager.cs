@@ -49,8 +49,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public static bool TryBuy(PlayerBuffAsset asset, ChangeCostLogic changeCostLogic)
         {
             // Items are spent first; the buff's saved state is created only once they are paid.
-            if (!changeCostLogic.CurrentCost.Cost.TrySpendItems())
+            if (!InventoryManager.HasEnough(changeCostLogic.CurrentCost))
                 return false;
+
+            InventoryManager.Withdraw(changeCostLogic.CurrentCost);
             
             SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
             return true;

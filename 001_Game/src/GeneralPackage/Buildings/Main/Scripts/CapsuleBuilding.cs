@@ -22,7 +22,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public CapsuleBuildingView View => _view;
 
-        private CapsuleBuildingAsset CapsuleBuildingAsset => BuildingAsset as CapsuleBuildingAsset;
+        private CapsuleBuildingAsset CapsuleBuildingAsset => Asset as CapsuleBuildingAsset;
         
         private CapsuleBuildingAsset _capsuleBuildingAsset;
         
@@ -34,9 +34,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // The view must receive the state before OnUpgrade runs, because OnUpgrade refreshes
             // the view.
-            _view.Init(BuildingState);
+            _view.Init(State);
             
-            bool isUnlocked = BuildingState.IsUnlocked;
+            bool isUnlocked = State.IsUnlocked;
             // An already unlocked capsule replays the unlock effect on every init, since OnUpgrade
             // always plays it.
             if (isUnlocked)
@@ -69,7 +69,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void Unlock()
         {
-            BuildingState.IsUnlocked = true;
+            State.IsUnlocked = true;
             
             OnUpgrade();
         }
@@ -77,7 +77,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void OnUpgrade()
         {
             // Also set here because OnInit reaches this without going through Unlock.
-            BuildingState.IsUnlocked = true;
+            State.IsUnlocked = true;
             
             EffectsManager.Effect(_unlockEffectData);
             

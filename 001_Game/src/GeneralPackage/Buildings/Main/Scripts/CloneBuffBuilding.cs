@@ -30,14 +30,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private ChangeCostLogic _changeCostLogic;
 
-        private CloneBuffBuildingAsset CloneBuffBuildingAsset => BuildingAsset as CloneBuffBuildingAsset;
+        private CloneBuffBuildingAsset CloneBuffBuildingAsset => Asset as CloneBuffBuildingAsset;
         
         private float _timeToStartBuyBuff;
         
         /// <summary>
         /// Unlocked means a player is currently inside the checker, so this can change every frame.
         /// </summary>
-        public bool GetIsUnlocked => _playerChecker.HasPlayer;
+        public bool GetIsUnlocked => _playerChecker.HasPlayer();
 
         protected override void OnInit()
         {
@@ -81,7 +81,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public void UpdateLocked(bool locked)
         {
-            BuildingState.Locked = locked;
+            State.Locked = locked;
         }
 
         private bool CanStartBuyBuff()

@@ -34,7 +34,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public void UpdateCost(ItemInstance cost)
         {
             // Shows the item logic id rather than an amount.
-            _costText.text = cost.ItemLogicId;
+            _costText.text = cost.ItemAsset.Id;
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             
             // With no progress source, the bar shows zero.
             if (_getProgress != null)
-                progress = _getProgress.Progress;
+                progress = _getProgress.GetProgress();
 
             _progressBarUI.ToProgress(progress, !canBuff);
         }

@@ -189,6 +189,23 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public CustomEffect Effect;
         public Transform SpawnPoint;
         public Transform Parent;
+        /// <summary>
+        /// Offset from the point the effect plays at, its scale, and the extra lifetime it lends.
+        /// </summary>
+        public Vector3 Offset;
+        public Vector3 Scale = Vector3.one;
+        public float Lifetime;
+
+        /// <summary>
+        /// Makes a new instance of Effect under Parent, switched on or off as asked, without
+        /// playing it.
+        /// </summary>
+        public CustomEffect GetCustomEffect(bool isActive)
+        {
+            var effect = UnityEngine.Object.Instantiate(Effect, Parent);
+            effect.gameObject.SetActive(isActive);
+            return effect;
+        }
 
         /// <summary>
         /// withError selects whether a failed check should be reported as an error.

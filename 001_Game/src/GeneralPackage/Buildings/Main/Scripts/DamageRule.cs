@@ -1,4 +1,3 @@
-using UnityEngine.Serialization;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

@@ -2,25 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Game.Scripts.Clone;
-using Game.Scripts.Helpers;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
-using GeneralPackage.ConstantKeys.Scripts;
-using GeneralPackage.Ducks.Scripts;
-using GeneralPackage.GameCreator.Scripts.Costs;
-using GeneralPackage.Player.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
-using GeneralPackage.Scripts.Context;
-using GeneralPackage.Scripts.DBSystem.Runtime;
 using GeneralPackage.Scripts.Inventory;
-using GeneralPackage.Scripts.Saves;
-using GeneralPackage.Scripts.Utils;
-using GeneralPackage.ThirdParty.PeacefulPie.Prototype.Scripts;
-using MapManagerPackage.DuckScripts.TimeVariantsDuck;
-using MapManagerPackage.GameCreatorPackage.Scripts.Conditions;
-using MapManagerPackage.Scripts.GeneralSetting;
 using MapManagerPackage.Scripts.UI;
-using OptimizationPackage.Scripts.Common;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
@@ -60,7 +46,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 MapSaveData.SelectedVariantIndex);
             // Subtracts the time spent away since the last session, so a reload keeps counting
             // while the game is closed; the result is not clamped here.
-            BuildingState.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
+            State.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
             _changeCostLogic = new ChangeCostLogic(_playerChecker, GunBuildingAsset.ShotCost, _gunBuildingView);
             _startShotLogic = new WaitTimeLogic(GunBuildingAsset.ReloadTime);
             // Re-init can happen, so the previous ads logic is deinitialised before it is
@@ -72,8 +58,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // The fourth argument divides the saved reload time by the shot cost count; a zero
             // count would divide by zero.
             _adsButtonLogic = new AdsButtonLogic(_adsPlayerChecker, _dummyAdsButton, AdsFrequency.Desktop,
-                () => BuildingState.ReloadTime, CanShowAdsButton,
-                BuildingState.ReloadTime / GunBuildingAsset.ShotCost.Count,
+                () => State.ReloadTime, CanShowAdsButton,
+                State.ReloadTime / GunBuildingAsset.ShotCost.Count,
                 ForceStartShot);
             _startBaseInfoLogic = new StartBaseInfoLogic(_playerChecker, true, GunBuildingAsset.Name,
                 Language.PointText, CanShowBaseInfo);
@@ -102,7 +88,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             var isDuringShoot = _startShotLogic.IsDuringWait;
 
             UpdateHideObjects(isDuringShoot);
-            _gunBuildingView.UpdateView(!isDuringShoot, BuildingState.HasItem(GunBuildingAsset.ShotCost), TimeString);
+            _gunBuildingView.UpdateView(!isDuringShoot, State.HasItem(GunBuildingAsset.ShotCost), TimeString);
             _changeCostLogic.Update(isDuringShoot);
             _adsButtonLogic.Update();
             _startBaseInfoLogic.Update();
@@ -119,7 +105,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
 
-            if (!BuildingState.HasItem(GunBuildingAsset.ShotCost))
+            if (!State.HasItem(GunBuildingAsset.ShotCost))
             {
                 _startShotLogic.OnComplete -= StartShot;
                 return;
@@ -129,7 +115,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // runs.
             _startShotLogic.OnComplete -= StartShot;
             _startShotLogic.OnComplete += StartShot;
-            _startShotLogic.StartTimer(GunBuildingAsset.ReloadTime, BuildingState.ReloadTime);
+            _startShotLogic.StartTimer(GunBuildingAsset.ReloadTime, State.ReloadTime);
         }
 
         /// <summary>
@@ -141,7 +127,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _startShotLogic.OnComplete -= StartShot;
             _startShotLogic.OnComplete += StartShot;
             _changeCostLogic.Update(true);
-            _startShotLogic.StartTimer(GunBuildingAsset.ReloadTime, BuildingState.ReloadTime);
+            _startShotLogic.StartTimer(GunBuildingAsset.ReloadTime, State.ReloadTime);
         }
 
         /// <summary>
@@ -169,13 +155,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // The shot still fires when payment fails; only the spend effect and reload of items
             // are skipped.
-            var canPay = BuildingState.TryPayItems(GunBuildingAsset.StartShotCost);
+            var canPay = State.TryPayItems(GunBuildingAsset.StartShotCost);
 
             if (canPay)
             {
                 CreateEffect(GunBuildingAsset.StartShotCost.OnSpendEffect.effect, BuildingView.transform, isWorldSpace: true,
-                    () => BuildingState.LoadItems
-                    (GunBuildingAsset.StartShotCost, () => BuildingState.WalletCount, true));
+                    () => State.LoadItems
+                    (GunBuildingAsset.StartShotCost, () => State.WalletCount, true));
             }
             
             MapManager.Instance.SoundManager.PlayFromAudioAssetSeveral("shot",
@@ -184,7 +170,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.StartShotTime);
 
             MapManager.Instance.UiManager.GetUiById(MapUiConst.IdLevelLocation)
-                .CreateBildingDiffTop(GunBuildingAsset.MainIcon, () => BuildingState.GetWallet(), () => $"+{1}");
+                .CreateBildingDiffTop(GunBuildingAsset.MainIcon, () => State.GetWallet(), () => $"+{1}");
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.AoeEffectDelay);
 
             var effectPrefab = MapManager.Instance.ProjectAssetStore.GetGeneralAoeEffect();
@@ -295,7 +281,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // Blocks until the wave-completed flag is set, then clears it for the next shot.
             yield return new WaitUntil((() =>
                 (MapManager.Instance.GameStateManager.GetVariable<bool>(VariableTypes.IsWaveCompleted))));
-            BuildingState.SetGetWalletHandle(false);
+            State.SetGetWalletHandle(false);
             MapManager.Instance.GameStateManager.SetVariable(VariableTypes.IsWaveCompleted, false);
         }
 

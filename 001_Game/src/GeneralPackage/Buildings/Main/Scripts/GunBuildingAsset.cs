@@ -1,4 +1,3 @@
-using GeneralPackage.DBSystem.Scripts;
 using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;

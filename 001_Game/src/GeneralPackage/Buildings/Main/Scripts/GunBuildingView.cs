@@ -1,20 +1,13 @@
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Helper;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI;
-using MapManagerPackage.GameCreatorPackage.Scripts.Conditions;
 using MapManagerPackage.Scripts.Conditions;
-using MapManagerPackage.Scripts.GeneralSetting;
-using MapManagerPackage.Scripts.Tooltip;
 using MapManagerPackage.Scripts.UI;
-using MapManagerPackage.Scripts.UI.BuildingPanel;
-using OptimizationPackage.Scripts.Common;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = GeneralPackage.Scripts.Helper.Debug;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -42,7 +35,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public void UpdateCost(ItemInstance cost)
         {
-            _costText.text = cost.GetString;
+            _costText.text = cost.ToString();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Game.Scripts.Clone;
 using MapManagerPackage.Scripts.Conditions;
-using MapManagerPackage.Scripts.GeneralSetting;
 using TMPro;
 using UnityEngine;
 
@@ -67,12 +66,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public bool CanRegen()
         {
-            return BuildingState.CurrentStorable.IsReadyToCollect;
+            return State.CurrentStorable.IsReadyToCollect;
         }
 
         private void SetText()
         {
-            var storable = BuildingState.CurrentStorable;
+            var storable = State.CurrentStorable;
             // Shows current/max storage, or "0/0" when the storable cannot store.
             _text.text = storable.CanStore ?
                 $"{storable.CurrentStoreCountInt}/<color=green>{storable.MaxStoreCountInt}</color>" :

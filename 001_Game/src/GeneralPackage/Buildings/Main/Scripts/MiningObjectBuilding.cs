@@ -1,6 +1,4 @@
 using System.Linq;
-using Game.Scripts.Actors;
-using Game.Scripts.Actors.Services;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Mining;
@@ -8,10 +6,6 @@ using Game.Scripts.Upgrades;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
-using GeneralPackage.Scripts.DBSystem.Runtime;
-using CyriTix.Scripts;
-using MapManagerPackage.DuckScripts.TimeVariantsDuck;
-using MapManagerPackage.Scripts.GeneralSetting;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
@@ -30,8 +24,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private StartBaseInfoLogic _startBaseInfoLogic;
 
         private MiningObjectBuildingAsset MiningObjectBuildingAsset => _miningObjectBuildingAsset;
-        private bool CanShowMiningObject => BuildingState.CurrentMiningObjectHp > 0;
-        private bool IsDuringReload => BuildingState.ReloadTime > 0;
+        private bool CanShowMiningObject => State.CurrentMiningObjectHp > 0;
+        private bool IsDuringReload => State.ReloadTime > 0;
 
         protected override void OnInit()
         {
@@ -40,8 +34,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 MapSaveData.SelectedVariantIndex);
             // Offline time is subtracted from the reload, then clamped at 0 so the reload cannot
             // go negative.
-            BuildingState.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
-            BuildingState.ReloadTime = Mathf.Max(0, BuildingState.ReloadTime);
+            State.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
+            State.ReloadTime = Mathf.Max(0, State.ReloadTime);
             _reloadProgressHolder = new GetProgressHolder(GetReloadProgress);
             var cloneTimeSpeedMultiplier =
                 TimeVariantManager
@@ -92,7 +86,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             }
 
             // With zero HP the reload never ticks, so a dead object stays hidden by this loop.
-            if (BuildingState.CurrentMiningObjectHp <= 0)
+            if (State.CurrentMiningObjectHp <= 0)
             {
                 return;
             }
@@ -101,7 +95,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             {
                 // The cast to long truncates a sub-second delta to 0, so this subtraction has no
                 // effect at normal frame rates.
-                BuildingState.ReloadTime -= (long)deltaTime;
+                State.ReloadTime -= (long)deltaTime;
 
                 // Shows the object once the reload reaches zero.
                 if (!IsDuringReload)
@@ -127,29 +121,29 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void ShowMiningObject()
         {
             // Showing also restarts the reload to its full length.
-            BuildingState.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
+            State.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
             _miningObject.Show();
-            _miningObject.HealthBase.SetCurrentHp(BuildingState.CurrentMiningObjectHp);
+            _miningObject.HealthBase.SetCurrentHp(State.CurrentMiningObjectHp);
         }
 
         private void OnMiningObjectGetDamage(ITargetData from, float damage)
         {
             // Mirrors live HP into the state so it is saved.
-            BuildingState.CurrentMiningObjectHp = _miningObject.HealthBase.CurrentHp;
+            State.CurrentMiningObjectHp = _miningObject.HealthBase.CurrentHp;
         }
 
         private void OnDieMiningObject(ITargetData from)
         {
             // Death zeroes the HP and starts a full reload.
-            BuildingState.CurrentMiningObjectHp = 0;
-            BuildingState.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
+            State.CurrentMiningObjectHp = 0;
+            State.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
         }
 
         private float GetReloadProgress()
         {
             // Fraction of the reload done; for example 30 left of 120 gives 0.75. A zero asset
             // reload time gives a NaN or infinite result.
-            return (1 - BuildingState.ReloadTime / (MiningObjectBuildingAsset.ReloadTime * 1f));
+            return (1 - State.ReloadTime / (MiningObjectBuildingAsset.ReloadTime * 1f));
         }
 
         protected override void OnHideAll()

@@ -1,4 +1,3 @@
-using GeneralPackage.Ducks.Scripts;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts

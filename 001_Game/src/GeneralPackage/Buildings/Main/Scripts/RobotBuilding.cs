@@ -5,7 +5,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
     using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
     using GeneralPackage.Scripts.Common;
     using GeneralPackage.Scripts.Common.ToolTips;
-    using GeneralPackage.Scripts.Interfaces;
     using GeneralPackage.Scripts.Inventory;
     using UnityEngine;
 

@@ -2,16 +2,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
 {
     using Game.Scripts.Buffs;
     using Game.Scripts.Clone;
-    using Game.Scripts.Interactions;
     using Game.Scripts.Upgrades;
     using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
-    using GeneralPackage.Common;
     using GeneralPackage.Scripts.Common;
-    using GeneralPackage.Scripts.Common.Characteristics;
-    using GeneralPackage.Scripts.Common.Elements;
-    using GeneralPackage.Scripts.Enums;
-    using GeneralPackage.Scripts.Holders;
-    using GeneralPackage.Scripts.Loading;
     using GeneralPackage.Scripts.Rewards;
     using MapManagerPackage.Scripts.Conditions;
     using UnityEngine;

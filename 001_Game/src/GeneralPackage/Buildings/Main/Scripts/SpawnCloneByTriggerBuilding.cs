@@ -1,7 +1,4 @@
-using EA4S.Utility;
-using Game.Scripts.Bumpers;
 using MapManagerPackage.Scripts.Conditions;
-using MapManagerPackage.Scripts.Conditions.ConditionPresenters;
 using UnityEngine;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Inventory;
@@ -33,7 +30,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         #region Private Fields
 
-        private SpawnCloneByTriggerBuildingAsset SpawnCloneByTriggerBuildingAsset => BuildingAsset as SpawnCloneByTriggerBuildingAsset;
+        private SpawnCloneByTriggerBuildingAsset SpawnCloneByTriggerBuildingAsset => Asset as SpawnCloneByTriggerBuildingAsset;
         private DynamicSpawnCloneData SpawnCloneData => State.SpawnData;
 
         private SpawnCloneByTriggerBuildingAsset _spawnCloneByTriggerBuildingAsset;
@@ -131,7 +128,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private bool CanShowAdsButton()
         {
-            return _adsPlayerChecker.IsPlayerInside && _spawnCloneLogic.IsDuringSpawn;
+            return _adsPlayerChecker.HasPlayer() && _spawnCloneLogic.IsDuringSpawn;
         }
 
         private bool CanShowBaseInfo()

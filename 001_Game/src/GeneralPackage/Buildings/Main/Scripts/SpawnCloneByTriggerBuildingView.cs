@@ -38,7 +38,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public void UpdateCost(ItemInstance cost)
         {
-            _costText.text = cost.GetItemCountText();
+            _costText.text = cost.ToStringWithIcon();
         }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void UpdateProgressBar()
         {
-            // GetPercentProgress is passed straight through to the bar.
-            _progressBarUI.SetProgress(_getSpawnProgress.GetPercentProgress());
+            // The bar takes progress from 0 to 1.
+            _progressBarUI.SetProgress(_getSpawnProgress.GetProgress());
         }
 
         #endregion

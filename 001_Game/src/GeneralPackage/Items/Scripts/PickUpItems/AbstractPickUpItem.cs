@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GeneralPackage.Scripts.Clone;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.InGame.HellMechanics;
-using GeneralPackage.Scripts.InGame.HellMechanics.ToCloneActions;
 using GeneralPackage.Scripts.Rewards;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,10 +43,10 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             }
 
             _isInit = true;
-            // Delay state is keyed by the item data id, so all items sharing one data share one
-            // saved delay.
-            _state = SaveManager.GameState.PickUpItemsState.TryGetOrCreateNew(_data.FullId);
-            _delayLogic = new WaitTimeLogic(_state.Delay, _data.DelayTime.Value, 0);
+            // State is keyed by the item data's save id, so all items sharing one data share one
+            // saved state.
+            _state = SaveManager.GameState.PickUpItemsState.TryGetOrCreateNew(_data.SaveId);
+            _delayLogic = new WaitTimeLogic(_data.PickUpDelay, EndDelay);
             TryStartPickUp();
         }
 
@@ -106,7 +103,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         /// </summary>
         private void OnMoveToCollectorEnded()
         {
-            RewardsManager.Instance.GiveReward(_rewardData);
+            RewardManager.TryGiveReward(_rewardData, new ContextRewardItemData { Collector = _collector });
             _collector.Collect(_rewardData);
             Destroy();
         }

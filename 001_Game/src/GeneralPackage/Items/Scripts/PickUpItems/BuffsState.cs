@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Scripts.Catapults.Upgrades;
-using Game.Scripts.Players;
+using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common;
 using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
-using Unit.Behavior.Enemy.Types;
 using UnityEngine;
 
 namespace GeneralPackage.Items.Scripts.PickUpItems
@@ -14,7 +12,12 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
     [Serializable]
     public class BuffsState : ISaveState
     {
-        public Dictionary<string, BuffState> BuffStates;
+        public Dictionary<string, BuffState> BuffStates = new Dictionary<string, BuffState>();
+
+        /// <summary>
+        /// Every saved buff entry, ended ones included.
+        /// </summary>
+        public IEnumerable<BuffState> BuffsStateData => BuffStates.Values;
 
         /// <summary>
         /// Returns the existing buff or adds a new one, and in both cases restarts its launch time,
@@ -50,6 +53,40 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         public bool TryGet(string id, out BuffState result)
         {
             return BuffStates.TryGetValue(id, out result);
+        }
+
+        /// <summary>
+        /// True while an entry with this id has not ended; gives the asset of its live buff, which
+        /// is unknown until the buff is built again after loading.
+        /// </summary>
+        public bool TryGetActivatedBuffById(string id, out BuffAsset asset)
+        {
+            asset = null;
+
+            if (BuffStates.TryGetValue(id, out BuffState state) == false || state.Deactivated)
+                return false;
+
+            asset = state.Asset;
+            return true;
+        }
+
+        /// <summary>
+        /// Stores the state of a newly added buff under its id, replacing an older entry.
+        /// </summary>
+        public void AddBuff(BuffState state)
+        {
+            BuffStates[state.Id] = state;
+        }
+
+        /// <summary>
+        /// Stores the live buff's state under its asset's id, so a buff moved onto a new asset
+        /// keeps one entry.
+        /// </summary>
+        public void UpdateBuff(Buff buff)
+        {
+            buff.State.Id = buff.BuffAsset.Id;
+            buff.State.Asset = buff.BuffAsset;
+            BuffStates[buff.BuffAsset.Id] = buff.State;
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.Pool;
-using GeneralPackage.Scripts.InGame.HellMechanics;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Rewards;
 using GeneralPackage.Scripts.UI.ResourceCounter;
@@ -67,9 +66,8 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         
         public void UpdateView(List<ItemInstance> items)
         {
-            // Works on clones so the caller's item list and instances are left unchanged.
-            items = items.Select(item => item.Clone().As<ItemInstance>()).ToList();
-            items.ForEach(UpdateStack);
+            // Works on copies so the caller's item list and instances are left unchanged.
+            items = items.Select(item => item.Copy()).ToList();
             UpdateResourceCounter(items);
         }
         
@@ -85,26 +83,16 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         {
             items = null;
 
-            if (rewardData.Items.IsNullOrEmpty())
+            if (rewardData.Items == null || rewardData.Items.Count == 0)
             {
                 return false;
             }
             
-            // Clones first so copying the stack onto the info does not change the reward's own
-            // items.
-            items = rewardData.Items.Select(item => item.Clone().As<ItemInstance>()).ToList();
-            items.ForEach(UpdateStack);
+            // Copies, so the counter does not change the reward's own items.
+            items = rewardData.Items.Select(item => item.Copy()).ToList();
             return true;
         }
 
-        /// <summary>
-        /// Copies the instance's stack count onto its info before the counter reads it.
-        /// </summary>
-        private void UpdateStack(ItemInstance itemInstance)
-        {
-            itemInstance.Info.Stack = itemInstance.Stack;
-        }
-        
         private void UpdateResourceCounter(List<ItemInstance> items)
         {
             _resourceCounter.Collect.Increase(items);

@@ -48,5 +48,13 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             transform.DOMove(toPosition, _toCollectorTime)
                 .OnComplete(() => onMoveEnded?.Invoke());
         }
+
+        /// <summary>
+        /// Switches the item's collider, so it takes part in physics contacts or not.
+        /// </summary>
+        public void SetActive(bool isActive)
+        {
+            _collider.enabled = isActive;
+        }
     }
 }

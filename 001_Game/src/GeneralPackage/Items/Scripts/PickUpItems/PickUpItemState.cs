@@ -12,5 +12,14 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
     {
         public string Id;
         public bool IsCollected;
+
+        public PickUpItemState()
+        {
+        }
+
+        public PickUpItemState(string id)
+        {
+            Id = id;
+        }
     }
 }

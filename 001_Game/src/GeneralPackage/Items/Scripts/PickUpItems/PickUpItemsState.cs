@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game.Scripts.BattleResult;
 using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
 
@@ -9,7 +8,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
     [Serializable]
     public class PickUpItemsState : ISaveState
     {
-        public Dictionary<string, PickUpItemState> PickUpItemStates;
+        public Dictionary<string, PickUpItemState> PickUpItemStates = new Dictionary<string, PickUpItemState>();
         
         /// <summary>
         /// Returns the saved state for the id, creating and storing one on first use; unlike the

@@ -1,8 +1,6 @@
 using System;
 using Game.Scripts.Clone;
 using Game.Scripts.Upgrades;
-using GeneralPackage.Scripts.Clone;
-using GeneralPackage.Scripts.InGame.Match;
 using GeneralPackage.Scripts.Rewards;
 using UnityEngine;
 

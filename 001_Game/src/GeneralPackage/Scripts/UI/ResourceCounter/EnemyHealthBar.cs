@@ -1,5 +1,4 @@
 using GeneralPackage.Scripts.Common;
-using Lean.Touch;
 using UnityEngine;
 namespace GeneralPackage.Scripts.UI.ResourceCounter
 {

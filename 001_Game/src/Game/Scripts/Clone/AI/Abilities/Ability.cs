@@ -1,4 +1,3 @@
-using Game.Scripts.Clone.Data;
 
 namespace Game.Scripts.Clone.AI.Abilities
 {

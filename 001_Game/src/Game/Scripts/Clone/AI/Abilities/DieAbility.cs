@@ -1,6 +1,4 @@
-using Game.Scripts.Clone.Context;
 using GeneralPackage.Scripts.Controllers;
-using GeneralPackage.Scripts.Managers;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.Abilities
@@ -8,6 +6,11 @@ namespace Game.Scripts.Clone.AI.Abilities
     public class DieAbility : Ability
     {
         private DieAbilityData _data;
+
+        public DieAbility(DieAbilityData data)
+        {
+            _data = data;
+        }
         
         /// <summary>
         /// Always unavailable and never playing, so only a direct call to Play uses this ability.

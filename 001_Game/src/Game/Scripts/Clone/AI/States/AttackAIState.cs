@@ -38,7 +38,7 @@ namespace Game.Scripts.Clone.AI.States
                 var pos = bluePathData.PatrolPathDataSelector.GetCurrentPatrolPathData.Points[0]
                     .Position;
                 
-                Data.MoveAgent.AgentNavMesh.SetDestination(pos);
+                Data.MoveAgent.Agent.SetDestination(pos);
             }
         }
 
@@ -68,9 +68,9 @@ namespace Game.Scripts.Clone.AI.States
                 // speed, bypassing the path the agent would compute.
                 var dir = (currentPos - pos).normalized;
                 
-                var desiredVelocity = dir * _context.Data.MoveAgent.AgentNavMesh.speed;
+                var desiredVelocity = dir * _context.Data.MoveAgent.Agent.speed;
 
-                _context.Data.MoveAgent.AgentNavMesh.velocity = desiredVelocity;
+                _context.Data.MoveAgent.Agent.velocity = desiredVelocity;
             }
 
             UpdateRotation();

@@ -1,5 +1,4 @@
 using System;
-using AI;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.States
@@ -11,7 +10,7 @@ namespace Game.Scripts.Clone.AI.States
     [Serializable]
     public class DieAIState : UnitAIState
     {
-        public override UnitActionType Type { get; }
+        public override UnitActionType Type => UnitActionType.Die;
         
         public override void Start()
         {

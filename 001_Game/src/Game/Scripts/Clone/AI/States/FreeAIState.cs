@@ -1,5 +1,4 @@
 using System;
-using AI;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ namespace Game.Scripts.Clone.AI.States
 
         public override void Start()
         {
-            _waitTimeLogic = serializable.CreateSimpleWaitTime(_waitTime);
+            _waitTimeLogic = new WaitTimeLogic(_waitTime);
         }
 
         public override void DoUpdate(float delta)
@@ -34,7 +33,7 @@ namespace Game.Scripts.Clone.AI.States
             // cycle begins again.
             if (_waitTimeLogic.TryUpdate())
             {
-                _waitTimeLogic = serializable.CreateSimpleWaitTime(_waitTime);
+                _waitTimeLogic = new WaitTimeLogic(_waitTime);
             }
         }
     }

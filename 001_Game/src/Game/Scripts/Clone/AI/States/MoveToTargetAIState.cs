@@ -69,7 +69,7 @@ namespace Game.Scripts.Clone.AI.States
 
                     if (ability.IsAvailable() && inAttackRadius)
                     {
-                        SwitchState(UnitActionType.AttackTarget);
+                        SwitchState(UnitActionType.Attack);
                         break;
                     }
                 }

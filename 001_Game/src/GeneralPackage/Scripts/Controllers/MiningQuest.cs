@@ -1,0 +1,20 @@
+using SaveManagerPackage.Scripts.SaveStates;
+
+namespace GeneralPackage.Scripts.Controllers
+{
+    /// <summary>
+    /// Quest whose mini quests count the asset's item gained by mining.
+    /// </summary>
+    public class MiningQuest : Quest
+    {
+        public MiningQuest(MiningQuestAsset asset, QuestState state) : base(asset)
+        {
+            _state = state;
+        }
+
+        public override string GetMiniQuestProgressText()
+        {
+            return $"{Count()}/{NeedCount}";
+        }
+    }
+}
