@@ -1,9 +1,10 @@
 using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.WeightRandom;
-using GeneralPackage.Scripts.Configs.BuffsConfig;
+using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Rewards;
 using UI;
 using UnityEngine;
@@ -123,30 +124,30 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
 
         _adsButtonLogic = new AdsButtonLogic();
         
-        // The button is visible only while a buff is on offer and no other view blocks it; the
-        // null player checker means the energy buff step would throw if reached.
+        // The button is visible only while a buff is on offer and no other view blocks it.
         _adsButtonLogic.Init(rvButton, OnGiveReward, null, () => _currentBuff != null && CanShowAdsButton(), _source, _source, "", 0);
     }
 
+    /// <summary>
+    /// The offers are the current quest's ad buff datas; without a current quest no offers are
+    /// ever picked.
+    /// </summary>
     private void TryFindDatas()
     {
-        BuffsConfig buffsConfig = BuffsConfig.Get();
-        
-        if (!buffsConfig)
+        if (!QuestsController.IsAwake || !QuestsController.Instance.TryGetCurrentQuestAsset(out var questAsset))
         {
             return;
         }
 
-        // Null when no entry matches _source; then no offers are ever picked.
-        _datas = buffsConfig.buttonDatas.datas.Find(i => i.source == _source);
+        _datas = questAsset.AdsBuffButtonDatas;
     }
 
+    /// <summary>
+    /// The button shows only while playing, not under another mode's screen.
+    /// </summary>
     private bool CanShowAdsButton()
     {
-        bool canShowTopView = !TopViewController.Get().CanShow();
-        bool canShowRemovableView = !RemovableViewsController.Get().CanShowView();
-        
-        return canShowTopView && canShowRemovableView;
+        return GameModeManager.Mode == GameMode.Play;
     }
 
     private bool TryStartShowButton()
@@ -165,7 +166,7 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         
         var weightRandom = new WeightRandom<AdsBuffButtonData>();
         
-        weightRandom.AddElementsRange(_datas.buttonDatas, data => data.GetWeight);
+        weightRandom.AddElementsRange(_datas.Datas, data => data.GetWeight);
             
         AdsBuffButtonData[] randomElements = weightRandom.GetRandomElements(1);
 
@@ -174,11 +175,11 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
     
     private void TrySpawnNewButtonView(AdsBuffButtonData buffButtonData)
     {
-        _currentBuff = buffButtonData.buff;
+        _currentBuff = buffButtonData.BuffAsset;
 
-        _adsButtonLogic.SetValue(buffButtonData.value);
-        _adsButtonLogic.SetItemId(buffButtonData.itemId);
-        _adsButtonLogic.SetAdditionalText(buffButtonData.additionalText);
+        _adsButtonLogic.SetValue(buffButtonData.BuffAsset.Duration);
+        _adsButtonLogic.SetItemId(buffButtonData.BuffAsset.Id);
+        _adsButtonLogic.SetAdditionalText(buffButtonData.BuffAsset.DisplayName);
     }
     
     private void OnGiveReward()
@@ -194,7 +195,8 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
 
     private void TryAddBuff()
     {
-        BuffsController.Get().AddBuffAddition(_currentBuff, OnBuffAdded);
+        BuffController.Instance.AddBuff(_currentBuff);
+        OnBuffAdded(_currentBuff);
     }
 
     private void OnWaitEnd()

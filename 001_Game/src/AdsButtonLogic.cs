@@ -1,7 +1,6 @@
 using System;
 using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common.Extensions;
-using GeneralPackage.Scripts.Configs.BuffsConfig;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +16,7 @@ public class AdsButtonLogic
     
     private RVButton _adsButton;
     
-    public Transform DummyAdditiveViewButton => _adsButton?.Dummy;
+    public Transform DummyAdditiveViewButton => _adsButton?.AdditiveViewDummy;
     
     public void Init(RVButton adsButton, Action onAdsView, PlayerChecker playerChecker, Func<bool> canShowButton, string placement, string source, string itemId, double value)
     {
@@ -30,24 +29,24 @@ public class AdsButtonLogic
         
         // The wrapper reads _onAdsView only when the ad finishes, so assigning it after this call
         // still works.
-        _adsButton?.Init(() =>
+        _adsButton?.SetContent(() =>
         {
             _onAdsView?.Invoke();
 
             SetActiveAdsButtonCanvas(false);
         }, placement, source, itemId, value);
 
-        // After the caller's callback, adds the "ads_max_energy" buff indexed by
-        // Balance.levelIndex, which must be within the array; it needs a non-null _playerChecker.
+        // After the caller's callback, adds the first "ads_max_energy" buff of the buff library,
+        // if it has one.
         _onAdsView = () =>
         {
             onAdsView?.Invoke();
             
-            BuffAsset[] datas = BuffsConfig.Get().GetDatas("ads_max_energy");
+            BuffAsset[] datas = ResourcesData.BuffLibrary.List.FindAll(buff => buff.Id == "ads_max_energy").ToArray();
 
             if (datas.Length > 0)
             {
-                _playerChecker.energyChecker.AddBuff(datas[Balance.levelIndex]);
+                BuffController.Instance.AddBuff(datas[0]);
             }
         };
 
@@ -105,17 +104,17 @@ public class AdsButtonLogic
     }
     
     /// <summary>
-    /// withAnimation is accepted but not used here.
+    /// withAnimation is handed on to the button's Show or Hide.
     /// </summary>
     private void SetActiveAdsButtonCanvas(bool isActive, bool withAnimation = true)
     {
         if (isActive)
         {
-            _adsButton.ShowView();
+            _adsButton.Show(withAnimation);
         }
         else
         {
-            _adsButton.HideView();
+            _adsButton.Hide(withAnimation);
         }
     }
 }

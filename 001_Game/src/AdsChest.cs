@@ -1,3 +1,4 @@
+using Game.Scripts.Buildings;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Inventory;
 using UI;
@@ -42,26 +43,18 @@ public class AdsChest : MonoBehaviour
 
     }
 
-    private void Update()
-    {
-        if (_isShown)
-        {
-            _scaleUpObject.DoUpdate(Time.deltaTime);
-        }
-    }
-    
     /// <summary>
     /// Must be called after Init, since it uses both button logics.
     /// </summary>
     public void SetContent(ItemInstance reward, Sprite icon)
     {
         _reward = reward;
-        _spaceAdsButtonLogic.SetValue(_reward.Amount);
-        _spaceAdsButtonLogic.SetItemId(_reward.ItemAssetId);
+        _spaceAdsButtonLogic.SetValue(_reward.Count);
+        _spaceAdsButtonLogic.SetItemId(_reward.ItemAsset.Id);
 
         _sprite = icon;
-        _uiAdsButtonLogic.SetValue(_reward.Amount);
-        _uiAdsButtonLogic.SetItemId(_reward.ItemAssetId);
+        _uiAdsButtonLogic.SetValue(_reward.Count);
+        _uiAdsButtonLogic.SetItemId(_reward.ItemAsset.Id);
         _uiAdsButtonLogic.SetIcon(_sprite);
     }
     
@@ -72,20 +65,29 @@ public class AdsChest : MonoBehaviour
     {
         _isShown = true;
         IsBusy = true;
-        _scaleUpObject.Show(withAnimation);
+        if (withAnimation)
+            _scaleUpObject.ScaleUp();
+        else
+            _scaleUpObject.ForceScaleUp();
         _uiAdsButtonLogic.DoUpdate(1);
     }
     
     public void Hide(bool withAnimation)
     {
         _isShown = false;
-        _scaleUpObject.Hide(withAnimation);
+        if (withAnimation)
+            _scaleUpObject.ScaleDown();
+        else
+            _scaleUpObject.ForceScaleDown();
         IsBusy = false;
     }
     
+    /// <summary>
+    /// The ad button shows only while playing, not under another mode's screen.
+    /// </summary>
     private bool CanShowAdsButton()
     {
-        return !TopViewController.Get().CanShow();
+        return GameModeManager.Mode == GameMode.Play;
     }
 
     /// <summary>
@@ -93,7 +95,7 @@ public class AdsChest : MonoBehaviour
     /// </summary>
     private void OnGiveReward()
     {
-        PlayerInventoryController.Get().TryAdd(_reward);
+        InventoryManager.AddToItem(_reward);
 
         Hide(true);
     }

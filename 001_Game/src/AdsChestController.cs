@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
-using GeneralPackage.Scripts.Configs.LifeMapsConfig.ConfigData;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Common.WeightRandom;
 using UnityEngine;
@@ -78,7 +77,7 @@ public class AdsChestController : Singleton<AdsChestController>
         
         // Scales the caller's instance in place, e.g. 10 gems with a multiplier of 1.5 gives 15
         // after rounding.
-        reward.Amount = (int)Mathf.Round(reward.Amount * rewardData.multiplierReward);
+        reward.Count = (int)Mathf.Round((float)reward.Count * rewardData.multiplierReward);
         _gemAdsChest.SetContent(reward, _gemChestIcon);
         
         _gemAdsChest.Show();
@@ -88,7 +87,7 @@ public class AdsChestController : Singleton<AdsChestController>
     
     public void TryShowPassiveIncomeChest(ItemAsset itemAsset)
     {
-        _passiveIncomeAdsChest.SetContent(new ItemInstance{Amount = 1, ItemAssetId = itemAsset.ItemId}, itemAsset.Icon);
+        _passiveIncomeAdsChest.SetContent(new ItemInstance{Count = 1, ItemAsset = itemAsset}, itemAsset.Sprite);
         
         if (_passiveIncomeAdsChest.IsBusy)
         {

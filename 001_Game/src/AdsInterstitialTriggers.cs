@@ -1,10 +1,6 @@
-using Game.Scripts.Local_Control;
 using GeneralPackage.Scripts.Ads;
+using GeneralPackage.Scripts.Common;
 using UnityEngine;
-using Game.Scripts.Main_manager;
-using GeneralPackage.Scripts.RemoteConfigs;
-using GeneralPackage.Scripts.TrackerByLead_Management;
-using MapManagerPackage.Scripts.Input.Actions;
 
 public class AdsInterstitialTriggers : MonoBehaviour
 {
@@ -16,9 +12,10 @@ public class AdsInterstitialTriggers : MonoBehaviour
 
     private void Awake()
     {
-        _timeAfterLastRVToShowInterstitial = RemoteConfig.TimeAfterLastRVShowToCallInterstitial;
+        var adsSettings = GeneralSettings.Instance.AdsSettings;
+        _timeAfterLastRVToShowInterstitial = adsSettings.TimeAfterLastRVToShowInterstitial;
         
-        _timeIdle = RemoteConfig.InterstitialTriggerNotPlayerInputTimeIdle;
+        _timeIdle = adsSettings.TimeIdleToCallInterstitial;
         // The idle time is reused as the gap between interstitial attempts.
         _delayTryCallInterstitial = _timeIdle;
     }
@@ -33,7 +30,7 @@ public class AdsInterstitialTriggers : MonoBehaviour
     {
         // Session time only grows, so once past the threshold this trigger calls
         // TryCallInterstitial every frame.
-        var timeSinceLLastAppOpenAd = Mgr.Adjust.SecondsInCurrentSession;
+        var timeSinceLLastAppOpenAd = Time.realtimeSinceStartup;
         if (timeSinceLLastAppOpenAd < _timeAfterLastRVToShowInterstitial) return;
         
         TryCallInterstitial();
@@ -41,7 +38,8 @@ public class AdsInterstitialTriggers : MonoBehaviour
 
     private void UpdateNotPlayerInputTrigger()
     {
-        if (InputController.Instance.IsHolding)
+        // The player holds the joystick while either of its axes is off centre.
+        if (Input.GetAxisRaw("Horizontal") != 0 || Input.GetAxisRaw("Vertical") != 0)
         {
             ResetTimeIdle();
             return;
@@ -78,6 +76,6 @@ public class AdsInterstitialTriggers : MonoBehaviour
             return;
         }
         
-        AdManager.Instance.ShowInterstitialAd();
+        AdsController.Instance.AdsInterstitialLogic?.ShowInterstitialIfPossible(OnCallbackInterstitial, nameof(AdsInterstitialTriggers));
     }
 }

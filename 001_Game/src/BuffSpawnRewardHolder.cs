@@ -1,13 +1,23 @@
+using System;
 using System.Linq;
 using Game.Scripts.Buffs;
 
+using GeneralPackage.Items.Scripts.PickUpItems;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Rewards;
+using UnityEngine;
 
 public class BuffSpawnRewardHolder : SpawnRewardHolder
 {
     private GiveBuffRewardData _giveBuffRewardData;
     private bool _needEnd;
+
+    public BuffSpawnRewardHolder(AbstractPickUpItem pickUpItem, GiveBuffRewardData rewardData, Transform point,
+        float lifeTime, Action<SpawnRewardHolder> onEnd) : base(pickUpItem, rewardData, point, lifeTime, onEnd)
+    {
+        _giveBuffRewardData = rewardData;
+        BuffController.Instance.OnBuffAdded += OnBuffAdded;
+    }
 
     public override void Clear()
     {

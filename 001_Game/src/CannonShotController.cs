@@ -32,7 +32,7 @@ public class CannonShotController : Singleton<CannonShotController>
         yield return new WaitForSeconds(_aoeEffectDelay);
         // Damage lands only after _aoeEffectDelay, so the effect shows first; it still lands when
         // no effect data is set.
-        _damageRule.Execute(from.OldLeader, from.Clones);
+        _damageRule.Damage(new DamageInfo { FromSide = from });
         yield return new WaitForSeconds(_shotAfterEffectDelay);
         IsDuringShot = false;
     }

@@ -1,6 +1,4 @@
-using Ads.Scripts;
-using I2.Loc;
-using Core.SimpleAudioManager;
+using GeneralPackage.Scripts.Common;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -36,7 +34,7 @@ public class GDPRWindowUI : MonoBehaviour
 
     private void OnPrivacyPolicyButtonClicked()
     {
-        Application.OpenURL(GlobalConstants.Other.PRIVACY_POLICY_EN);
+        Application.OpenURL(GeneralSettings.Instance.PrivacyPolicyUrl);
     }
 
     private void OnTermsOfUseButtonClicked()

@@ -1,6 +1,4 @@
 using System;
-using DefaultNamespace.Common.UIFancy.AdvancedUi.Scripts.Effects;
-using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -17,6 +17,27 @@ public class SpawnRewardHolder
 
     public Action<SpawnRewardHolder> OnEnd;
 
+    public AbstractPickUpItem Item => _pickUpItem;
+
+    public SpawnRewardHolder(AbstractPickUpItem pickUpItem, RewardData rewardData, Transform point, float lifeTime,
+        Action<SpawnRewardHolder> onEnd)
+    {
+        _pickUpItem = pickUpItem;
+        RewardData = rewardData;
+        Point = point;
+        _lifeTime = lifeTime;
+        OnEnd = onEnd;
+    }
+
+    /// <summary>
+    /// Starts the lifetime; the holder ends when it runs out or when its pickup is destroyed.
+    /// </summary>
+    public void Start()
+    {
+        _pickUpItem.OnDestroy += OnPickUpitemDestroy;
+        _waitTimeLogic = new WaitTimeLogic(_lifeTime, OnLifeTimeEnd);
+    }
+
     public void DoUpdate(float deltaTime)
     {
         _waitTimeLogic.DoUpdate(deltaTime);
@@ -47,6 +68,11 @@ public class SpawnRewardHolder
     public virtual void Clear()
     {
         UnityEngine.Object.Destroy(_pickUpItem.gameObject);
+    }
+
+    private void OnLifeTimeEnd()
+    {
+        OnEnd?.Invoke(this);
     }
 
     /// <summary>

@@ -10,6 +10,15 @@ public class SpawnRewardPoints : MonoBehaviour
     public List<Transform> Points => GetCorrectPoints();
 
     /// <summary>
+    /// The points are this object's transforms in its hierarchy.
+    /// </summary>
+    public void Init()
+    {
+        _points = GetComponentsInChildren<Transform>().ToList();
+        _correctPoins = null;
+    }
+
+    /// <summary>
     /// Leaves out this object's own transform and caches the result on first read, so later changes
     /// to _points are not seen.
     /// </summary>

@@ -6,6 +6,8 @@ using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.WeightRandom;
+using GeneralPackage.Scripts.Controllers;
+using Game.Scripts.Quests;
 using GeneralPackage.Scripts.Rewards;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
@@ -42,7 +44,8 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     private void OnDestroy()
     {
         // Ends every live holder so none keeps running after the controller is gone.
-        foreach (SpawnRewardHolder holder in _holders)
+        // A copy, because an ending holder removes itself from the list.
+        foreach (SpawnRewardHolder holder in _holders.ToList())
         {
             holder.End();
         }
@@ -57,19 +60,19 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     }
 
     /// <summary>
-    /// Takes the first cell map that has an "available_ad_box" condition subscriber; later maps are
-    /// not checked, and with no match nothing is ever scheduled.
+    /// Takes the first quest (arena map) that has an "available_ad_box" condition subscriber; later
+    /// quests are not checked, and with no match nothing is ever scheduled.
     /// </summary>
     private void TryFindDatas()
     {
-        CellMap[] cellMaps = CellMap.GetAllCellMaps();
+        List<QuestAsset> questAssets = ConfigsController.Instance.UnlocalizedProject.QuestAssets;
         
-        foreach (CellMap cellMap in cellMaps)
+        foreach (QuestAsset questAsset in questAssets)
         {
-            if (ConditionManager.TryGetConditionSubscriber("available_ad_box", cellMap.data.id, out var conditionSubscriber))
+            if (ConditionManager.TryGetConditionSubscriber("available_ad_box", questAsset.Id, out var conditionSubscriber))
             {
                 _activateConditionSubscriber = conditionSubscriber;
-                _rewardsDatas = cellMap.data.adBoxRewardsData;
+                _rewardsDatas = questAsset.SpawnRewardsDatas;
                 break;
             }
         }
@@ -86,7 +89,8 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
 
     private void UpdateHolders(float deltaTime)
     {
-        foreach (SpawnRewardHolder holder in _holders)
+        // A copy, because a holder whose time runs out removes itself from the list.
+        foreach (SpawnRewardHolder holder in _holders.ToList())
         {
             holder.DoUpdate(deltaTime);
         }
@@ -115,7 +119,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
             return false;
         }
         
-        SpawnRewardHolder holder = CreateSpawnRewardHolder(pickUpItem, spawnRewardData.rewardData, dummy);
+        SpawnRewardHolder holder = CreateSpawnRewardHolder(pickUpItem, spawnRewardData.RewardData, dummy);
         
         _holders.AddLast(holder);
         
@@ -157,12 +161,12 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
 
     private SpawnRewardHolder CreateSpawnRewardHolder(AbstractPickUpItem pickUpItem, RewardData rewardData, Transform dummy)
     {
-        return new SpawnRewardHolder(pickUpItem, rewardData, _rewardsDatas.timeRelevant, OnHolderEnd);
+        return new SpawnRewardHolder(pickUpItem, rewardData, dummy, _rewardsDatas.timeRelevant, OnHolderEnd);
     }
 
     private AbstractPickUpItem CreatePickUpItem(SpawnRewardData spawnRewardData, Transform point)
     {
-        return PickUpItemFactory.CreateRandomPickUpItem(spawnRewardData.possibleSkins, spawnRewardData.chanceReverse, point);
+        return PickUpItemFactory.CreateItem(spawnRewardData.PickUpItemPrefab, point.position, point.rotation, spawnRewardData.RewardData);
     }
 
     /// <summary>
@@ -170,7 +174,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     /// </summary>
     private Transform GetRandomDummy()
     {
-        foreach (Transform dummy in _rewardPoints.dummies)
+        foreach (Transform dummy in _rewardPoints.Points)
         {
             if (IsDummyFree(dummy))
             {
@@ -187,7 +191,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     /// </summary>
     private bool IsDummyFree(Transform dummy)
     {
-        return _holders.All(i => i.Dummy != dummy);
+        return _holders.All(i => i.Point != dummy);
     }
 
     private bool IsRewardFree(RewardData rewardData)

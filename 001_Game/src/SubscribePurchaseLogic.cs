@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GeneralPackage.Scripts.Common.Analytics;
 using GeneralPackage.Scripts.Common.Purchases;
 using UnityEngine.Purchasing;
 

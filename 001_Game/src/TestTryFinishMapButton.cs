@@ -1,7 +1,3 @@
-using I2.Loc;
-using Game.Data;
-using RepeatableTypes;
-using Sound.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -16,6 +16,10 @@ public class TutorialArrowData
     public float ZRotation;
     public Vector3 DefaultStartOffset;
     public Vector3 NearStartOffset;
+    /// <summary>
+    /// Whether the arrow is shown now; runtime state, not saved.
+    /// </summary>
+    [NonSerialized] public bool IsEnable;
 
     public float GetChangeOffsetDistance(TutorialPackage.Scripts.Arrow.TutorialArrowRange range)
     {

@@ -1,14 +1,8 @@
 using System;
 using Game.Scripts.Buildings;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Common.Logger;
-using GeneralPackage.Scripts.Generic;
 using GeneralPackage.Scripts.Inventory;
 using UnityEngine;
-using GeneralPackage.Scripts.Factory;
-using GeneralPackage.Scripts.IOC;
-using GeneralPackage.Scripts.PersistentData;
-using GeneralPackage.Scripts.TriggerPoints;
 using MapManagerPackage.Scripts.Conditions;
 
 namespace Tutorial
@@ -22,6 +16,12 @@ namespace Tutorial
         protected bool _isActiveTutorial;
 
         public TutorialHandType Type => _tutorialHandType;
+
+        /// <summary>
+        /// Raised with this hand's type when it wants its slot in the controller freed for
+        /// another hand.
+        /// </summary>
+        public Action<TutorialHandType> OnWantsToEnableOtherHand;
 
         /// <summary>
         /// Awake is private and not virtual. Subclasses can only customize Init and OnDestroy.
@@ -40,6 +40,17 @@ namespace Tutorial
 
         public void HideAndClear()
         {
+        }
+
+        /// <summary>
+        /// Shows the hand or hides it.
+        /// </summary>
+        public void UpdateVisibility(bool isActive)
+        {
+            if (isActive)
+                Show();
+            else
+                Hide();
         }
 
         private void Hide()

@@ -45,7 +45,7 @@ namespace Tutorial
             // TryPlayTutorialSequence finds no candidate as written.
             _preparedSequences = new List<TutorialSequence>(_sequences.Count);
            
-            _tutorialArrow.Init(player.PlayerTransform);
+            _tutorialArrow.Init(player.transform);
             
             PrepareSteps();
             TryPlayTutorialSequence();

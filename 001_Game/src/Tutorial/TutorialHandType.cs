@@ -7,5 +7,8 @@ namespace Tutorial
     {
         None = 0,
         BuyCloneSpawnBuilding = 1,
+        LEFT_BOTTOM_CLICK = 2,
+        RIGHT_BOTTOM_CLICK = 3,
+        RIGHT_CENTER = 4,
     }
 }

@@ -31,7 +31,7 @@ namespace Tutorial
         
         public virtual void Start()
         {
-            _tutorialArrow.SetContent(_goToTarget.Transform, _tutorialArrowType, _tutorialArrowRange);
+            _tutorialArrow.SetContent(_goToTarget.TutorialArrowTarget, _tutorialArrowType, _tutorialArrowRange);
         }
 
         public abstract void Update();

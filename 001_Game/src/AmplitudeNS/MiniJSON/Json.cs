@@ -140,6 +140,11 @@ namespace AmplitudeNS.MiniJSON
                 NULL
             }
 
+            private Parser(string jsonString)
+            {
+                json = new StringReader(jsonString);
+            }
+
             public static object Parse(string jsonString)
             {
                 using (var instance = new Parser(jsonString))

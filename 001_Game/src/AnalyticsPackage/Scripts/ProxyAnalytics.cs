@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AmplitudeNS;
 using AnalyticsPackage.Scripts;
-using AppsFlyerSDK;
 using Common.Analytics;
 using Game.Scripts.Buildings;
 using UnityEngine;

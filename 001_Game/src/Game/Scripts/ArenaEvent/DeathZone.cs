@@ -1,5 +1,6 @@
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Controllers;
 using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
@@ -33,30 +34,66 @@ namespace Game.Scripts.ArenaEvent
 
         public void Init(DeathZoneData data)
         {
+            _data = data;
+            _damageIntervalLogic = null;
+            StartDamageDelayTimeLogic();
         }
 
         private void StartDamageIntervalTimeLogic()
         {
+            _damageIntervalLogic = new WaitTimeLogic(_data.DamageInterval, Damage);
         }
 
         private void StartDamageDelayTimeLogic()
         {
+            _damageDelayLogic = new WaitTimeLogic(_data.DamageDelay, StartDamage);
         }
 
         private void Update()
         {
+            if (_data == null || _isLocked)
+            {
+                return;
+            }
+
+            // The delay runs first; once it ends, hits repeat every interval.
+            if (_damageIntervalLogic == null)
+            {
+                _damageDelayLogic.DoUpdate(Time.deltaTime);
+            }
+            else
+            {
+                _damageIntervalLogic.TryDoAction(Time.deltaTime);
+            }
         }
 
         private void StartDamage()
         {
+            Damage();
+            StartDamageIntervalTimeLogic();
         }
 
+        /// <summary>
+        /// The centre is taken at the hit, so a moving zone hurts around where it is now.
+        /// </summary>
         private void Damage()
         {
+            _centerDamagePoint = transform.position;
+            _damageRule = new AllDamageUnitsInRadiusRule(_data.DamageInRadiusData, _centerDamagePoint);
+            _damageRule.Proceed();
+
+            CustomEffect.Create(_customEffectData, _centerDamagePoint, out CustomEffectComponents _);
+            TryPlayAnim();
         }
 
         private void TryPlayAnim()
         {
+            if (string.IsNullOrEmpty(_damageAnim))
+            {
+                return;
+            }
+
+            _animator.SetTrigger(_damageAnim);
         }
 
         /// <summary>
@@ -64,10 +101,12 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public void Lock()
         {
+            _isLocked = true;
         }
 
         public void Unlock()
         {
+            _isLocked = false;
         }
 
         private void Clear()

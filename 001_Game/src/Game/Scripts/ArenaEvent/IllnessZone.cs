@@ -22,7 +22,7 @@ namespace Game.Scripts.ArenaEvent
         public void Init(IllnessZoneData data)
         {
             _data = data;
-            _damageRule = new AllDamageByIllnessZoneRule(data.Radius, transform.position, data.Damage);
+            _damageRule = new AllDamageByIllnessZoneRule(data);
             StartDamageTimeLogic();
         }
 

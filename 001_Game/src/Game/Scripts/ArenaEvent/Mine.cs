@@ -27,9 +27,8 @@ namespace Game.Scripts.ArenaEvent
             _data = data;
             _info = info;
             StartActivation();
-            // Radius and position are taken once at Init; the damage amount is set only at
-            // explosion.
-            _damageRule = new AllDamageUnitsInRadiusRule(data.ExplosionRadius, transform.position);
+            // Radius, damage and position are taken once at Init.
+            _damageRule = new AllDamageUnitsInRadiusRule(data.DamageInRadiusData, transform.position);
         }
 
         private void StartActivation()
@@ -59,7 +58,6 @@ namespace Game.Scripts.ArenaEvent
 
         private void Activate()
         {
-            _damageRule.Damage = _data.ExplosionDamage;
             _damageRule.Proceed();
             CustomEffect.Create(_damageEffectData, transform.position, out CustomEffectComponents _);
             // Deactivated rather than destroyed, so MinesEvent can still find and destroy it on

@@ -12,52 +12,30 @@ namespace Game.Scripts.Buffs
 
         public override void Activate()
         {
-            // Skips silently when either controller is missing, so no bonuses are applied for this
+            // Skips silently when the controller is missing, so no bonuses are applied for this
             // activation.
-            if (CloneBuffController.Instance == null || PlayerController.Instance == null)
+            if (CloneBuffController.Instance == null)
                 return;
 
-            CloneHealth cloneHealth =
-                (CloneHealth) PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Health);
-
-            cloneHealth.SetBonus(true);
-            
-            // Percent becomes a multiplier: 25 gives 25/100 + 1 = 1.25.
-            PlayerController.Instance.PlayerSettings.ChangeSpeedByBonus(CloneBuffAsset.AddMoveSpeedPercent/100 + 1);
-            
-            // Modifiers are keyed by field name, so Deactivate can remove exactly this entry.
+            // The clone buildings give the asset's bonuses to the clones they spawn from now on.
             foreach (var spawnCloneBuilding in CloneBuffController.Instance.SpawnCloneBuildings)
-                spawnCloneBuilding.TemporaryHandler.Add(nameof(CloneBuffAsset.AddAttackSpeedPercent), new ValueAdder(OperationType.Increase, CloneBuffAsset.AddAttackSpeedPercent));
+                spawnCloneBuilding.SetBuffAsset(CloneBuffAsset);
             
             foreach (var spawnCloneByTriggerBuilding in CloneBuffController.Instance.SpawnCloneByTriggerBuildings)
-                spawnCloneByTriggerBuilding.TemporaryHandler.Add(nameof(CloneBuffAsset.AddAttackSpeedPercent), new ValueAdder(OperationType.Increase, CloneBuffAsset.AddAttackSpeedPercent));
-
-            PremiumParameter premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Weapon);
-            premiumParameter.TemporaryHandler.Add(nameof(CloneBuffAsset.AddDamagePercent), new ValueAdder(OperationType.Increase, CloneBuffAsset.AddDamagePercent));
+                spawnCloneByTriggerBuilding.SetBuffAsset(CloneBuffAsset);
         }
 
         public override void Deactivate()
         {
-            // Same guard as Activate; when either controller is gone, bonuses are left in place.
-            if (CloneBuffController.Instance == null || PlayerController.Instance == null)
+            // Same guard as Activate; when the controller is gone, bonuses are left in place.
+            if (CloneBuffController.Instance == null)
                 return;
             
-            CloneHealth cloneHealth =
-                (CloneHealth) PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Health);
-
-            cloneHealth.SetBonus(false);
-            
-            // Resets to 1 instead of dividing out the bonus, clearing any other speed bonus too.
-            PlayerController.Instance.PlayerSettings.ChangeSpeedByBonus(1);
-            
             foreach (var spawnCloneBuilding in CloneBuffController.Instance.SpawnCloneBuildings)
-                spawnCloneBuilding.TemporaryHandler.Remove(nameof(CloneBuffAsset.AddAttackSpeedPercent));
+                spawnCloneBuilding.SetBuffAsset(null);
             
             foreach (var spawnCloneByTriggerBuilding in CloneBuffController.Instance.SpawnCloneByTriggerBuildings)
-                spawnCloneByTriggerBuilding.TemporaryHandler.Remove(nameof(CloneBuffAsset.AddAttackSpeedPercent));
-
-            var premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Weapon);
-            premiumParameter.TemporaryHandler.Remove(nameof(CloneBuffAsset.AddDamagePercent));
+                spawnCloneByTriggerBuilding.SetBuffAsset(null);
         }
     }
 }

@@ -16,17 +16,17 @@ namespace Game.Scripts.Buffs
 
         public override void Activate()
         {
-            var playerRobot = PlayerController.Instance.PlayerView.PlayerRobotView;
+            var player = Object.FindObjectOfType<Player>();
 
-            // With no robot, no zone is created, and IsFinished makes the buff end on the next
+            // With no player, no zone is created, and IsFinished makes the buff end on the next
             // check.
-            if (playerRobot == null)
+            if (player == null)
                 return;
 
             if (_deathZone == null)
-                CreateDeathZone(playerRobot.Main.transform);
+                CreateDeathZone(player.transform);
             else
-                _deathZone.DeathZoneData = _deathZoneBuffAsset.DeathZoneData;
+                _deathZone.Init(_deathZoneBuffAsset.DeathZoneData);
         }
 
         public override void Deactivate()
@@ -39,13 +39,11 @@ namespace Game.Scripts.Buffs
 
         private void CreateDeathZone(Transform parent)
         {
-            // Parented to the robot so the zone follows it; local rotation is reset after
+            // Parented to the player so the zone follows it; local rotation is reset after
             // spawning.
             _deathZone = Object.Instantiate(_deathZoneBuffAsset.DeathZonePrefab, parent.position, Quaternion.identity, parent);
             _deathZone.transform.localRotation = Quaternion.identity;
-            _deathZone.IsDamageMode = false;
-            _deathZone.DeathZoneData = _deathZoneBuffAsset.DeathZoneData;
-            _deathZone.Activate();
+            _deathZone.Init(_deathZoneBuffAsset.DeathZoneData);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
+using UnityEngine;
 
 namespace Game.Scripts.Buffs
 {
@@ -17,7 +18,7 @@ namespace Game.Scripts.Buffs
 
         private bool TryFinish()
         {
-            return _drone.Health.Value <= 0;
+            return _drone.Data.Health.CurrentHp <= 0;
         }
 
         public override void Activate()
@@ -28,15 +29,21 @@ namespace Game.Scripts.Buffs
             
             _healthRegenLogic = new HealthRegenLogic(this);
 
-            PlayerRobotView playerRobotView = PlayerController.Instance.PlayerView.PlayerRobotView;
+            // The drone appears at the player's next drone point.
+            Transform dronePoint = Object.FindObjectOfType<Player>().DronePoint;
 
-            _drone = _droneBuffAsset.Prefab.BuiltOn(playerRobotView.Main.BuiltBuildingHole, _droneBuffAsset.Armor,
-                _droneBuffAsset.Weapons, _droneBuffAsset.RegenData,
-                _droneBuffAsset.TeleportDestinationType, _healthRegenLogic);
+            _drone = Object.Instantiate(_droneBuffAsset.Prefab, dronePoint.position, dronePoint.rotation);
+            _drone.Init(CloneTargetType.Clone, _droneBuffAsset.TeleportDestinationType, _droneBuffAsset.Armor,
+                _droneBuffAsset.Weapons, 0);
+            _healthRegenLogic.Init(_drone.Data.Health, _drone.Data, _droneBuffAsset.RegenData, this,
+                _drone.SpawnEffectPoint);
+            _drone.HealthRegenLogics.AddLast(_healthRegenLogic);
+            _drone.PostInit();
             // Health starts from full armor durability.
-            _drone.Health.Init(_droneBuffAsset.Armor.MaxHp);
+            _drone.Data.Health.SetBaseMaxHp(_droneBuffAsset.Armor.MaxHp);
+            _drone.Data.Health.RespawnWithMaxHp();
 
-            _drone.TakenDamageHandlers += OnGetDamage;
+            _drone.Data.OnGetDamage += OnGetDamage;
         }
 
         private void OnGetDamage(ITargetData data, float damage)
@@ -47,7 +54,7 @@ namespace Game.Scripts.Buffs
 
         private void UpdateHpValue()
         {
-            State.ChangeHp(_drone.Health.Value);
+            State.ChangeHp(_drone.Data.Health.CurrentHp);
         }
 
         public override void Deactivate()
@@ -55,10 +62,10 @@ namespace Game.Scripts.Buffs
             if (_drone == null)
                 return;
             
-            _drone.TakenDamageHandlers -= OnGetDamage;
+            _drone.Data.OnGetDamage -= OnGetDamage;
             
-            // The handler is unsubscribed first so the death does not write HP again.
-            _drone.OnDeath();
+            // The handler is unsubscribed first so the removal does not write HP again.
+            Object.Destroy(_drone.gameObject);
         }
 
         /// <summary>

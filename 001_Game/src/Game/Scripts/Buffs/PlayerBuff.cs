@@ -1,3 +1,5 @@
+using Game.Scripts.Clone.AI;
+using UnityEngine;
 
 namespace Game.Scripts.Buffs
 {
@@ -14,33 +16,36 @@ namespace Game.Scripts.Buffs
         
         public override void Activate()
         {
-            PlayerController.Instance.HealthHandlers += HealthHandler;
-            // Overwrites any previous modifier; Deactivate sets it to null rather than restoring.
-            PlayerController.Instance.DamageModifier = _playerBuffAsset.AddDamagePercent;
+            var player = Object.FindObjectOfType<Player>();
 
-            PremiumParameter premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Health);
-            premiumParameter.TemporaryHandler.Add(nameof(PlayerBuffAsset.AddMaxHpPercent), new ValueAdder(OperationType.Increase, _playerBuffAsset.AddMaxHpPercent));
+            player.Data.OnGetDamage += HealthHandler;
+            // Overwrites any previous modifier; Deactivate sets it to zero rather than restoring.
+            // The asset's percents are whole, the unit's are fractions: 25 gives 0.25.
+            player.Data.SetBuffDamagePercent(_playerBuffAsset.AddDamagePercent / 100);
+
+            player.Data.Health.SetBuffMaxHpPercent(_playerBuffAsset.AddMaxHpPercent / 100);
         }
 
         public override void Deactivate()
         {
+            var player = Object.FindObjectOfType<Player>();
+
             // Skipped when the player is gone, leaving the health modifier registered.
-            if (PlayerController.Instance == null)
+            if (player == null)
                 return;
 
-            PremiumParameter premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Health);
-            premiumParameter.TemporaryHandler.Remove(nameof(PlayerBuffAsset.AddMaxHpPercent));
+            player.Data.Health.SetBuffMaxHpPercent(0);
 
-            PlayerController.Instance.HealthHandlers -= HealthHandler;
-            PlayerController.Instance.DamageModifier = null;
+            player.Data.OnGetDamage -= HealthHandler;
+            player.Data.SetBuffDamagePercent(0);
         }
 
         /// <summary>
-        /// Mirrors player health into the buff state.
+        /// Mirrors player health into the buff state after each hit.
         /// </summary>
-        private void HealthHandler(float value)
+        private void HealthHandler(ITargetData from, float damage)
         {
-            State.ChangeHp(value);
+            State.ChangeHp(Object.FindObjectOfType<Player>().Data.Health.CurrentHp);
         }
     }
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 
 namespace Game.Scripts.Buffs
 {
@@ -14,38 +15,19 @@ namespace Game.Scripts.Buffs
         
         public override void Activate()
         {
-            Faction faction = PremiumPersonController.Instance.FractionController.Get(nameof(PlayerWeaponBuff));
-            
-            // Levels up only when the stored experience is below the buff level, but always sets
-            // it to that level.
-            bool needLvlUp = faction.TotalExperienceCurrent < _playerWeaponBuffAsset.Lvl;
-            faction.TotalExperienceCurrent = _playerWeaponBuffAsset.Lvl;
-
-            if (needLvlUp)
-                PremiumPersonController.Instance.Premium.Weapon.LvlUp();
-
-            PremiumParameter premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Weapon);
-            premiumParameter.TemporaryHandler.Add(nameof(PlayerWeaponBuffAsset.AddDamagePercent), new ValueAdder(OperationType.Increase, _playerWeaponBuffAsset.AddDamagePercent));
+            // The player fights with the buff's bonus weapon while the buff lasts.
+            Object.FindObjectOfType<Player>().SetBonusWeapon(_playerWeaponBuffAsset.BonusWeapon);
         }
 
         public override void Deactivate()
         {
-            Faction faction = PremiumPersonController.Instance.FractionController.Get(nameof(PlayerWeaponBuff));
+            var player = Object.FindObjectOfType<Player>();
 
-            // Restores experience to the base level and levels down once if the buff had raised
-            // it.
-            bool needLvlDown = _playerWeaponBuffAsset.Lvl > PremiumPersonController.Instance.Premium.LvlForce;
-            faction.TotalExperienceCurrent = PremiumPersonController.Instance.Premium.LvlForce;
-
-            if (needLvlDown)
-                PremiumPersonController.Instance.Premium.Weapon.LvlDown();
-
-            // The level is restored even without a player; only the damage modifier is skipped.
-            if (PlayerController.Instance == null)
+            // Skipped when the player is gone.
+            if (player == null)
                 return;
             
-            PremiumParameter premiumParameter = PremiumPersonController.Instance.Premium.GetParameter(ParameterType.Weapon);
-            premiumParameter.TemporaryHandler.Remove(nameof(PlayerWeaponBuffAsset.AddDamagePercent));
+            player.SetBonusWeapon(null);
         }
     }
 }

@@ -10,6 +10,11 @@ namespace Game.Scripts.Buildings
     /// </summary>
     public class SecondFloorVisibility : ActivateView
     {
+        /// <summary>
+        /// The player's unit data, whose teleport destination this floor follows.
+        /// </summary>
+        private static Clone.AI.UnitData PlayerData => Object.FindObjectOfType<Player>().Data;
+
         private void Awake()
         {
             // Subscribes before Init so a mode change in the same frame is not missed.
@@ -24,9 +29,9 @@ namespace Game.Scripts.Buildings
             {
                 // Applies the current destination right away, since the change event fires only on
                 // later changes.
-                OnTeleportDestinationTypeChanged(PlayerStats.TeleportDestinationType);
+                OnTeleportDestinationTypeChanged(PlayerData.TeleportDestinationType);
                 
-                PlayerStats.OnTeleportDestinationTypeChanged += OnTeleportDestinationTypeChanged;
+                PlayerData.OnTeleportDestinationTypeChanged += OnTeleportDestinationTypeChanged;
             }
         }
 
@@ -36,16 +41,16 @@ namespace Game.Scripts.Buildings
 
             if (mode == GameMode.Play)
             {
-                OnTeleportDestinationTypeChanged(PlayerStats.TeleportDestinationType);
+                OnTeleportDestinationTypeChanged(PlayerData.TeleportDestinationType);
                 
                 // Adding a handler on every entry into Play could register it twice when Play is
                 // entered without leaving it, but StartPlay ignores a repeat of Play.
-                PlayerStats.OnTeleportDestinationTypeChanged += OnTeleportDestinationTypeChanged;
+                PlayerData.OnTeleportDestinationTypeChanged += OnTeleportDestinationTypeChanged;
             }
             else
             {
                 // Destination changes outside Play are ignored.
-                PlayerStats.OnTeleportDestinationTypeChanged -= OnTeleportDestinationTypeChanged;
+                PlayerData.OnTeleportDestinationTypeChanged -= OnTeleportDestinationTypeChanged;
             }
         }
         
@@ -75,8 +80,10 @@ namespace Game.Scripts.Buildings
         {
             GameModeManager.OnModeUpdated -= OnModeUpdated;
             // Removing a handler that was never added is harmless, so both are removed
-            // unconditionally.
-            PlayerStats.OnTeleportDestinationTypeChanged -= OnTeleportDestinationTypeChanged;
+            // unconditionally, while the player is still there.
+            var player = Object.FindObjectOfType<Player>();
+            if (player != null)
+                player.Data.OnTeleportDestinationTypeChanged -= OnTeleportDestinationTypeChanged;
         }
     }
 }

@@ -3,6 +3,7 @@ namespace Game.Scripts.Buildings
     using System;
     using System.Collections.Generic;
     using GeneralPackage.Scripts.UI;
+    using GeneralPackage.Scripts.Common;
     using GeneralPackage.Scripts.Common.SceneLoadner;
     using GeneralPackage.Scripts.Controllers;
     using Game.Scripts.Clone;
@@ -65,7 +66,7 @@ namespace Game.Scripts.Buildings
             
             // Passes when the teleport is active or the player's stored destination matches this
             // teleport.
-            if (IsActivate == false && PlayerStats.TeleportDestinationType != _teleportDestinationType)
+            if (IsActivate == false && Object.FindObjectOfType<Player>().Data.TeleportDestinationType != _teleportDestinationType)
                 return;
 
             TeleportObject(beacon);
@@ -137,7 +138,7 @@ namespace Game.Scripts.Buildings
             _currentPlayerTeleportTime += deltaTime;
 
             // Fraction of the wait done; with TeleportTime 2 and 0.5 s elapsed the bar shows 0.25.
-            float normal = _currentPlayerTeleportTime / PlayerStats.Instance.TeleportTime;
+            float normal = _currentPlayerTeleportTime / GeneralSettings.Instance.PlayerTeleportTime;
             _progressBarUI.SetProgress(normal);
 
             // The beacon is cleared only after TeleportObject, so its guard sees it as the pending

@@ -19,7 +19,7 @@ namespace Game.Scripts.Buildings
             if (beacon.Unit is Player)
             {
                 // Only the matching destination is reset, so other destinations pass through.
-                if (PlayerStats.TeleportDestinationType == _teleportDestinationType)
+                if (beacon.Unit.Data.TeleportDestinationType == _teleportDestinationType)
                     TeleportObject(beacon);
             }
         }
@@ -31,7 +31,7 @@ namespace Game.Scripts.Buildings
 
         private void EndTeleportPlayer(TeleportBeacon beacon)
         {
-            PlayerStats.TeleportDestinationType = TeleportDestinationType.None;
+            beacon.Unit.Data.SetTeleportDestinationType(TeleportDestinationType.None);
         }
     }
 }

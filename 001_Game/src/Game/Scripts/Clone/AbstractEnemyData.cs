@@ -1,4 +1,5 @@
 using System;
+using Game.Scripts.Buildings;
 using Game.Scripts.Clone.AI;
 using GeneralPackage.Scripts.Inventory;
 
@@ -20,6 +21,15 @@ namespace Game.Scripts.Clone
         }
 
         public abstract void SetEnemy(ITargetData enemy);
+
+        /// <summary>
+        /// The unit itself moved to another destination, so its enemy may be out of reach: it is
+        /// dropped.
+        /// </summary>
+        public virtual void OnCloneTeleportDestinationTypeChanged(TeleportDestinationType teleportDestinationType)
+        {
+            SetEnemy(null);
+        }
 
         /// <summary>
         /// Virtual getter with a protected setter: only subclasses assign the enemy, normally

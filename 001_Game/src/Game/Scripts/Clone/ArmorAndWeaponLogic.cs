@@ -11,7 +11,7 @@ namespace Game.Scripts.Clone
         /// current armour and weapons.
         /// </summary>
         protected   Armor                _currentArmor;
-        private     Transform            _armorParent;
+        protected   Transform            _armorParent;
         private     IUnitAnimEvents      _animEvents;
         protected   WeaponsHolder        _weaponsHolder;
         private     TriggerAnimatorHolder _triggerAnimatorHolder;

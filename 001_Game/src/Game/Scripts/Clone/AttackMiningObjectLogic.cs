@@ -46,7 +46,7 @@ namespace Game.Scripts.Clone
 
             // Only clears the enemy when the leaving object shares the current enemy's destination
             // type; a null current enemy never matches a non-null type.
-            if (mouseDownable.TeleportDestinationType != _unit.EnemyData.EnemySelectTargetData?.TeleportDestinationType) { return false; }
+            if (mouseDownable.TeleportDestinationType != _unit.EnemyData.Enemy?.TeleportDestinationType) { return false; }
 
             _unit.EnemyData.SetEnemy(null);
             return true;

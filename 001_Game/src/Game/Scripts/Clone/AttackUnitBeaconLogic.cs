@@ -49,7 +49,7 @@ namespace Game.Scripts.Clone
 
             // The match is by destination type, not identity, so another unit of the same type
             // leaving range also clears the current enemy.
-            if (enemyUnit.Data.TeleportDestinationType != _unit.EnemyData.EnemySelectTargetData?.TeleportDestinationType) { return false; }
+            if (enemyUnit.Data.TeleportDestinationType != _unit.EnemyData.Enemy?.TeleportDestinationType) { return false; }
 
             _unit.EnemyData.SetEnemy(null);
             return true;

@@ -1,11 +1,9 @@
 using Game.Scripts.Buildings;
-using Game.Scripts.Buildings.Storages;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Abilities;
 using Game.Scripts.Clone.AI.Datas;
-using Game.Scripts.Clone.AI.Effects;
-using Game.Scripts.Core;
 using Game.Scripts.Upgrades;
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.UI.ResourceCounter;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,9 +40,9 @@ namespace Game.Scripts.Clone
         public void Init(CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, TeleportDestinationType teleportDestinationType, double killReward)
         {
             // Created before the data so the death handler can always show the payout.
-            _resourceCounter = new ResourceCounter(_resourceCounterPoint, GameLayerMask.ResourceCounter);
+            _resourceCounter = new ResourceCounter(_resourceCounterPoint);
 
-            _unitAI = new AbilityUnitAI(this, _moveAgent);
+            _unitAI = new AbilityUnitAI();
             _data = new BossAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
                 _unitAI, _moveAgent, teleportDestinationType);
 
@@ -59,35 +57,28 @@ namespace Game.Scripts.Clone
         /// </summary>
         public void PostInit()
         {
-            _data.StartMove();
+            _unitAI.PostInit();
         }
 
         private void Update()
         {
-            // The data's Tick supplies the time step for this frame, so AI runs on the same delta.
-            float deltaTime = _data.Tick();
-            _unitAI.Tick(deltaTime);
+            _unitAI.DoUpdate(Time.deltaTime);
         }
 
         private void OnGetDamage(ITargetData from, float damage)
         {
-            EffectSystem.Show(EffectType.UpgradeAttack, _spawnEffectPoint.position);
-            UIGamePageInitializer.Instance.DamageUI.Show(_resourceCounterPoint.position, damage.ToString());
+            DamageManager.TryShowHitEffect(Data.HitEffectData);
         }
 
         private void OnDie(ITargetData from)
         {
             // A null killer means removal without a kill, so no reward is paid.
-            if (from != null)
+            if (from is UnitData killer && killer.KillReward != null)
             {
-                Game.Scripts.Environment.TeleportDestination teleportDestination = EnvironmentManager.Instance.GetRandomActiveEnvironmentTeleportDestination((Data.TeleportDestinationType));
-                if (teleportDestination != null && teleportDestination is Core.TeleportDestination teleportDestinationBuilding)
-                {
-                    // The reward is the killer's KillReward, not this boss's, and goes only to a
-                    // destination that is a building with storage.
-                    teleportDestinationBuilding.Storage.Add(ResourceType.Crystals, from.KillReward);
-                    _resourceCounter.Show(teleportDestinationBuilding.Storage.Root.position, ResourceType.Crystals, from.KillReward);
-                }
+                // The reward is the killer's KillReward, not this boss's, and goes to the killer's
+                // side; the counter over the boss shows it.
+                DamageManager.TryGiveReward(killer.CloneSide, killer.KillReward);
+                _resourceCounter.Collect.Increase(killer.KillReward.GiveItems);
             }
 
             Destroy(gameObject);
@@ -101,10 +92,10 @@ namespace Game.Scripts.Clone
         {
             _moveAgent.StopMove();
 
-            _unitAI.SetNewState(null);
+            _unitAI.Clear();
             _data.SetEnemy(null);
             EnemyData.SetEnemy(null);
-            _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
+            _data.OnTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
             Data.OnDie -= OnDie;
             _data.Clear();
 

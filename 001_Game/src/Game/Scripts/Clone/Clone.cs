@@ -1,9 +1,6 @@
 using Game.Scripts.Buildings;
-using Game.Scripts.Buildings.Signs;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Controllers;
-using Game.Scripts.Core;
-using Game.Scripts.Core.Managers.Other;
 using Game.Scripts.Tutorials;
 using Game.Scripts.Upgrades;
 using System.Collections.Generic;
@@ -35,6 +32,10 @@ namespace Game.Scripts.Clone
         public UnitAIData AIData => _data;
         public override UnitData Data => _data;
         public CloneBuffLogic CloneBuffLogic { get; private set; }
+        /// <summary>
+        /// The body's reach on the ground, from the collider's horizontal extent.
+        /// </summary>
+        public float Radius => Mathf.Max(_collider.bounds.extents.x, _collider.bounds.extents.z);
 
         public void Init(CloneSide side, CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, TeleportDestinationType teleportDestinationType,
             bool isLeader, double killReward, int level)
@@ -49,7 +50,9 @@ namespace Game.Scripts.Clone
 
             Data.OnDie += OnDie;
 
-            _nameText.Init(_data.AutoNumber);
+            _nameText.Init(_data.AutoNumber.ToString());
+
+            CloneManager.Register(this);
         }
 
         private void Update()
@@ -69,12 +72,12 @@ namespace Game.Scripts.Clone
             // ordinary death event.
             if (_data.IsLeader)
             {
-                CloneLeaderController.TryInstantiate(_data.Side, transform.position);
+                CloneLeaderController.TryInstantiate(_data.CloneSide, transform.position);
                 AdCrystalReviveTutorial.TryActivate(transform.position);
             }
             else
             {
-                GameEvents.KillDieCloneActions.OnCloneDied?.Invoke(_data.Side);
+                GameEvents.KillDieCloneActions.OnCloneDied?.Invoke(_data.CloneSide);
             }
 
             Destroy(gameObject);
@@ -85,12 +88,13 @@ namespace Game.Scripts.Clone
         /// </summary>
         protected override void Clear()
         {
+            CloneManager.Unregister(this);
             _moveAgent.StopMove();
 
             _unitAI.ChangeState(UnitActionType.None);
             _data.SetEnemy(null);
             EnemyData.SetEnemy(null);
-            _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
+            _data.OnTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
             Data.OnDie -= OnDie;
             _data.Clear();
 

@@ -1,5 +1,4 @@
 using Game.Scripts.Buildings;
-using Game.Scripts.Buildings.Signs;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Datas;
 using Game.Scripts.UI;
@@ -12,17 +11,24 @@ namespace Game.Scripts.Clone
     /// </summary>
     public class CloneEnemyData : AbstractEnemyData
     {
+        private readonly UnitData _data;
+
+        public CloneEnemyData(UnitData data)
+        {
+            _data = data;
+        }
+
         public override bool HasEnemy()
         {
-            if (EnemySelectTargetData == null) { return false; }
+            if (Enemy == null) { return false; }
 
             // A dead enemy is released and its death raised with this unit as source, so it
             // reports no enemy.
-            if (EnemySelectTargetData.IsDead)
+            if (Enemy.IsDead)
             {
-                ITargetData enemy = EnemySelectTargetData;
+                ITargetData enemy = Enemy;
                 SetEnemy(null);
-                enemy.RaiseDie(TargetData);
+                enemy.RaiseDie(_data);
 
                 return false;
             }
@@ -32,20 +38,20 @@ namespace Game.Scripts.Clone
 
         public override void SetEnemy(ITargetData newEnemy)
         {
-            if (EnemySelectTargetData != null)
+            if (Enemy != null)
             {
                 // Reassigning the same enemy keeps existing subscriptions and avoids duplicate
                 // handlers.
-                if (EnemySelectTargetData == newEnemy) { return; }
+                if (Enemy == newEnemy) { return; }
 
-                EnemySelectTargetData.OnTeleportDestinationTypeChanged -= OnEnemyTeleportDestinationTypeChanged;
-                EnemySelectTargetData.OnDie -= OnEnemyDie;
-                EnemySelectTargetData.RemoveEntity(TargetData);
+                Enemy.OnTeleportDestinationTypeChanged -= OnEnemyTeleportDestinationTypeChanged;
+                Enemy.OnDie -= OnEnemyDie;
+                Enemy.RemoveEntity(_data);
             }
 
             // The field is set before the base checks, so a rejected enemy stays stored but
             // unsubscribed.
-            EnemySelectTargetData = newEnemy;
+            Enemy = newEnemy;
 
             if (newEnemy == null) { return; }
 
@@ -53,7 +59,7 @@ namespace Game.Scripts.Clone
             // targets outside it.
             if (_data.TeleportDestinationType == TeleportDestinationType.Base)
             {
-                if (TargetData.IsAttackToUnitInBase == false)
+                if (_data.IsAttackToUnitInBase == false)
                 {
                     if (newEnemy.TeleportDestinationType != TeleportDestinationType.Base)
                     {
@@ -61,7 +67,7 @@ namespace Game.Scripts.Clone
                     }
                 }
 
-                if (TargetData.CanAttackUnitInBase == false)
+                if (_data.CanAttackUnitInBase == false)
                 {
                     if (newEnemy.TeleportDestinationType == TeleportDestinationType.Base)
                     {
@@ -72,7 +78,7 @@ namespace Game.Scripts.Clone
 
 
             // If the enemy refuses the entity, no events are hooked.
-            if (newEnemy.TryAddEntity(TargetData) == false) { return; }
+            if (newEnemy.TryAddEntity(_data) == false) { return; }
 
             newEnemy.OnTeleportDestinationTypeChanged += OnEnemyTeleportDestinationTypeChanged;
             newEnemy.OnDie += OnEnemyDie;
@@ -87,6 +93,11 @@ namespace Game.Scripts.Clone
         }
 
         private void OnEnemyTeleportDestinationTypeChanged(TeleportDestinationType teleportDestinationType)
+        {
+            TrySetNewEnemy();
+        }
+
+        public override void OnCloneTeleportDestinationTypeChanged(TeleportDestinationType teleportDestinationType)
         {
             TrySetNewEnemy();
         }

@@ -1,7 +1,6 @@
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Abilities;
-using Game.Scripts.Effects.Particle;
 using Game.Scripts.Upgrades;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,7 +37,7 @@ namespace Game.Scripts.Clone
 
         public void Init(CloneTargetType cloneTargetType, TeleportDestinationType teleportDestinationType, Armor armor, List<Weapon> weapons, double killReward)
         {
-            _unitAI = new AbilityUnitAI(this, _droneMove);
+            _unitAI = new AbilityUnitAI();
             _data = new Game.Scripts.Clone.AI.DroneAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
                 _unitAI, _droneMove, teleportDestinationType);
 
@@ -49,17 +48,17 @@ namespace Game.Scripts.Clone
 
         public void PostInit()
         {
-            _data.StartMove();
+            _unitAI.PostInit();
         }
 
         private void Update()
         {
-            float deltaTime = _data.Tick();
+            float deltaTime = Time.deltaTime;
 
             // Regeneration runs before the AI so this frame's decisions see the healed health.
             UpdateHealthRegenLogics(deltaTime);
 
-            _unitAI.Tick(deltaTime);
+            _unitAI.DoUpdate(deltaTime);
         }
 
         private void UpdateHealthRegenLogics(float deltaTime)
@@ -73,8 +72,10 @@ namespace Game.Scripts.Clone
                 // The next node is saved first because removing the current node detaches it.
                 nextNode = node.Next;
 
-                // Tick returning false means the effect is finished and is dropped.
-                if (healthRegenLogic.Tick(deltaTime) == false)
+                healthRegenLogic.DoUpdate(deltaTime);
+
+                // An effect whose owner can no longer regen is finished and is dropped.
+                if (healthRegenLogic.CanRegen() == false)
                 {
                     _healthRegenLogics.Remove(node);
                 }
@@ -93,12 +94,12 @@ namespace Game.Scripts.Clone
         /// </summary>
         protected override void Clear()
         {
-            _droneMove.Stop();
+            _droneMove.StopMove();
 
-            _unitAI.SetNewState(null);
+            _unitAI.Clear();
             _data.SetEnemy(null);
             EnemyData.SetEnemy(null);
-            _data.OnCloneTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
+            _data.OnTeleportDestinationTypeChanged -= EnemyData.OnCloneTeleportDestinationTypeChanged;
             Data.OnDie -= OnDie;
             _data.Clear();
 

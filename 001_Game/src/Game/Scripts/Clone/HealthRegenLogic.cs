@@ -73,6 +73,11 @@ namespace Game.Scripts.Clone
             _health.Add(_regenData.RegenCount);
         }
 
+        /// <summary>
+        /// Whether the owner still lets the unit regen.
+        /// </summary>
+        public bool CanRegen() => _canRegen.CanRegen();
+
         public void Restart()
         {
             _regenLogic.Restart();

@@ -27,6 +27,7 @@ namespace Game.Scripts.Clone
         protected GameObject _healthCanvas;
 
         public abstract UnitData Data { get; }
+        public AbstractEnemyData EnemyData => Data.EnemyData;
 
         protected virtual void InitArmorAndWeaponLogic()
         {

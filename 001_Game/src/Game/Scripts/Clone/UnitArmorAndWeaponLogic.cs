@@ -1,6 +1,7 @@
+using System.Linq;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
-using Game.Scripts.Upgrades.Enemy;
+using GeneralPackage.Buildings.Main.Scripts;
 
 namespace Game.Scripts.Clone
 {
@@ -15,11 +16,7 @@ namespace Game.Scripts.Clone
 
         private double GetKillReward()
         {
-            // The cast yields null when the view is not an EnemyBase, and the Reward access would
-            // then throw.
-            var customEnemy = _data.EnemyView as EnemyBase;
-
-            return customEnemy.EnemyData.Reward;
+            return _data.KillReward.GiveItems.Sum(item => item.Count);
         }
 
         protected override void SetArmor(Armor armor)
@@ -33,9 +30,20 @@ namespace Game.Scripts.Clone
             
             // This subscribes on every SetArmor call, so repeated armour changes add repeated
             // OnDie handlers.
-            _data.UnitHealth.OnDie += TryUpdateBalance;
+            _data.Health.OnDie += TryUpdateBalance;
 
-            _data.UpdateHealth(maxHp);
+            _data.Health.SetBaseMaxHp(maxHp);
+        }
+
+        /// <summary>
+        /// The killer's side is paid this unit's kill reward; a blow from no unit pays no one.
+        /// </summary>
+        private void TryUpdateBalance(ITargetData from)
+        {
+            if (from is UnitData killer)
+            {
+                DamageManager.TryGiveReward(killer.CloneSide, _data.KillReward);
+            }
         }
 
         private float GetTotalBaseMaxHp(float baseMaxHp)

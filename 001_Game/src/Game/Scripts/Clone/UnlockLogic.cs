@@ -1,5 +1,5 @@
 using System;
-using Game.Scripts.Gameplay;
+using System.Collections.Generic;
 using Game.Scripts.Upgrades;
 using MapManagerPackage.Scripts.Conditions;
 
@@ -14,6 +14,26 @@ namespace Game.Scripts.Clone
         private bool _isInit;
 
         public T CurrentData => _currentData;
+
+        public UnlockLogic(GeneralUnlockData<T> data)
+        {
+            _data = data;
+        }
+
+        /// <summary>
+        /// The entry at the data's current unlock index, Default while nothing is unlocked.
+        /// </summary>
+        public T GetCurrentData() => GetTargetByIndex(_data.CurrentUnlockIndex);
+
+        /// <summary>
+        /// Index -1 gives Default, any other index that entry of the data.
+        /// </summary>
+        public T GetTargetByIndex(int index) => index < 0 ? _data.Default : _data.Datas[index].New;
+
+        /// <summary>
+        /// The entry at the index as a one-item list.
+        /// </summary>
+        public List<T> GetTargetsByIndex(int index) => new List<T> { GetTargetByIndex(index) };
 
         /// <summary>
         /// Init runs only once; later calls are ignored even with different data or callbacks.
@@ -47,13 +67,9 @@ namespace Game.Scripts.Clone
 
         private void TryUnlockData(ref bool wasUnlock)
         {
-            // Assumes the unlock data is star-based; any other GeneralUnlockData subtype casts to
-            // null and throws on the next line.
-            var skinByStars = _data as GeneralUnlockByStarData<T>;
-
             // Takes the entry after the current index, e.g. current index 2 selects skin 3.
-            _currentIndex = skinByStars.GetCurrentIndex() + 1;
-            _currentData = skinByStars.GetSkin(_currentIndex);
+            _currentIndex = _data.CurrentUnlockIndex + 1;
+            _currentData = GetTargetByIndex(_currentIndex);
             wasUnlock = true;
         }
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using UnityEngine;
@@ -14,6 +17,7 @@ namespace Game.Scripts.Mining
         /// reassignable afterwards.
         /// </summary>
         private readonly IPositionHolder _positionHolder;
+        private TeleportDestinationType _teleportDestinationType;
 
         public Health Health => _health;
 
@@ -35,5 +39,45 @@ namespace Game.Scripts.Mining
         }
 
         public IPositionHolder PositionHolder => _positionHolder;
+
+        /// <summary>
+        /// Where the object stands; the owner sets it, and units targeting it are told.
+        /// </summary>
+        public TeleportDestinationType TeleportDestinationType
+        {
+            get => _teleportDestinationType;
+            set
+            {
+                _teleportDestinationType = value;
+                OnTeleportDestinationTypeChanged?.Invoke(value);
+            }
+        }
+
+        public event Action<ITargetData> OnDie;
+        public event Action<TeleportDestinationType> OnTeleportDestinationTypeChanged;
+
+        public bool IsDead => _health.IsDie;
+
+        /// <summary>
+        /// The units mining this object.
+        /// </summary>
+        private readonly HashSet<ITargetData> _entities = new HashSet<ITargetData>();
+
+        public void RaiseDie(ITargetData from)
+        {
+            OnDie?.Invoke(from);
+        }
+
+        public bool TryAddEntity(ITargetData entity)
+        {
+            if (IsDead) { return false; }
+
+            return _entities.Add(entity);
+        }
+
+        public void RemoveEntity(ITargetData entity)
+        {
+            _entities.Remove(entity);
+        }
     }
 }

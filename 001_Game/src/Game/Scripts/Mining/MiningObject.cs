@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using GeneralPackage.Scripts.Inventory;
@@ -32,7 +33,19 @@ namespace Game.Scripts.Mining
         private ItemInstance                          _dieResourceItem;
         private bool                                  _isForceHide;
 
+        /// <summary>
+        /// The mining objects active in the scene, for attacks that search them.
+        /// </summary>
+        private static readonly List<MiningObject> _miningObjects = new List<MiningObject>();
+
         public MiningData Data => _data;
+
+        public static IReadOnlyList<MiningObject> MiningObjects => _miningObjects;
+
+        /// <summary>
+        /// The object's reach on the ground, from the collider's horizontal extent.
+        /// </summary>
+        public float Radius => Mathf.Max(_collider.bounds.extents.x, _collider.bounds.extents.z);
 
         public Transform GetTransform => _transform;
 
@@ -45,6 +58,16 @@ namespace Game.Scripts.Mining
 
         public void Init()
         {
+        }
+
+        private void OnEnable()
+        {
+            _miningObjects.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            _miningObjects.Remove(this);
         }
 
         public void StartRespawn(float delay, float newHp)

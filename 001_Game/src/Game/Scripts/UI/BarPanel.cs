@@ -1,14 +1,11 @@
 using Game.Scripts.Buildings;
-using Game.Scripts.GameCore.GameModes;
 using GeneralPackage.Scripts.UI;
-using GeneralPackage.Scripts.UI.UIAbilities;
 using UnityEngine;
 
 namespace Game.Scripts.UI
 {
     /// <summary>
-    /// Shows the potion shop outside the conveyor mode and hides the ability views while conveyor
-    /// mode is active.
+    /// Shows the potion shop in Bar mode and hides it in every other mode.
     /// </summary>
     public class BarPanel : ActivateView
 	{
@@ -25,15 +22,7 @@ namespace Game.Scripts.UI
 
 		private void UpdateView(GameMode gameMode)
 		{
-			if (gameMode is ConveyorGameMode)
-			{
-				ShowActivateAbilitiesController.Instance.HideActivateViewCount(1);
-				ShowActivateAbilitiesController.Instance.HideActivateViewCount(2);
-			}
-			else
-			{
-				ShowActivateAbilitiesController.Instance.ShowActivateView(_buyPotionPanel);
-			}
+			_buyPotionPanel.gameObject.SetActive(gameMode == GameMode.Bar);
 		}
 
 		private void OnDestroy()

@@ -1,6 +1,6 @@
 using Game.Scripts.Buffs;
-using Game.Scripts.GameCore;
 using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI;
@@ -49,22 +49,25 @@ namespace Game.Scripts.UI
 		{
 			_buffAsset = buffAsset;
 
-			// A BuffPercent of 0.25 shows "Up +25%"; the cast truncates, so 0.257 also shows 25.
-			_title.text = $"Up +{(int)(buffAsset.BuffAsset.BuffPercent * 100)}%";
+			// An AddDamagePercent of 0.25 shows "Up +25%"; the cast truncates, so 0.257 also shows 25.
+			_title.text = $"Up +{(int)(buffAsset.AddDamagePercent * 100)}%";
 			_icon.sprite = buffAsset.Icon;
 
-			_cost.SetIcon(buffAsset.CostAsset.Icon);
+			_cost.SetIcon(buffAsset.Cost.ItemAsset.Sprite);
 
-			_changeCostLogic = new ChangeCostLogic(buffAsset.UpdatePriceAsset);
-			_changeCostLogic.SetCostNotification(this);
+			// The start cost is shown until the general cost's condition is met.
+			_changeCostLogic = new ChangeCostLogic();
+			_changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, this);
 
 			// Keeps the price colour and the ad hint in step with the player's balance.
-			CurrencyController.Instance.OnChangeResource += UpdatePrice;
+			InventoryManager.OnInventoryChanged += OnInventoryChanged;
 
 			UpdateView();
 		}
 
 		public void UpdateCost(ItemInstance cost) => UpdatePrice();
+
+		private void OnInventoryChanged(string itemId, double count) => UpdatePrice();
 
 		public void UpdateView()
 		{
@@ -84,14 +87,15 @@ namespace Game.Scripts.UI
 		{
 			var cost = _changeCostLogic.CurrentCost;
 
-			var currentResourcesCount = CurrencyController.Instance.GetItemInstances()
-				.Find(instance => instance.ItemKey == cost.ItemKey).Amount;
+			// Before the cost logic is set up there is no price to show.
+			if (cost == null)
+				return;
 
-			_cost.SetText(GuiHelpers.GetNumTextUtil(cost.Amount, 1));
+			_cost.SetText(cost.Count.ToString());
 
-			bool isEnough = currentResourcesCount >= cost.Amount;
+			bool isEnough = InventoryManager.HasEnough(cost);
 			
-			_cost.SetColor(isEnough ? _enoughResourceColor : _notEnoughResourceColor);
+			_cost.SetTextColor(isEnough ? _enoughResourceColor : _notEnoughResourceColor);
 			// The ad marker appears only while the balance is below the price, matching the ad
 			// path in OnButtonClicked.
 			_adsView.SetActive(!isEnough);
@@ -99,26 +103,25 @@ namespace Game.Scripts.UI
 
 		private void OnButtonClicked()
 		{
-			if (CurrencyController.Instance.GetItemInstances().Find(instance => instance.ItemKey == ResourceKeyType.Cash).Amount
-			    >= _changeCostLogic.CurrentCost.Amount)
+			if (InventoryManager.HasEnough(_changeCostLogic.CurrentCost))
 			{
+				InventoryManager.Withdraw(_changeCostLogic.CurrentCost);
 				ForceBuyBuff();
 
 				return;
 			}
 			
 			// The buff is granted only when the ad reports it was watched, through the callback.
-			AdManager.Instance.ShowAd(ForceBuyBuff);
+			AdsController.Instance.AdsRewardedLogic.ActivateWithRewardedVideo(ForceBuyBuff, "potion", "bar",
+				_buffAsset.Id, 0);
 		}
 		
 		/// <summary>
-		/// Applies the buff, then moves the price on to its next step and redraws the view so the
-		/// new price shows.
+		/// Applies the buff and redraws the view so the current price shows.
 		/// </summary>
 		private void ForceBuyBuff()
 		{
-			_buffAsset.UpgradeBuffFill();
-			_changeCostLogic.OnSpendingResource();
+			BuffController.Instance.AddBuff(_buffAsset);
 			
 			UpdateView();
 		}
@@ -126,8 +129,7 @@ namespace Game.Scripts.UI
 		private void OnDestroy()
 		{
 			_button.onClick.RemoveAllListeners();
-			CurrencyController.Instance.OnChangeResource -= UpdatePrice;
-			_changeCostLogic.RemoveCostNotification(this);
+			InventoryManager.OnInventoryChanged -= OnInventoryChanged;
 		}
 	}
 }

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
-using Game.Scripts.Configs;
-using Game.Scripts.Game;
-using Game.Scripts.Player;
 using GeneralPackage;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.Utils;
@@ -37,15 +34,13 @@ namespace Game.Scripts.UI
         {
             // Rows are only built for AnyMatch and Tutorial modes; in any other mode the list
             // stays empty, but the event subscriptions are still made.
-            var currentMode = (GameMode)Storage.General.LastGameMode.Get();
+            var currentMode = GameModeManager.Mode;
 
             if (currentMode == GameMode.AnyMatch || currentMode == GameMode.Tutorial)
             {
-                var buffs = SaveManager.GameState.GeneralBuffsState;
-
-                foreach (var data in buffs.BuyPlayerBuffs)
+                foreach (var buffAsset in _buffAssets)
                 {
-                    CreateItem(data.Value.Asset);
+                    CreateItem(buffAsset);
                 }
             }
 
@@ -57,17 +52,16 @@ namespace Game.Scripts.UI
 
         private void CreateItem(PlayerBuffAsset buffAsset)
         {
-            // The row is instantiated and initialised before the null check, so a null asset still
-            // leaves an orphan row under _parent that is not tracked in _items.
+            // The row is instantiated before the null check, so a null asset still leaves an orphan
+            // row under _parent that is not tracked in _items.
             var item = Instantiate(_prefab, _parent);
-            item.Init(buffAsset, 1000);
 
             if (buffAsset == null)
             {
                 Debug.LogError("EMPTY PRICES");
                 return;
             }
-            item.LoadPrices();
+            item.SetContent(buffAsset);
 
             _items.Add(item);
         }
@@ -91,7 +85,7 @@ namespace Game.Scripts.UI
         }
 
         /// <summary>
-        /// The count is cast to int, so fractional or very large values are truncated or wrap.
+        /// Redraws every row of the item whose count changed.
         /// </summary>
         private void UpdatePrices(string itemId, double count)
         {
@@ -104,7 +98,7 @@ namespace Game.Scripts.UI
                     continue;
                 }
 
-                item.DisplayCurrentValueOfPurchasedItems((int)count);
+                item.UpdateView();
             }
         }
 

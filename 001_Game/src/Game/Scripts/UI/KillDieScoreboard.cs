@@ -1,9 +1,7 @@
 using Game.Scripts.Clone;
 using Game.Scripts.Controllers;
-using Game.Scripts.Core.Utils;
-using Game.Scripts.Game;
+using GeneralPackage;
 using GeneralPackage.Scripts.Controllers;
-using GeneralPackage.Scripts.Game;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
@@ -31,12 +29,15 @@ namespace Game.Scripts.UI
         {
             // This subscribes in Awake, before Init sets _state; a quest completing first would
             // make UpdateView read a null _state. It is also never unsubscribed in OnDestroy.
-            QuestsSystem.Instance.OnComplete += UpdateView;
+            QuestsController.Instance.OnComplete += UpdateView;
         }
 
         public void Init()
         {
-            _state = _cloneSide.StatisticInfo;
+            // The player's side has its own counts; every other side shares the enemy counts.
+            _state = _cloneSide == CloneSide.Player
+                ? SaveManager.GameState.MatchState.Player
+                : SaveManager.GameState.MatchState.Enemy;
             _killText.text = _state.Kills.ToString();
             _dieText.text = _state.Deaths.ToString();
 
@@ -44,7 +45,7 @@ namespace Game.Scripts.UI
             {
                 // The mining logic is fetched once and reused, so calling Init again does not
                 // replace it.
-                _miningQuestScoreboardLogic ??= GameController.Instance.Game.Quests.MiningQuestScoreboardLogic;
+                _miningQuestScoreboardLogic ??= new MiningQuestScoreboardLogic();
                 _miningQuestScoreboardLogic.Init(true, _miningText);
             }
             

@@ -21,10 +21,10 @@ namespace Game.Scripts.UI
 
         public void UpdateView()
         {
-            int count = _questView.GetMergedQuests().Length;
-            // CurrentMergedQuest looks one-based; for example, a value of 3 marks pips 0 and 1 as
-            // completed and pip 2 as current.
-            int currentCount = _questView.CurrentMergedQuest - 1;
+            int count = _questView.GetMaxMiniQuestsCount();
+            // The completed count is the index of the current pip; for example, 2 completed marks
+            // pips 0 and 1 as completed and pip 2 as current.
+            int currentCount = _questView.GetCompletedMiniQuestCount();
             if (_items.Count < count)
             {
                 int delta = count - _items.Count;

@@ -1,7 +1,5 @@
 using Game.Scripts.Controllers;
-using Game.Scripts.Core.Utils;
-using Game.Scripts.Game;
-using GeneralPackage.Scripts.Game;
+using GeneralPackage.Scripts.Controllers;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
@@ -41,7 +39,7 @@ namespace Game.Scripts.UI
 
             // The quest is looked up again on every refresh, so a quest replaced mid-match is
             // picked up.
-            _miningQuest = GameController.Instance.Game.Quests.MiningQuest;
+            _miningQuest = QuestsController.IsAwake ? QuestsController.Instance.Quest as GeneralPackage.Scripts.Controllers.MiningQuest : null;
             if (_miningQuest == null)
             {
                 return;

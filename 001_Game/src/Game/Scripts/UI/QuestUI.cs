@@ -1,15 +1,15 @@
 using System.Collections;
 using Coffee.UIExtensions;
 using Game.Scripts.Controllers;
-using Game.Scripts.Game;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Common.Utils;
 using GeneralPackage.Scripts.UI;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using AnimationUtils = GeneralPackage.Scripts.UI.AnimationUtils;
 
 namespace Game.Scripts.UI
 {
@@ -42,6 +42,7 @@ namespace Game.Scripts.UI
         [SerializeField] private ScaleUpObject _completeMiniQuestButtonView;
         [SerializeField] private Button _completeMiniQuestButton;
         [SerializeField] private Transform _adsNotReadyToolTipDummy;
+        [SerializeField] private ToolTip _adsNotReadyToolTip;
         [SerializeField] private UIParticle _completeMiniQuestEffect;
         [SerializeField] private GameObject _completeMiniQuestButtonPrompt;
         [SerializeField] private ProgressBarUI _autoClickProgressBar;
@@ -64,7 +65,7 @@ namespace Game.Scripts.UI
             // The panel stays hidden when the whole quest is already complete, although Show is
             // still called.
             SetActive(!_questView.IsComplete());
-            Show(AnimationUtils.UpScaleFadeIn);
+            Show();
             
             // Calling SetContent again adds duplicate handlers, because they are only removed in
             // OnDestroy.
@@ -104,7 +105,7 @@ namespace Game.Scripts.UI
             int count = _questView.NeedCount;
             int currentCount = _questView.Count();
             
-            _text.text = $"{AssignFormats(currentCount)}/{AssignFormats(count)}";
+            _text.text = $"{currentCount}/{count}";
         }
 
         private void OnMiniQuestCompleted()
@@ -127,67 +128,54 @@ namespace Game.Scripts.UI
         }
 
         /// <summary>
-        /// Collects the reward if it is still uncollected, plays the effect for the owner, waits in
+        /// Collects the reward if it is still uncollected, plays the effect, waits in
         /// real time (ignoring timescale) through the hide animation and win text, then re-shows
         /// the panel with fresh data.
         /// </summary>
         public IEnumerator CompleteMiniQuestCoroutine()
         {
-            if (!_questView.IsComplete())
+            if (_questView.CanCollectRewardMiniQuest())
             {
-                _questView.CollectReward();
+                _questView.CollectRewardMiniQuest(MiniQuestGiveRewardType.AutoClick);
             }
             
-            if (IsOwner)
-            {
-                TooltipsController.CloseToolTip();
-                PlayCompleteMiniQuestEffect();
-            }
-            yield return new WaitForSecondsRealtime(     AnimationUtils.HideTime());
+            _adsNotReadyToolTip.Hide();
+            PlayCompleteMiniQuestEffect();
+            yield return new WaitForSecondsRealtime(_hideAnimStateTime);
             yield return new WaitForSecondsRealtime(_winTextTime);
             
-            Hide(AnimationUtils.DownScaleFadeOut);
+            Hide();
 
-            // Waiting one frame lets the hide take effect before UpdateView and Show run.
-            yield return YieldPresets.WaitOneFrame;
-            UpdateView();
-            Show(AnimationUtils.UpScaleFadeIn);
+            // Waiting one frame lets the hide take effect before the view update and Show run.
+            yield return null;
+            OnMiniQuestUpdated();
+            Show();
         }
 
         private void OnCompleteMiniQuestButtonClick()
         {
-            GameEvents.MiniQuest.Complete();
-            // Without a cashback booster, index 0 is used; BackRewards must contain at least
-            // RewardIndex plus one entries.
-            var miniQuestCashbackIndex = SaveStateStorage.Instance.Boosters.MiniQuestCashback.TryGet()?.State
-                .RewardIndex ?? 0;
-            var progressionSessionController = ProgressionSessionController.TryGetInstance();
-            // TryGetInstance may return null, and the result is dereferenced here without a check.
-            progressionSessionController.ProgressionMatchDataController.MatchState
-                .SaveReward(_questView.GetCurrentMergedQuest().BackRewards[miniQuestCashbackIndex]);
+            _questView.CollectRewardMiniQuest(MiniQuestGiveRewardType.Click);
         }
 
         private void OnRewardVideoComplete()
         {
-            LastApplicationData.Instance.AddRespectToLife(PlayerLifeRepairType.WatchVideoSpeedUp15Sec);
-
-            OnCompleteMiniQuestButtonClick();
+            _questView.CollectRewardMiniQuest(MiniQuestGiveRewardType.RewardedVideo);
         }
 
         private void UpdateButtonView(bool withAnimation)
         {
             if (_isDuringComplete)
             {
-                bool isActive = IsOwner && true;
+                bool isActive = true;
                 _completeMiniQuestButton.gameObject.SetActive(isActive);
                 SetActivePrompt(isActive);
                 _adsNotReadyToolTipDummy.gameObject.SetActive(isActive);
-                _rewardItemCell.UpdateView(_isDuringComplete);
+                _rewardItemCell.Show();
             }
             else
             {
-                SetActivePrompt(IsOwner);
-                _rewardItemCell.UpdateView(_isDuringComplete);
+                SetActivePrompt(true);
+                _rewardItemCell.Show();
                 _rewardItemCell.gameObject.SetActive(true);
                 _completeMiniQuestButton.gameObject.SetActive(false);
                 _adsNotReadyToolTipDummy.gameObject.SetActive(false);
@@ -202,7 +190,7 @@ namespace Game.Scripts.UI
 
         private void PlayCompleteMiniQuestEffect()
         {
-            _completeMiniQuestButtonView.StartAnimation();
+            _completeMiniQuestButtonView.ScaleUpAndDown();
             if (_completeMiniQuestEffect.TryGetComponent(out UIParticle effect))
             {
                 if (effect == null)
@@ -217,22 +205,18 @@ namespace Game.Scripts.UI
 
         private void UpdateRewardItemCell()
         {
-            // Only the first main reward is shown, so MainRewards must not be empty.
-            _rewardItemCell.SetView(_questView.GetCurrentMergedQuest().MainRewards[0].Cell);
+            // Only the first item of the current reward is shown, so it must have one.
+            _rewardItemCell.Init(_questView.GetCurrentRewardData().Items[0]);
         }
 
         private void TryShowToolTip()
         {
-            if (IsOwner)
-            {
-                bool isActive = RewardedAdsShowController.Instance.GetRewardVideoAvailable();
+            bool isActive = AdsRewardedLogic.IsRewardedVideoReady;
 
-                if (!isActive)
-                {
-                    // The resume tooltip is only shown to the owner, and only when no rewarded
-                    // video is available.
-                    TooltipsController.SetActiveWatchingResume(!isActive);
-                }
+            if (!isActive)
+            {
+                // The ads-not-ready tooltip is only shown when no rewarded video is available.
+                _adsNotReadyToolTip.Show(GeneralSettings.Instance.AdsNotReadyToolTipText, _adsNotReadyToolTipDummy.position);
             }
         }
         

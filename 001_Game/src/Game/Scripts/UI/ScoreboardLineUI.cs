@@ -1,8 +1,6 @@
 using Game.Scripts.Clone;
-using Game.Scripts.Common.ColorConfigData;
-using Game.Scripts.Core.Utils;
-using Game.Scripts.Game;
-using GeneralPackage.Scripts.Common.Analytics;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.ToolTips;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
@@ -24,10 +22,15 @@ namespace Game.Scripts.UI
         private SideStatisticMatchState _state;
         private CloneSide _side;
 
+        public CloneSide Side => _side;
+
+        /// <summary>
+        /// The name is the one the match feed uses, in the side's name colour.
+        /// </summary>
         public void SetContent(CloneSide side, SideStatisticMatchState state)
         {
-            _nameText.text = side.Name;
-            _nameText.color = side.Color;
+            _nameText.text = MatchInfoController.Instance.GetName(side);
+            _nameText.color = GeneralSettings.Instance.GetNameColor(side);
             _state = state;
 
             _side = side;
@@ -41,18 +44,10 @@ namespace Game.Scripts.UI
             _orderText.text = $"#{order}";
             
             _killText.text = _state.Kills.ToString();
-
-            var debugAnalyticsManager = DebugLogAnalyticsManager.TryGet();
-            // When the debug analytics manager exists, the logged kill count replaces the live
-            // value; SideId must be a valid key into TopInFinishInfo.
-            if (debugAnalyticsManager != default)
-            {
-                _killText.text = debugAnalyticsManager.CurrentLogModel.FinishInfo.TopInFinishInfo[_side.Data.SideId].KillAccumulator.ToString();
-            }
         }
 
         /// <summary>
-        /// This always returns the live value, even when the display shows the debug value.
+        /// The live kill count of the side.
         /// </summary>
         public int GetKills()
         {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
-using Game.Scripts.Registry;
 using GeneralPackage;
 using GeneralPackage.Scripts.Common.Extensions;
-using GeneralPackage.Scripts.Event;
 using GeneralPackage.Scripts.UI;
 using SaveManagerPackage.Scripts.SaveStates;
 using UnityEngine;
@@ -55,7 +53,7 @@ namespace Game.Scripts.UI
         private void CreateLine(CloneSide side, SideStatisticMatchState state)
         {
             var line = Instantiate(_prefab, _parent);
-            line.Setup(side, state, Clone.Unit.ColorMap[side]);
+            line.SetContent(side, state);
             
             _lines.Add(line);
         }

@@ -1,5 +1,5 @@
-using Game.Scripts.Registry;
-using GeneralPackage.Scripts.Helpers;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.Purchases;
 using GeneralPackage.Scripts.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,14 +15,13 @@ namespace Game.Scripts.UI
         #region MonoBehaviour
 
         /// <summary>
-        /// The restore button calls the popup's handler directly, so the popup registry must be
-        /// ready before this Awake runs.
+        /// The restore button asks the purchase manager to restore earlier purchases.
         /// </summary>
         private void Awake()
         {
             _closeButton.onClick.AddListener(Close);
             _privacyPolicyButton.onClick.AddListener(OnPrivacyPolicyClicked);
-            _restorePurchasesButton.onClick.AddListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
+            _restorePurchasesButton.onClick.AddListener(PurchaseManager.RestorePurchases);
             
             Buildings.GameModeManager.OnModeUpdated += OnModeUpdated;
         }
@@ -53,7 +52,7 @@ namespace Game.Scripts.UI
 
         private void OnPrivacyPolicyClicked()
         {
-            Application.OpenURL(GeneralConstants.LinkPrivacyPolicy);
+            Application.OpenURL(GeneralSettings.Instance.PrivacyPolicyUrl);
         }
 
         /// <summary>
@@ -64,7 +63,7 @@ namespace Game.Scripts.UI
         {
             _closeButton.onClick.RemoveListener(Close);
             _privacyPolicyButton.onClick.RemoveListener(OnPrivacyPolicyClicked);
-            _restorePurchasesButton.onClick.RemoveListener(Registry.Registry.PopupUI.RestorePurchases.OnRestorePurchasesClicked);
+            _restorePurchasesButton.onClick.RemoveListener(PurchaseManager.RestorePurchases);
             
             Buildings.GameModeManager.OnModeUpdated -= OnModeUpdated;
         }

@@ -1,6 +1,4 @@
 using Game.Scripts.Buildings;
-using Game.Scripts.Effects;
-using Game.Scripts.Registry;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,14 +11,13 @@ namespace Game.Scripts.UI
         #region MonoBehaviour
 
         /// <summary>
-        /// Moves to Play only after the player-selection coroutine has run its callback, not at
-        /// the moment of the click.
+        /// Moves to Play on click.
         /// </summary>
         private void Awake()
         {
             _button.onClick.AddListener(() =>
             {
-                StartCoroutine(PlayerSelection.Select(() => GameModeManager.StartPlay()));
+                GameModeManager.StartPlay();
             });
         }
 

@@ -1,5 +1,4 @@
 using Game.Scripts.Clone;
-using GeneralPackage.Scripts.Event;
 using GeneralPackage.Scripts.UI;
 using TMPro;
 using UnityEngine;

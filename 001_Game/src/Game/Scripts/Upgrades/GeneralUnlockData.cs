@@ -18,5 +18,26 @@ namespace Game.Scripts.Upgrades
 		public T Default;
 
 		public List<UnlockData<T>> Datas;
+
+		public bool HaveUnlockData => Datas != null && Datas.Count > 0;
+
+		/// <summary>
+		/// Index of the last entry unlocked in order (each needs the ones before it); -1 while
+		/// only Default is.
+		/// </summary>
+		public int CurrentUnlockIndex
+		{
+			get
+			{
+				var index = -1;
+
+				while (HaveUnlockData && index + 1 < Datas.Count && Datas[index + 1].UnlockConditionData.IsReady())
+				{
+					index++;
+				}
+
+				return index;
+			}
+		}
 	}
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using GeneralPackage.Buildings.Main.Scripts;
+using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Mining;
 using GeneralPackage.Scripts.Controllers;
 using TestPlayerMovementPackage.Scripts.Player;
 using UnityEngine;
@@ -29,6 +31,7 @@ namespace Game.Scripts.Upgrades
         [SerializeField] private float _attackRadius;
         [SerializeField] private float _attackAngle;
         [SerializeField] private CustomEffect _hitEffect;
+        [SerializeField] private Sprite _icon;
         
         public int Level => _level;
         public virtual float Damage => _damage;
@@ -45,6 +48,7 @@ namespace Game.Scripts.Upgrades
         public float AttackRadius => _attackRadius;
         public float AttackAngle => _attackAngle;
         public CustomEffect HitEffect => _hitEffect;
+        public Sprite Icon => _icon;
 
         /// <summary>
         /// Checks the aim angle as well, so a target only counts when it is inside the cone the
@@ -78,11 +82,11 @@ namespace Game.Scripts.Upgrades
             // Half the cone, as the target may lie either side of the aim direction; an angle of
             // 90 gives 45 degrees, about 0.785 radians.
             float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
-            Vector3 position = data.Transform.position;
+            Vector3 position = data.PlayerData.PositionHolder.GetPosition();
 
-            foreach (Clone.Clone clone in CloneStorage.Instance.GetClones())
+            foreach (Clone.Clone clone in CloneManager.GetClones())
             {
-                if (clone.IsDied)
+                if (clone.Data.IsDead)
                     continue;
 
                 // Subtracting the squared clone radius lets large clones count from their edge.
@@ -93,11 +97,11 @@ namespace Game.Scripts.Upgrades
 
                 // Both sides of the angle test are in radians, so the two conversions cancel and
                 // the test matches comparing degrees.
-                if (checkAngle && Vector3.Angle(data.TargetDirection, clone.transform.position - position) * Mathf.Deg2Rad >
+                if (checkAngle && Vector3.Angle(data.PlayerData.PositionHolder.GetForward(), clone.transform.position - position) * Mathf.Deg2Rad >
                     minAngleRadian)
                     continue;
 
-                targets = new List<ITargetData> { clone.Controller as ITargetData };
+                targets = new List<ITargetData> { clone.Data };
 
                 return true;
             }
@@ -115,21 +119,21 @@ namespace Game.Scripts.Upgrades
             targets = null;
             float radiusSqr = AttackRadius * AttackRadius;
             float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
-            Vector3 position = data.Transform.position;
+            Vector3 position = data.PlayerData.PositionHolder.GetPosition();
 
-            foreach (MiningTarget currentTarget in MiningTargetsStorage.Instance.MiningTargets)
+            foreach (MiningObject currentTarget in MiningObject.MiningObjects)
             {
-                if (currentTarget.CurrentResource <= 0)
+                if (currentTarget.Data.Health.CurrentHp <= 0)
                     continue;
 
                 if ((position - currentTarget.transform.position).sqrMagnitude - currentTarget.Radius * currentTarget.Radius > radiusSqr)
                     continue;
 
-                if (checkAngle && Vector3.Angle(data.TargetDirection, currentTarget.transform.position - position) * Mathf.Deg2Rad >
+                if (checkAngle && Vector3.Angle(data.PlayerData.PositionHolder.GetForward(), currentTarget.transform.position - position) * Mathf.Deg2Rad >
                     minAngleRadian)
                     continue;
 
-                targets = new List<ITargetData> { currentTarget };
+                targets = new List<ITargetData> { currentTarget.Data };
 
                 return true;
             }

@@ -1,4 +1,5 @@
-using GeneralPackage.Scripts.Analytic;
+using GeneralPackage.Scripts.Common;
+using MapManagerPackage.Scripts.Conditions;
 using GeneralPackage.Scripts.Common.Extensions;
 using TMPro;
 using UnityEngine;
@@ -15,22 +16,23 @@ namespace GeneralPackage.Scripts.Ads
 		{
 			get
 			{
-				var analyticsManager = AnalyticManager.I;
-				var chapter = ChapterManager.CurrentChapter();
+				// Banners unlock once the banner conditions of the ads settings are all met.
+				var adsSettings = GeneralSettings.Instance.AdsSettings;
 				return !string.IsNullOrEmpty(AdsController.BannerAdUnitId) &&
-				       (analyticsManager.LevelSucceededCount >= DynamicConfigManager.MainConfig.LevelCountForUnlockIntervalAd ||
-				        (chapter != null && chapter.IndexByOrder >= DynamicConfigManager.MainConfig.MinChapterUnlockIntervalAd));
+				       !adsSettings.DisableBanners &&
+				       (adsSettings.ConditionsBannerAds == null || adsSettings.ConditionsBannerAds.IsAllCompleted());
 			}
 		}
 
 		public void Init()
 		{
-			LevelMainController.OnLevelCompleted += InitOnSdkInitializedEvent;
+			// Re-checked whenever a condition's inputs change, so the banner appears once unlocked.
+			ConditionManager.OnConditionUpdated += OnConditionUpdated;
+			InitOnSdkInitializedEvent();
 		}
 
 		public void InitOnSdkInitializedEvent()
 		{
-			LevelMainController.OnLevelCompleted -= InitOnSdkInitializedEvent;
 			if (!MaxSdk.IsInitialized())
 			{
 				AdsController.Instance.OnAdsDisable += InitializeBannerAds;
@@ -41,7 +43,7 @@ namespace GeneralPackage.Scripts.Ads
 
 		public static void TryShowBanner()
 		{
-			if (IsBannerShowing || !IsPossible || DynamicConfigManager.AssetNoAds.IfNull().IsUIAllowed() || IsDisableTemporarily)
+			if (IsBannerShowing || !IsPossible || SaveManager.GameState.GeneralState.IsAdsDisabled || SaveManager.GameState.GeneralState.IsBannerAdsDisabled || IsDisableTemporarily)
 				return;
 
 			if (AdsController.DisableAds)

@@ -1,11 +1,7 @@
 using System;
-using Base.Scripts;
-using Game.Scripts.HouseWallAdsGroup;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
-using GeneralPackage.Scripts.ContentSystem;
-using GeneralPackage.Scripts.Conveyer.Components;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

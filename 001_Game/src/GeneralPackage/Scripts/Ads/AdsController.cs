@@ -3,6 +3,7 @@ using GeneralPackage.Scripts.Common.Purchases;
 using MapManagerPackage.Scripts.Conditions;
 using GeneralPackage.Scripts.Common.Singleton;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Ads
@@ -10,8 +11,7 @@ namespace GeneralPackage.Scripts.Ads
 	public class AdsController : Singleton<AdsController>
 	{
 		private static AdsData _adsData = new AdsData();
-		private static readonly System.Collections.Generic.Dictionary<string, int> _tryCounters =
-			new System.Collections.Generic.Dictionary<string, int>();
+		private static readonly Dictionary<string, int> _tryCounters = new Dictionary<string, int>();
 
 		public AdsBannerLogic AdsBannerLogic;
 		public AdsInterstitialLogic AdsInterstitialLogic;

@@ -163,6 +163,11 @@ namespace GeneralPackage.Scripts.Ads
             // Dismissal moves the rewarded cooldown 60000 ms forward, in the same units as the
             // interstitial cooldown (added to the date, not to its binary form).
             ParamsManager.RewardedTime.Value = DateTime.Now.AddMilliseconds(60 * 1000).ToBinary();
+
+            // A request closed without its reward is dropped, so the next request is not
+            // rejected as outstanding.
+            if (_conditionSubscriber is { IsReady: false })
+                _conditionSubscriber = null;
         }
 
         private void RewardedAdComplete()

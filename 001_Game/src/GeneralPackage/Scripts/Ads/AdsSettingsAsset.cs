@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GeneralPackage.Scripts.Common;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace GeneralPackage.Scripts.Ads
 {
@@ -67,6 +66,12 @@ namespace GeneralPackage.Scripts.Ads
 
         [Header("Analytics")]
         public string SpaceAdsButtonSource;
+
+        /// <summary>
+        /// Features switched on; FeatureManager reads this list.
+        /// </summary>
+        [Header("Features")]
+        public List<GeneralFeatures> EnabledFeatures;
 
         [Header("Shop Chest")]
         public ShopChestData ShopChestData;

@@ -46,8 +46,8 @@ namespace GeneralPackage.Scripts.Common
             public static TriangleData GetConeTriangleData(UnitData data, Vector3 forwardDirection, float height,
                 float angle, bool isOriginZero)
             {
-                // With isOriginZero the points are relative to zero instead of CombatPosition.
-                var coneTriangleData = GetConeTriangleData(isOriginZero ? Vector3.zero : data.CombatPosition, forwardDirection, height, angle);
+                // With isOriginZero the points are relative to zero instead of the unit's centre point.
+                var coneTriangleData = GetConeTriangleData(isOriginZero ? Vector3.zero : data.CenterPoint.position, forwardDirection, height, angle);
 
                 return coneTriangleData;
             }

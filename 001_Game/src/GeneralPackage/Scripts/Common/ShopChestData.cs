@@ -14,6 +14,10 @@ namespace GeneralPackage.Scripts.Common
         /// Stored as int, unlike the long cooldowns in AdsSettingsAsset.
         /// </summary>
         public int Cooldown;
+        /// <summary>
+        /// Seconds added to the cooldown for every chest ad watched.
+        /// </summary>
+        public int PenaltyCooldown;
 
         [SerializeReference]
         public RewardData RewardData;

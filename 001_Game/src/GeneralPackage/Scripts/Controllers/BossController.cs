@@ -1,11 +1,6 @@
 using System;
-using Common.Scripts.Helpers;
 using Game.Scripts.Clone.AI;
-using Game.Scripts.Common.StatSystem;
-using Game.Scripts.Constants;
 using Game.Scripts.Controllers;
-using Game.Scripts.Data.AI;
-using Game.Scripts.Data.StatsNameAssets;
 using Game.Scripts.FlightItems;
 using GeneralPackage.Scripts.Common.Singleton;
 using Game.Scripts.Quests;
@@ -94,14 +89,13 @@ namespace GeneralPackage.Scripts.Controllers
         }
 
         /// <summary>
-        /// Loot flight and effect use the position before the boss is hidden.
+        /// The effect uses the position before the boss is hidden.
         /// </summary>
         private void OnDie(ITargetData targetData)
         {
             OnBossDie?.Invoke();
-            WorldFlightItemsController.Instance.ShowFlightItem(_bossData.CenterPoint.position);
 
-            FxController.Instance.PlayFx(FxTypes.OnBossDie, (BossData.CenterPoint.position));
+            PoolController.Instance.Spawn(PoolObjectTyping.FXOnBossDie).transform.position = BossData.CenterPoint.position;
             
             CoroutineController.Start(ChangeBossCoroutine());
             Debug.Log("BOSOOSS DIE");

@@ -1,9 +1,10 @@
 using System;
+using UnityEngine;
 
 namespace GeneralPackage.Scripts.Controllers
 {
     /// <summary>
-    /// Fog settings with an active flag and start and end values.
+    /// Fog settings with an active flag, colour, and start and end values.
     /// </summary>
     [Serializable]
     public class FogData
@@ -11,5 +12,6 @@ namespace GeneralPackage.Scripts.Controllers
         public bool IsActive;
         public float Start;
         public float End;
+        public Color Color;
     }
 }

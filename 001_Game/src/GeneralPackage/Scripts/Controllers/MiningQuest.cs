@@ -12,6 +12,16 @@ namespace GeneralPackage.Scripts.Controllers
             _state = state;
         }
 
+        /// <summary>
+        /// Mined count of the current mini quest.
+        /// </summary>
+        public int CurrentItemValue => Count();
+
+        /// <summary>
+        /// Count the current mini quest needs.
+        /// </summary>
+        public int NeedItemValue => NeedCount;
+
         public override string GetMiniQuestProgressText()
         {
             return $"{Count()}/{NeedCount}";

@@ -49,10 +49,10 @@ namespace GeneralPackage.Scripts.Controllers
             Init();
             
             // Income for a resource that has no configured data is silently dropped.
-            if (!_passiveIncomeLogics.ContainsKey(addIncomePerSecond.Asset))
+            if (!_passiveIncomeLogics.ContainsKey(addIncomePerSecond.ItemAsset))
                 return;
             
-            _passiveIncomeLogics[addIncomePerSecond.Asset].AddIncomePerSecond(addIncomePerSecond.Value);
+            _passiveIncomeLogics[addIncomePerSecond.ItemAsset].AddIncomePerSecond(addIncomePerSecond.Count);
         }
 
         private void Update()

@@ -22,6 +22,18 @@ namespace GeneralPackage.Scripts.Controllers
         /// that fills it.
         /// </summary>
         public float MaxTime;
+        /// <summary>
+        /// Added to the collected amount once per collect multiplier level above One.
+        /// </summary>
+        public float CollectMultiplier;
+        /// <summary>
+        /// Seconds of income one collection period holds.
+        /// </summary>
+        public float TimeToCollect;
+        /// <summary>
+        /// Seconds each rate change brings the collect trigger forward.
+        /// </summary>
+        public float ShowTriggerOffsetTime;
         public GameObject MaxInfoObject;
         public Sprite BaseInfoIcon;
     }

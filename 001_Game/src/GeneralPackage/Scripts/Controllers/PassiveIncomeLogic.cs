@@ -141,7 +141,7 @@ namespace GeneralPackage.Scripts.Controllers
             
             double amount = _state.LastResourceHolderCount *
                                 (1 + ((int) _state.CollectMultiplierType - 1) * _data.CollectMultiplier);
-            ItemInstance itemInstance = new ItemInstance(_data.ItemAsset, amount);
+            ItemInstance itemInstance = new ItemInstance { ItemAsset = _data.ItemAsset, Count = amount };
             
             OnIncomeCollected?.Invoke(_data.ItemAsset);
             

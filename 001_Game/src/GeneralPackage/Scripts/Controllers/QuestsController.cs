@@ -18,6 +18,11 @@ namespace GeneralPackage.Scripts.Controllers
         private Quest _quest;
         public Quest Quest => _quest;
 
+        /// <summary>
+        /// Raised after the current quest completes and the next one is queued.
+        /// </summary>
+        public System.Action OnComplete;
+
         public void Init()
         {
             _state = SaveManager.GameState.QuestsState;
@@ -113,6 +118,7 @@ namespace GeneralPackage.Scripts.Controllers
             SetNextQuest();
             
             SaveManager.Save();
+            OnComplete?.Invoke();
         }
 
         public bool TryGetCurrentQuestAsset(out QuestAsset questAsset)

@@ -1,7 +1,6 @@
 using GeneralPackage.Scripts.Common.Singleton;
 using Game.Scripts.Buildings;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace GeneralPackage.Scripts.Controllers
 {
@@ -34,7 +33,7 @@ namespace GeneralPackage.Scripts.Controllers
         
         private void SetFogData(FogData fogData)
         {
-            RenderSettings.fog = fogData.Data;
+            RenderSettings.fog = fogData.IsActive;
             RenderSettings.fogColor = fogData.Color;
         }
         

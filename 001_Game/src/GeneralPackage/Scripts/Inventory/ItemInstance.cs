@@ -37,6 +37,14 @@ namespace GeneralPackage.Scripts.Inventory
         }
 
         /// <summary>
+        /// Whether the inventory holds at least count of this item.
+        /// </summary>
+        public bool CanWithdraw(double count)
+        {
+            return InventoryManager.HasEnough(ItemAsset.Id, count);
+        }
+
+        /// <summary>
         /// Shallow copy: the new instance shares the same ItemAsset reference and takes the count
         /// by value.
         /// </summary>

@@ -1,3 +1,4 @@
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Items.Scripts.PickUpItems;
 
 namespace GeneralPackage.Scripts.Rewards
@@ -9,5 +10,17 @@ namespace GeneralPackage.Scripts.Rewards
     {
         public Player Player;
         public PickUpCollector Collector;
+
+        /// <summary>
+        /// Whether giving the reward plays CollectEffectData at the collector's pick-up point.
+        /// </summary>
+        public bool IsNeedShowCollectEffect;
+        public CustomEffectData CollectEffectData;
+
+        /// <summary>
+        /// Name of a child of the open window that is revealed once the reward is given; null
+        /// reveals nothing.
+        /// </summary>
+        public string MainMenuShowId;
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.Common.Extensions;
+using GeneralPackage.Scripts.Common.Pool;
+using GeneralPackage.Scripts.UI;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Rewards
@@ -39,22 +42,17 @@ namespace GeneralPackage.Scripts.Rewards
             {
                 if (_contextData.IsNeedShowCollectEffect)
                 {
-                    var points = AGame.Instance.PopupManager.GetCurrentPopupCollectPoints();
-                    UIEffectUtils.ShowCollectEffect(_contextData.CollectEffectData, points);
+                    var point = _contextData.Collector.PickUpPoint.position;
+                    PoolController.Instance.CreateEffectByPosition(point, _contextData.CollectEffectData);
                 }
                 else
                 {
-                    var currentWindow = AGame.Instance.PopupManager.CurrentPopup;
+                    var currentWindow = UIFactory.Instance.CurrentWindow;
                     // This path reveals a named child of the current popup. It needs both an open
                     // popup and a MainMenuShowId.
                     if (currentWindow != null && _contextData.MainMenuShowId != null)
                     {
-                        currentWindow.SetBgAlpha(1);
-                        if (LootBoxInfoPopup.IsShow)
-                        {
-                            LootBoxInfoPopup.Instance.SetBgAlpha(1);
-                        }
-                        var bgGo = AGame.Instance.PopupManager.CurrentPopup.transform.GetChildByName(_contextData.MainMenuShowId);
+                        var bgGo = currentWindow.transform.GetChildByName(_contextData.MainMenuShowId);
 
                         // World-space canvases wait 0.5 s before the child is shown. All other
                         // canvases use a delay of 0.
@@ -77,16 +75,18 @@ namespace GeneralPackage.Scripts.Rewards
                             // CanvasGroups.
                             canvasGroup.ignoreParentGroups = true;
                             
-                            currentWindow.ChangeDepth();
-                            
-                            if (LootBoxInfoPopup.IsShow)
-                            {
-                                LootBoxInfoPopup.Instance.ChangeDepth();
-                            }
+                            // Drawn above the other windows.
+                            currentWindow.transform.SetAsLastSibling();
                         }, delay));
                     }
                 }
             }
+        }
+
+        private static IEnumerator UpdateWithDelay(Action action, float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            action.Invoke();
         }
     }
     

@@ -29,6 +29,32 @@ namespace GeneralPackage.Scripts.UI
         {
             EnsureOneCopy(false);
         }      
+
+        /// <summary>
+        /// The window on top of the window holder (its last active child), or null when none is
+        /// open.
+        /// </summary>
+        public MonoBehaviour CurrentWindow
+        {
+            get
+            {
+                if (_holderWindows == null)
+                {
+                    return null;
+                }
+
+                for (var i = _holderWindows.childCount - 1; i >= 0; i--)
+                {
+                    var child = _holderWindows.GetChild(i);
+                    if (child.gameObject.activeSelf)
+                    {
+                        return child.GetComponent<MonoBehaviour>();
+                    }
+                }
+
+                return null;
+            }
+        }
         
         /// <summary>
         /// The out value is the whole instance, and the return value is its RVButton. The prefab

@@ -1,15 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using GeneralPackage.Scripts.GameCore;
-using GeneralPackage.Scripts.GameData.Question;
-using GeneralPackage.Scripts.LocalizationSystem;
-using GeneralPackage.Scripts.Localization;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Config.UI;
-using GeneralPackage.Scripts.Pause.UI;
-using GeneralPackage.Scripts.Upgrade.UI;
 using MapManagerPackage.Scripts.Common;
-using GeneralPackage.Scripts.SceneLoader;
 using UnityEngine;
 
 namespace MapManagerPackage.Scripts.Loading

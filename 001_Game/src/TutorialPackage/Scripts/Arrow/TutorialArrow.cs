@@ -1,4 +1,3 @@
-using MapManagerPackage.Scripts.Data;
 using UnityEngine;
 
 namespace TutorialPackage.Scripts.Arrow

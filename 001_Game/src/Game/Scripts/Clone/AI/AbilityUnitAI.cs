@@ -29,14 +29,10 @@ namespace Game.Scripts.Clone.AI
             
             datas.ForEach(data =>
             {
-                // Each ability is created against this AI and the unit view's wave attacker, then
-                // initialised before its scroll scales are set.
-                var ability = data.GetAbility(this, _data.UnitView.WaveAttacker);
+                // Each ability is created against this AI, then initialised with it as its context.
+                var ability = data.CreateImplementation(this);
                 
-                ability.Init();
-                
-                ability.Data.SetScrollScale(_data.UnitAttackScale);
-                ability.Data.SetScrollSizeScale(_data.UnitScrollSizeScale);
+                ability.Init(this);
                 
                 _abilities.Add(ability);
             });
@@ -46,27 +42,38 @@ namespace Game.Scripts.Clone.AI
         {
             // Abilities are cleared on death; PostInit must run once only, or Clear is subscribed
             // twice.
-            _data.OnDie += Clear;
+            _data.OnDie += OnDie;
             PlayAI();
         }
 
         private void PlayAI()
         {
-            // All abilities start their cooldown with the unit's attack interval, so none is ready
-            // right away.
-            _abilities.ForEach(a=>a.CoolDown.Start(_data.UnitAttack.Interval));
+            // All abilities start their cooldown, so none is ready right away.
+            _abilities.ForEach(a=>a.Prepare());
+        }
+
+        private void OnDie(ITargetData from)
+        {
+            Clear();
         }
 
         public void DoUpdate(float deltaTime)
         {
             // The first ready ability in list order wins, so list order is priority; the found
             // target is discarded here.
-            var newAbility = _abilities.Find(ability => ability.IsReady(out var target));
+            _abilities.ForEach(ability => ability.DoUpdateCooldown(deltaTime));
+
+            var newAbility = _abilities.Find(ability => ability.IsAvailable());
             
             // The change event fires also when switching to null, meaning no ability is ready.
             if (_currentAbility != newAbility)
             {
                 _currentAbility = newAbility;
+                // A newly chosen ability starts playing unless it already is.
+                if (_currentAbility != null && _currentAbility.IsPlay() == false)
+                {
+                    _currentAbility.Play();
+                }
                 OnCurrentAbilityChanged?.Invoke();
             }
             
@@ -76,7 +83,7 @@ namespace Game.Scripts.Clone.AI
             }
 
             // A ready ability still updates only while the unit is able to attack.
-            if (_data.UnitAttack.IsCanAttack())
+            if (_data.Health.IsDie == false)
             {
                 _currentAbility.DoUpdate(deltaTime);
             }
@@ -84,7 +91,7 @@ namespace Game.Scripts.Clone.AI
 
         public void Clear()
         {
-            _abilities.ForEach(ability => ability.Clear());
+            _abilities.ForEach(ability => ability.Clear(false));
         }
     }
 }

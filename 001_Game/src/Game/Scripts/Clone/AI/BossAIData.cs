@@ -28,8 +28,9 @@ namespace Game.Scripts.Clone.AI
             MoveAgent = moveAgent;
             AnimatorHolder = moveAgent.GetComponent<IAnimatorHolder>();
             TransformRotator = moveAgent.TransformRotator;
-            CloneEnemyData = new CloneEnemyData();
+            CloneEnemyData = new CloneEnemyData(this);
             EnemyData = CloneEnemyData;
+            OnTeleportDestinationTypeChanged += CloneEnemyData.OnCloneTeleportDestinationTypeChanged;
 
             SetArmorAndWeapons(armor, weapons);
             Health.RespawnWithMaxHp();

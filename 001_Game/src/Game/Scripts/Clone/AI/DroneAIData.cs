@@ -29,8 +29,9 @@ namespace Game.Scripts.Clone.AI
             DroneMove = droneMove;
             AnimatorHolder = droneMove.GetComponent<IAnimatorHolder>();
             TransformRotator = droneMove.TransformRotator;
-            CloneEnemyData = new CloneEnemyData();
+            CloneEnemyData = new CloneEnemyData(this);
             EnemyData = CloneEnemyData;
+            OnTeleportDestinationTypeChanged += CloneEnemyData.OnCloneTeleportDestinationTypeChanged;
 
             SetArmorAndWeapons(armor, weapons);
             Health.RespawnWithMaxHp();

@@ -1,3 +1,4 @@
+using System;
 using GeneralPackage.Scripts.Common;
 using Il2CppDummyDll;
 
@@ -27,6 +28,11 @@ namespace Game.Scripts.Clone.AI
 
 		[Token(Token = "0x1700022E")]
 		Health Health { [Token(Token = "0x6001213")] get; }
+
+		/// <summary>
+		/// Raised when the unit dies, with what dealt the blow.
+		/// </summary>
+		event Action<ITargetData> OnDie;
 
 		/// <summary>
 		/// IsNearEnemy can be called before GetNearestEnemy; the second may return no target when

@@ -1,3 +1,5 @@
+using System;
+using Game.Scripts.Buildings;
 using Il2CppDummyDll;
 using UnityEngine;
 
@@ -8,8 +10,29 @@ namespace Game.Scripts.Clone.AI
 	/// show buffs.
 	/// </summary>
 	[Token(Token = "0x20002BF")]
-	public interface ITargetData
+	public interface ITargetData : IGetTeleportDestinationType
 	{
+		/// <summary>
+		/// Raised once per life when the target's health runs out, with what dealt the blow.
+		/// </summary>
+		event Action<ITargetData> OnDie;
+
+		event Action<TeleportDestinationType> OnTeleportDestinationTypeChanged;
+
+		bool IsDead { get; }
+
+		/// <summary>
+		/// Announces the target's death as dealt by from.
+		/// </summary>
+		void RaiseDie(ITargetData from);
+
+		/// <summary>
+		/// Takes an attacker onto the target; false when the target is dead or already has it.
+		/// </summary>
+		bool TryAddEntity(ITargetData entity);
+
+		void RemoveEntity(ITargetData entity);
+
 		[Token(Token = "0x1700022F")]
 		IPositionHolder PositionHolder { [Token(Token = "0x6001216")] get; }
 

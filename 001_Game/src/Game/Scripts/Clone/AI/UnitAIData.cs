@@ -22,6 +22,10 @@ namespace Game.Scripts.Clone.AI
         private readonly CloneEnemyData _cloneEnemyData;
 
         public bool IsLeader { get; }
+        /// <summary>
+        /// The number shown under the clone; handed back when it dies.
+        /// </summary>
+        public int AutoNumber { get; }
         public int Level { get; }
 
         /// <summary>
@@ -34,9 +38,11 @@ namespace Game.Scripts.Clone.AI
         {
             _moveAgent = moveAgent;
             _animatorHolder = unit.GetComponent<IAnimatorHolder>();
-            _cloneEnemyData = new CloneEnemyData();
+            _cloneEnemyData = new CloneEnemyData(this);
+            OnTeleportDestinationTypeChanged += _cloneEnemyData.OnCloneTeleportDestinationTypeChanged;
 
             IsLeader = isLeader;
+            AutoNumber = CloneManager.TakeAutoNumber();
             Level = level;
 
             SetArmorAndWeapons(armor, weapons);
@@ -44,6 +50,18 @@ namespace Game.Scripts.Clone.AI
             SetKillReward(killReward);
 
             unitAI.Init(states, this);
+        }
+
+        /// <summary>
+        /// Also ends the chosen resolver and stops following the unit's own destination changes.
+        /// </summary>
+        public override void Clear()
+        {
+            base.Clear();
+
+            OnTeleportDestinationTypeChanged -= _cloneEnemyData.OnCloneTeleportDestinationTypeChanged;
+            _resolver?.Clear();
+            _resolver = null;
         }
 
         public void SetResolver(UnitActionResolver resolver)

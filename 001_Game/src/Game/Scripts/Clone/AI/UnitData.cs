@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using GeneralPackage.Buildings.Main.Scripts;
 using Game.Scripts.Buildings;
 using Game.Scripts.Controllers;
+using Game.Scripts.Clone.AI.Datas;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Items.Scripts;
 using UnityEngine;
@@ -29,7 +30,14 @@ namespace Game.Scripts.Clone.AI
         public Transform CenterPoint { get; set; }
         public Transform BuffPoint { get; set; }
 
-        public Action<TeleportDestinationType> OnTeleportDestinationTypeChanged;
+        public event Action<TeleportDestinationType> OnTeleportDestinationTypeChanged;
+
+        /// <summary>
+        /// A unit at the base: whether it may pick targets outside the base, and whether it may
+        /// pick targets inside it.
+        /// </summary>
+        public bool IsAttackToUnitInBase { get; set; }
+        public bool CanAttackUnitInBase { get; set; }
 
         public GiveItemsRewardData KillReward { get; private set; }
         public WeaponsHolder WeaponsHolder => _weaponsHolder;
@@ -53,8 +61,16 @@ namespace Game.Scripts.Clone.AI
         /// <summary>
         /// Raised once per life when the unit's health runs out, with the unit that dealt the blow.
         /// </summary>
-        public Action<ITargetData> OnDie;
-        public Action<ITargetData, float> OnGetDamage;
+        public event Action<ITargetData> OnDie;
+        public event Action<ITargetData, float> OnGetDamage;
+
+        public bool IsDead => _health.IsDie;
+
+        /// <summary>
+        /// The units that have taken this one as their enemy.
+        /// </summary>
+        private readonly HashSet<ITargetData> _entities = new HashSet<ITargetData>();
+        private TargetFilterableUnitPriority _enemyPriority;
 
         protected UnitData(CloneSide cloneSide, CloneTargetType cloneTargetType, IPositionHolder positionHolder)
         {
@@ -109,7 +125,7 @@ namespace Game.Scripts.Clone.AI
         /// The killer's side scores a kill and this side a death; a blow from something that is no
         /// unit (a zone, a mine) counts as a kill by no side.
         /// </summary>
-        private void RaiseDie(ITargetData from)
+        public void RaiseDie(ITargetData from)
         {
             var killerSide = from is UnitData killer ? killer.CloneSide : CloneSide.None;
 
@@ -117,6 +133,50 @@ namespace Game.Scripts.Clone.AI
             GameEvents.KillDieCloneActions.OnDie?.Invoke(killerSide, _cloneSide);
 
             OnDie?.Invoke(from);
+        }
+
+        public bool TryAddEntity(ITargetData entity)
+        {
+            if (IsDead) { return false; }
+
+            return _entities.Add(entity);
+        }
+
+        public void RemoveEntity(ITargetData entity)
+        {
+            _entities.Remove(entity);
+        }
+
+        public void SetEnemy(ITargetData enemy)
+        {
+            EnemyData.SetEnemy(enemy);
+        }
+
+        /// <summary>
+        /// Takes the nearest enemy unless the current one was chosen with a higher priority.
+        /// </summary>
+        public bool TrySetNewEnemy(TargetFilterableUnitPriority priority)
+        {
+            if (EnemyData.HasEnemy() && priority < _enemyPriority) { return false; }
+
+            var enemy = GetNearestEnemy();
+
+            if (enemy == null) { return false; }
+
+            EnemyData.SetEnemy(enemy);
+            _enemyPriority = priority;
+
+            return EnemyData.Enemy == enemy;
+        }
+
+        /// <summary>
+        /// Unhooks the health listeners and lets go of the units that target this one.
+        /// </summary>
+        public virtual void Clear()
+        {
+            _health.OnDie -= RaiseDie;
+            _health.OnGetDamage -= RaiseGetDamage;
+            _entities.Clear();
         }
 
         public void SetBaseDamage(float newDamage)

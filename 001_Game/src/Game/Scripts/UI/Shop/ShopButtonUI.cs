@@ -1,6 +1,6 @@
-using Game.Scripts.Registry;
-using GeneralPackage.Scripts.Event;
-using SaveManagerPackage.Scripts.Request;
+using Game.Scripts.Buildings;
+using GeneralPackage.Scripts.Common;
+using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,9 +14,9 @@ namespace Game.Scripts.UI.Shop
         #region MonoBehaviour
 
         /// <summary>
-        /// The button shows only after wave 1. The one-second update subscribes only if the button
-        /// is already visible here, so a button hidden at Awake never appears later in this
-        /// instance.
+        /// The button shows once the shop's show condition is met. The one-second update
+        /// subscribes only if the button is already visible here, so a button hidden at Awake
+        /// never appears later in this instance.
         /// </summary>
         private void Awake()
         {
@@ -31,7 +31,7 @@ namespace Game.Scripts.UI.Shop
 
         private bool CanShowButton()
         {
-            return GameState.WaveState.WaveNumber > 1;
+            return GeneralSettings.Instance.PurchaseSettings.ShowShopCondition.IsSafeReady();
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Game.Scripts.UI.Shop
         private void OnButtonClicked()
         {
             UpdateNotification(false);
-            Registry.Registry.PopupUI.Shop.Show();
+            GameModeManager.StartMode(GameMode.Shop);
         }
 
         private void UpdateNotification(bool isShow)

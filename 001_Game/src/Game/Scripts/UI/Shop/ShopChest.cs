@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using GeneralPackage;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Event;
-using SaveManagerPackage.Scripts.Request;
+using GeneralPackage.Scripts.Rewards;
+using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,7 +32,7 @@ namespace Game.Scripts.UI.Shop
         public bool IsReady { get; private set; }
         
         private bool _isVisible;
-        private ShopChestData _data;
+        private ShopChestState _data;
         
         public Action OnChestReady;
         public Action OnOpenChest;
@@ -57,7 +59,7 @@ namespace Game.Scripts.UI.Shop
             UpdateStatusChest();
             UpdateView();
 
-            _shopRewardItemsUI.Setup();
+            _shopRewardItemsUI.TryUpdateCells(new List<RewardData> { GeneralSettings.Instance.AdsSettings.ShopChestData.RewardData });
             
             // When the chest is not ready the click asks for a rewarded ad, and when it is ready
             // the click opens it for free.
@@ -152,107 +154,59 @@ namespace Game.Scripts.UI.Shop
         }
 
         /// <summary>
-        /// itemId and value go to analytics only. Both are read again in the not-available callback
-        /// because the reward data may have changed by then.
+        /// itemId and value go to analytics only. When no rewarded video is ready the ads-not-ready
+        /// tooltip shows instead.
         /// </summary>
         private void TryOpenChest()
         {
-            string itemId = null;
-            double value = 0;
-            
-            TryGetAdsAnalytics(out itemId, out value);
-            
-            AnalyticsServices.NetworkServices.LogAdsTryToWatch(AnalyticsFormatterServices.AdsSource.ChestButton,
-                AnalyticsFormatterServices.AdsFormat.Rewarded, AnalyticsServices.AnalyticModule.AdLocation,  itemId, value);
-            
-            NetworkServices.LevelPlayAdsServices.TryShow(eventCodeRewarded: AnalyticsFormatterServices.EventCode.ChestRewarded,
-                className: _source+": "+ $"{GetType().Name}{nameof(TryOpenChest)}",
-                onCompleted: OpenChestByAds, onNotAvailable:() =>
-                {
-                    TryGetAdsAnalytics(out itemId, out value);
-                    
-                    AnalyticsServices.NetworkServices.LogAdsNotAvailable(AnalyticsFormatterServices.AdsSource.ChestButton,
-                        AnalyticsFormatterServices.AdsFormat.Rewarded, AnalyticsServices.AnalyticModule.AdLocation,  itemId, value);
-                    
-                    _toolTipAdsNotReady.transform.position = _startAdsNotReadyPoint.position;
-                    _toolTipAdsNotReady.gameObject.SetActive(true);
-                    _toolTipAdsNotReady.Setup(_adsNotReadyText);
-                }, eventCodeShown: AnalyticsFormatterServices.EventCode.ChestShown);
+            TryGetAdsAnalytics(out var itemId, out var value);
+
+            if (!AdsRewardedLogic.IsRewardedVideoReady)
+            {
+                _toolTipAdsNotReady.transform.position = _startAdsNotReadyPoint.position;
+                _toolTipAdsNotReady.gameObject.SetActive(true);
+                _toolTipAdsNotReady.Show(_adsNotReadyText, _startAdsNotReadyPoint.position);
+                return;
+            }
+
+            var placement = GeneralSettings.Instance.AdsSettings.ShopChestData.PlacementName;
+            AdsController.SetAdsData(new AdsData { Place = placement, Source = _source, ItemId = itemId, Value = value });
+            AdsController.Instance.AdsRewardedLogic.ActivateWithRewardedVideo(OpenChestByAds, placement, _source, itemId, value);
         }
 
         /// <summary>
-        /// Gain rewards override the item id from the dynamic items when both exist. An empty gain
-        /// list logs an error and leaves value at 0.
+        /// The first item of the chest reward names the item and its count; a reward without items
+        /// logs an error and leaves value at 0.
         /// </summary>
         private void TryGetAdsAnalytics(out string itemId, out double value)
         {
             itemId = null;
             value = 0;
-            
-            if (_shopRewardItemsUI.Data != null)
+
+            var items = GeneralSettings.Instance.AdsSettings.ShopChestData.RewardData?.Items;
+
+            if (items != null && items.Count > 0)
             {
-                if (_shopRewardItemsUI.Data.AdInfo != null)
-                {
-                    if (_shopRewardItemsUI.Data.AdInfo.DynamicItemsForAds != null)
-                        if (_shopRewardItemsUI.Data.AdInfo.DynamicItemsForAds.Length > 0)
-                        {
-                            itemId = _shopRewardItemsUI.Data.AdInfo.DynamicItemsForAds[0].RewardItemConfig.Name;
-                        }
-                    
-                    if(_shopRewardItemsUI.Data.AdInfo.GainForAds != null)
-                        if (_shopRewardItemsUI.Data.AdInfo.GainForAds.Length > 0)
-                        {
-                            itemId =_shopRewardItemsUI.Data.AdInfo.GainForAds[0].Item.Name;
-                            value = _shopRewardItemsUI.Data.AdInfo.GainForAds[0].Value;
-                        }
-                        else
-                        {
-                            Debug.LogError($"{GetType().Name}: OpenChestByAds: Please remove this chest from the sequence as it does not contain any rewards.");
-                        }
-                }
+                itemId = items[0].ItemAsset.Id;
+                value = items[0].Count;
+            }
+            else
+            {
+                Debug.LogError($"{GetType().Name}: OpenChestByAds: Please remove this chest from the sequence as it does not contain any rewards.");
             }
         }
 
         /// <summary>
-        /// Increments the watched-ads counter before the cooldown is computed in OpenChest, so the
-        /// penalty already includes this ad.
+        /// Counts the watched ad before the cooldown is computed in OpenChest, so the penalty
+        /// already includes this ad.
         /// </summary>
         private void OpenChestByAds()
         {
-            TryGetAdsAnalytics(out var itemId, out var value);
-            
-            AnalyticsServices.NetworkServices.LogAdsWatched(AnalyticsFormatterServices.AdsSource.ChestButton,
-                AnalyticsFormatterServices.AdsFormat.Rewarded, AnalyticsServices.AnalyticModule.AdLocation,  itemId, value);
-
-            // DurationForAds is in minutes. When it is missing the saved duration is zero.
-            TimeSpan? duration = null;
-            
-            if(_shopRewardItemsUI.Data != null)
-            {
-                if(_shopRewardItemsUI.Data.DurationForAds != null)
-                    duration = TimeSpan.FromMinutes(_shopRewardItemsUI.Data.DurationForAds.Value);
-            }
-
-            var shopChestWatchedAdsCount = SaveServices.DataProcessingService.GetOrAdd(ShopChestData.SaveKey_Watched, () =>
-            {
-                return 0;
-            });
-                
-            SaveServices.DataProcessingService.Set(ShopChestData.SaveKey_Watched, ++shopChestWatchedAdsCount);
-            
-            var data1 = new LastTimeSeenAdsData
-            {
-                LastTimeWatchedShopChestAds = DateTime.UtcNow,
-                DurationForShown = duration ?? TimeSpan.Zero,
-                ShopChestWatchedAds =
-                    SaveServices.DataProcessingService.Get<int>(ShopChestData.SaveKey_Watched)
-            };
-
-            SaveServices.DataProcessingService.Set(LastTimeSeenAdsData.SaveKey, data1);
+            ShopChestManager.AddWatchedAds();
             
             foreach(var obj in _hiddenObjectsAfterViewingAds)
             {
-                NetworkServices.AdsManager.Instance.HideAdsButton(obj);
+                obj.SetActive(false);
             }
 
             OpenChest(false);
@@ -266,7 +220,7 @@ namespace Game.Scripts.UI.Shop
         {
             OnOpenChest?.Invoke();
                 
-            _data ??= new ShopChestData();
+            _data ??= ShopChestManager.State;
             _data.RandomValueForAds = UnityEngine.Random.Range(0f, 1f);
 
             _data.Status = ShopChestStatus.InProgress;
@@ -274,43 +228,14 @@ namespace Game.Scripts.UI.Shop
             ShopChestManager.IssueRewardForOpeningChest(isFree);
             _data.TimeExpiration = DateTimeOffset.UtcNow.AddSeconds(ShopChestManager.GetTimeLeftCooldownChest());
             
-            SaveServices.DataProcessingService.Set(ShopChestData.SaveKey, _data);
+            SaveManager.Save();
             
             UpdateStatusChest();
         }
 
-        /// <summary>
-        /// When IsPlayPauseCompleted is set, a chest that is Ready is reset to NotReady and saved,
-        /// and nothing else happens.
-        /// </summary>
         private void UpdateStatusChest()
         {
-            if (NetworkServices.ChestServices.ControlServices.IsPlayPauseCompleted)
-            {
-                if (IsReady)
-                {
-                    IsReady = false;
-                    
-                    _data = new ShopChestData
-                    {
-                        RandomValueForAds = UnityEngine.Random.Range(0f, 0.8f),
-                        Status = ShopChestStatus.NotReady,
-                        TimeExpiration = DateTimeOffset.UtcNow
-                    };
-                
-                    SaveServices.DataProcessingService.Set(ShopChestData.SaveKey, _data);
-                }
-                
-                return;
-            }
-            
-            var chestData = SaveServices.DataProcessingService.GetOrAdd(ShopChestData.SaveKey,
-                () => new ShopChestData
-                {
-                    RandomValueForAds = UnityEngine.Random.Range(min: 0f, max: 1f)
-                });
-
-            _data = chestData;
+            _data = ShopChestManager.State;
             // A status missing from the save counts as NotReady, and NotReady then moves straight
             // into InProgress.
             _data.Status ??= ShopChestStatus.NotReady;
@@ -324,7 +249,7 @@ namespace Game.Scripts.UI.Shop
                     if (totalSeconds <= 0)
                     {
                         _data.Status = ShopChestStatus.Ready;
-                        SaveServices.DataProcessingService.Set(ShopChestData.SaveKey, _data);
+                        SaveManager.Save();
                         // Calls itself again so that the Ready branch sets IsReady and raises
                         // OnChestReady.
                         UpdateStatusChest();
@@ -336,7 +261,7 @@ namespace Game.Scripts.UI.Shop
                     break;
                 case ShopChestStatus.Ready:
                     _data.Status = ShopChestStatus.Ready;
-                    SaveServices.DataProcessingService.Set(ShopChestData.SaveKey, _data);
+                    SaveManager.Save();
                     IsReady = true;
                     OnChestReady?.Invoke();
 
@@ -344,7 +269,7 @@ namespace Game.Scripts.UI.Shop
                 case ShopChestStatus.NotReady:
                 default:
                     _data.Status = ShopChestStatus.InProgress;
-                    SaveServices.DataProcessingService.Set(ShopChestData.SaveKey, _data);
+                    SaveManager.Save();
                     IsReady = false;
 
                     break;

@@ -1,9 +1,8 @@
 using System;
+using GeneralPackage;
 using GeneralPackage.Scripts.Common;
-using GeneralPackage.Scripts.Event;
+using GeneralPackage.Scripts.Rewards;
 using SaveManagerPackage.Scripts.SaveStates;
-using SaveManagerPackage.Scripts.Services;
-using SaveManagerPackage.Scripts.Services.Configs;
 
 namespace Game.Scripts.UI.Shop
 {
@@ -13,17 +12,25 @@ namespace Game.Scripts.UI.Shop
     public static class ShopChestManager
     {
         private static ShopChestState _state;
+
+        private static ShopChestData ChestSettings => GeneralSettings.Instance.AdsSettings.ShopChestData;
+
+        /// <summary>
+        /// The saved chest state; Load must have run.
+        /// </summary>
+        public static ShopChestState State => _state;
         private static int _chestСooldown;
         
         /// <summary>
-        /// Creating the state for the first time sets LastTimeFree to now. ShopChestCount is reset
+        /// Creating the state for the first time sets LastOpenTime to now. ShopChestCount is reset
         /// to 0 on every load.
         /// </summary>
         public static void Load()
         {
-            _state = DataProcessingService.GetOrAdd(ShopChestState.SaveKey, () => new ShopChestState { LastTimeFree = DateTime.UtcNow });
+            var shopState = SaveManager.GameState.ShopState;
+            _state = shopState.ShopChestState ??= new ShopChestState { LastOpenTime = DateTime.UtcNow.ToBinary() };
             _state.ShopChestCount = 0;
-            DataProcessingService.Set(ShopChestState.SaveKey, _state);
+            SaveManager.Save();
         }
 
         /// <summary>
@@ -31,7 +38,7 @@ namespace Game.Scripts.UI.Shop
         /// </summary>
         public static int GetTimeLeftCooldownChest()
         {
-            return DataProcessingService.Get<int>(ShopChestData.SaveKey_AdsCooldown);
+            return _state.AdsCooldown;
         }
 
         public static bool CanOpenShopChestForAds()
@@ -39,8 +46,14 @@ namespace Game.Scripts.UI.Shop
             return GetTimeLeftCooldownChest() <= 0;
         }
         
+        /// <summary>
+        /// Gives the chest reward of the ads settings, then starts the cooldown.
+        /// </summary>
         public static void IssueRewardForOpeningChest(bool isFree)
         {
+            RewardManager.TryGiveReward(ChestSettings.RewardData, null);
+            _state.ShopChestCount++;
+
             if (isFree)
             {
                 ResetLastTimeOpen();
@@ -51,8 +64,8 @@ namespace Game.Scripts.UI.Shop
         
         private static void ResetLastTimeOpen()
         {
-            _state.LastTimeFree = DateTime.UtcNow;
-            DataProcessingService.Set(ShopChestState.SaveKey, _state);
+            _state.LastOpenTime = DateTime.UtcNow.ToBinary();
+            SaveManager.Save();
         }
         
         /// <summary>
@@ -63,9 +76,21 @@ namespace Game.Scripts.UI.Shop
         {
             _chestСooldown = canOpenForAds
                 ? 0
-                : BalanceSettings.Instance.ShopChest.BaseCooldownFromSecond + DataProcessingService.Get<int>(ShopChestData.SaveKey_Watched) * BalanceSettings.Instance.ShopChest.PenaltyFromSecond;
+                : ChestSettings.Cooldown + _state.WatchedAdsCount * ChestSettings.PenaltyCooldown;
             
-            DataProcessingService.Set(ShopChestData.SaveKey_AdsCooldown, _chestСooldown);
+            _state.CanOpenForAds = canOpenForAds;
+            _state.AdsCooldown = _chestСooldown;
+            SaveManager.Save();
+        }
+
+        /// <summary>
+        /// Counts one more chest ad watched, which lengthens the next cooldown.
+        /// </summary>
+        public static void AddWatchedAds()
+        {
+            _state.WatchedAdsCount++;
+            _state.LastTimeWatchedAds = DateTime.UtcNow;
+            SaveManager.Save();
         }
     }
 }

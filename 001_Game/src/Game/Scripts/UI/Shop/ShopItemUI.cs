@@ -1,12 +1,5 @@
-using Game.Scripts.Buildings;
-using Game.Scripts.Buildings.EInstruments.OnlyWave.HallEInstrument;
-using Game.Scripts.Common;
-using Game.Scripts.Effects;
-using Game.Scripts.Registry;
 using GeneralPackage.Scripts.Common.Purchases;
-using GeneralPackage.Scripts.Event;
-using GeneralPackage.Scripts.Helpers;
-using SaveManagerPackage.Scripts.Request;
+using MapManagerPackage.Scripts.Conditions;
 using System;
 using System.Collections.Generic;
 using GeneralPackage.Scripts.Common;
@@ -80,9 +73,9 @@ namespace Game.Scripts.UI.Shop
 
             bool isPurchased = Product.IsPurchased;
 
-            // This package type counts as purchased whenever the chest ad cooldown is zero or
-            // less.
-            if (this.Product.Type == PurchaseAssetType.multiple_strategy3dpackage_044)
+            // The shop chest package counts as purchased whenever the chest ad cooldown is zero
+            // or less.
+            if (this.Product.Type == PurchaseAssetType.ShopChest)
             {
                 isPurchased = isPurchased || ShopChestManager.CanOpenShopChestForAds(); 
             }
@@ -93,130 +86,37 @@ namespace Game.Scripts.UI.Shop
                 return;
             }
 
-            if (!Product.IsFreePurchasesAvailable)
+            // A product whose lock condition is not met shows the condition's progress instead
+            // of its price, or is hidden when HideIfLock is set.
+            if (!Product.LockCondition.IsSafeReady())
             {
-                if (Product.LockInfo.lockType == LockType.Time)
+                if (HideIfLock)
                 {
-                    if (HideIfLock)
-                    {
-                        Hide();
-                        return;
-                    }
-           
-                    var last = Purchases.PurchaseService.GetLastFreePurchaseTime(Product);
-                    var lockedTime = Product.LockInfo.time;
-                    int timeLeft;
-
-                    // ResultCode 1 is handled as having no recorded free purchase, so the item is
-                    // unlocked.
-                    if (last.ResultCode == 1)
-                        timeLeft = 0;
-                    else
-                    {
-                        var passedTimeFromLast = (int) (DateTime.UtcNow - last.Value).TotalSeconds;
-                        // Clamped at zero; a free purchase made 500 seconds ago against a
-                        // 300-second lock leaves 0.
-                        timeLeft = Mathf.Max(lockedTime - passedTimeFromLast, 0);
-                    }
-
-                    if (timeLeft > 0)
-                        ChangeAllColors(LockColor, GoldLockColor);
-                    else
-                    {
-                        // This text is replaced straight away by the Bonus or time text below.
-                        if (_priceText != null)
-                            _priceText.text = Product.IsLockable ? LockText : Product.Price.ToString();
-
-                        ChangeAllColors(DefaultColor, GoldDefaultColor);
-                    }
-
-                    var txt = timeLeft == 0 ? "Bonus" : TimeSpan.FromSeconds(timeLeft).PrintTime();
-                    
-                    if (_priceText != null)
-                        _priceText.text = txt;
+                    Hide();
+                    return;
                 }
-                else if (Product.LockInfo.lockType == LockType.Level)
-                {
-                    if (HideIfLock)
-                    {
-                        Hide();
-                        return;
-                    }
-                    
-                    var lockedWave = Product.LockInfo.level;
 
-                    int waveNumber = GameState.WaveState.WaveNumber;
-                    // Counts waves left rather than seconds, despite its name; lock wave 5 at wave
-                    // 3 gives 2.
-                    var timeLeft = Utils.Max(lockedWave - waveNumber, 0);
-                    
-                    if (timeLeft > 0)
-                        ChangeAllColors(LockColor, GoldLockColor);
-                    else
-                    {
-                        if (_priceText != null)
-                            _priceText.text = Product.IsLockable ? LockText : Product.Price.ToString();
+                ShowLockView();
 
-                        ChangeAllColors(DefaultColor, GoldDefaultColor);
-                    }
-                    
-                    var txt = timeLeft == 0 ? "Bonus" : $"Wave {Utils.Round(Product.LockInfo.level)}";
-                    
-                    if (_priceText != null)
-                        _priceText.text = txt;
-                }
-                else if(Product.LockInfo.lockType == LockType.Level_And_Time)
-                {
-                    if (HideIfLock)
-                    {
-                        Hide();
-                        return;
-                    }
-                    
-                    var lockedWave = Product.LockInfo.level;
-             
-                    var wave = Registry.Registry.Wave;
-                    var waveNumber = GameState.WaveState.WaveNumber;
-   
-                    // Both conditions are needed: the required wave has been reached and the
-                    // current wave's timer has finished.
-                    if (waveNumber < lockedWave || !wave.CurrentWave.Timer.IsReached)
-                    {
-                        ShowLockView();
-                        
-                        if (_priceText != null)
-                        {
-                            var timeLeft = Utils.Max(lockedWave - waveNumber, 0);
-
-                            if (timeLeft <= 0)
-                            {
-                                // When the wave count has been reached, lockedWave minus
-                                // waveNumber is zero or less, so the shown time is the timer
-                                // value, reduced by any waves past the lock.
-                                int value = (int)(lockedWave - waveNumber + wave.CurrentWave.Timer.Value);
-                                value = Utils.Max(value, 0);
-                                TimeSpan span = TimeSpan.FromSeconds(value);
-
-                                _priceText.text = span.PrintTime();
-                            }
-                            else
-                                _priceText.text = $"Wave {Utils.Round(Product.LockInfo.level)}";
-                        }
-                    }
-                    else
-                        ShowUnlockView();
-                }
+                if (_priceText != null)
+                    _priceText.text = Product.LockCondition.GetCurrentProgressText();
             }
             else
             {
                 if (_priceText != null)
                 {
-                    _priceText.text = Product.IsLockable ? "Free" : Product.Price.ToString();
+                    _priceText.text = Product.LocalizedPrice;
                     ChangeAllColors(DefaultColor, GoldDefaultColor);
                 }
             }
 
             Show();
+        }
+
+        private void Hide()
+        {
+            if (gameObject.activeSelf)
+                gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -233,22 +133,14 @@ namespace Game.Scripts.UI.Shop
                 return;
             }
             
-            if(Product.LockInfo.lockType == LockType.None)
+            if(Product.LockCondition == null)
                 ShowUnlockView();
             
-            if(Product.Type == PurchaseAssetType.multiple_strategy3dpackage_044)
-                _shopRewardItemsUI.Setup();
+            if(Product.Type == PurchaseAssetType.ShopChest)
+                _shopRewardItemsUI.TryUpdateCells(Product.RewardDatas);
             
-            if(Product.Icon != null && _iconImage != null)
-                _iconImage.sprite = Product.Icon;
-            
-            // The building's shop sprite takes priority over the generic icon when both are set.
-            var instrument = Product as BuildingConfig;
-            if (instrument != null && instrument.ShopSprite != null && _iconImage != null)
-                _iconImage.sprite = instrument.ShopSprite;
-            
-            if(Product.MaterialIcon != null && _iconImage != null)
-                _iconImage.material = Product.MaterialIcon;
+            if(Product.ShopIcon != null && _iconImage != null)
+                _iconImage.sprite = Product.ShopIcon;
             
             if(UpdateInEditor)
                 UpdateView();

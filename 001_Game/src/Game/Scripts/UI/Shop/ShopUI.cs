@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Game.Scripts.Buildings;
-using GeneralPackage.Scripts.Common.Audio;
 using GeneralPackage.Scripts.Common.Purchases;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.UI;
-using GeneralPackage.Scripts.UI.Abstract;
-using SaveManagerPackage.Scripts.Serializable.GameData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -6,5 +6,10 @@ namespace GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts
     public interface IGetProgress
     {
         float GetProgress();
+
+        /// <summary>
+        /// The progress in percent: 0.25 gives 25.
+        /// </summary>
+        float GetPercentProgress() => GetProgress() * 100;
     }
 }

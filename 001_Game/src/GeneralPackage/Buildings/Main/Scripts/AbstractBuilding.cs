@@ -40,8 +40,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private void PostInit()
         {
+            Prepare();
             _asset.Prepare();
-            _asset.IsBuilding.OnChange += TryCompleteBuilding;
+            BuyManager.OnBuyBuilding += TryCompleteBuilding;
         }
 
         private void TryCompleteBuilding(BuildingAsset buildingAsset)
@@ -79,7 +80,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         protected virtual void Clear()
         {
-            _asset.IsBuilding.TryUnsubscribe(TryCompleteBuilding);
+            BuyManager.OnBuyBuilding -= TryCompleteBuilding;
         }
     }
 }

@@ -1,42 +1,58 @@
 using System.Collections.Generic;
 using System.Linq;
-using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
-using GeneralPackage.Scripts.Common.Extensions;
+using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
     public class AllKillUnitsInRadiusRule : DamageRule
     {
-        public override void Damage(DamageInfo damageInfo)
+        private Transform _center;
+        private LayerMask _layerMask;
+        private float _radius;
+
+        public AllKillUnitsInRadiusRule(Transform center, LayerMask layerMask, float radius)
         {
-            // Kills use a fixed radius of 5 and spare the side opposite the source, so the
-            // source's own side is hit too.
-            KillAllUnitsInRadius(damageInfo.AdapterData, damageInfo.From.Other(), damageInfo.Position, 5);
+            _center = center;
+            _layerMask = layerMask;
+            _radius = radius;
         }
 
-        private void KillAllUnitsInRadius(ITargetData from, CloneSide except, UnityEngine.Vector3 center,
-            float radius)
+        public override void Damage(DamageInfo damageInfo)
         {
-            foreach (var cloneSide in new List<CloneSide>
-                         { CloneSide.Enemy, CloneSide.Player, CloneSide.Hell }.Where(side => side != except))
+            // Kills use the rule's radius around the info's centre and spare the info's except
+            // side.
+            KillAllUnitsInRadius(damageInfo.From, damageInfo.ExceptSide, damageInfo.CenterPoint, _radius);
+        }
+
+        /// <summary>
+        /// The alive units on the mask's layers whose colliders reach within the radius of the
+        /// centre, read at the moment of the call.
+        /// </summary>
+        public List<Unit> Activate()
+        {
+            return Physics.OverlapSphere(_center.position, _radius, _layerMask)
+                .Select(collider => collider.GetComponentInParent<Unit>())
+                .Where(unit => unit != null && unit.Data != null && unit.Data.IsDead == false)
+                .Distinct()
+                .ToList();
+        }
+
+        private void KillAllUnitsInRadius(ITargetData from, CloneSide except, Vector3 center, float radius)
+        {
+            foreach (var unit in GetAliveUnits().Where(unit => unit.Data.CloneSide != except))
             {
-                foreach (var targetData in Game.Scripts.Clone.Clones.GetAliveUnits(cloneSide))
+                // Uses a squared distance, so units at exactly the radius survive.
+                var kill = (unit.transform.position - center).sqrMagnitude < radius * radius;
+
+                if (kill == false)
                 {
-                    // Uses a squared distance against 25, so units at exactly 5 survive.
-                    var kill = targetData.TargetPosition.DistanceSqrt(center) < radius * radius;
-
-                    if (kill == false)
-                    {
-                        continue;
-                    }
-
-                    // The swamp effect moves after each kill, so with several kills it ends on the
-                    // last one.
-                    targetData.Kill(from);
-                    IllnessUtils.TryMoveSwampEffect(center, targetData.TargetPosition);
+                    continue;
                 }
+
+                // A kill is a blow of all the unit's remaining health.
+                unit.Data.Health.Damage(from, unit.Data.Health.CurrentHp, out _);
             }
         }
     }

@@ -25,18 +25,16 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void Prepare()
         {
-            base.Prepare();
+            // The saved state of this building's id, or a new one; the runtime links are set on it.
+            _state = SaveManager.GameState.BuildingsState.TryGetOrCreateNew<T>(Asset.Id);
             // The callbacks are handed to the state, so the state decides when OnInit and
             // OnBuildingComplete run.
-            _state = new T
-            {
-                Asset = Asset,
-                StagesView = _stagesView,
-                BuildingPlace = _buildingPlace,
-                Building = this,
-                OnInit = OnInit,
-                OnBuildingComplete = OnBuildingComplete,
-            };
+            _state.Asset = Asset;
+            _state.StagesView = _stagesView;
+            _state.BuildingPlace = _buildingPlace;
+            _state.Building = this;
+            _state.OnInit = OnInit;
+            _state.OnBuildingComplete = OnBuildingComplete;
 
             // The lambda is never unsubscribed, so the handler lives as long as the event.
             InventoryManager.OnInventoryChanged += (x, y) => TryInitPrice();

@@ -210,6 +210,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (LeftToBuildItem.Count == 0)
             {
                 _state.IsPlaced = true;
+                OnProgressChanged?.Invoke();
             }
         }
 

@@ -3,6 +3,7 @@ using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.UI;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
@@ -38,12 +39,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // Method groups are wrapped once here so the same delegate is handed on to both the ad
             // and info logic.
             Func<bool> canShowAdsButton = CanShowAdsButton;
-            _adsButtonLogic = new AdsButtonLogic(adsPlayerChecker, adsButtonDummy, BuyManager.ForceBuy,
-                placement, _buffAsset, canShowAdsButton);
+            // The ad button follows the dummy; watching the ad buys the buff for free.
+            RVButton adsButton = UIFactory.Instance.CreateAdsButton(adsButtonDummy, out _);
+            _adsButtonLogic = new AdsButtonLogic();
+            _adsButtonLogic.Init(adsButton, () => BuyManager.ForceBuy(_buffAsset), adsPlayerChecker,
+                canShowAdsButton, placement, placement, _buffAsset.Id, 0);
 
             Func<bool> canShowBaseInfo = CanShowBaseInfo;
             // The info logic is optional; a null instance skips its setup entirely.
-            _startBaseInfoLogic?.Init(BuyManager.ForceBuy, _buffAsset, placement, baseInfoIcon, _adsButtonLogic, canShowBaseInfo);
+            _startBaseInfoLogic?.Init(new BaseInfoData { Icon = baseInfoIcon, CanShow = canShowBaseInfo });
         }
 
         public void DoUpdate(float deltaTime)
@@ -51,7 +55,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             TryUpdateStartBuff(deltaTime);
             
             // The ad button is updated every tick even while the countdown is idle.
-            _adsButtonLogic.DoUpdate();
+            _adsButtonLogic.DoUpdate(deltaTime);
         }
         
         private void TryUpdateStartBuff(float deltaTime)

@@ -33,20 +33,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
             return asset != null && state != null;
         }
 
-        public static bool CanBuy(PlayerBuffAsset asset)
+        public static bool CanBuy(BuffAsset asset)
         {
             // A buff counts as buyable only while no saved state with its id exists yet.
             return asset != null && !SaveManager.GameState.GeneralBuffsState.TryGet(asset.Id, out _);
         }
         
-        public static void ForceBuy(PlayerBuffAsset asset)
+        public static void ForceBuy(BuffAsset asset)
         {
             // This skips any cost check: the buff's saved state is created and the buy event fires.
             SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
             OnBuyPlayerBuff?.Invoke(asset);
         }
 
-        public static bool TryBuy(PlayerBuffAsset asset, ChangeCostLogic changeCostLogic)
+        public static bool TryBuy(BuffAsset asset, ChangeCostLogic changeCostLogic)
         {
             // Items are spent first; the buff's saved state is created only once they are paid.
             if (!InventoryManager.HasEnough(changeCostLogic.CurrentCost))

@@ -45,16 +45,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
             
             _changeCostLogic = new ChangeCostLogic();
-            _changeCostLogic.Init(CloneBuffBuildingAsset.UpgradeBuildingCostConditionData, CloneBuffBuildingAsset.StartCost, CloneBuffBuildingAsset.Cost, _view);
+            // The buff's own prices: its start cost until its condition is met, then its cost.
+            var buffAsset = CloneBuffBuildingAsset.BuffAsset;
+            _changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, _view);
             
             _buyBuffLogic = new BuyBuffLogic();
+            var startLogic = new WaitTimeLogic();
             // Null is passed for base info and its icon, so the info logic is skipped; the
-            // placement uses the load asset id.
-            _buyBuffLogic.Init(new WaitTimeLogic(), CloneBuffBuildingAsset.BuffAsset, CloneBuffBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff, _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, null, null, CloneBuffBuildingAsset.LoadAsset.Id);
+            // placement uses the building asset id.
+            _buyBuffLogic.Init(startLogic, CloneBuffBuildingAsset.BuffAsset, CloneBuffBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff, _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, null, null, CloneBuffBuildingAsset.Id);
             
             _playerChecker.OnPlayerEnter += OnPlayerEnter;
             
-            _view.Init(_playerChecker);
+            // The bar shows the countdown to the next buy.
+            _view.Init(startLogic);
         }
 
         private void UpdateLock()
@@ -63,14 +67,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
             
             // ShowStar can run twice on completion: once here and once in OnBuildingComplete.
             if (GetIsUnlocked)
-                UnlockManager.ShowStar(CloneBuffBuildingAsset.LoadAsset);
+                UnlockManager.ShowStar(CloneBuffBuildingAsset);
         }
 
         protected override void OnBuildingComplete()
         {
             UpdateLock();
             
-            UnlockManager.ShowStar(CloneBuffBuildingAsset.LoadAsset);
+            UnlockManager.ShowStar(CloneBuffBuildingAsset);
         }
         
         private void Update()

@@ -251,10 +251,21 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public static void TryShowHitEffect(CustomEffectData data)
         {
+            if (data?.Effect != null)
+                CustomEffect.Create(data, data.SpawnPoint.position, out _);
         }
 
+        /// <summary>
+        /// Only kills by the player's side pay out, into the inventory.
+        /// </summary>
         public static void TryGiveReward(CloneSide killSide, Items.Scripts.GiveItemsRewardData killReward)
         {
+            if (killSide != CloneSide.Player) { return; }
+
+            foreach (var item in killReward.GiveItems)
+            {
+                GeneralPackage.Scripts.Inventory.InventoryManager.AddToItem(item);
+            }
         }
 
         public static void TrySendPlayerKillAnalytics(bool isPlayer, bool isPlayerDrone)

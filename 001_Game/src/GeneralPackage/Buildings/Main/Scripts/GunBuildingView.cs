@@ -1,6 +1,7 @@
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI;
 using MapManagerPackage.Scripts.Conditions;
@@ -68,7 +69,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public void PlayMuzzleEffect()
         {
-            MapManager.Instance.ProjectAssetStore.CreateWorldEffect(_muzzleEffectData, transform);
+            PoolController.Instance.CreateEffectByPosition(transform.position, _muzzleEffectData);
         }
     }
 }

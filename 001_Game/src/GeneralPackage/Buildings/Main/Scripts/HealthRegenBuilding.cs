@@ -6,7 +6,7 @@ using UnityEngine;
 namespace GeneralPackage.Buildings.Main.Scripts
 {
     /// <summary>
-    /// Adds flat and max HP regeneration stat changers once building completes.
+    /// Adds its HP regeneration to the player once building completes.
     /// </summary>
     public class HealthRegenBuilding : Building<HealthRegenBuildingState>, ICanRegen
     {
@@ -19,9 +19,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnInit()
         {
-            _healthRegenBuildingAsset = AssetRepository.GetBuildingAssetByIndex<HealthRegenBuildingAsset>(
-                     BuildingData.AssetId,
-                     MapSaveData.SelectedVariantIndex);
+            _healthRegenBuildingAsset = (HealthRegenBuildingAsset)Asset;
             // Regen values come from the asset's base data, fixed at init.
             _healthRegenLogic = new HealthRegenLogic(_healthRegenBuildingAsset.BaseRegenData);
         }
@@ -32,50 +30,37 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         /// <summary>
-        /// Creates stat changers for current and max regen, runs them through the regen logic, then
-        /// registers both in the global collection.
+        /// Hands the regen logic the player's health and adds it to the player's regen logics,
+        /// which the player updates.
         /// </summary>
         private void AddRegen()
         {
-            var statChangerCurrent =
-                new StatChanger(Game.Scripts.Upgrades.Stat.hpRegenFlat, StatOperation.Adding,
-                    _healthRegenLogic.CurrentRegen);
-            var statChangerMax =
-                new StatChanger(Game.Scripts.Upgrades.Stat.hpRegenMax, StatOperation.Adding,
-                    _healthRegenLogic.MaxRegen);
-            _healthRegenLogic.CallStatAdder(statChangerCurrent.Stat);
-            _healthRegenLogic.CallStatAdder(statChangerMax.Stat);
-            DuckCollections.StatChangerDuckCollection.Items.Add(statChangerCurrent);
-            DuckCollections.StatChangerDuckCollection.Items.Add(statChangerMax);
+            var player = Object.FindObjectOfType<Player>();
+
+            _healthRegenLogic.Init(player.Data.Health, player.Data, HealthRegenBuildingAsset.BaseRegenData, this,
+                player.ShowHealPoint);
+            player.HealthRegenLogics.AddLast(_healthRegenLogic);
         }
 
         /// <summary>
-        /// Removes every flat and max regen changer in the collection, including ones added by
-        /// other buildings.
+        /// Takes this building's regen off the player.
         /// </summary>
         private void RemoveRegen()
         {
-            DuckCollections.StatChangerDuckCollection.Items.RemoveAll(x =>
-                x.Stat is Game.Scripts.Upgrades.Stat.hpRegenFlat);
-            DuckCollections.StatChangerDuckCollection.Items.RemoveAll(x =>
-                x.Stat is Game.Scripts.Upgrades.Stat.hpRegenMax);
+            var player = Object.FindObjectOfType<Player>();
+
+            if (player != null)
+            {
+                player.HealthRegenLogics.Remove(_healthRegenLogic);
+            }
         }
 
         /// <summary>
-        /// Regeneration is allowed only when the current storable is ready to collect.
+        /// Regeneration is allowed only while the building stands.
         /// </summary>
         public bool CanRegen()
         {
-            return State.CurrentStorable.IsReadyToCollect;
-        }
-
-        private void SetText()
-        {
-            var storable = State.CurrentStorable;
-            // Shows current/max storage, or "0/0" when the storable cannot store.
-            _text.text = storable.CanStore ?
-                $"{storable.CurrentStoreCountInt}/<color=green>{storable.MaxStoreCountInt}</color>" :
-                "0/0";
+            return State.IsPlaced;
         }
     }
 }

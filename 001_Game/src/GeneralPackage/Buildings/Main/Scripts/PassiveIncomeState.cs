@@ -17,7 +17,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public PassiveIncomeItemState TryGetOrCreateNew(string id)
         {
-            return null;
+            PassiveIncomeStates ??= new Dictionary<string, PassiveIncomeItemState>();
+
+            if (!PassiveIncomeStates.TryGetValue(id, out var state))
+            {
+                state = new PassiveIncomeItemState();
+                PassiveIncomeStates.Add(id, state);
+            }
+
+            return state;
         }
     }
 }

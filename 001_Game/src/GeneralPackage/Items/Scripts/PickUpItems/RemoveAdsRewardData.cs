@@ -1,4 +1,5 @@
 using System;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Rewards;
 using UnityEngine;
 
@@ -14,7 +15,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         {
             SaveManager.GameState.GeneralState.IsAdsDisabled = true;
             SaveManager.Save();
-            ServiceLocator.Instance.Get<IAds>().InvokeEvent();
+            AdsController.Instance.OnAdsDisable?.Invoke();
         }
     }
 }

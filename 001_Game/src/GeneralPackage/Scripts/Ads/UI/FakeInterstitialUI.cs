@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,25 +15,46 @@ namespace GeneralPackage.Scripts.Ads.UI
 
         public void Init()
         {
-            
+            _closeButton.onClick.RemoveListener(OnCloseButtonClick);
+            _closeButton.onClick.AddListener(OnCloseButtonClick);
         }
         
         public void SetContent(Action onClose)
         {
-            // The stored callback is not invoked anywhere in this class.
+            // Invoked once, when ShowForSeconds closes the window.
             _onClose = onClose;
+        }
+
+        /// <summary>
+        /// Keeps the window open for the given real-time seconds, then closes it and runs onClose.
+        /// </summary>
+        public void ShowForSeconds(float seconds, Action onClose)
+        {
+            SetContent(onClose);
+            gameObject.SetActive(true);
+            StartCoroutine(CloseAfterSeconds(seconds));
+        }
+
+        private IEnumerator CloseAfterSeconds(float seconds)
+        {
+            yield return new WaitForSecondsRealtime(seconds);
+
+            var onClose = _onClose;
+            _onClose = null;
+            Close();
+            onClose?.Invoke();
         }
         
         
         public void Close()
         {
-            AGame.Instance.PopupManager.ClosePopUp(transform);
+            Destroy(gameObject);
         }
         
         
         private void OnCloseButtonClick()
         {
-            AGame.Instance.PopupManager.ClosePopUp(transform);
+            Destroy(gameObject);
         }
     }
 }

@@ -17,7 +17,10 @@ namespace GeneralPackage.Scripts.Ads.UI
 
         public void Init()
         {
-            
+            _okButton.onClick.RemoveListener(OnOkButtonClick);
+            _okButton.onClick.AddListener(OnOkButtonClick);
+            _cancelButton.onClick.RemoveListener(OnCancelButtonClick);
+            _cancelButton.onClick.AddListener(OnCancelButtonClick);
         }
         
         public void SetContent(Action okCallback, Action cancelCallBack)
@@ -29,7 +32,7 @@ namespace GeneralPackage.Scripts.Ads.UI
         
         public void Close()
         {
-            AGame.Instance.PopupManager.ClosePopUp(this.transform);
+            Destroy(gameObject);
         }
         
         
@@ -38,7 +41,7 @@ namespace GeneralPackage.Scripts.Ads.UI
         {
             // The popup is closed before the callback runs, so a callback that opens another popup
             // does so after this one is gone.
-            AGame.Instance.PopupManager.ClosePopUp(this.transform);
+            Destroy(gameObject);
             
             // The callback is invoked without a null check, so SetContent must run before either
             // button can be pressed.
@@ -47,7 +50,7 @@ namespace GeneralPackage.Scripts.Ads.UI
         
         private void OnCancelButtonClick()
         {
-            AGame.Instance.PopupManager.ClosePopUp(this.transform);
+            Destroy(gameObject);
             
             _onCancelButtonClick.Invoke();
         }

@@ -1,5 +1,4 @@
 using global::Common.Analytics;
-using GeneralPackage.Scripts.Save;
 using UnityEngine.Purchasing;
 using UnityEngine;
 

@@ -11,5 +11,11 @@ namespace GeneralPackage.Scripts.Common.Purchases
     {
         public string transaction_id;
         public string purchase_date;
+        /// <summary>
+        /// Unix time in milliseconds, as a string.
+        /// </summary>
+        public string purchase_date_ms;
+        public string original_purchase_date_ms;
+        public string product_id;
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GeneralPackage.Scripts.Rewards;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
@@ -14,6 +15,7 @@ namespace GeneralPackage.Scripts.Common.Purchases
     public class PurchaseAsset : ScriptableObject
     {
         public ProductType ProductType;
+        public PurchaseAssetType Type;
         [SerializeField] public string InGameId;
         
         /// <summary>
@@ -58,8 +60,18 @@ namespace GeneralPackage.Scripts.Common.Purchases
         }
         public string IsoCurrencyCode { get; set; }
         public string LocalizedPriceString => "";
-        public string StoreId => "";
+        /// <summary>
+        /// The product id in the store of the running platform.
+        /// </summary>
+        public string StoreId => Application.platform == RuntimePlatform.IPhonePlayer ? AppleStoreId : GooglePlayId;
         public string StoreName => "";
+
+        /// <summary>
+        /// Whether the store has completed a purchase of this product in this session.
+        /// </summary>
+        public bool IsPurchased =>
+            PurchaseController.CompletedPurchases != null &&
+            PurchaseController.CompletedPurchases.Any(product => product.definition.id == StoreId);
 
     }
 }

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using AppsFlyerSDK;
-using GeneralPackage.Scripts.Common.Encode;
 using GeneralPackage.Scripts.Common.Singleton;
-using GeneralPackage.Scripts.SaveGame;
-using GeneralPackage.Scripts.System.Device;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Extension;
@@ -40,7 +37,7 @@ namespace GeneralPackage.Scripts.Common.Purchases
         /// <summary>
         /// This is false on every platform other than Android and iOS, including the editor.
         /// </summary>
-        private static bool IsDevice => RuntimeInfo.DevicePlatform is Platform.Android or Platform.Ios;
+        private static bool IsDevice => Application.platform is RuntimePlatform.Android or RuntimePlatform.IPhonePlayer;
         public static HashSet<Product> CompletedPurchases { get => _completedPurchases; private set => _completedPurchases = value; }
 
         private void Awake()

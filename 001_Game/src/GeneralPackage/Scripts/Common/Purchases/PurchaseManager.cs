@@ -1,8 +1,6 @@
 using System;
 using AppsFlyerSDK;
-using GeneralPackage.Scripts.Analytics.Firebase;
 using GeneralPackage.Scripts.Rewards;
-using MaxSdk.Scripts;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;

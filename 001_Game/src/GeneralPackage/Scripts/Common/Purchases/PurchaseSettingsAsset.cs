@@ -19,7 +19,7 @@ namespace GeneralPackage.Scripts.Common.Purchases
 
 		public bool TryGetPurchaseAsset(Product product, out PurchaseAsset asset)
 		{
-			asset = PurchaseAssets.Find(i => i.ProductId == product.definition.id);
+			asset = PurchaseAssets.Find(i => i.StoreId == product.definition.id);
 			return asset != null;
 		}
 	}

@@ -6,7 +6,6 @@ using UnityEngine.Networking;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Extension;
 using UnityEngine.Purchasing.MiniJSON;
-using UnityEngine.Purchasing.Security;
 
 namespace GeneralPackage.Scripts.Common.Purchases
 {
@@ -51,7 +50,7 @@ namespace GeneralPackage.Scripts.Common.Purchases
 		{
 			var jsonData = new Dictionary<string, object>();
 			jsonData.Add("receipt-data", payload);
-			jsonData.Add("password", PurchaseSettingsAsset.I.IosSecretKey);
+			jsonData.Add("password", GeneralSettings.Instance.PurchaseSettings.IosSecretKey);
 			var json = Json.Serialize(jsonData);
 
 			var request = new UnityWebRequest(

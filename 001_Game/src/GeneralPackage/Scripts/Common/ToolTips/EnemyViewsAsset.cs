@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using Game.Scripts.Clone;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Common.ToolTips
 {
     /// <summary>
-    /// Holds enemy view entries and a separate list of avatar sprites.
+    /// Holds enemy view entries, a separate list of avatar sprites, and the sides that get them.
     /// </summary>
     [CreateAssetMenu(fileName = "EnemyViewsAsset", menuName = "Game/EnemyViewsAsset")]
     public class EnemyViewsAsset : ScriptableObject
@@ -12,5 +13,7 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         public List<EnemyViewData> Views;
 
         public List<Sprite> AvatarIcons;
+
+        public List<CloneSide> Sides;
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Game.Scripts.Clone;
-using Game.Scripts.Content;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
@@ -16,21 +16,21 @@ namespace GeneralPackage.Scripts.Common.ToolTips
     {
         [SerializeField] private EnemyViewsAsset _enemyViewsAsset;
 
-        private Dictionary<CloneSide, EnemyViewData> _enemyArmors;
-        private Dictionary<CloneSide, Sprite> _enemyAvatarIcons;
+        private Dictionary<CloneSide, EnemyViewData> _enemyArmors = new Dictionary<CloneSide, EnemyViewData>();
+        private Dictionary<CloneSide, Sprite> _enemyAvatarIcons = new Dictionary<CloneSide, Sprite>();
 
-        private List<int> _armorIndexes;
-        private List<int> _avatarIconIndexes;
+        private List<int> _armorIndexes = new List<int>();
+        private List<int> _avatarIconIndexes = new List<int>();
 
         public void Init()
         {
             // The index pools are refilled only once they run out, so sides keep getting distinct
             // picks until every index has been used.
             if (_armorIndexes.Count == 0)
-                _armorIndexes.AddRange(_enemyViewsAsset.EnemyArmorIndexes);
+                _armorIndexes.AddRange(Enumerable.Range(0, _enemyViewsAsset.Views.Count));
             
             if (_avatarIconIndexes.Count == 0)
-                _avatarIconIndexes.AddRange(_enemyViewsAsset.EnemyAvatarIconIndex);
+                _avatarIconIndexes.AddRange(Enumerable.Range(0, _enemyViewsAsset.AvatarIcons.Count));
 
             foreach (CloneSide side in _enemyViewsAsset.Sides)
             {
@@ -53,24 +53,24 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             // used as the fallback pick.
             viewIndex = _armorIndexes.Count == 0 ? 0 : _armorIndexes[randomIndex];
 
-            return _enemyViewsAsset.EnemyViewsData[viewIndex];
+            return _enemyViewsAsset.Views[viewIndex];
         }
 
         /// <summary>
         /// Throws KeyNotFoundException for a side that Init did not assign.
         /// </summary>
         public Armor GetDefaultArmor(CloneSide side) =>
-            _enemyArmors[side].DefaultViewData.Armor;
+            _enemyArmors[side].DefaultView;
         
         public Armor GetBigArmor(CloneSide side) =>
-            _enemyArmors[side].BigViewData.Armor;
+            _enemyArmors[side].BigView;
 
         private Sprite GetRandomAvatarIcon(out int viewIndex)
         {
             int randomIndex = UnityEngine.Random.Range(0, _avatarIconIndexes.Count);
             viewIndex = _avatarIconIndexes.Count == 0 ? 0 : _avatarIconIndexes[randomIndex];
             
-            return _enemyViewsAsset.EnemyAvatarIcons[viewIndex];
+            return _enemyViewsAsset.AvatarIcons[viewIndex];
         }
 
         public Sprite GetDefaultAvatarIcon(CloneSide side) => _enemyAvatarIcons[side];

@@ -12,5 +12,11 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         public float Distance;
         public float LifeTime;
         public AnimationCurve MoveCurve;
+
+        public void Init(float lifeTime, float distance)
+        {
+            LifeTime = lifeTime;
+            Distance = distance;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
     public class EnemyHealthBar : HealthBar
     {
         [SerializeField] private float _hideWithoutDamageTime = 3f;
-        [SerializeField] private UIScaler _uiScaler;
+        [SerializeField] private ScaleUpObject _uiScaler;
         private WaitTimeLogic _hideLogic;
 
         public override void Init(Transform followPoint, bool hideWithoutDamage, bool isWorldCanvas)
@@ -27,7 +27,7 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
             if (hasHp)
             {
                 // The scale pulse plays only while health remains.
-                _uiScaler.ScaleTo(0.75f, new ModuleSequence(null, null));
+                _uiScaler.ScaleUpAndDown();
             }
         }
 

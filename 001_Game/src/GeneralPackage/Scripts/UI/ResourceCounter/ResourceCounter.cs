@@ -19,14 +19,6 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
         }
 
         /// <summary>
-        /// The text is drawn on the given layer, so a camera can show or skip it.
-        /// </summary>
-        public ResourceCounter(Transform followPoint, int layer) : this(followPoint)
-        {
-            _textObject.layer = layer;
-        }
-
-        /// <summary>
         /// Sums of the items collected at the point.
         /// </summary>
         public ResourceCounterGroup Collect { get; }

@@ -6,8 +6,16 @@ namespace Game.Scripts.Clone.AI.Abilities
         protected AbilityUnitAI _context;
         protected float _cooldown;
 
-        protected IAbilityUnitData Data => null;
-        protected AbstractEnemyData EnemyData => null;
+        protected IAbilityUnitData Data => _context.Data;
+        protected AbstractEnemyData EnemyData => Data.EnemyData;
+
+        /// <summary>
+        /// Gives the ability the AI it runs in, through which it reads its unit.
+        /// </summary>
+        public void Init(AbilityUnitAI context)
+        {
+            _context = context;
+        }
 
         public abstract bool IsAvailable();
         public abstract bool IsPlay();
