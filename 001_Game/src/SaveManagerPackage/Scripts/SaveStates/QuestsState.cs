@@ -9,7 +9,7 @@ namespace SaveManagerPackage.Scripts.SaveStates
     [Serializable]
     public class QuestsState : ISaveState
     {
-        public List<string> CompletedQuests;
+        public List<string> CompletedQuests = new List<string>();
         public QuestState CurrentQuest;
         public int MiniQuestIndex;
         /// <summary>

@@ -10,7 +10,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// <summary>
         /// Must be non-null before use; this class never creates it.
         /// </summary>
-        public Dictionary<string, BuildingState> BuildingPlaceStates;
+        public Dictionary<string, BuildingState> BuildingPlaceStates = new Dictionary<string, BuildingState>();
         
         public T TryGetOrCreateNew<T>(string id) where T : BuildingState, new()
         {

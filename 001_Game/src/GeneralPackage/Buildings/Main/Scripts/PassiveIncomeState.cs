@@ -10,7 +10,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
     [Serializable]
     public class PassiveIncomeState : ISaveState
     {
-        public Dictionary<string, PassiveIncomeItemState> PassiveIncomeStates;
+        public Dictionary<string, PassiveIncomeItemState> PassiveIncomeStates = new Dictionary<string, PassiveIncomeItemState>();
 
         /// <summary>
         /// Returns the state stored under the id, or a new one for an id not yet present.
