@@ -8,7 +8,6 @@ using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Rewards;
 using UI;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Offers a random buff through an ad button for a limited time, then waits out a cooldown before

@@ -3,7 +3,6 @@ using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common.Extensions;
 using UI;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Shows or hides an ad button based on a visibility predicate that is checked every update.

@@ -3,7 +3,6 @@ using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Inventory;
 using UI;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// A chest whose ad button grants the stored reward once, then hides itself.

@@ -7,6 +7,31 @@ public class EnemyAbility : IGetWeight
 
     public EnemyAbilityData Data { get; private set; }
     public bool IsReady => _conditionSubscriber.IsReady;
+
+    public EnemyAbility(EnemyAbilityData data)
+    {
+        Data = data;
+        InitConditionSubscriber();
+    }
+
+    /// <summary>
+    /// Carries out the ability for the brain's side; an empty ability does nothing.
+    /// </summary>
+    public void Use(EnemyBrain brain)
+    {
+        switch (Data)
+        {
+            case BigCloneEnemyAbilityData bigCloneData:
+                brain.SpawnBigClone(bigCloneData);
+                break;
+            case BuffEnemyAbilityData buffData:
+                brain.AddBuff(buffData.BuffAsset);
+                break;
+            case CannonEnemyAbilityData:
+                CannonShotController.Instance.Play(brain.CloneSide);
+                break;
+        }
+    }
     
     private void InitConditionSubscriber()
     {

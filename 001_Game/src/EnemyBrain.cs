@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Game.Scripts.Buffs;
 using Game.Scripts.Clone;
 using Game.Scripts.Upgrades;
@@ -11,6 +13,18 @@ public class EnemyBrain
     /// </summary>
     public bool CanAddBuff => _buffAsset == null;
     public Clone Leader { get; private set; }
+    /// <summary>
+    /// True while the side's leader is on the field; a dead leader is destroyed.
+    /// </summary>
+    public bool HasClone => Leader != null;
+    /// <summary>
+    /// A side uses abilities only while its leader is on the field.
+    /// </summary>
+    public bool CanUseAbility => HasClone;
+    /// <summary>
+    /// The side's living clones.
+    /// </summary>
+    public int CurrentCloneCount => CloneManager.GetClones().Count(clone => clone.Data.CloneSide == CloneSide);
 
     private enum EnemyBrainState
     {
@@ -20,6 +34,12 @@ public class EnemyBrain
     private EnemyBrainState _state;
     private GeneralPackage.Scripts.Controllers.EnemySideData _sideData;
     private CloneBuffAsset _buffAsset;
+
+    public EnemyBrain(Clone leader)
+    {
+        Leader = leader;
+        CloneSide = leader.Data.CloneSide;
+    }
 
     public void Init()
     {
@@ -36,7 +56,7 @@ public class EnemyBrain
         // _buffAsset is never reset in this class, so only the first valid buff is accepted.
         if (_buffAsset != null)
         {
-            Debug.LogWarning($"EnemyBrain for Side->{CloneSide.Side} trying to add buff asset but SideAsset->{_buffAsset.name} not null");
+            Debug.LogWarning($"EnemyBrain for Side->{CloneSide} trying to add buff asset but SideAsset->{_buffAsset.name} not null");
             return;
         }
 
@@ -55,22 +75,34 @@ public class EnemyBrain
 
     public void SpawnCloneLeader(Clone prefab, ParticleSystem effect)
     {
-        // The old leader's custom weapon carries over only when OldLeader exists.
-        Leader = EnemiesManager.Instance.CreateCloneByStage(prefab, Leader, CloneSide, CloneSide.OldLeader ? CloneSide.OldLeader.WeaponCtrl.CustomWeapon : null);
+        // The old leader's weapon carries over only when the old leader exists.
+        Leader = CreateClone(prefab, Leader ? new List<Weapon> { Leader.Data.WeaponsHolder.CurrentWeapon } : null, true);
         effect.transform.parent = Leader.transform.parent;
-        effect.transform.position = Leader.GetCloneBodyPosition();
+        effect.transform.position = Leader.transform.position;
         effect.Play();
     }
 
     public void SpawnBigClone(BigCloneEnemyAbilityData cloneAbilityData)
     {
         // Leader must be set, since the effect is placed at its body.
-        var clone = EnemiesManager.Instance.CreateCloneByStage(cloneAbilityData.Prefab, Leader, CloneSide, cloneAbilityData.Weapons);
-        // Adding to CloneSide.Clones puts the big clone in the list the cannon rule receives.
-        CloneSide.Clones.Add(clone);
+        // Init registers the big clone with CloneManager, the list the cannon rule receives.
+        CreateClone(cloneAbilityData.Prefab, cloneAbilityData.Weapons, false);
         cloneAbilityData.SpawnEffect.transform.parent = Leader.transform.parent;
-        cloneAbilityData.SpawnEffect.transform.position = Leader.GetCloneBodyPosition();
+        cloneAbilityData.SpawnEffect.transform.position = Leader.transform.position;
         cloneAbilityData.SpawnEffect.Play();
+    }
+
+    /// <summary>
+    /// A clone of this side at the prefab's own place, with the side's leader stats; without
+    /// weapons given it takes the leader's.
+    /// </summary>
+    private Clone CreateClone(Clone prefab, List<Weapon> weapons, bool isLeader)
+    {
+        var data = CloneLeaderController.GetLeaderSpawnData(CloneSide);
+        var clone = Object.Instantiate(prefab);
+        clone.Init(CloneSide, data.CloneTargetType, data.GetArmor(), weapons ?? data.GetWeapons(), data.TeleportDestinationType,
+            isLeader, data.GetKillReward(), data.GetLevel());
+        return clone;
     }
 
     private void InitBuff()

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Game.Scripts.Clone;
-using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.Singleton;
+using GeneralPackage.Scripts.Common.WeightRandom;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -39,11 +39,10 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         _conditionSubscriber.Init(_activateConditions);
         
         _abilities = _abilityDatas.Select(abilityData => new EnemyAbility(abilityData)).ToList();
-        // One brain per CloneSide; ToDictionary throws if two pooled leaders share a side.
-        _brains = PoolController
-            .GetByType<Container<Clone>, Clone>(typeof(CloneLeader))
-            .Select(clone => clone as CloneLeader)
-            .ToDictionary(cloneLeader => cloneLeader.CloneSide, cloneLeader => new EnemyBrain(cloneLeader));
+        // One brain per CloneSide; ToDictionary throws if two living leaders share a side.
+        _brains = CloneManager.GetClones()
+            .Where(clone => clone.AIData.IsLeader)
+            .ToDictionary(leader => leader.Data.CloneSide, leader => new EnemyBrain(leader));
         _spawnCloneLeaderLogic = new SpawnCloneLeaderLogic();
         _spawnCloneLeaderLogic.Init(_spawnCloneLeadersData, _brains.Values.ToList());
     }
@@ -104,31 +103,18 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         if (cloneLeader == null)
             return;
         
-        ability.Use(cloneLeader.AbilityPoint);
-        
-        // Called right after the ability is used, on the brain that was chosen.
-        cloneLeader.EndAbility();
+        ability.Use(cloneLeader);
     }
 
     /// <summary>
-    /// Takes the first usable ability in list order and keeps it if the roll passes its
-    /// Probability; otherwise it readies every cooldown and returns the first usable one again,
-    /// which can be the same ability.
+    /// Picks one of the ready abilities in proportion to its weight; null when none is ready.
     /// </summary>
     private EnemyAbility GetRandomAbility()
     {
-        EnemyAbility NotNullable() => _abilities.FirstOrDefault(item => item.CanUse);
-        
-        var ability = NotNullable();
-        if (ability == null)
-            return null;
+        var weightRandom = new WeightRandom<EnemyAbility>();
+        weightRandom.AddElementsRange(_abilities.Where(item => item.IsReady), item => item.GetWeight);
 
-        if (Random.value <= ability.Probability)
-            return ability;
-        
-        _abilities.ForEach(item => item.CooldawnReady());
-
-        return NotNullable();
+        return weightRandom.GetRandomElements(1).FirstOrDefault();
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class GDPRWindowUI : MonoBehaviour

@@ -11,7 +11,6 @@ using Game.Scripts.Upgrades;
 using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Inventory;
 using TestPlayerMovementPackage.Scripts.Player;
-using UnityEngine.Events;
 
 public class Player : Unit, ICanRegen
 {

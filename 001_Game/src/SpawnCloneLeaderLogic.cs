@@ -1,7 +1,6 @@
 using Game.Scripts.Clone;
 using System.Collections.Generic;
 using System.Linq;
-using GeneralPackage.Scripts.Common.Pool;
 
 public class SpawnCloneLeaderLogic
 {
@@ -46,25 +45,14 @@ public class SpawnCloneLeaderLogic
             return;
 
         var brain = notSpawnedBrains[UnityEngine.Random.Range(0, notSpawnedBrains.Count)];
-        var probability = _spawnData.GetCloneSideProbability(brain.CloneLeader.CloneSide);
-        
-        var pool = PoolController.GetByGameObject(_spawnData.Prefab);
-        var clone = pool.GetValue(itemType: typeof(CloneLeader)) as CloneLeader;
+        var probability = _spawnData.GetCloneSideProbability(brain.CloneSide);
 
-        // A roll at or below the side's Probability (a percent, 0 to 100) adds a leader, otherwise
-        // a clone.
-        var isAdd = UnityEngine.Random.value * 100 <= probability.Probability
-            ? brain.TryAddLeader(clone)
-            : brain.TryAddClone(clone);
-        
-        // A rejected clone goes back to its pool and is not initialised.
-        if (!isAdd)
+        // A roll at or below the side's Probability (a percent, 0 to 100) brings a new leader;
+        // otherwise the side waits for the next try.
+        if (UnityEngine.Random.value * 100 <= probability.Probability)
         {
-            pool.SetObject(clone, needToDestroyOnParent: false, deleteOnly: true);
-            return;
+            brain.SpawnCloneLeader(_spawnData.Prefab, _spawnData.SpawnEffect);
         }
-        
-        clone.Init();
 
     }
 }

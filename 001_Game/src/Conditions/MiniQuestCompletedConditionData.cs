@@ -1,5 +1,6 @@
 using System;
 using Game.Scripts.Quests;
+using GeneralPackage.Scripts.Controllers;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -18,12 +19,12 @@ namespace Conditions
 		public override bool IsReady()
 		{
 			// A MiniQuestCompleteCount of zero or less is met as soon as an asset is assigned.
-			return this._questAsset != null && this.MiniQuestCompleteCount <= this._questAsset.MiniQuestsCompletedCount;
+			return this._questAsset != null && this.MiniQuestCompleteCount <= QuestsController.GetCompletedMiniQuestCount(this._questAsset);
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (this._questAsset != null && this._questAsset.MiniQuestsCompletedCount >= this.MiniQuestCompleteCount)
+			if (this._questAsset != null && QuestsController.GetCompletedMiniQuestCount(this._questAsset) >= this.MiniQuestCompleteCount)
 			{
 				return 1;
 			}
@@ -32,13 +33,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			if (this._questAsset == null || this._questAsset.MiniQuestsCompletedCount >= this.MiniQuestCompleteCount)
+			if (this._questAsset == null || QuestsController.GetCompletedMiniQuestCount(this._questAsset) >= this.MiniQuestCompleteCount)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// Only reached when the completed count is below the target, so the value is under
 			// 100. For example, 3 of 4 gives "75%". A target of zero never gets here.
-			return string.Format("{0}%", (float)this._questAsset.MiniQuestsCompletedCount / (float)this.MiniQuestCompleteCount * 100f);
+			return string.Format("{0}%", (float)QuestsController.GetCompletedMiniQuestCount(this._questAsset) / (float)this.MiniQuestCompleteCount * 100f);
 		}
 
 		public override string GetTextCondition()
@@ -47,11 +48,11 @@ namespace Conditions
 			{
 				// The key is built from the quest type in upper case, so each quest type needs its
 				// own localized entry.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.Type.ToString().ToUpper(), "MINI_QUESTS_COMPLETED");
+				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "MINI_QUESTS_COMPLETED");
 				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
 					this.MiniQuestCompleteCount.ToString(),
-					this._questAsset.ParentQuestName
+					this._questAsset.Id
 				});
 			}
 			return LocalizationWrapper.MissionForProgression;
@@ -63,7 +64,7 @@ namespace Conditions
 			if (this._questAsset != null)
 			{
 				// The asset description is added only when an asset is assigned.
-				return textCondition + " " + this._questAsset.Description;
+				return textCondition + " " + this._questAsset.FinishMatchText;
 			}
 			return textCondition;
 		}

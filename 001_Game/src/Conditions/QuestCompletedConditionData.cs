@@ -1,5 +1,6 @@
 using System;
 using Game.Scripts.Quests;
+using GeneralPackage.Scripts.Controllers;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -7,8 +8,8 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Ready only when an assigned quest asset reports Completed. With no asset, it stays 0 and not
-	/// ready.
+	/// Ready only when the assigned quest asset's quest is completed. With no asset, it stays 0 and
+	/// not ready.
 	/// </summary>
 	[Serializable]
 	public class QuestCompletedConditionData : ConditionData
@@ -17,12 +18,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return this._questAsset != null && this._questAsset.Completed;
+			return this._questAsset != null && QuestsController.IsQuestCompleted(this._questAsset);
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (!(this._questAsset != null) || !this._questAsset.Completed)
+			if (!(this._questAsset != null) || !QuestsController.IsQuestCompleted(this._questAsset))
 			{
 				return 0;
 			}
@@ -33,7 +34,7 @@ namespace Conditions
 		{
 			// This returns Complete when the asset is missing or the quest is not completed, and
 			// NotAComplete when it is completed.
-			if (this._questAsset == null || !this._questAsset.Completed)
+			if (this._questAsset == null || !QuestsController.IsQuestCompleted(this._questAsset))
 			{
 				return LocalizationWrapper.Complete;
 			}
@@ -46,10 +47,10 @@ namespace Conditions
 			{
 				// The key combines the quest type in upper case with QUESTS_COMPLETED. The parent
 				// quest name is its only parameter.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.Type.ToString().ToUpper(), "QUESTS_COMPLETED");
+				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "QUESTS_COMPLETED");
 				return LocalizationWrapper.GetParamText(keys, new object[]
 				{
-					this._questAsset.ParentQuestName
+					this._questAsset.Id
 				});
 			}
 			return LocalizationWrapper.MissionForProgression;
@@ -60,7 +61,7 @@ namespace Conditions
 			string textCondition = this.GetTextCondition();
 			if (this._questAsset != null)
 			{
-				return textCondition + " " + this._questAsset.Description;
+				return textCondition + " " + this._questAsset.FinishMatchText;
 			}
 			return textCondition;
 		}

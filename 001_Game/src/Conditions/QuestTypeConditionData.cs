@@ -1,5 +1,6 @@
 using System;
 using Game.Scripts.Quests;
+using GeneralPackage.Scripts.Controllers;
 using MapManagerPackage.Scripts.Conditions;
 using UI.Basic;
 using UnityEngine;
@@ -7,8 +8,8 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Looks up the quest by type through QuestManager, so the condition depends on that singleton
-	/// existing at the time of the check.
+	/// Looks up the quests of the type through QuestsController, so the condition depends on that
+	/// singleton existing at the time of the check.
 	/// </summary>
 	[Serializable]
 	public class QuestTypeConditionData : ConditionData
@@ -17,14 +18,13 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			// A missing QuestManager gives false. Whatever GetQuest returns is then dereferenced
-			// without a null check.
-			return QuestManager.Instance != null && QuestManager.Instance.GetQuest(this._questType).Completed;
+			// A missing QuestsController gives false.
+			return QuestsController.IsAwake && QuestsController.Instance.IsQuestTypeCompleted(this._questType);
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (QuestManager.Instance == null || !QuestManager.Instance.GetQuest(this._questType).Completed)
+			if (!QuestsController.IsAwake || !QuestsController.Instance.IsQuestTypeCompleted(this._questType))
 			{
 				return 0;
 			}
@@ -34,7 +34,7 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete when the quest is not completed, and NotAComplete when it is.
-			if (QuestManager.Instance == null || !QuestManager.Instance.GetQuest(this._questType).Completed)
+			if (!QuestsController.IsAwake || !QuestsController.Instance.IsQuestTypeCompleted(this._questType))
 			{
 				return LocalizationWrapper.Complete;
 			}

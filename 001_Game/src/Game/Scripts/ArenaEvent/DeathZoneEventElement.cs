@@ -1,4 +1,3 @@
-using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
 {

@@ -1,6 +1,5 @@
 using System;
 using Il2CppDummyDll;
-using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
 {

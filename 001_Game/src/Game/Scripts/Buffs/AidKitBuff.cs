@@ -1,6 +1,5 @@
 namespace Game.Scripts.Buffs
 {
-    using Clone;
 
     /// <summary>
     /// Buff that never finishes on its own and has no effect on activation or deactivation.

@@ -1,6 +1,7 @@
 namespace Game.Scripts.Buffs
 {
     using GeneralPackage.Items.Scripts.PickUpItems;
+    using GeneralPackage.Scripts.Common;
 
     /// <summary>
     /// Runtime buff that pairs its asset with a saved state holding the end time.
@@ -19,6 +20,16 @@ namespace Game.Scripts.Buffs
         /// End time is a Unix timestamp taken from the state.
         /// </summary>
         public long GetEndTime() => _state.EndUnixTime;
+
+        /// <summary>
+        /// Seconds left until the end time; setting it moves the launch time so the buff ends that
+        /// many seconds from now and keeps its duration.
+        /// </summary>
+        public long SecondsToExpire
+        {
+            get => _state.EndUnixTime - TimeManager.TimeStamp;
+            set => _state.LaunchTime = TimeManager.TimeStamp + value - _state.Data.Time.Value;
+        }
         
         /// <summary>
         /// Moves the buff onto another asset with the same id, keeping its state.

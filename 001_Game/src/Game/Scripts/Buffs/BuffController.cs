@@ -201,6 +201,23 @@ namespace Game.Scripts.Buffs
         }
 
         /// <summary>
+        /// The live buff of the asset while it is active.
+        /// </summary>
+        public bool TryGetBuff(BuffAsset buffAsset, out Buff buff)
+        {
+            return _buffs.TryGetValue(buffAsset, out buff);
+        }
+
+        /// <summary>
+        /// Ends the buff at once, whether or not it has finished.
+        /// </summary>
+        public void RemoveBuff(Buff buff)
+        {
+            if (TryEndBuff(buff, true))
+                NotifyOnBuffEnded();
+        }
+
+        /// <summary>
         /// Returns the asset of the first active CloneBuff; at most one can exist because of
         /// CanAddBuff.
         /// </summary>

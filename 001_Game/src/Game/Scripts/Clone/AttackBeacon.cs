@@ -20,9 +20,7 @@ namespace Game.Scripts.Clone
 
         private void Start()
         {
-            // The radius callback projects the unit position onto the floor area around this
-            // collider.
-            _attackUnitBeaconLogic = new AttackUnitBeaconLogic(_unit, f => CircleMath.PerpendicularToFloorArea(_collider.transform.position, _unit.transform.position, f));
+            _attackUnitBeaconLogic = new AttackUnitBeaconLogic(_unit);
             _attackMiningObjectLogic = new AttackMiningObjectLogic(_unit);
         }
 
@@ -33,7 +31,7 @@ namespace Game.Scripts.Clone
 
         private void OnTriggerEnter(Collider other)
         {
-            Logger.AddLog($"AttackBeacon.OnTriggerEnter other = {other.gameObject.name}");
+            Debug.Log($"AttackBeacon.OnTriggerEnter other = {other.gameObject.name}");
 
             // Only one logic may claim a collider; the first that accepts it ends the handling.
             if (_attackUnitBeaconLogic.TryAdd(other)) { return; }
@@ -43,7 +41,7 @@ namespace Game.Scripts.Clone
 
         private void OnTriggerExit(Collider other)
         {
-            Logger.AddLog($"AttackBeacon.OnTriggerExit other = {other.gameObject.name}");
+            Debug.Log($"AttackBeacon.OnTriggerExit other = {other.gameObject.name}");
 
             // Removal follows the same order as adding.
             if (_attackUnitBeaconLogic.TryRemove(other)) { return; }

@@ -1,4 +1,5 @@
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Mining;
 using UnityEngine;
 
 namespace Game.Scripts.Clone
@@ -13,40 +14,46 @@ namespace Game.Scripts.Clone
 
         private UnitData CurrentData => _unit.Data;
 
+        public AttackMiningObjectLogic(Unit unit)
+        {
+            _unit = unit;
+        }
+
         public bool TryAdd(Collider other)
         {
-            if (CurrentData.IsActive == false) { return false; }
+            if (CurrentData.IsDead) { return false; }
 
-            bool isSuccess = other.TryGetComponent(out IMouseDownable mouseDownable);
+            bool isSuccess = other.TryGetComponent(out MiningObject miningObject);
 
             if (isSuccess == false) { return false; }
 
-            if (_unit.IsEnemyTeleportDestinationTypeChanged(mouseDownable.TeleportDestinationType)) { return false; }
+            // An object at another destination is out of reach.
+            if (miningObject.Data.TeleportDestinationType != CurrentData.TeleportDestinationType) { return false; }
 
-            if (mouseDownable.IsCanBeKillReward == false) { return false; }
+            if (miningObject.DieResourceCount == null) { return false; }
 
             // Never replaces an existing enemy, so mining only fills an empty target slot.
             if (_unit.EnemyData.HasEnemy()) { return false; }
 
-            ITargetData data = mouseDownable.GetData();
+            ITargetData data = miningObject.Data;
 
             // Dead objects are ignored so the unit does not lock onto something that cannot be
             // attacked.
             if (data.IsDead) { return false; }
 
-            _unit.SetEnemyWithCheck(data);
+            _unit.EnemyData.SetEnemy(data);
             return true;
         }
 
         public bool TryRemove(Collider other)
         {
-            bool isSuccess = other.TryGetComponent(out IMouseDownable mouseDownable);
+            bool isSuccess = other.TryGetComponent(out MiningObject miningObject);
 
             if (isSuccess == false) { return false; }
 
             // Only clears the enemy when the leaving object shares the current enemy's destination
             // type; a null current enemy never matches a non-null type.
-            if (mouseDownable.TeleportDestinationType != _unit.EnemyData.Enemy?.TeleportDestinationType) { return false; }
+            if (miningObject.Data.TeleportDestinationType != _unit.EnemyData.Enemy?.TeleportDestinationType) { return false; }
 
             _unit.EnemyData.SetEnemy(null);
             return true;

@@ -15,28 +15,27 @@ namespace Game.Scripts.Clone
 
         private UnitData CurrentData => _unit.Data;
 
+        public AttackUnitBeaconLogic(Unit unit)
+        {
+            _unit = unit;
+        }
+
         public bool TryAdd(Collider other)
         {
-            if (CurrentData.IsActive == false) { return false; }
+            if (CurrentData.IsDead) { return false; }
 
             bool isSuccess = other.TryGetComponent(out Unit enemyUnit);
 
             if (isSuccess == false) { return false; }
 
-            if (_unit.IsEnemyTeleportDestinationTypeChanged(enemyUnit.Data.TeleportDestinationType)) { return false; }
+            // A unit at another destination is out of reach.
+            if (enemyUnit.Data.TeleportDestinationType != CurrentData.TeleportDestinationType) { return false; }
 
-            if (enemyUnit.Data.IsCanBeKillReward == false) { return false; }
+            if (enemyUnit.Data.KillReward == null) { return false; }
 
-            // Clones are ranked by distance from this unit; other target types carry their own
-            // fixed priority.
-            if (enemyUnit.CloneTargetType == CloneTargetType.Clone)
-            {
-                if (UnitTargetFilter.TrySetTarget(enemyUnit, UnitHelper.GetTargetFilterableUnitPriorityByDistance(_unit), _unit) == false) { return false; }
-            }
-            else
-            {
-                if (UnitTargetFilter.TrySetTarget(enemyUnit, enemyUnit.Data.TargetFilterableUnitPriority, _unit) == false) { return false; }
-            }
+            // A unit entering range makes this unit take its nearest enemy at the default
+            // priority, the one priority there is.
+            if (CurrentData.TrySetNewEnemy(TargetFilterableUnitPriority.Default) == false) { return false; }
 
             return true;
         }

@@ -102,12 +102,17 @@ namespace Game.Scripts.Clone
             _data = null;
         }
 
+        /// <summary>
+        /// Animation events reach the ability that is listening, the one whose attack is playing.
+        /// </summary>
         public override void AttackAnim()
         {
+            _unitAI.OnAttackAnim?.Invoke();
         }
 
         public override void EndAttackAnim()
         {
+            _unitAI.OnEndAttackAnim?.Invoke();
         }
     }
 }

@@ -101,13 +101,17 @@ namespace Game.Scripts.Clone
             _data = null;
         }
 
+        /// <summary>
+        /// Animation events reach the state that is listening, the attack state while it runs.
+        /// </summary>
         public override void AttackAnim()
         {
+            _unitAI.OnAttackAnim?.Invoke();
         }
 
         public override void EndAttackAnim()
         {
-
+            _unitAI.OnEndAttackAnim?.Invoke();
         }
     }
 }

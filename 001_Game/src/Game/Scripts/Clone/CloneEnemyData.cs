@@ -2,7 +2,6 @@ using Game.Scripts.Buildings;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Datas;
 using Game.Scripts.UI;
-using UnityEngine;
 
 namespace Game.Scripts.Clone
 {

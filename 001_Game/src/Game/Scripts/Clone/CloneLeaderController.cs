@@ -21,7 +21,7 @@ namespace Game.Scripts.Clone
         {
             if (IsAwake == false) { return false; }
 
-            var data = Instance._leaderSpawnDatas.FirstOrDefault(spawnData => spawnData.CloneSide == side);
+            var data = GetLeaderSpawnData(side);
 
             if (data == null) { return false; }
 
@@ -30,6 +30,14 @@ namespace Game.Scripts.Clone
                 true, data.GetKillReward(), data.GetLevel());
 
             return true;
+        }
+
+        /// <summary>
+        /// The leader spawn data set for the side; null when none is set.
+        /// </summary>
+        public static SpawnCloneData GetLeaderSpawnData(CloneSide side)
+        {
+            return Instance._leaderSpawnDatas.FirstOrDefault(spawnData => spawnData.CloneSide == side);
         }
     }
 }

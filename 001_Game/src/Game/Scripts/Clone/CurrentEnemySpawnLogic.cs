@@ -1,5 +1,10 @@
-using Game.Scripts.Core;
+using Game.Scripts.Buffs;
+using Game.Scripts.Quests;
+using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Coroutine_;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,14 +18,21 @@ namespace Game.Scripts.Clone
         private EnemySpawnData _currentSpawnData;
         private List<EnemySpawnData> _datas;
         private int _currentIndex;
+        private SpawnCloneData _spawnCloneData;
+        private CloneBuffAsset _cloneBuffAsset;
+        private bool _isDuringSpawnWait;
 
         public EnemySpawnData CurrentSpawnData => _currentSpawnData;
 
-        public void Init(List<EnemySpawnData> datas)
+        /// <summary>
+        /// spawnCloneData describes the unit each finished wait spawns.
+        /// </summary>
+        public void Init(List<EnemySpawnData> datas, SpawnCloneData spawnCloneData)
         {
             _datas = datas;
+            _spawnCloneData = spawnCloneData;
 
-            if (SelectHighestOpenedLevelInLevelContent.TryGetLevel(out int index))
+            if (TryGetLevel(out int index))
             {
                 // Levels below 9 are treated as 9, so the computed index is at least 1 - 0 = 1.
                 if (index < 9) { index = 9; }
@@ -37,13 +49,55 @@ namespace Game.Scripts.Clone
             // Nothing changes once every entry is used.
             if (_currentIndex >= _datas.Count) { return; }
 
-            if (SelectHighestOpenedLevelInLevelContent.TryGetLevel(out int index))
+            if (TryGetLevel(out int index))
             {
                 // Unlocks only on level 0 or a multiple of 10.
                 if (index != 0 && index % 10 != 0) { return; }
 
                 _currentSpawnData = _datas[_currentIndex++];
             }
+        }
+
+        /// <summary>
+        /// The level is the current quest's place in the configured quest chain; false while no
+        /// quest runs.
+        /// </summary>
+        private static bool TryGetLevel(out int index)
+        {
+            bool hasQuest = QuestsController.Instance.TryGetCurrentQuestAsset(out QuestAsset questAsset);
+            index = ConfigsController.Instance.UnlocalizedProject.QuestAssets.IndexOf(questAsset);
+            return hasQuest;
+        }
+
+        /// <summary>
+        /// Ready when an entry is chosen and no spawn wait is running.
+        /// </summary>
+        public bool CanStartSpawn() => _currentSpawnData != null && !_isDuringSpawnWait;
+
+        /// <summary>
+        /// Waits the current entry's SpawnTime, then spawns one unit at spawnPoint.
+        /// </summary>
+        public void StartSpawnUnitWait(Transform spawnPoint)
+        {
+            _isDuringSpawnWait = true;
+            CoroutineController.Start(SpawnUnitAfterWait(spawnPoint, _currentSpawnData.SpawnTime));
+        }
+
+        private IEnumerator SpawnUnitAfterWait(Transform spawnPoint, float spawnTime)
+        {
+            yield return new WaitForSeconds(spawnTime);
+
+            _spawnCloneData.SpawnPoint = spawnPoint;
+            CloneFactory.CreateClone(_spawnCloneData, _cloneBuffAsset);
+            _isDuringSpawnWait = false;
+        }
+
+        /// <summary>
+        /// Units spawned afterwards carry this buff.
+        /// </summary>
+        public void SetCloneBuffAsset(CloneBuffAsset cloneBuffAsset)
+        {
+            _cloneBuffAsset = cloneBuffAsset;
         }
 
         public void Clear()

@@ -33,16 +33,19 @@ namespace Game.Scripts.Clone
 
         #region Other
 
-        public void Init(IGetUnlocked getUnlocked)
+        public void Init(IGetUnlocked getUnlocked, EnemySpawnHolderData data, CloneSide side)
         {
             _getUnlocked = getUnlocked;
+            Data = data;
+            _currentEnemySpawnLogic = new CurrentEnemySpawnLogic();
+            _currentEnemySpawnLogic.Init(data.SpawnDatas, CloneFactory.CreateEnemySpawnCloneData(this, side));
         }
 
         public bool CanStartSpawn()
         {
-            // Checks in order: owner unlocked, target transform present, then the spawn logic's
-            // own readiness; Data and the spawn logic must be assigned before this is called.
-            return _getUnlocked.GetIsUnlocked && Data.GetTargetTransform && _currentEnemySpawnLogic.CanStartSpawn();
+            // Checks in order: owner unlocked, prefab present, then the spawn logic's own
+            // readiness.
+            return _getUnlocked.GetIsUnlocked && Data.Prefab && _currentEnemySpawnLogic.CanStartSpawn();
         }
 
         public void Clear()

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Controllers;
 using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
+using Game.Scripts.Quests;
 using UnityEngine;
 
 namespace Game.Scripts.Clone
@@ -44,8 +47,8 @@ namespace Game.Scripts.Clone
 
         private void Awake()
         {
-            // Data lookup runs in Awake, so EnemySpawnerData must exist in the scene, active or
-            // inactive, before this spawner wakes.
+            // Data lookup runs in Awake, so the current quest must be running before this spawner
+            // wakes.
             Init();
         }
 
@@ -58,17 +61,17 @@ namespace Game.Scripts.Clone
 
         private void Update()
         {
-            if (GameCore.Instance.IsStartBattle)
+            if (GameModeManager.Mode == GameMode.Play)
             {
                 if (_isUnlocked)
                 {
                     // Each holder that is ready starts its own spawn wait this frame, all using
-                    // the same two spawn points.
+                    // the same spawn point.
                     foreach (EnemySpawnHolder spawnHolder in _enemySpawnHolders)
                     {
                         if (spawnHolder.CanStartSpawn())
                         {
-                            spawnHolder.CurrentEnemySpawnLogic.StartSpawnUnitWait(_bigCloneSpawnPoint, _cloneSpawnPoint);
+                            spawnHolder.CurrentEnemySpawnLogic.StartSpawnUnitWait(_cloneSpawnPoint);
                         }
                     }
 
@@ -76,7 +79,7 @@ namespace Game.Scripts.Clone
                     {
                         // Spawn logics are only ticked while unlocked and in battle, so their
                         // timers pause otherwise.
-                        spawnCloneLogicEnemy.Update(true);
+                        spawnCloneLogicEnemy.DoUpdate(Time.deltaTime);
                     }
                 }
             }
@@ -95,7 +98,7 @@ namespace Game.Scripts.Clone
         {
             foreach (EnemySpawnHolder spawnHolder in _enemySpawnHolders)
             {
-                spawnHolder.CurrentEnemySpawnLogic.BuffAssetMaker.SetCloneBuffAsset(cloneBuffAsset);
+                spawnHolder.CurrentEnemySpawnLogic.SetCloneBuffAsset(cloneBuffAsset);
             }
         }
 
@@ -103,27 +106,26 @@ namespace Game.Scripts.Clone
         {
             // Returns null when no logic matches, which includes CloneTargetType.None since that
             // value is skipped at creation.
-            return _spawnCloneLogics.Find(i => i.CloneTargetType == cloneTargetType);
+            return _spawnCloneLogics.Find(i => i.Data.CloneTargetType == cloneTargetType);
         }
 
         private void TryFindData()
         {
-            _data = FindObjectOfType<EnemySpawnerData>(true);
+            // The current quest's spawner data for this spawner's side.
+            QuestsController.Instance.TryGetCurrentQuestAsset(out QuestAsset questAsset);
+            _data = questAsset.EnemySpawnerDatas.Find(i => i.CloneSide == _cloneSide);
         }
 
         private void InitSpawnHolders()
         {
             _enemySpawnHolders = new();
 
-            // One holder is created per target point; the points themselves are not handed to the
-            // holders.
-            Transform[] targetsTransforms = _data.GetTargetPoints();
-
-            for (int i = 0; i < targetsTransforms.Length; i++)
+            // One holder is created per holder data of this side.
+            foreach (EnemySpawnHolderData spawnHolderData in _data.SpawnHolderDatas)
             {
                 EnemySpawnHolder spawnHolder = new();
 
-                spawnHolder.Init(this);
+                spawnHolder.Init(this, spawnHolderData, _cloneSide);
 
                 _enemySpawnHolders.Add(spawnHolder);
             }

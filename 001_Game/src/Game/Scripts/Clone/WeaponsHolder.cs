@@ -19,6 +19,10 @@ namespace Game.Scripts.Clone
 
         public Weapon CurrentWeapon => _currentWeapon;
         public bool HasCurrentWeapon => _currentWeapon != null;
+        /// <summary>
+        /// The renderers of the held weapon's model.
+        /// </summary>
+        public Renderer[] ModelRenderers => _currentWeapon.GetComponentsInChildren<Renderer>();
 
         public void SetData(UnitData data)
         {
@@ -125,9 +129,10 @@ namespace Game.Scripts.Clone
 
         private void UpdateDamage()
         {
-            var totalBaseDamage = GetTotalBaseDamage(_currentWeapon.WaveAttacker.Damage.BaseValue);
+            // The unit hits with the damage of the weapon it holds.
+            var totalBaseDamage = GetTotalBaseDamage(_currentWeapon.Damage);
 
-            _currentWeapon.WaveAttacker.UpdateDamage(totalBaseDamage);
+            _data.SetBaseDamage(totalBaseDamage);
         }
 
         private float GetTotalBaseDamage(float baseDamage)

@@ -2,7 +2,6 @@ using Game.Scripts.Controllers;
 using GeneralPackage.Scripts.Controllers;
 using SaveManagerPackage.Scripts.SaveStates;
 using TMPro;
-using UnityEngine;
 
 namespace Game.Scripts.UI
 {

@@ -1,8 +1,5 @@
 using Game.Scripts.Clone;
 using GeneralPackage.Scripts.UI;
-using TMPro;
-using UnityEngine;
-using UnityEngine.UI;
 
 namespace Game.Scripts.UI
 {

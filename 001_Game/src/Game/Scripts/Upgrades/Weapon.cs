@@ -32,6 +32,13 @@ namespace Game.Scripts.Upgrades
         [SerializeField] private float _attackAngle;
         [SerializeField] private CustomEffect _hitEffect;
         [SerializeField] private Sprite _icon;
+        [SerializeField] private ParticleSystem _sprayEffect;
+        [SerializeField] private bool _onGround;
+
+        /// <summary>
+        /// Copies of this weapon that units carry; Clear destroys them.
+        /// </summary>
+        private readonly List<Weapon> _weaponViews = new List<Weapon>();
         
         public int Level => _level;
         public virtual float Damage => _damage;
@@ -49,6 +56,15 @@ namespace Game.Scripts.Upgrades
         public float AttackAngle => _attackAngle;
         public CustomEffect HitEffect => _hitEffect;
         public Sprite Icon => _icon;
+        public ParticleSystem SprayEffect
+        {
+            get => _sprayEffect;
+            set => _sprayEffect = value;
+        }
+        /// <summary>
+        /// A weapon lying on the ground is not held, so it cannot be shown as a unit's weapon.
+        /// </summary>
+        public bool OnGround => _onGround;
 
         /// <summary>
         /// Checks the aim angle as well, so a target only counts when it is inside the cone the
@@ -163,10 +179,24 @@ namespace Game.Scripts.Upgrades
             }
         }
 
+        /// <summary>
+        /// False when the view is already one of this weapon's copies.
+        /// </summary>
+        public bool TryAddWeaponView(Weapon weaponView)
+        {
+            if (_weaponViews.Contains(weaponView))
+                return false;
+
+            _weaponViews.Add(weaponView);
+            return true;
+        }
+
         private void OnDestroy() => Clear();
 
-        protected virtual void Clear()
+        public virtual void Clear()
         {
+            _weaponViews.ForEach(weaponView => Destroy(weaponView.gameObject));
+            _weaponViews.Clear();
         }
     }
 }

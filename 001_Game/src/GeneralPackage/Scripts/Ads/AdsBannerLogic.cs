@@ -1,7 +1,6 @@
 using GeneralPackage.Scripts.Common;
 using MapManagerPackage.Scripts.Conditions;
 using GeneralPackage.Scripts.Common.Extensions;
-using TMPro;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Ads

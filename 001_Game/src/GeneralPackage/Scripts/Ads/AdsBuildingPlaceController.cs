@@ -3,7 +3,6 @@ using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace GeneralPackage.Scripts.Ads
 {

@@ -1,5 +1,6 @@
 using System;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
+using GeneralPackage.Scripts.Inventory;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Common
@@ -203,6 +204,27 @@ namespace GeneralPackage.Scripts.Common
 
             _time -= _timeToWait;
             OnComplete?.Invoke();
+            return true;
+        }
+
+        /// <summary>
+        /// Advances the wait; once it is over, pays cost from the inventory and returns true. A
+        /// forced step pays nothing; without enough items the finished wait keeps asking.
+        /// </summary>
+        public bool TryProgress(float deltaTime, ItemInstance cost, bool isForce)
+        {
+            Advance(deltaTime);
+
+            if (_isRunning)
+                return false;
+
+            if (isForce)
+                return true;
+
+            if (!InventoryManager.HasEnough(cost))
+                return false;
+
+            InventoryManager.Withdraw(cost);
             return true;
         }
 

@@ -10,7 +10,6 @@ using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Coroutine_;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
 

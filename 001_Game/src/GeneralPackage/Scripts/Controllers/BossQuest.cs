@@ -3,7 +3,6 @@ using Game.Scripts.Quests;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
 using SaveManagerPackage.Scripts.SaveStates;
-using TMPro;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Controllers

@@ -5,7 +5,6 @@ using GeneralPackage.Scripts.Rewards;
 using Game.Scripts;
 using Game.Scripts.Quests;
 using SaveManagerPackage.Scripts.SaveStates;
-using UnityEngine;
 using Random = UnityEngine.Random;
 
 namespace GeneralPackage.Scripts.Controllers

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Game.Scripts.Quests;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Singleton;
+using MapManagerPackage.Scripts.Conditions;
 using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
 
@@ -112,12 +113,16 @@ namespace GeneralPackage.Scripts.Controllers
             _state.CurrentQuests.RemoveFirst();
             
             _state.LastCompletedQuestAssetName = _quest.Asset.name;
+
+            if (_state.CompletedQuests.Contains(_quest.Asset.name) == false)
+                _state.CompletedQuests.Add(_quest.Asset.name);
             
             _quest = null;
 
             SetNextQuest();
             
             SaveManager.Save();
+            ConditionManager.UpdateCondition();
             OnComplete?.Invoke();
         }
 
@@ -125,6 +130,52 @@ namespace GeneralPackage.Scripts.Controllers
         {
             questAsset = _quest == null ? null : _quest.Asset;
             return _quest != null;
+        }
+
+        /// <summary>
+        /// Whether the asset's quest has been completed: a finished quest leaves the queue with its
+        /// asset name in CompletedQuests, a queued one carries its own flag.
+        /// </summary>
+        public static bool IsQuestCompleted(QuestAsset asset)
+        {
+            return SaveManager.GameState.QuestsState.CompletedQuests.Contains(asset.name) ||
+                   TryGetQueuedState(asset, out QuestState questState) && questState.IsCompleted;
+        }
+
+        /// <summary>
+        /// Completed mini quests of the asset's quest; all of them once the quest is completed, 0
+        /// before it is queued.
+        /// </summary>
+        public static int GetCompletedMiniQuestCount(QuestAsset asset)
+        {
+            if (IsQuestCompleted(asset))
+                return asset.MiniQuestDatas.Count;
+
+            return TryGetQueuedState(asset, out QuestState questState) ? questState.CompletedMiniQuestCount : 0;
+        }
+
+        /// <summary>
+        /// Whether any configured quest of the given kind has been completed.
+        /// </summary>
+        public bool IsQuestTypeCompleted(QuestType questType)
+        {
+            return ConfigsController.Instance.UnlocalizedProject.QuestAssets.Exists(asset =>
+                asset.QuestType == questType && IsQuestCompleted(asset));
+        }
+
+        private static bool TryGetQueuedState(QuestAsset asset, out QuestState questState)
+        {
+            foreach (QuestState state in SaveManager.GameState.QuestsState.CurrentQuests)
+            {
+                if (state.Id == asset.name)
+                {
+                    questState = state;
+                    return true;
+                }
+            }
+
+            questState = null;
+            return false;
         }
 
         public QuestType GetCurrentQuestType()

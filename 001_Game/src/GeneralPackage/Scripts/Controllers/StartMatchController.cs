@@ -1,7 +1,7 @@
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.ToolTips;
-using Game.Scripts.Battles;
+using Game.Scripts.Buildings;
 using System.Collections;
 using UnityEngine;
 
@@ -32,10 +32,8 @@ namespace GeneralPackage.Scripts.Controllers
 
         private IEnumerator StartMatch()
         {
-            BattleController.Instance.GetBattle().IsAllowSpawnEnemies = false;
-            
+            // Enemy spawners wait for Play mode, so none spawn during the delay.
             yield return new WaitForSeconds(_showEnemyDelay);
-            BattleController.Instance.GetBattle().Preparing();
 
             ForceStartMatch();
             
@@ -48,12 +46,8 @@ namespace GeneralPackage.Scripts.Controllers
 
         private void ForceStartMatch()
         {
-            var nextEntity = BattleController.Instance.GetBattle().GetNextEntity();
-
-            if (nextEntity == null)
-                return;
-            
-            CameraController.Instance.SetCommonParameters(nextEntity.Transform);
+            // Play mode shows the gameplay canvas, and the camera follows its Play target.
+            GameModeManager.StartPlay();
         }
 
         private void ForceShowEnemies()

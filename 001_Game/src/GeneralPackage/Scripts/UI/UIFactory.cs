@@ -3,7 +3,6 @@ using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace GeneralPackage.Scripts.UI

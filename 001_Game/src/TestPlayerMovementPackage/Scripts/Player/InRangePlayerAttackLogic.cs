@@ -1,3 +1,4 @@
+using GeneralPackage.Buildings.Main.Scripts;
 using UnityEngine;
 
 namespace TestPlayerMovementPackage.Scripts.Player
@@ -8,11 +9,16 @@ namespace TestPlayerMovementPackage.Scripts.Player
         /// Unlike the cone variant, the unit may rotate while idle.
         /// </summary>
         public override bool CanRotateUnitInIdle => true;
+
+        public InRangePlayerAttackLogic(IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
+            : base(getUnlocked, playerAttackData)
+        {
+        }
         
         protected override bool CanStartAttack()
         {
-            return !_isFreeze && Data.Enemy == null && !_isAttack &&
-                   Physics.OverlapSphere(Data.Local.position, Data.RadiusAttack, 1 << 3).Length > 0;
+            return IsUnlocked && Data.EnemyData.Enemy == null && !_isAttack &&
+                   Physics.OverlapSphere(Data.PositionHolder.GetPosition(), Data.WeaponsHolder.CurrentWeapon.AttackRadius, 1 << 3).Length > 0;
         }
     }
 }

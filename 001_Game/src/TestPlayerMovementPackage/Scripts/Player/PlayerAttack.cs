@@ -14,36 +14,33 @@ namespace TestPlayerMovementPackage.Scripts.Player
         
         private AbstractAttackLogic _logic;
         /// <summary>
-        /// _logic is set only in Init, so reading this before Init throws.
+        /// The attack logic may attack only while the player is not frozen.
         /// </summary>
-        public bool GetIsUnlocked => _logic.GetIsUnlocked;
+        public bool GetIsUnlocked => !_isFreeze;
         public AbstractAttackLogic Logic => _logic;
 
         /// <summary>
-        /// The weapon data is applied before the builder gets _playerAttackData. The event
+        /// The weapon data is applied before the factory gets _playerAttackData. The event
         /// subscription is removed in OnDestroy.
         /// </summary>
         public void Init(UnitData data, IAnimatorHolder animatorHolder)
         {
-            WeaponManager.OnWeaponChanged += OnWeaponChanged;
+            data.WeaponsHolder.OnCurrentWeaponChanged += OnWeaponChanged;
             
-            var weapon = WeaponManager.Instance.CurrentWeapon;
+            var weapon = data.WeaponsHolder.CurrentWeapon;
 
-            _playerAttackData.Init(data);
-            _playerAttackData.SetNewData(weapon.Projectile, weapon.SpawnPointProjectile, 
-                weapon.ParentProjectile, weapon.AttackSpeed);
+            _playerAttackData = new PlayerAttackData { PlayerData = data, AnimatorHolder = animatorHolder };
+            _playerAttackData.CurrentWeaponType = weapon.WeaponType;
             
-            var builder = new AttackLogicBuilder();
-            _logic = builder.Init(this, data, _playerAttackData, animatorHolder).Build();
+            _logic = CloneFactory.CreatePlayerAttackLogic(weapon, this, _playerAttackData);
         }
 
         /// <summary>
-        /// Only the projectile settings are replaced; the logic is not rebuilt.
+        /// Only the weapon settings are replaced; the logic is not rebuilt.
         /// </summary>
         private void OnWeaponChanged(Weapon weapon)
         {
-            _playerAttackData.SetNewProjectile(weapon.Projectile, weapon.SpawnPointProjectile,
-                weapon.ParentProjectile, weapon.AttackSpeed);
+            _playerAttackData.CurrentWeaponType = weapon.WeaponType;
         }
 
         private void Update()
@@ -84,7 +81,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private void OnDestroy()
         {
-            WeaponManager.OnWeaponChanged -= OnWeaponChanged;
+            _playerAttackData.PlayerData.WeaponsHolder.OnCurrentWeaponChanged -= OnWeaponChanged;
         }
     }
 }

@@ -1,5 +1,6 @@
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Upgrades;
 
 namespace TestPlayerMovementPackage.Scripts.Player
 {
@@ -10,5 +11,10 @@ namespace TestPlayerMovementPackage.Scripts.Player
     {
         public UnitData PlayerData;
         public IAnimatorHolder AnimatorHolder;
+        /// <summary>
+        /// Type of the weapon the player attacks with; the weapons holder shows the held weapon of
+        /// this type.
+        /// </summary>
+        public WeaponType CurrentWeaponType;
     }
 }

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Coroutine_;
 using UnityEngine;
 
 namespace TestPlayerMovementPackage.Scripts.Player
@@ -20,14 +22,23 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private IGetUnlocked _getUnlocked;
         protected PlayerAttackData _playerAttackData;
+        private UnitData _unitData;
+        private Animator _animator;
 
         protected bool _isAttack;
 
         protected UnitData Data => _unitData;
+        /// <summary>
+        /// False while the owner is frozen; no attack starts or ends then.
+        /// </summary>
+        protected bool IsUnlocked => _getUnlocked.GetIsUnlocked;
+        private Weapon CurrentWeapon => _unitData.WeaponsHolder.CurrentWeapon;
 
         public PlayerAttackLogic(IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
         {
             _getUnlocked = getUnlocked;
+            _unitData = playerAttackData.PlayerData;
+            _animator = playerAttackData.AnimatorHolder?.GetAnimator();
             CurrentIsAttackName = IsAttackName;
             // The null-conditional skips the write when no animator is set.
             _animator?.SetBool(IsAttackName, _isAttack);
@@ -58,8 +69,8 @@ namespace TestPlayerMovementPackage.Scripts.Player
         {
             _isAttack = true;
             
-            // Target is cleared before searching, so a failed search leaves no stale Target.
-            _unitData.Target = null;
+            // The enemy is cleared before searching, so a failed search leaves no stale enemy.
+            _unitData.SetEnemy(null);
 
             TryFindTarget();
         }
@@ -70,7 +81,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
                 return;
 
             _isAttack = false;
-            _animator?.SetBool(IsAttackHash, _isAttack);
+            _animator?.SetBool(CurrentIsAttackName, _isAttack);
         }
         
         /// <summary>
@@ -81,8 +92,8 @@ namespace TestPlayerMovementPackage.Scripts.Player
             if (!_isAttack)
                 return;
             
-            StartCoroutine(ShotCoroutine(_projectileData.FlightTimeProjectile,
-                _projectileData.CurrentProjectile, _unitData, _unitData.Enemy));
+            CoroutineController.Start(ShotCoroutine(CurrentWeapon.TimeFlightBullet,
+                CurrentWeapon.BulletPrefab, _unitData, _unitData.EnemyData.Enemy));
         }
 
         public override void EndAttackAnim()
@@ -92,7 +103,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
             if (_isAttack)
                 return;
             
-            _animator?.SetBool(IsAttackHash, _unitData.Enemy != null && Data.Enemy.HealthUnit.CurrentHealth > 0);
+            _animator?.SetBool(CurrentIsAttackName, _unitData.EnemyData.Enemy != null && Data.EnemyData.Enemy.Health.CurrentHp > 0);
         }
 
         protected virtual bool CanEndAttack()
@@ -104,18 +115,14 @@ namespace TestPlayerMovementPackage.Scripts.Player
         {
             if (!TryConfirmTarget(out var targets))
             {
-                // Only IsDetected is cleared; Enemy keeps its previous value.
-                _unitData.IsDetected = false;
                 return false;
             }
             
-            // SensorTarget picks one candidate, which becomes both Enemy and the Target transform.
-            _unitData.Enemy = _unitData.SensorTarget.GetTarget(targets);
-            _unitData.Target = _unitData.Enemy.Transform;
-            _unitData.IsDetected = true;
+            // The weapon's search gives at most one candidate, which becomes the enemy.
+            _unitData.SetEnemy(targets[0]);
 
             // _isAttack is already true here, so this switches the attack animation on.
-            _animator?.SetBool(IsAttackHash, _isAttack);
+            _animator?.SetBool(CurrentIsAttackName, _isAttack);
             
             return true;
         }
@@ -123,25 +130,20 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private bool TryConfirmTarget(out List<ITargetData> targets) => TryGetPossibleTargets(out targets);
 
-        public override bool TryGetPossibleTargets(out List<ITargetData> targets) => base.TryGetPossibleTargets(out targets);
+        /// <summary>
+        /// A unit that cannot turn while idle only finds targets inside its weapon's cone.
+        /// </summary>
+        public override bool TryGetPossibleTargets(out List<ITargetData> targets) =>
+            CurrentWeapon.TryFindPlayerTarget(_playerAttackData, out targets, !CanRotateUnitInIdle);
 
+        /// <summary>
+        /// A new copy of the bullet prefab is created at the weapon's shot point.
+        /// </summary>
         private IEnumerator ShotCoroutine(float timeFlightBullet, GameObject bullet, UnitData unitData, ITargetData enemyData)
         {
-            // A pooled projectile is reused and reset at the spawn point. Without one, a new copy
-            // of the bullet prefab is created.
-            if (_playerAttackData.PoolProjectiles.TryGet(out var projectile, SpawnType.SecondTime))
-            {
-                projectile.transform.position = unitData.SpawnPointProjectile.position;
-                projectile.Restart(unitData.SpawnPointProjectile.rotation);
-
-                IProjectile projectileComponent = projectile.GetComponent(typeof(IProjectile)) as IProjectile;
-                projectileComponent.Init(unitData, enemyData, timeFlightBullet,
-                    projectileComponent.Speed, projectileComponent.ParentForBullets);
-
-                yield break;
-            }
-
-            Instantiate(bullet, unitData.SpawnPointProjectile.position, unitData.SpawnPointProjectile.rotation);
+            Transform shotPoint = unitData.WeaponsHolder.CurrentWeapon.ShotPoint;
+            Object.Instantiate(bullet, shotPoint.position, shotPoint.rotation);
+            yield break;
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Game.Scripts.Clone.AI
     public static class AIUnitUtils
     {
         public static bool IsNear(Vector3 first, Vector3 second, float stopDistance)
-        { return default; }
+        { return (first - second).sqrMagnitude <= stopDistance * stopDistance; }
         public static bool IsNear(this UnitAI unitAI, Vector3 second, float stopDistance)
         { return default; }
         /// <summary>

@@ -9,6 +9,10 @@ namespace Game.Scripts.Clone.AI
     {
         private PatrolPath _path;
         
+        public AttackActionResolver(UnitAI context) : base(context)
+        {
+        }
+
         public override void Init() { }
 
         public override void Clear() { }

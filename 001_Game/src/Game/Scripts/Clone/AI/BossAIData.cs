@@ -3,7 +3,6 @@ using Game.Scripts.Buildings;
 using Game.Scripts.Clone.AI.Abilities;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common;
-using UnityEngine;
 
 namespace Game.Scripts.Clone.AI
 {

@@ -4,6 +4,10 @@ namespace Game.Scripts.Clone.AI
 {
     public class DummyActionResolver : UnitActionResolver
     {
+        public DummyActionResolver(UnitAI context) : base(context)
+        {
+        }
+
         public override void Init() { }
 
         public override void Clear() { }

@@ -56,5 +56,20 @@ namespace Game.Scripts.Clone.AI
         protected virtual void UpdatePosition()
         {
         }
+
+        /// <summary>
+        /// Takes the unit's nearest enemy when it stands within the detect radius of the point;
+        /// otherwise the enemy is left as it was.
+        /// </summary>
+        protected bool TrySetNearestEnemy(Vector3 point)
+        {
+            ITargetData enemy = Data.GetNearestEnemy();
+
+            if (enemy == null || AIUnitUtils.IsNear(enemy.PositionHolder.GetPosition(), point, Data.DetectRadius) == false)
+                return false;
+
+            Data.SetEnemy(enemy);
+            return true;
+        }
     }
 }

@@ -1,5 +1,3 @@
-using Game.Scripts.Clone.AI.ActionResolvers;
-
 namespace Game.Scripts.Clone.AI
 {
     /// <summary>
@@ -11,12 +9,12 @@ namespace Game.Scripts.Clone.AI
         {
             var data = unitAI.Data;
 
-            // Only DefaultClone and Asp have resolvers; any other type yields null, which
-            // SetResolver stores as is.
-            if (data.EnemyData.Type == CloneEnemyType.DefaultClone)
-                return new DefaultCloneActionResolver(unitAI);
-            else if (data.EnemyData.Type == CloneEnemyType.Asp)
-                return new AspCloneActionResolver(unitAI);
+            // Only clones have resolvers, a miner's or an attacker's by its target; any other type
+            // yields null, which SetResolver stores as is.
+            if (data.EnemyData is CloneEnemyData && data.CloneTargetType == CloneTargetType.MiningObject)
+                return new MiningActionResolver(unitAI);
+            else if (data.EnemyData is CloneEnemyData)
+                return new AttackActionResolver(unitAI);
 
             return null;
         }

@@ -13,6 +13,11 @@ namespace Game.Scripts.Clone.AI
 
         protected UnitAI _context;
 
+        protected UnitActionResolver(UnitAI context)
+        {
+            _context = context;
+        }
+
         protected UnitAIData Data => _context.Data;
         protected CloneEnemyData EnemyData => Data.CloneEnemyData;
 

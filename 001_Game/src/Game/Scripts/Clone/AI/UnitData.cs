@@ -41,6 +41,10 @@ namespace Game.Scripts.Clone.AI
 
         public GiveItemsRewardData KillReward { get; private set; }
         public WeaponsHolder WeaponsHolder => _weaponsHolder;
+        /// <summary>
+        /// Units that only mine hold their mining weapon by default, all others their attack one.
+        /// </summary>
+        public WeaponType DefaultWeaponType => _cloneTargetType == CloneTargetType.MiningObject ? WeaponType.Mining : WeaponType.Attack;
 
         public abstract AbstractEnemyData EnemyData { get; }
 

@@ -2,7 +2,6 @@ using System;
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using GeneralPackage.Scripts.Controllers;
-using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

@@ -4,6 +4,7 @@ using Game.Scripts;
 using Game.Scripts.Buffs;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Coroutine_;
 using GeneralPackage.Scripts.Inventory;
@@ -62,10 +63,18 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             _buffBuildingAsset = (BuffBuildingAsset)Asset;
             
-            _changeCostLogic = new ChangeCostLogic(_view.ChangeCostView, OnCostUpdated, _view.ScaleUpObject, _playerChecker);
-            _buyBuffLogic = new BuyBuffLogic(this, _view.BuyButton);
-            _buyBuffLogic.Add(this);
-            _startBaseInfoLogic = new StartBaseInfoLogic(_view.StartInfo);
+            // The buff's own prices: its start cost until its condition is met, then its cost.
+            var buffAsset = BuffBuildingAsset.BuffAsset;
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, _view);
+            _changeCostLogic.OnUpdated += OnCostUpdated;
+            _startBaseInfoLogic = new StartBaseInfoLogic();
+            _buyBuffLogic = new BuyBuffLogic();
+            var startLogic = new WaitTimeLogic();
+            _buyBuffLogic.Init(startLogic, buffAsset, BuffBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff,
+                _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, _startBaseInfoLogic, Asset.Sprite, _placement);
+            // The bar shows the countdown to the next buy.
+            _view.Init(startLogic);
 
             // The ad checker hides the dummy ad button when the player leaves.
             _adsPlayerChecker.Init(null, OnPlayerEnter, () => _dummyAdsButton.gameObject.SetActive(false));
@@ -88,11 +97,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _playerChecker.Init(null, OnPlayerEnter);
             _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
 
-            // Gives the ad-reward buff item with a freshly generated key each time the building
-            // completes.
-            InventoryService.Add(StaticName.ADS_REWARD_BUFF_INSTANCE, KeyGenerator.Generate);
-
-            _startBaseInfoLogic.Show(BuffBuildingAsset.IncomePerSecondInstance, KeyGenerator.Generate);
+            _startBaseInfoLogic.UpdateIncomePerSecondItems(BuffBuildingAsset.IncomePerSecondInstance.Count);
         }
 
         private void Update()
@@ -102,10 +107,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
             
-            float deltaTime = Time.deltaTime;
-            _startBaseInfoLogic.Update(deltaTime);
-            _buyBuffLogic.Update(deltaTime);
-            _changeCostLogic.Update(deltaTime);
+            _buyBuffLogic.DoUpdate(Time.deltaTime);
 
             UpdateIsBuffReady();
         }
@@ -121,7 +123,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private void UpdateIsBuffReady()
         {
-            AutoLog.OdinLog(_isBuffReady);
             if (_timeToStartBuyBuff > 0)
             {
                 _timeToStartBuyBuff -= Time.deltaTime;
@@ -132,20 +133,18 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
             
-            _isBuffReady = State.BuffAsset == null;
+            _isBuffReady = !BuffController.Instance.HasBuff(BuffBuildingAsset.BuffAsset);
             
             UpdateView();
         }
 
         /// <summary>
-        /// The buy button and the cost or ad controls are shown in turn: buy while a buff runs,
-        /// cost and ads while the buff is ready.
+        /// The view shows the buy progress while a buff runs and the cost while the buff is
+        /// ready; the ad controls come with the cost.
         /// </summary>
         private void UpdateView()
         {
-            _view.BuyButton.gameObject.SetActive(_isBuffReady == false);
-            _view.StartInfo.Hide(_isBuffReady);
-            _view.ChangeCostView.gameObject.SetActive(_isBuffReady);
+            _view.UpdateView(_isBuffReady, InventoryManager.HasEnough(_changeCostLogic.CurrentCost));
             
             if (_isBuffReady == false)
             {
@@ -162,7 +161,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void OnPlayerEnter()
         {
-            _changeCostLogic.Start();
+            _changeCostLogic.Show();
         }
 
         /// <summary>

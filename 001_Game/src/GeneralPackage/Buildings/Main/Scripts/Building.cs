@@ -1,5 +1,4 @@
 using System;
-using AppsFlyerSDK;
 using BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.Controllers;

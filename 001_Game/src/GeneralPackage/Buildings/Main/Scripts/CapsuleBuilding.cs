@@ -1,5 +1,7 @@
 using System;
 using Game.Scripts.Clone;
+using Game.Scripts.Upgrades;
+using GeneralPackage.Scripts.Controllers;
 using MapManagerPackage.Scripts.Conditions;
 using SaveManagerPackage.Scripts.SaveStates;
 using UnityEngine;
@@ -50,10 +52,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 _conditionSubscriber = new ConditionSubscriber(updateCallback, conditionData);
             }
 
-            CloneAsset cloneAsset = CapsuleBuildingAsset.CloneAsset;
             // The clone is set up after the unlock branch, so the UpdateCloneView inside OnUpgrade
-            // finds no logic yet and is skipped by the null check.
-            _armorAndWeaponLogic = CloneManager.InitClone(cloneAsset, _cloneTargetType, _armorParent, isUnlocked);
+            // finds no logic yet and is skipped by the null check; it is dressed here instead.
+            _armorAndWeaponLogic = new ArmorAndWeaponLogic();
+            _armorAndWeaponLogic.Init(_armorParent, null);
+            UpdateCloneView();
         }
         
         protected override void CompleteBuilding()
@@ -63,8 +66,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _conditionSubscriber?.Clear();
             
             Unlock();
-            
-            UnlockManager.ShowStar(CapsuleBuildingAsset.LoadAsset);
         }
 
         private void Unlock()
@@ -79,7 +80,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // Also set here because OnInit reaches this without going through Unlock.
             State.IsUnlocked = true;
             
-            EffectsManager.Effect(_unlockEffectData);
+            CustomEffect.Create(_unlockEffectData, _unlockEffectData.SpawnPoint.position, out _);
             
             UpdateCloneView();
 
@@ -88,8 +89,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private void UpdateCloneView()
         {
-            ArmorAndWeaponData data = CapsuleBuildingAsset.CloneAsset.DefaultArmorAndWeaponData;
-            _armorAndWeaponLogic?.UpdateData(data);
+            // The capsule wears the current gear of its clone type.
+            _armorAndWeaponLogic?.SetEquipment(UpgradeController.Instance.GetCloneArmor(_cloneTargetType),
+                UpgradeController.Instance.GetCloneWeapons(_cloneTargetType), _cloneTargetType);
         }
         
         protected override void Clear()

@@ -30,6 +30,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _conditionSubscriber = new ConditionSubscriber(() => UpdateCost(generalCost), conditionData);
         }
 
+        /// <summary>
+        /// Shows the current cost on the view again.
+        /// </summary>
+        public void Show()
+        {
+            _updateCost.UpdateCost(_currentCost);
+        }
+
         private void UpdateCost(ItemInstance cost)
         {
             _updateCost?.UpdateCost(cost);

@@ -64,17 +64,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void UpdateLock()
         {
             UpdateLocked(!GetIsUnlocked);
-            
-            // ShowStar can run twice on completion: once here and once in OnBuildingComplete.
-            if (GetIsUnlocked)
-                UnlockManager.ShowStar(CloneBuffBuildingAsset);
         }
 
         protected override void OnBuildingComplete()
         {
             UpdateLock();
-            
-            UnlockManager.ShowStar(CloneBuffBuildingAsset);
         }
         
         private void Update()

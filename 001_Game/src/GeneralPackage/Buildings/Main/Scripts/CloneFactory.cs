@@ -28,7 +28,18 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static Clone CreateClone(SpawnCloneData data, CloneBuffAsset cloneBuffAsset, bool isLeader = false)
         {
-            return null;
+            var clone = UnityEngine.Object.Instantiate(data.Prefab, data.SpawnPoint.position, data.SpawnPoint.rotation);
+            clone.Init(data.CloneSide, data.CloneTargetType, data.GetArmor(), data.GetWeapons(), data.TeleportDestinationType,
+                isLeader, data.GetKillReward(), data.GetLevel());
+
+            // A clone buff speeds up the clones spawned while it is active.
+            if (cloneBuffAsset != null)
+            {
+                clone.CloneBuffLogic.AddMoveSpeed(cloneBuffAsset.AddMoveSpeedPercent);
+                clone.CloneBuffLogic.AddAttackSpeed(cloneBuffAsset.AddAttackSpeedPercent);
+            }
+
+            return clone;
         }
         
         public static Boss CreateBoss(BossQuestData data,float currentHp)
@@ -113,7 +124,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public static EnemySpawnCloneData CreateEnemySpawnCloneData(EnemySpawnHolder enemySpawnHolder, CloneSide side)
         {
-            return null;
+            return new EnemySpawnCloneData
+            {
+                EnemySpawnHolder = enemySpawnHolder,
+                Prefab = enemySpawnHolder.Data.Prefab,
+                CloneSide = side,
+                CloneTargetType = enemySpawnHolder.Data.CloneTargetType,
+                SpawnPoint = enemySpawnHolder.SpawnPoint,
+                SpawnEffect = enemySpawnHolder.SpawnEffect,
+            };
         }
 
         public static AbstractAttackLogic CreatePlayerAttackLogic(Weapon weapon, IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
@@ -401,14 +420,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public float DefaultSpawnTime;
         public float FirstSpawnTime;
 
+        /// <summary>
+        /// Asked of the delegate at each spawn; without one the clone gets none.
+        /// </summary>
         public override Armor GetArmor()
         {
-            return default;
+            return GetArmorFunc?.Invoke();
         }
 
         public override List<Weapon> GetWeapons()
         {
-            return default;
+            return GetWeaponsFunc?.Invoke();
         }
 
         public override float GetMaxHp()
@@ -418,12 +440,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override float GetDefaultSpawnTime()
         {
-            return default;
+            return DefaultSpawnTime;
         }
 
         public override float GetFirstSpawnTime()
         {
-            return default;
+            return FirstSpawnTime;
         }
 
         public override double GetKillReward()

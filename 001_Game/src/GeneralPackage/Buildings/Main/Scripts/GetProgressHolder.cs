@@ -4,18 +4,20 @@ using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 namespace GeneralPackage.Buildings.Main.Scripts
 {
     /// <summary>
-    /// Progress source that always reports zero, whatever the stored function holds.
+    /// Progress source that reports what the stored function returns.
     /// </summary>
     public class GetProgressHolder : IGetProgress
     {
         private Func<float> _getProgressFunc;
 
-        /// <summary>
-        /// Always returns 0, so a bar driven by it stays empty.
-        /// </summary>
+        public GetProgressHolder(Func<float> getProgressFunc)
+        {
+            _getProgressFunc = getProgressFunc;
+        }
+
         public float GetProgress()
         {
-            return 0;
+            return _getProgressFunc();
         }
     }
 }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.UI;
 using MapManagerPackage.Scripts.UI;
 using UnityEngine;
 
@@ -36,36 +39,27 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private GunBuildingAsset GunBuildingAsset => _gunBuildingAsset;
 
         /// <summary>
-        /// Shots and the per-frame update pause while the scaling flag is set in the game state.
+        /// Shots and the per-frame update pause outside play.
         /// </summary>
-        private bool CanShot => !MapManager.Instance.GameStateManager.GetVariable<bool>(VariableTypes.IsScaling);
+        private bool CanShot => GameModeManager.Mode == GameMode.Play;
 
         protected override void OnInit()
         {
-            _gunBuildingAsset = AssetRepository.GetBuildingAssetByIndex<GunBuildingAsset>(BuildingData.AssetId,
-                MapSaveData.SelectedVariantIndex);
-            // Subtracts the time spent away since the last session, so a reload keeps counting
-            // while the game is closed; the result is not clamped here.
-            State.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
-            _changeCostLogic = new ChangeCostLogic(_playerChecker, GunBuildingAsset.ShotCost, _gunBuildingView);
+            _gunBuildingAsset = (GunBuildingAsset)Asset;
+            // The start-shot cost shows until the unlock condition brings in the shot cost.
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(GunBuildingAsset.UnlockGeneralCostConditionData, GunBuildingAsset.StartShotCost,
+                GunBuildingAsset.ShotCost, _gunBuildingView);
             _startShotLogic = new WaitTimeLogic(GunBuildingAsset.ReloadTime);
-            // Re-init can happen, so the previous ads logic is deinitialised before it is
-            // replaced.
-            if (_adsButtonLogic != null)
-            {
-                _adsButtonLogic?.Deinit();
-            }
-            // The fourth argument divides the saved reload time by the shot cost count; a zero
-            // count would divide by zero.
-            _adsButtonLogic = new AdsButtonLogic(_adsPlayerChecker, _dummyAdsButton, AdsFrequency.Desktop,
-                () => State.ReloadTime, CanShowAdsButton,
-                State.ReloadTime / GunBuildingAsset.ShotCost.Count,
-                ForceStartShot);
-            _startBaseInfoLogic = new StartBaseInfoLogic(_playerChecker, true, GunBuildingAsset.Name,
-                Language.PointText, CanShowBaseInfo);
+            // Watching the ad skips the rest of the reload.
+            _adsButtonLogic = new AdsButtonLogic();
+            _adsButtonLogic.Init(UIFactory.Instance.CreateAdsButton(_dummyAdsButton, out _), ForceStartShot,
+                _adsPlayerChecker, CanShowAdsButton, Asset.Id, Asset.Id, Asset.Id, 0);
+            _startBaseInfoLogic = new StartBaseInfoLogic();
+            _startBaseInfoLogic.Init(new BaseInfoData { Icon = Asset.Sprite, CanShow = CanShowBaseInfo });
+            _gunBuildingView.Init(_startShotLogic);
             // The reload timer starts at init, so the first shot waits a full reload.
             RestartShotLogic();
-            RestartUpdate(Update);
         }
 
         /// <summary>
@@ -74,7 +68,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private void Update()
         {
-            if (!MapManager.Instance.GameStateManager.IsRunning() || !CanShot)
+            if (!CanShot)
             {
                 return;
             }
@@ -88,10 +82,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
             var isDuringShoot = _startShotLogic.IsDuringWait;
 
             UpdateHideObjects(isDuringShoot);
-            _gunBuildingView.UpdateView(!isDuringShoot, State.HasItem(GunBuildingAsset.ShotCost), TimeString);
-            _changeCostLogic.Update(isDuringShoot);
-            _adsButtonLogic.Update();
-            _startBaseInfoLogic.Update();
+            // The time text shows the seconds left of the reload.
+            var timeLeft = TimeSpan.FromSeconds((1 - _startShotLogic.GetProgress()) * GunBuildingAsset.ReloadTime);
+            _gunBuildingView.UpdateView(!isDuringShoot, InventoryManager.HasEnough(GunBuildingAsset.ShotCost), timeLeft.PrintTime());
+            _adsButtonLogic.DoUpdate(deltaTime);
         }
 
         /// <summary>
@@ -105,7 +99,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return;
             }
 
-            if (!State.HasItem(GunBuildingAsset.ShotCost))
+            if (!InventoryManager.HasEnough(GunBuildingAsset.ShotCost))
             {
                 _startShotLogic.OnComplete -= StartShot;
                 return;
@@ -126,7 +120,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             _startShotLogic.OnComplete -= StartShot;
             _startShotLogic.OnComplete += StartShot;
-            _changeCostLogic.Update(true);
+            _changeCostLogic.Show();
             _startShotLogic.StartTimer(GunBuildingAsset.ReloadTime, State.ReloadTime);
         }
 
@@ -137,7 +131,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void StartShot()
         {
             RestartShotLogic();
-            MapManager.Instance.CoroutineManager.Start(Shot());
+            StartCoroutine(Shot());
         }
 
         /// <summary>
@@ -153,136 +147,28 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private IEnumerator Shot()
         {
-            // The shot still fires when payment fails; only the spend effect and reload of items
-            // are skipped.
-            var canPay = State.TryPayItems(GunBuildingAsset.StartShotCost);
-
-            if (canPay)
+            // The shot still fires when payment fails; only the spend is skipped.
+            if (InventoryManager.HasEnough(GunBuildingAsset.StartShotCost))
             {
-                CreateEffect(GunBuildingAsset.StartShotCost.OnSpendEffect.effect, BuildingView.transform, isWorldSpace: true,
-                    () => State.LoadItems
-                    (GunBuildingAsset.StartShotCost, () => State.WalletCount, true));
+                InventoryManager.Withdraw(GunBuildingAsset.StartShotCost);
             }
-            
-            MapManager.Instance.SoundManager.PlayFromAudioAssetSeveral("shot",
-                GeneralSoundTypes.Gameplay);
+
             _gunBuildingView.PlayMuzzleEffect();
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.StartShotTime);
-
-            MapManager.Instance.UiManager.GetUiById(MapUiConst.IdLevelLocation)
-                .CreateBildingDiffTop(GunBuildingAsset.MainIcon, () => State.GetWallet(), () => $"+{1}");
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.AoeEffectDelay);
 
-            var effectPrefab = MapManager.Instance.ProjectAssetStore.GetGeneralAoeEffect();
-            var cloneTimeVariantRuntimeHp = TimeVariantManager
-                .GetRuntimeByNameDucksId<CloneTimeVariantDuckRaidDataVersions, CloneTimeVariantRuntimeHp>
-                    (ConstantKeysHolder.DdInstance.CloneTimeVariants.TimeVariantHp);
-
-            // Damage is current HP × percent / 100 / 100 × the recalculated shot cost count; for
+            // Every enemy clone takes its max HP × percent / 100 / 100 × the shot cost count; for
             // example HP 1000, percent 50 and count 2 give 1000 × 50 / 10000 × 2 = 10.
-            var damage =
-                cloneTimeVariantRuntimeHp.Current *
-                GunBuildingAsset.AoeEffectSetting.AutoAttackPercent.Percent / 100 /
-                100 *
-                GunBuildingAsset.StartShotCost.RecalculateCount(
-                    CloneRecalculatorHolder.StatToCount.RecalculateStat(GunBuildingAsset.StartShotCost.Count));
-
-            // Floor of 10 so a shot always deals some damage.
-            if (damage < 10)
+            foreach (var enemy in CloneManager.GetClones().Where(clone => clone.Data.CloneSide != CloneSide.Player).ToList())
             {
-                damage = 10;
+                var damage = enemy.Data.Health.MaxHp * GunBuildingAsset.AutoAttackPercent / 100 / 100 *
+                    (float)GunBuildingAsset.StartShotCost.Count;
+
+                // Floor of 10 so a shot always deals some damage.
+                enemy.Data.Health.Damage(null, Mathf.Max(10, damage), out _);
             }
-
-            var waves = GunBuildingAsset.AoeEffectSetting.Waves;
-            var enemyObjects = MapManager.Instance.PoolUnit.GetAllEnemies();
-            var hitEnemyIds = new HashSet<string>();
-
-            foreach (var enemy in enemyObjects)
-            {
-                hitEnemyIds.Add(enemy.Id);
-            }
-
-            var currentWaveIndex = 0;
-            var indexWaveMap = new Dictionary<string, int>();
-
-            // Every enemy receives the damage once here, before any wave effects run.
-            foreach (var enemy in enemyObjects)
-            {
-                var cloneRuntimeTargets = enemy.CloneRuntimeTargets;
-
-                cloneRuntimeTargets.ChangeStatByIndex("OnGunBuildingAoe", 0, BigDoubleFronSerializable
-                    .FromInt(damage));
-            }
-
-            // Sorts waves from the largest target count to the smallest, and sorts the asset's
-            // list in place.
-            waves.Sort((wave1, wave2) => wave2.TargetCountInt.CompareTo(wave1.TargetCountInt));
-
-            // With one wave there is nothing to filter, so all enemies get that single wave.
-            if (waves.Count > 1)
-            {
-                foreach (var wave in waves)
-                {
-                    var removeIds = new HashSet<string>();
-                    var targetCountInt = wave.TargetCountInt;
-
-                    foreach (var enemyId in hitEnemyIds)
-                    {
-                        var indexWave = indexWaveMap.GetOrDefault(enemyId);
-                        var currentWaveTargetCountInt = waves[indexWave].TargetCountInt;
-
-                        // An enemy is dropped from this wave only if its recorded wave index is
-                        // not past the current one and its recorded wave target count is below
-                        // this wave's target count.
-                        if (currentWaveIndex < indexWave || currentWaveTargetCountInt >= targetCountInt)
-                        {
-                            continue;
-                        }
-
-                        removeIds.Add(enemyId);
-                    }
-
-                    foreach (var removeId in removeIds)
-                    {
-                        hitEnemyIds.Remove(removeId);
-                    }
-
-                    // The map is rebuilt with index 0 for every remaining enemy, so the indexes
-                    // from the previous wave are not kept.
-                    indexWaveMap.Clear();
-                    currentWaveIndex = 0;
-
-                    foreach (var enemyId in hitEnemyIds)
-                    {
-                        indexWaveMap.SetOrAdd(enemyId, currentWaveIndex);
-                    }
-
-                    // Each wave animates the first targetCount enemies in pool order, clamped to
-                    // the enemy count.
-                    yield return StartAoeObjects(enemyObjects.GetRange(0, Math.Min(targetCountInt, enemyObjects.Count)),
-                        effectPrefab, wave, currentWaveIndex);
-                    currentWaveIndex++;
-                }
-            }
-            else
-            {
-                yield return StartAoeObjects(enemyObjects, effectPrefab, waves[0], 0);
-            }
-
-            // After the waves, every pooled unit is marked dead, including non-enemies.
-            for (var i = 0; i < MapManager.Instance.PoolUnit.GetAll().Length; i++)
-            {
-                var unit = MapManager.Instance.PoolUnit.GetAll()[i];
-                unit.IsDead = true;
-            }
-
 
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.ShotAfterEffectDelay);
-            // Blocks until the wave-completed flag is set, then clears it for the next shot.
-            yield return new WaitUntil((() =>
-                (MapManager.Instance.GameStateManager.GetVariable<bool>(VariableTypes.IsWaveCompleted))));
-            State.SetGetWalletHandle(false);
-            MapManager.Instance.GameStateManager.SetVariable(VariableTypes.IsWaveCompleted, false);
         }
 
         private void UpdateHideObjects(bool isDuringShoot)
@@ -294,16 +180,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         /// <summary>
-        /// The ad button is offered only when nothing is left to unlock.
+        /// The ad button is offered only when nothing is left to unlock: the building is placed.
         /// </summary>
         private bool CanShowAdsButton()
         {
-            return !HasUnlockAble;
+            return State.IsPlaced;
         }
 
+        /// <summary>
+        /// Shown while the building is still to be placed, or once the shot cost has replaced the
+        /// start-shot cost.
+        /// </summary>
         private bool CanShowBaseInfo()
         {
-            return HasUnlockAble || HasActiveUnlockGeneralCost;
+            return !State.IsPlaced || _changeCostLogic.CurrentCost == GunBuildingAsset.ShotCost;
         }
     }
 }

@@ -23,5 +23,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// Cost charged when a shot starts; its count also scales damage.
         /// </summary>
         public ItemInstance StartShotCost;
+
+        /// <summary>
+        /// Share of an enemy's max HP a shot deals, in hundredths of a percent per start-shot item.
+        /// </summary>
+        public float AutoAttackPercent;
     }
 }

@@ -8,7 +8,6 @@ using MapManagerPackage.Scripts.Conditions;
 using MapManagerPackage.Scripts.UI;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

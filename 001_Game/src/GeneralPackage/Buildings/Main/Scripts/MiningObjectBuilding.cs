@@ -1,4 +1,5 @@
-using System.Linq;
+using System;
+using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Mining;
@@ -29,61 +30,31 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnInit()
         {
-            _miningObjectBuildingAsset = AssetRepository.GetBuildingAssetByIndex<MiningObjectBuildingAsset>(
-                BuildingData.AssetId,
-                MapSaveData.SelectedVariantIndex);
-            // Offline time is subtracted from the reload, then clamped at 0 so the reload cannot
-            // go negative.
-            State.ReloadTime -= SaveSystem.LoadSessionTimeDiff();
-            State.ReloadTime = Mathf.Max(0, State.ReloadTime);
+            _miningObjectBuildingAsset = (MiningObjectBuildingAsset)Asset;
+            // The saved reload is clamped at 0 so it cannot go negative.
+            State.ReloadTime = Math.Max(0, State.ReloadTime);
             _reloadProgressHolder = new GetProgressHolder(GetReloadProgress);
-            var cloneTimeSpeedMultiplier =
-                TimeVariantManager
-                    .GetRuntimeByNameDucksId<CloneTimeVariantDuckRaidDataVersions,
-                        CloneTimeVariantRuntimeSpeedMultiplier>
-                        (TimeVariantDuck.PropertyKey);
-            var cloneTimeMiningVariantRuntimeHpMiners = TimeVariantManager
-                .GetRuntimeByNameDucksId<CloneTimeVariantDuckRaidDataVersions,
-                    CloneTimeVariantRuntimeHpMiners>
-                    (TimeVariantDuck.HpMinersKey);
-            var cloneTimeMiningVariantRuntimeHp = TimeVariantManager
-                .GetRuntimeByNameDucksId<CloneTimeVariantDuckRaidDataVersions,
-                    CloneTimeVariantRuntimeHp>
-                    (TimeVariantDuck.HpKey);
-            // Melee weapon ids are captured once at init; the lambda returns this same list later.
-            var meleeWeaponIds = DuckCollections.WeaponDuckCollection.Items
-                .Where(x => x.WeaponAsset.Type is WeaponType.Melle).Select(x => x.Id).ToList();
             _view.Init(_reloadProgressHolder);
-            _startBaseInfoLogic = new StartBaseInfoLogic(_view, true, MiningObjectBuildingAsset.BaseInfoIcon, string.Empty, 
-                CanShowBaseInfo);
-            _miningObject.Init(IndexTarget.Mining, MiningObjectBuildingAsset.Name, AssetStore.DamageableLayer,
-                AssetStore.Walls, AssetStore.BaseAssetInfoStorage, () => MapManager.Instance.PoolUnit.Count,
-                cloneTimeSpeedMultiplier.Speed.Current, cloneTimeMiningVariantRuntimeHpMiners.Current,
-                cloneTimeMiningVariantRuntimeHp.Current, AssetStore.DoubleDataStorage, AssetStore.FloatDataStorage,
-                SensoryCreate, () => BuildingData.Index, () => meleeWeaponIds);
+            _startBaseInfoLogic = new StartBaseInfoLogic();
+            _startBaseInfoLogic.Init(new BaseInfoData { Icon = MiningObjectBuildingAsset.BaseInfoIcon, CanShow = CanShowBaseInfo });
+            _miningObject.Init();
             // Removing before adding avoids duplicate handlers when init runs again.
-            _miningObject.HealthBase.OnGetDamage -= OnMiningObjectGetDamage;
-            _miningObject.HealthBase.OnGetDamage += OnMiningObjectGetDamage;
-            _miningObject.HealthBase.OnDie -= OnDieMiningObject;
-            _miningObject.HealthBase.OnDie += OnDieMiningObject;
+            _miningObject.Data.Health.OnGetDamage -= OnMiningObjectGetDamage;
+            _miningObject.Data.Health.OnGetDamage += OnMiningObjectGetDamage;
+            _miningObject.Data.Health.OnDie -= OnDieMiningObject;
+            _miningObject.Data.Health.OnDie += OnDieMiningObject;
             // Shown at init only when saved HP is positive.
             TryShowMiningObject();
-            RestartUpdate(Update);
         }
 
         private void Update()
         {
-            if (!MapManager.Instance.GameStateManager.IsRunning())
+            if (GameModeManager.Mode != GameMode.Play)
             {
                 return;
             }
 
             var deltaTime = Time.deltaTime;
-
-            if (_miningObject.gameObject.activeSelf)
-            {
-                _miningObject.UpdateSelfState(deltaTime);
-            }
 
             // With zero HP the reload never ticks, so a dead object stays hidden by this loop.
             if (State.CurrentMiningObjectHp <= 0)
@@ -104,8 +75,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 }
             }
 
-            _view.UpdateView(IsDuringReload, TimeString);
-            _startBaseInfoLogic.Update();
+            _view.UpdateView(IsDuringReload, TimeSpan.FromSeconds(State.ReloadTime).PrintTime());
         }
 
         private void TryShowMiningObject()
@@ -122,14 +92,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // Showing also restarts the reload to its full length.
             State.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
-            _miningObject.Show();
-            _miningObject.HealthBase.SetCurrentHp(State.CurrentMiningObjectHp);
+            _miningObject.StartRespawn(0, State.CurrentMiningObjectHp);
         }
 
         private void OnMiningObjectGetDamage(ITargetData from, float damage)
         {
             // Mirrors live HP into the state so it is saved.
-            State.CurrentMiningObjectHp = _miningObject.HealthBase.CurrentHp;
+            State.CurrentMiningObjectHp = _miningObject.Data.Health.CurrentHp;
         }
 
         private void OnDieMiningObject(ITargetData from)
@@ -148,7 +117,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnHideAll()
         {
-            _miningObject.Hide();
+            _miningObject.ForceHide();
         }
 
         /// <summary>
@@ -163,13 +132,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void ClearMiningObject()
         {
-            _miningObject.HealthBase.OnGetDamage = null;
-            _miningObject.HealthBase.OnDie = null;
+            _miningObject.Data.Health.OnGetDamage = null;
+            _miningObject.Data.Health.OnDie = null;
         }
 
         private bool CanShowBaseInfo()
         {
-            return HasUnlockAble || HasActiveUnlockGeneralCost;
+            // Shown while the building is still to be placed.
+            return !State.IsPlaced;
         }
     }
 }

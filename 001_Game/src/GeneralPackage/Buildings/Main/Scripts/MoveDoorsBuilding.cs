@@ -5,7 +5,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
     using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
     using GeneralPackage.Scripts.Inventory;
     using GeneralPackage.Scripts.Rewards;
-    using Items.Scripts;
     using UnityEngine;
 
     /// <summary>

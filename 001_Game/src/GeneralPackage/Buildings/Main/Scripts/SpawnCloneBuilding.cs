@@ -8,7 +8,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
     using GeneralPackage.Scripts.Rewards;
     using MapManagerPackage.Scripts.Conditions;
     using UnityEngine;
-    using UnityEngine.Events;
 
     /// <summary>
     /// Barracks that spawns clones on a timer, with a longer or shorter first wait.

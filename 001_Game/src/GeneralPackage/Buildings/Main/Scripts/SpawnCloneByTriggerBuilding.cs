@@ -47,53 +47,73 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnInit()
         {
-            // Loading or not yet bought: show the start cost and bind the base info to spawn
-            // progress. Otherwise the cost and ad button react only when OnBought fires.
-            if (IsLoadingInitialized || State is not SpawnCloneByTriggerBuildingState { IsBought: true })
+            _spawnCloneLogic = new SpawnCloneLogic();
+            _changeCostLogic = new ChangeCostLogic();
+            _adsButtonLogic = new AdsButtonLogic();
+            _startBaseInfoLogic = new GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic();
+            State.SpawnData = new DynamicSpawnCloneData
             {
-                _changeCostLogic.SetCost(SpawnCloneByTriggerBuildingAsset.StartSpawnCost);
-                _startBaseInfoLogic.Init(_spawnCloneLogic.GetSpawnTimeProgress, (percent) => State.StartBaseInfoState, (percent) => State.StartBaseInfoState = percent);
+                Prefab = SpawnCloneByTriggerBuildingAsset.Prefab,
+                CloneSide = SpawnCloneByTriggerBuildingAsset.CloneSide,
+                CloneTargetType = SpawnCloneByTriggerBuildingAsset.CloneTargetType,
+                SpawnPoint = _spawnPoint,
+                SpawnEffect = _spawnEffect,
+                SpawnCost = SpawnCloneByTriggerBuildingAsset.SpawnCost,
+                DefaultSpawnTime = SpawnCloneByTriggerBuildingAsset.SpawnInterval,
+                FirstSpawnTime = SpawnCloneByTriggerBuildingAsset.SpawnInterval,
+            };
+
+            // Not yet bought: the base info shows while spawning is locked. Otherwise the cost
+            // reacts only when OnBought fires.
+            if (State is not SpawnCloneByTriggerBuildingState { IsPlaced: true })
+            {
+                _startBaseInfoLogic.Init(new GeneralPackage.Scripts.Common.ToolTips.BaseInfoData { Icon = Asset.Sprite, CanShow = CanShowBaseInfo });
             }
             else
             {
                 State.OnBought += _changeCostLogic.Show;
-                State.OnBought += _adsButtonLogic.Deactivate;
             }
-            // An already bought state must not leave the ad button active after load.
-            if (State.IsBought)
-                _adsButtonLogic.Deactivate();
 
-            State.OnBought += _startBaseInfoLogic.Show;
+            State.OnBought += _startBaseInfoLogic.TryStart;
 
             // The same CanStartSpawn guards both normal and forced spawns; ignoreLimit true with
             // int.MaxValue means no practical spawn cap.
             _spawnCloneLogic.Init(SpawnCloneData, SpawnCloneByTriggerBuildingAsset.UnlockGeneralCostConditionData, _spawnEffectSequence,
                 CanStartSpawn, CanStartSpawn, OnStartSpawn, OnStartForceSpawn, true, int.MaxValue);
             _view.Init(_spawnCloneLogic.GetSpawnTimeProgress);
-            _changeCostLogic.Init();
-            _adsButtonLogic.Init();
+            // The start cost shows until the unlock condition brings in the spawn cost.
+            _changeCostLogic.Init(SpawnCloneByTriggerBuildingAsset.UnlockGeneralCostConditionData,
+                SpawnCloneByTriggerBuildingAsset.StartSpawnCost, SpawnCloneByTriggerBuildingAsset.SpawnCost, _view);
+            // Init hides the ad button first, so a bought state does not leave it active after
+            // load; watching the ad forces a spawn.
+            _adsButtonLogic.Init(GeneralPackage.Scripts.UI.UIFactory.Instance.CreateAdsButton(_dummyAdsButton, out _),
+                _spawnCloneLogic.TryForceStartSpawn, _adsPlayerChecker, CanShowAdsButton, Asset.Id, Asset.Id, Asset.Id, 0);
+        }
+
+        /// <summary>
+        /// A completed building counts as bought.
+        /// </summary>
+        protected override void OnBuildingComplete()
+        {
+            base.OnBuildingComplete();
+            State.OnBought?.Invoke();
         }
 
         private void Update()
         {
             // Nothing ticks before purchase, so the countdown never advances for an unbought
             // building.
-            if (!State.IsBought)
+            if (!State.IsPlaced)
                 return;
 
             _spawnCloneLogic.DoUpdate(Time.deltaTime);
-            if (CanShowAdsButton())
-            {
-                _adsButtonLogic.Activate();
-                // Activate runs every frame while the condition holds, and each frame schedules
-                // another delayed TryShowButton.
-                this.CallActionWithDelay(0.1f, () => _adsButtonLogic.TryShowButton());
-            }
+            // The ad button shows while CanShowAdsButton holds and hides otherwise.
+            _adsButtonLogic.DoUpdate(Time.deltaTime);
         }
 
         public bool CanStartSpawn()
         {
-            return State.IsBought;
+            return State.IsPlaced;
         }
 
         private void OnStartSpawn()
@@ -102,13 +122,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         /// <summary>
-        /// Runs from SpawnCloneLogic.Spawn after every clone is created, forced or not, so the ad
-        /// button hides and reappears after a delay each spawn.
+        /// Runs from SpawnCloneLogic.Spawn after every clone is created, forced or not. The ad
+        /// button hides meanwhile, as no spawn is counting down, and reappears with the next one.
         /// </summary>
         private void OnStartForceSpawn()
         {
-            _adsButtonLogic.HideButton();
-            _adsButtonLogic.ShowAfterDelay();
             // Marks the base info as complete once a clone exists.
             State.StartBaseInfoState = 1;
         }

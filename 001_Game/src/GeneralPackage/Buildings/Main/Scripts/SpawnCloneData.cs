@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Upgrades;
@@ -21,6 +22,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// Defaults to Random when nothing else is set.
         /// </summary>
         public TeleportDestinationType TeleportDestinationType = TeleportDestinationType.Random;
+        /// <summary>
+        /// Items paid from the inventory for each spawn.
+        /// </summary>
+        public GeneralPackage.Scripts.Inventory.ItemInstance SpawnCost;
+
+        /// <summary>
+        /// Seconds between spawns: the default spawn time.
+        /// </summary>
+        public float SpawnInterval => GetDefaultSpawnTime();
+
+        /// <summary>
+        /// Living clones of this data's side and target type.
+        /// </summary>
+        public int SpawnedCount => CloneManager.GetClones().Count(clone => clone.Data.CloneSide == CloneSide && clone.Data.CloneTargetType == CloneTargetType);
 
         public abstract Armor GetArmor();
         public abstract List<Weapon> GetWeapons();

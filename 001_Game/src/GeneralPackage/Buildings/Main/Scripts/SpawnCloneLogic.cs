@@ -1,12 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Game.Scripts.Buffs;
 using Game.Scripts.Clone;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Coroutine_;
 using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
-using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -58,7 +59,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _onStartForceSpawn = onStartForceSpawn;
             _ignoreLimit = ignoreLimit;
             _maxSpawnCount = maxSpawnCount;
-            _spawnTimeLogic = new WaitTimeLogic();
+            // The countdown between spawns waits the data's spawn interval.
+            _spawnTimeLogic = new WaitTimeLogic { StartSecondsBeforeTrigger = data.SpawnInterval };
             _isInit = true;
 
             _unlockSpawnSubscriber?.Clear();
@@ -69,6 +71,21 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             _unlockSpawnSubscriber.AddAction(Unlock);
             _unlockSpawnSubscriber.Subscribe();
+        }
+
+        /// <summary>
+        /// A logic for clones of cloneTargetType that may start only while every source in
+        /// getUnlockedList is unlocked; it stays locked until Init binds its unlock condition.
+        /// </summary>
+        public static SpawnCloneLogic Create(CloneTargetType cloneTargetType, List<IGetUnlocked> getUnlockedList)
+        {
+            var logic = new SpawnCloneLogic
+            {
+                _data = new EnemySpawnCloneData { CloneTargetType = cloneTargetType },
+                _spawnTimeLogic = new WaitTimeLogic(),
+            };
+            logic._canStartSpawnFunc = logic._canStartForceSpawnFunc = () => getUnlockedList.TrueForAll(i => i.GetIsUnlocked);
+            return logic;
         }
 
         private void Unlock()
@@ -135,17 +152,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             if (!condition)
             {
-                // A refused spawn discards paid items and starts a new countdown rather than
-                // retrying.
-                _data.SpawnCost.Clear();
+                // A refused spawn keeps the paid items spent and starts a new countdown rather
+                // than retrying.
                 RestartSpawnLogic();
 
                 return;
             }
 
-            // The coroutine is created but not passed to StartCoroutine, so its body runs only if
-            // something iterates it.
-            _ = StartSpawnCoroutine();
+            CoroutineController.Start(StartSpawnCoroutine());
 
             _isDuringSpawn = false;
             _wasAnySpawn = true;
@@ -165,17 +179,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void Spawn()
         {
-            var clone = GlobalInitializer.GetGame().Player.CreateClone(_data.Prefab.gameObject, _data.SpawnPoint.position,
-                 _data.SpawnPoint.rotation, _data.CloneSide, _data.CloneTargetType);
-            _data.SpawnCost.ItemType.PresentModification(clone.GetComponent<TagModifier>());
+            // The factory gives the clone the buff, if one is set.
+            CloneFactory.CreateClone(_data, _buffAsset);
 
             _onStartForceSpawn?.Invoke();
-
-            if (_buffAsset != null)
-            {
-                var comp = clone.gameObject.AddComponent<RandomClonesBuffCloneComponent>();
-                comp.Init(_buffAsset);
-            }
         }
 
         private bool LimitByMaxCount()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Rewards;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace GeneralPackage.Items.Scripts.PickUpItems
 {

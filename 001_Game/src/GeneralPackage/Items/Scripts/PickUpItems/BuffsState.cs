@@ -5,7 +5,6 @@ using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common;
 using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
-using UnityEngine;
 
 namespace GeneralPackage.Items.Scripts.PickUpItems
 {

@@ -1,7 +1,6 @@
 using System;
 using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Rewards;
-using UnityEngine;
 
 namespace GeneralPackage.Items.Scripts.PickUpItems
 {

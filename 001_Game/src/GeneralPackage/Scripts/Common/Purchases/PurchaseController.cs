@@ -3,7 +3,6 @@ using AppsFlyerSDK;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Extension;
 
 namespace GeneralPackage.Scripts.Common.Purchases
 {

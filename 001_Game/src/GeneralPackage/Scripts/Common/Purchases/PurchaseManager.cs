@@ -1,10 +1,5 @@
 using System;
-using AppsFlyerSDK;
 using GeneralPackage.Scripts.Rewards;
-using UnityEngine;
-using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 namespace GeneralPackage.Scripts.Common.Purchases
 {

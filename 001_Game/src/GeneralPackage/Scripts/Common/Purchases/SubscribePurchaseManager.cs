@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Common.Convert;
+using GeneralPackage.Scripts.Rewards;
 using UnityEngine.Purchasing;
 
 namespace GeneralPackage.Scripts.Common.Purchases
@@ -13,12 +15,12 @@ namespace GeneralPackage.Scripts.Common.Purchases
 
 		public static void LoadSubscription(PurchaseAsset purchaseAsset, SubscriptionInfo subscriptionInfo)
 		{
-			UpdateSubscriptionBuff(purchaseAsset.Reward, subscriptionInfo);
+			UpdateSubscriptionBuff(GetSubscriptionBuff(purchaseAsset), subscriptionInfo);
 		}
 
 		private static void UpdateSubscriptionBuff(BuffAsset buffAsset, SubscriptionInfo subscriptionInfo)
 		{
-			if (BuffManager.TryGetActiveIfExist(buffAsset, out var buff))
+			if (BuffController.Instance.TryGetBuff(buffAsset, out var buff))
 				ClearSubscriptionBuff(buffAsset);
 
 			var expireDate = subscriptionInfo.getExpireDate();
@@ -29,34 +31,45 @@ namespace GeneralPackage.Scripts.Common.Purchases
 
 			var timeToExpire = (expireDate - subscriptionInfo.getPurchaseDate()).TotalSeconds;
 
-			Buff subscribeBuff = buffAsset.GetNewBuff();
+			BuffController.Instance.AddBuff(buffAsset);
+
+			if (!BuffController.Instance.TryGetBuff(buffAsset, out Buff subscribeBuff))
+				return;
+
 			// here is the 24 hours buff for correct subscription cycle saving without issues
-			subscribeBuff.SetDuration(SubscriptionBuffTime);
+			subscribeBuff.State.Data.Time.Value = SubscriptionBuffTime;
 			subscribeBuff.SecondsToExpire = (long)timeToExpire;
-			subscribeBuff.SetDebugSource(subscriptionInfo);
-			BuffManager.AddBuff(subscribeBuff);
+			SaveManager.Save();
+		}
+
+		/// <summary>
+		/// The buff that the purchase's rewards give; null when none of them gives a buff.
+		/// </summary>
+		private static BuffAsset GetSubscriptionBuff(PurchaseAsset purchaseAsset)
+		{
+			return purchaseAsset.RewardDatas?.OfType<GiveBuffRewardData>().FirstOrDefault()?.BuffAsset;
 		}
 
 		public static void ClearSubscription(PurchaseAsset asset)
 		{
-			ClearSubscriptionBuff(asset.Reward);
+			ClearSubscriptionBuff(GetSubscriptionBuff(asset));
 		}
 
 		private static void ClearSubscriptionBuff(BuffAsset buffAsset)
 		{
-			if (!BuffManager.TryGetActiveIfExist(buffAsset, out var buff))
+			if (!BuffController.Instance.TryGetBuff(buffAsset, out var buff))
 				return;
 
-			BuffManager.RemoveBuff(buff);
+			BuffController.Instance.RemoveBuff(buff);
 		}
 
 		public static void ClearRemainingSubscriptions()
 		{
-			var purchaseAssets = PurchaseSettingsAsset.I.PurchaseAssets.FindAll(i => i.PurchaseType == ProductType.Subscription);
+			var purchaseAssets = GeneralSettings.Instance.PurchaseSettings.PurchaseAssets.FindAll(i => i.ProductType == ProductType.Subscription);
 			foreach (var purchaseAsset in purchaseAssets)
 			{
-				if (BuffManager.TryGetActiveIfExist(purchaseAsset.Reward, out var buff))
-					ClearSubscriptionBuff(purchaseAsset.Reward);
+				if (BuffController.Instance.TryGetBuff(GetSubscriptionBuff(purchaseAsset), out var buff))
+					ClearSubscriptionBuff(GetSubscriptionBuff(purchaseAsset));
 			}
 		}
 	}

@@ -6,7 +6,6 @@ using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI;
 using SaveManagerPackage.Scripts.SaveStates;
-using TMPro;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Common.ToolTips

@@ -1,7 +1,5 @@
-using Game.Scripts.DependencyInjection;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts;
-using GeneralPackage.Scripts.Custom;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.Abilities
@@ -19,6 +17,19 @@ namespace Game.Scripts.Clone.AI.Abilities
         private AllKillUnitsInRadiusRule _damageRule;
         
         public BossAIData BossData { get; private set; }
+
+        /// <summary>
+        /// The ability keeps its own warning circle, made from the data's prefab when one is set.
+        /// </summary>
+        public AoeAttackAbility(AoeAttackAbilityData data)
+        {
+            _data = data;
+
+            if (data.CircleVisionPrefab != null)
+            {
+                _circleVisionGO = Object.Instantiate(data.CircleVisionPrefab);
+            }
+        }
 
         public override void Prepare()
         {
@@ -52,21 +63,23 @@ namespace Game.Scripts.Clone.AI.Abilities
 
             if (readyToUse && _isPlaying == false)
             {
-                // A zero radius is treated as a melee attack, and the check box uses the navmesh
-                // stopping distance as its half-size. Any other radius uses the large default, so
-                // any unit on the layer mask makes the ability available.
+                // A zero radius is treated as a melee attack, and the check box uses the unit's
+                // attack distance, how far short of a target it stops, as its half-size. Any other
+                // radius uses the large default, so any unit on the layer mask makes the ability
+                // available.
                 float distance = 9999999;
                 
                 bool isMelee = _data.Radius == 0;
                 
                 if(isMelee)
                 {
-                    distance = _context.Target.NavMesh.stoppingDistance;
+                    distance = Data.TransformRotator.AttackDistance;
                 }
                 
                 // Physics.CheckBox takes half-extents, so a distance d gives a box 2d wide around
                 // the offset point.
-                result = Physics.CheckBox(_context.Unit.transform.position + _data.Offset, Vector3.one * distance, _context.Unit.transform.rotation, _context.Context.BossData.AttackEventController.CurrentLayerMask);
+                Transform unitTransform = Data.PositionHolder.GetTransform;
+                result = Physics.CheckBox(unitTransform.position + _data.Offset, Vector3.one * distance, unitTransform.rotation, _data.LayerMask);
             }
             else
             {
@@ -85,28 +98,26 @@ namespace Game.Scripts.Clone.AI.Abilities
 
         public override void Play()
         {
-            // Nothing starts when no unit is found for the area tag; _isPlaying stays false, so
-            // the check is tried again later.
-            if (_context.Context.BossData.AttackEventController.TryGetUnit(
-                    _data.AreaTag, out Unit unit, _context.Unit) == true)
+            // Nothing starts when the unit has no enemy; _isPlaying stays false, so the check is
+            // tried again later.
+            if (EnemyData.HasEnemy())
             {
-                _context.Unit.Animator.SetTrigger(_data.TriggerName);
-                _context.Unit.RotateTo(unit.transform.position, isShouldRotation: true);
-                _context.UpdateLookTargetPosition(unit.transform.position);
+                Transform unitTransform = Data.PositionHolder.GetTransform;
+
+                Data.AnimatorHolder.SetTrigger(_data.TriggerName);
+                Data.TransformRotator.LookTowards(EnemyData.Enemy.PositionHolder.GetPosition() - unitTransform.position);
 
                 if (_circleVisionGO != null)
                 {
                     // The offset is in local space, so the warning circle follows the boss's
                     // facing.
-                    _circleVisionGO.transform.position = _context.Unit.transform.TransformPoint(
-                        _data.Offset);
+                    _circleVisionGO.transform.position = unitTransform.TransformPoint(_data.Offset);
                 }
                 
                 // The damage rule is built when the attack is cast, centred on the unit's
                 // transform. It is read at the moment of impact, so units that move in or out
                 // before the delay ends are still counted.
-                _damageRule = new AllKillUnitsInRadiusRule(
-                    _context.Unit.transform, _context.Context.BossData.AttackEventController.CurrentLayerMask, _data.Radius);
+                _damageRule = new AllKillUnitsInRadiusRule(unitTransform, _data.LayerMask, _data.Radius);
                 
                 _isPlaying = true;
             }
@@ -151,44 +162,18 @@ namespace Game.Scripts.Clone.AI.Abilities
         
         private void OnAttackAnim()
         {
-            // The return value is not checked, so entityManager is used even if the lookup failed.
-            DependencyContainer.TryGet(out EntityManager entityManager);
-
             if (_data.KillEffect != null)
             {
-                entityManager.CreateEffect(
-                            _data.KillEffect, _context.Unit.transform.position);
+                Object.Instantiate(_data.KillEffect).Play(Data.PositionHolder.GetPosition());
             }
-            
+
+            // Every unit caught takes the unit's damage; units here have no knockback, so a hit is
+            // damage alone.
+            ITargetData unit = (ITargetData)Data;
+
             foreach (Unit damageableUnit in _damageRule.Activate())
             {
-                if (_data.IsFriendly == false)
-                {
-                    if (damageableUnit is IDamageable damageable)
-                    {
-                        damageable.Damage(conditionDie:true, isIgnoreDefense:true, damage:_data.Attack);
-                    }
-                    
-                    damageableUnit.ApplyKnockback(_context.Unit.transform.forward, _data.KnockbackPower);
-                    damageableUnit.ApplyKnockdownTime(_data.DelayAfterKnockback);
-                }
-                else
-                {
-                    // In friendly mode, static parts are destroyed with a spawn effect, and
-                    // anything damageable still takes plain damage, without knockback.
-                    if (damageableUnit is MovableStaticPart staticPart)
-                    {
-                        entityManager.CreateEffect(_context.Data.SpawnEffect, staticPart.transform.position);
-
-                        staticPart.Init(null);
-                        staticPart.DestroySelf();
-                    }
-                    
-                    if (damageableUnit is IDamageable damageable)
-                    {
-                        damageable.Damage(_data.Attack);
-                    }
-                }
+                damageableUnit.Data.Health.Damage(unit, unit.Damage, out _);
             }
             
             _isPlaying = false;

@@ -16,13 +16,17 @@ namespace Game.Scripts.Clone.AI.Abilities
         public CustomEffect KillEffect;
         
         public GameObject CircleVisionPrefab;
-        
+
         /// <summary>
-        /// Always returns null, so no ability instance is made from this data.
+        /// How far from the unit the attack's check and warning circle sit, and the layers of the
+        /// units the attack can reach.
         /// </summary>
+        public Vector3 Offset;
+        public LayerMask LayerMask;
+        
         public override Ability CreateImplementation(AbilityUnitAI u)
         {
-            return null;
+            return new AoeAttackAbility(this);
         }
     }
 }

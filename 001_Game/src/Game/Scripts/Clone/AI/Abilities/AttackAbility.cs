@@ -1,6 +1,4 @@
-using Game.Scripts.Clone.Context;
 using GeneralPackage.Scripts;
-using GeneralPackage.Scripts.Custom;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.Abilities
@@ -11,6 +9,11 @@ namespace Game.Scripts.Clone.AI.Abilities
         
         private bool _isPlaying;
         public BossAIData BossData { get; private set; }
+
+        public AttackAbility(AttackAbilityData data)
+        {
+            _data = data;
+        }
 
         public override void Prepare()
         {
@@ -43,13 +46,14 @@ namespace Game.Scripts.Clone.AI.Abilities
             
             if (readyToUse)
             {
-                if (_context.Target.HaveTarget)
+                if (EnemyData.HasEnemy())
                 {
+                    Vector3 position = Data.PositionHolder.GetPosition();
                     float distanceToTarget = Vector3.Distance(
-                        _context.Unit.transform.position, _context.Unit.AttackTargetPosition);
-                    // The attack reaches out to the target's distance plus its attack radius. For
-                    // example, with Distance 2 and AttackRadius 1.5, a target 3 away is in range.
-                    result = distanceToTarget < _context.Target.Distance + _context.Target.AttackRadius;
+                        position, EnemyData.Enemy.PositionHolder.GetAttackPosition(position));
+                    // The attack reaches out to the unit's attack distance from the point it attacks
+                    // the enemy at. For example, with AttackDistance 2, a point 1.5 away is in range.
+                    result = distanceToTarget < Data.TransformRotator.AttackDistance;
                 }
                 else
                 {
@@ -71,23 +75,13 @@ namespace Game.Scripts.Clone.AI.Abilities
 
         public override void Play()
         {
-            // The property names are inverted: when the target should be watched, the data's own
-            // angle is used, otherwise the target's rotation angle.
-            float attackRotationAngle = !_data.DoNotLookTargetWhileAttack? 
-                _data.AttackRotationAngle : _context.Target.RotationAngle;
-            
-            // The angle passed is 360 minus the attack angle; for example, an attack angle of 30
-            // gives 330.
-            _context.Unit.RotateTo(_context.Unit.EnemyPosition, 360 - attackRotationAngle);
-            _context.Unit.ForceUpLookByTarget();
+            // The unit turns toward its enemy as the attack starts.
+            Data.TransformRotator.LookTowards(
+                EnemyData.Enemy.PositionHolder.GetPosition() - Data.PositionHolder.GetPosition());
 
-            if(_context.Context.BossData.AttackEventController.TryGetUnit(
-                _data.AreaTag, out Unit unit, _context.Unit) )
-            {
-                _context.UpdateLookTargetPosition(unit.transform.position);
-            }
-            
-            _context.Unit.Animator.SetTrigger(_data.TriggerName);
+            Data.AnimatorHolder.SetTrigger(_data.TriggerName);
+            // The hit lands on the attack animation's event.
+            _context.OnAttackAnim = OnAttackAnim;
 
             _isPlaying = true;
         }
@@ -103,37 +97,14 @@ namespace Game.Scripts.Clone.AI.Abilities
 
         private void OnAttackAnim()
         {
-            DependencyInjection.DependencyContainer.TryGet(out EntityManager entityManager);
-            
-            if (_context.Context.BossData.AttackEventController.TryGetUnit(
-                    _data.AreaTag, out Unit unit, _context.Unit) )
+            if (EnemyData.HasEnemy())
             {
-                entityManager.CreateEffect(_data.HitEffect, _context.Unit.transform.position);
-
-                // The else branch also runs for hostile units that are not damageable, which can
-                // destroy a static part even in hostile mode.
-                if (unit is IDamageable damageable && _data.IsFriendly == false)
-                {
-                    damageable.Damage(conditionDie:true, isIgnoreDefense:true, damage:_data.Attack);
-                    unit.ApplyKnockback(_context.Unit.transform.forward, _data.KnockbackPower);
-                    unit.ApplyKnockdownTime(_data.DelayAfterKnockback);
-                }
-                else
-                {
-                    if (unit is MovableStaticPart staticPart)
-                    {
-                        staticPart.Init(null);
-                        staticPart.DestroySelf();
-                    }
-                    
-                    if (unit is IDamageable damageable1)
-                    {
-                        damageable1.Damage(_data.Attack);
-                    }   
-                }
+                // The enemy takes the unit's damage; units here have no knockback, so a hit is
+                // damage alone.
+                ITargetData unit = (ITargetData)Data;
+                EnemyData.Enemy.Health.Damage(unit, unit.Damage, out _);
             }
-            
-            
+
             _isPlaying = false;
             // The cooldown restarts when the hit lands, not when the attack is cast.
             _cooldown = _data.Cooldown;

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.Abilities
 {
@@ -11,7 +10,7 @@ namespace Game.Scripts.Clone.AI.Abilities
 
         public override Ability CreateImplementation(AbilityUnitAI u)
         {
-            return null;
+            return new AttackAbility(this);
         }
     }
 }

@@ -1,5 +1,4 @@
 using GeneralPackage.Scripts.Controllers;
-using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.Abilities
 {

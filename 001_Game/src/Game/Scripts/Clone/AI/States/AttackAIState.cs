@@ -9,72 +9,34 @@ namespace Game.Scripts.Clone.AI.States
         public override UnitActionType Type => UnitActionType.Attack;
 
         /// <summary>
-        /// Snaps to the resolver's position, then faces it and stops the agent; non-red units
-        /// immediately leave for Run.
+        /// Snaps to the resolver's position, then faces it and stops the agent; units of the
+        /// player's side immediately leave for Run.
         /// </summary>
         public override void Start()
         {
             var transform = Data.MoveAgent.transform;
             transform.position = Data.Resolver.GetNextPosition();
             
-            Data.AnimatorHolder.OnAttackAnimEvent = OnAttackAnim;
-            Data.AnimatorHolder.OnEndAttackAnimEvent = OnEndAttackAnim;
+            _context.OnAttackAnim = OnAttackAnim;
+            _context.OnEndAttackAnim = OnEndAttackAnim;
 
             UpdateRotation();
             StopMove();
 
-            if (!Data.CloneSide.IsRedSide())
+            // Enemy units would head for the first point of the player's side patrol path; no unit
+            // holds that path here, so, as without path data, they stay stopped.
+            if (Data.CloneSide.IsPlayerSide())
                 _context.ChangeState(UnitActionType.Run);
-            else
-            {
-                // Red units head for the first point of the current blue patrol path; with no blue
-                // path data they stay stopped.
-                var bluePathData = Data.CloneEnemyData.MoveBehavior.BlueSidePatrolPathData;
-                
-                if(bluePathData == null)
-                    return;
-                
-                // Throws if the current path has no points.
-                var pos = bluePathData.PatrolPathDataSelector.GetCurrentPatrolPathData.Points[0]
-                    .Position;
-                
-                Data.MoveAgent.Agent.SetDestination(pos);
-            }
         }
 
         public override void DoUpdate(float delta)
         {
-            // For base targets the state ends once the target is dying; otherwise attacking
-            // continues below.
-            if (Data.CloneTargetType.IsBase())
-                if (!TryEnd())
-                    return;
-
-            var resolver = Data.Resolver;
-
-            if (Data.CloneSide.IsRedSide())
-            {
-                var bluePathData = Data.CloneEnemyData.MoveBehavior.BlueSidePatrolPathData;
-                
-                if(bluePathData == null)
-                    return;
-                
-                var currentPos = bluePathData.PatrolPathDataSelector.GetCurrentPatrolPathData.Points[0]
-                    .Position;
-                
-                var pos = resolver.GetNextPosition();
-                
-                // Velocity is set directly each frame toward the path's first point at full agent
-                // speed, bypassing the path the agent would compute.
-                var dir = (currentPos - pos).normalized;
-                
-                var desiredVelocity = dir * _context.Data.MoveAgent.Agent.speed;
-
-                _context.Data.MoveAgent.Agent.velocity = desiredVelocity;
-            }
+            // Enemy units would be steered each frame toward the first point of the player's side
+            // patrol path; with no such path held they stop here, as without path data.
+            if (!Data.CloneSide.IsPlayerSide())
+                return;
 
             UpdateRotation();
-            _context.Data.AnimatorHolder.DoUpdate();
         }
 
         /// <summary>
@@ -83,18 +45,15 @@ namespace Game.Scripts.Clone.AI.States
         /// </summary>
         private void OnAttackAnim()
         {
-            if (!_context.CurrentActionType.IsAttack())
+            if (_context.CurrentActionType != UnitActionType.Attack)
                 return;
 
-            if (Data.CloneTargetType.IsBase())
-                return;
+            bool isEnemySide = !Data.CloneSide.IsPlayerSide();
 
-            bool isRedSide = Data.CloneSide == CloneSide.Red;
-
-            // Red units get an orange tint during the attack and blue ones blue.
-            foreach (var modelRenderer in Data.CloneEnemyData.WeaponsHolder.ModelRenderers)
+            // Enemy units get an orange tint during the attack and the player's side blue.
+            foreach (var modelRenderer in Data.WeaponsHolder.ModelRenderers)
             {
-                if (isRedSide)
+                if (isEnemySide)
                     modelRenderer.material.SetColor("_Base_Color", new Color(1, 0.4f, 0f, 1));
                 else
                     modelRenderer.material.SetColor("_Base_Color", Color.blue);
@@ -106,13 +65,8 @@ namespace Game.Scripts.Clone.AI.States
                 modelRenderer.material.SetFloat("_Metallic", 0);
             }
 
-            foreach (var attackEffect in Data.CloneEnemyData.AttackModelEffects)
-            {
-                // Each attack effect must implement IStartable, otherwise the cast gives null and
-                // Start throws.
-                var effect = attackEffect as IStartable;
-                effect.Start();
-            }
+            // The held weapon starts the on-attack effects listed for it.
+            Data.WeaponsHolder.CurrentWeapon.StartAttackEffect();
         }
 
         /// <summary>
@@ -120,17 +74,14 @@ namespace Game.Scripts.Clone.AI.States
         /// </summary>
         private void OnEndAttackAnim()
         {
-            if (!_context.CurrentActionType.IsAttack())
+            if (_context.CurrentActionType != UnitActionType.Attack)
                 return;
 
-            if (Data.CloneTargetType.IsBase())
-                return;
+            bool isEnemySide = !Data.CloneSide.IsPlayerSide();
 
-            bool isRedSide = Data.CloneSide == CloneSide.Red;
-
-            foreach (var modelRenderer in Data.CloneEnemyData.WeaponsHolder.ModelRenderers)
+            foreach (var modelRenderer in Data.WeaponsHolder.ModelRenderers)
             {
-                if (!isRedSide)
+                if (!isEnemySide)
                     modelRenderer.material.SetColor("_Base_Color", new Color(1, 0.4f, 0f, 1));
                 else
                     modelRenderer.material.SetColor("_Base_Color", Color.blue);
@@ -141,26 +92,6 @@ namespace Game.Scripts.Clone.AI.States
 
                 modelRenderer.material.SetFloat("_Metallic", 0);
             }
-        }
-
-        /// <summary>
-        /// Returns false after switching to Run when the target is dying, so the caller stops this
-        /// frame's update.
-        /// </summary>
-        private bool TryEnd()
-        {
-            var targetData = Data.CloneTargetType.GetTarget();
-
-            if (targetData.Health.IsDying)
-            {
-                Data.AnimatorHolder.SetMoveMagnitude(0);
-                Data.AnimatorHolder.SetAttack(false);
-
-                _context.ChangeState(UnitActionType.Run);
-                return false;
-            }
-
-            return true;
         }
 
         private void UpdateRotation()
@@ -184,9 +115,6 @@ namespace Game.Scripts.Clone.AI.States
         {
             _context.OnAttackAnim = null;
             _context.OnEndAttackAnim = null;
-
-            Data.AnimatorHolder.OnAttackAnimEvent = null;
-            Data.AnimatorHolder.OnEndAttackAnimEvent = null;
         }
 
         /// <summary>
@@ -194,7 +122,7 @@ namespace Game.Scripts.Clone.AI.States
         /// </summary>
         public override void Clear()
         {
-            foreach (var modelRenderer in Data.CloneEnemyData.WeaponsHolder.ModelRenderers)
+            foreach (var modelRenderer in Data.WeaponsHolder.ModelRenderers)
             {
                 modelRenderer.material.SetColor("_Base_Color", new Color(1, 1, 1, 1));
                 modelRenderer.material.SetColor("_BumpScale", new Color(0, 1, 0, 1));

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 namespace Game.Scripts.Clone.AI.States
 {

@@ -1,6 +1,5 @@
 using System;
-using AI;
-using Game.Scripts.Clone.AI.Abilities;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -19,18 +18,17 @@ namespace Game.Scripts.Clone.AI.States
         {
             // The callback resets the progress to the full period, so the target position is
             // refreshed about once every _updatePositionTime seconds.
-            _updatePositionLogic = serializable.CreateWaitTime(_updatePositionTime, RestartUpdatePositionLogic);
+            _updatePositionLogic = new WaitTimeLogic(_updatePositionTime, RestartUpdatePositionLogic);
             UpdatePosition();
         }
 
         /// <summary>
-        /// The target fields, and so the destination, change only when an enemy is found inside the
-        /// discover distance; otherwise the previous destination is kept.
+        /// The enemy, and so the destination, change only when an enemy is found inside the detect
+        /// radius; otherwise the previous destination is kept.
         /// </summary>
         protected override void UpdatePosition()
         {
-            if (serializable.TryGetNearestEnemyInRadius(
-                    out _targetTransform, out _targetCollider, serializable.Target.DiscoverDistance))
+            if (TrySetNearestEnemy(Data.MoveAgent.transform.position))
             {
                 base.UpdatePosition();
             }
@@ -39,6 +37,7 @@ namespace Game.Scripts.Clone.AI.States
         private void RestartUpdatePositionLogic()
         {
             _updatePositionLogic.SetProgress(_updatePositionTime);
+            UpdatePosition();
         }
         
         public override void DoUpdate(float delta)
@@ -50,28 +49,21 @@ namespace Game.Scripts.Clone.AI.States
         private void TryEnd()
         {
             // With no target left the unit falls back to the free state.
-            if (serializable.Target.HaveTarget != true)
+            if (Data.EnemyData.HasEnemy() == false)
             {
-                SwitchState(UnitActionType.Free);
+                _context.ChangeState(UnitActionType.Free);
             }
             else
             {
-                bool inAttackRadius = serializable.IsTargetInAttackRadius();
-                // Abilities are checked in list order. Any ability that is already playing stops
-                // the check, so the state does not switch in the middle of an attack. The first
-                // ability that is ready wins while the target is in range.
-                foreach (AttackAbility ability in serializable.AttackAbilities)
-                {
-                    if (ability.IsPlay())
-                    {
-                        return;
-                    }
+                // A clone attacks with the weapon it holds, which has no cooldown or playing state
+                // of its own: it is ready while shown, and the state switches once the enemy is
+                // inside that weapon's attack radius.
+                Weapon weapon = Data.WeaponsHolder.CurrentWeapon;
 
-                    if (ability.IsAvailable() && inAttackRadius)
-                    {
-                        SwitchState(UnitActionType.Attack);
-                        break;
-                    }
+                if (weapon != null && AIUnitUtils.IsNear(
+                        Data.EnemyData.Enemy.PositionHolder.GetPosition(), Data.MoveAgent.transform.position, weapon.AttackRadius))
+                {
+                    _context.ChangeState(UnitActionType.Attack);
                 }
             }
         }

@@ -1,7 +1,4 @@
 using System;
-using AI;
-using Game.Scripts.Clone.AI.Abilities;
-using GeneralPackage.Scripts.Common;
 
 namespace Game.Scripts.Clone.AI.States
 {
@@ -11,19 +8,10 @@ namespace Game.Scripts.Clone.AI.States
         public override UnitActionType Type => UnitActionType.MoveToTeleport;
 
         /// <summary>
-        /// Only the first available teleport ability is played; the others are skipped even if they
-        /// are ready.
+        /// Units here carry no teleport abilities to play: a Teleport moves whatever walks into it.
         /// </summary>
         public override void Start()
         {
-            foreach (TeleportAbility ability in serializable.TeleportAbilities)
-            {
-                if (ability.IsAvailable())
-                {
-                    ability.Play();
-                    break;
-                }
-            }
         }
 
         public override void DoUpdate(float delta)
@@ -33,12 +21,9 @@ namespace Game.Scripts.Clone.AI.States
 
         private void TryEnd()
         {
-            // The unit stays here while any teleport ability is still available and drops back to
-            // free once none are.
-            if(serializable.IsExistsAvailableTeleportAbility() == false)
-            {
-                SwitchState(UnitActionType.Free);
-            }
+            // The unit would stay here while any teleport ability is still available; with none, it
+            // drops back to free at once.
+            _context.ChangeState(UnitActionType.Free);
         }
     }
 }

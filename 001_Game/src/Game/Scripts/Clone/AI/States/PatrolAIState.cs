@@ -1,5 +1,4 @@
 using System;
-using AI;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -20,15 +19,12 @@ namespace Game.Scripts.Clone.AI.States
         }
 
         /// <summary>
-        /// A random point in the target area is picked, and the search for the nearest enemy runs
-        /// around that point, not around the unit.
+        /// The resolver's next point is taken, and the nearest enemy counts only within the detect
+        /// radius around that point, not around the unit.
         /// </summary>
         protected override void UpdatePosition()
         {
-            _targetPosition = serializable.GetRandomTargetAreaPosition();
-            
-            if (serializable.TryGetNearestEnemy(
-                    _targetPosition, out _targetTransform, out _targetCollider, serializable.UnitAttributes.DiscoverDistance))
+            if (TrySetNearestEnemy(Data.Resolver.GetNextPosition()))
             {
                 base.UpdatePosition();
             }
@@ -36,7 +32,7 @@ namespace Game.Scripts.Clone.AI.States
             {
                 // If no enemy is near the chosen point, a simple wait replaces the restarting
                 // timer, so the idle cycle ends after this wait.
-                _idleLogic = serializable.CreateSimpleWaitTime(_idleTime);
+                _idleLogic = new WaitTimeLogic(_idleTime);
             }
         }
 
@@ -44,13 +40,15 @@ namespace Game.Scripts.Clone.AI.States
         {
             // Setting the destination to the current position stops the unit where it stands while
             // it idles.
-            _unitNavigation.SetDestination(serializable.CurrentPosition);
-            _idleLogic = serializable.CreateWaitTime(_idleTime, RestartIdleLogic);
+            Data.MoveAgent.TargetPosition = Data.MoveAgent.transform.position;
+            _idleLogic = new WaitTimeLogic(_idleTime, RestartIdleLogic);
         }
 
         private void RestartIdleLogic()
         {
             _idleLogic.SetProgress(_idleTime);
+            // Each idle period ends with a look for an enemy around a new point.
+            UpdatePosition();
         }
         
         public override void DoUpdate(float delta)
@@ -64,9 +62,9 @@ namespace Game.Scripts.Clone.AI.States
         {
             // Only an acquired target moves the unit on to chasing; patrolling itself never ends
             // otherwise.
-            if (serializable.Target.HaveTarget == true)
+            if (Data.EnemyData.HasEnemy())
             {
-                SwitchState(UnitActionType.MoveToTarget);
+                _context.ChangeState(UnitActionType.MoveToTarget);
             }
         }
     }

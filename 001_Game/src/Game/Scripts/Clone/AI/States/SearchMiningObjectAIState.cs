@@ -1,6 +1,6 @@
 using System;
-using AI;
-using AI.Targets;
+using System.Linq;
+using Game.Scripts.Mining;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
 
@@ -22,7 +22,7 @@ namespace Game.Scripts.Clone.AI.States
 
         private void RestartIdleLogic()
         {
-            _searchLogic = serializable.CreateSimpleWaitTime(_searchDelay);
+            _searchLogic = new WaitTimeLogic(_searchDelay);
         }
         
         public override void DoUpdate(float delta)
@@ -38,12 +38,19 @@ namespace Game.Scripts.Clone.AI.States
             {
                 RestartIdleLogic();
                 
-                if (serializable.TryGetNearestMiningObject(out IMiningObject miningObject) == true)
+                // The nearest mining object that still stands.
+                Vector3 position = Data.PositionHolder.GetPosition();
+                MiningObject miningObject = MiningObject.MiningObjects
+                    .Where(item => item.Data.IsDead == false)
+                    .OrderBy(item => (item.transform.position - position).sqrMagnitude)
+                    .FirstOrDefault();
+
+                if (miningObject != null)
                 {
                     // The target has to be set before the switch, because the mine state relies on
                     // it.
-                    serializable.Target.SetMiningObjectTarget(miningObject);
-                    SwitchState(UnitActionType.Mine);
+                    Data.SetEnemy(miningObject.Data);
+                    _context.ChangeState(UnitActionType.Mine);
                 }
             }
         }
