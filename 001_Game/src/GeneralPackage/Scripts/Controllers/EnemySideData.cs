@@ -1,5 +1,6 @@
 using System;
 using Game.Scripts.Clone;
+using GeneralPackage.Scripts.Common;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,5 +17,29 @@ namespace GeneralPackage.Scripts.Controllers
         public GameObject Base;
         public TextMeshProUGUI NameText;
         public Image CloneSideIcon;
+        public EnemySideAnimator Animator;
+
+        /// <summary>
+        /// Shows the side's base, name and icon; with the join text the name also says the side joined.
+        /// </summary>
+        public void ForceShow(bool withJoinText)
+        {
+            SetVisible(true);
+
+            if (withJoinText)
+                NameText.text += GeneralSettings.Instance.JoinEnemyPostfix;
+        }
+
+        public void ForceHide()
+        {
+            SetVisible(false);
+        }
+
+        private void SetVisible(bool isVisible)
+        {
+            Base.SetActive(isVisible);
+            NameText.gameObject.SetActive(isVisible);
+            CloneSideIcon.gameObject.SetActive(isVisible);
+        }
     }
 }
