@@ -5,10 +5,7 @@ using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
 
-/// <summary>
-/// Singleton base class gives one shared instance reachable from other scripts.
-/// </summary>
-public class CannonShotController : Singleton<CannonShotController>
+public partial class CannonShotController : Singleton<CannonShotController>
 {
     [SerializeField] private float _aoeEffectDelay = 0.25f;
     [SerializeField] private float _shotAfterEffectDelay = 3f;

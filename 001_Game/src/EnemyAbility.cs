@@ -7,7 +7,7 @@ public class EnemyAbility : IGetWeight
 
     public EnemyAbilityData Data { get; private set; }
     public bool IsReady => _conditionSubscriber.IsReady;
-
+    
     public EnemyAbility(EnemyAbilityData data)
     {
         Data = data;

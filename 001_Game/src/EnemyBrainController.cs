@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Game.Scripts.Clone;
+using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Common.WeightRandom;
 using MapManagerPackage.Scripts.Conditions;
@@ -113,7 +114,7 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
     {
         var weightRandom = new WeightRandom<EnemyAbility>();
         weightRandom.AddElementsRange(_abilities.Where(item => item.IsReady), item => item.GetWeight);
-
+        
         return weightRandom.GetRandomElements(1).FirstOrDefault();
     }
 

@@ -92,7 +92,7 @@ public class ScaleUpObject : MonoBehaviour
         if (_scaleUpEffectData.Effect != null)
         {
             PoolController.Instance.CreateEffectByPosition(transform.position, _scaleUpEffectData);
-        }
+    }
 
         if (_isScaleUpAndDown)
         {
@@ -116,6 +116,6 @@ public class ScaleUpObject : MonoBehaviour
         foreach (var hideObject in _hideObjects)
         {
             hideObject.SetActive(isActive);
-        }
     }
+}
 }

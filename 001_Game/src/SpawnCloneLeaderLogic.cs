@@ -1,6 +1,7 @@
 using Game.Scripts.Clone;
 using System.Collections.Generic;
 using System.Linq;
+using GeneralPackage.Scripts.Common.Pool;
 
 public class SpawnCloneLeaderLogic
 {
@@ -46,7 +47,7 @@ public class SpawnCloneLeaderLogic
 
         var brain = notSpawnedBrains[UnityEngine.Random.Range(0, notSpawnedBrains.Count)];
         var probability = _spawnData.GetCloneSideProbability(brain.CloneSide);
-
+        
         // A roll at or below the side's Probability (a percent, 0 to 100) brings a new leader;
         // otherwise the side waits for the next try.
         if (UnityEngine.Random.value * 100 <= probability.Probability)

@@ -32,7 +32,7 @@ public class StatisticController : Singleton<StatisticController>
     private void Awake()
     {
         _statisticState = GeneralPackage.SaveManager.GameState.StatisticState;
-        SetAllProperties();
+            SetAllProperties();
 
         // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.
         InventoryManager.OnInventoryChanged += OnInventoryChanged;

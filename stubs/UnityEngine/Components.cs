@@ -6,23 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-
     /// <summary>Missing art is a blank sprite.</summary>
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; } = new Texture2D(1, 1);
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class Material : Object
@@ -68,7 +54,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
     {
@@ -116,8 +101,6 @@ namespace UnityEngine
         private IEnumerable<ParticleSystem> Children() => GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this);
     }
 
-    public enum LightType { Spot, Directional, Point }
-
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1;
@@ -129,8 +112,6 @@ namespace UnityEngine
     {
         public static Camera main => Object.FindObjectOfType<Camera>();
         public float fieldOfView { get; set; } = 60;
-        public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; }
         public float nearClipPlane { get; set; } = 0.3f;
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -143,12 +124,6 @@ namespace UnityEngine
             var scale = v.z > 0.01f ? Screen.height / (2 * v.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2)) : 0;
             return new Vector3(Screen.width / 2f + v.x * scale, Screen.height / 2f + v.y * scale, v.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            var unit = 2 * p.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2) / Screen.height;
-            return transform.TransformPoint(new Vector3((p.x - Screen.width / 2f) * unit, (p.y - Screen.height / 2f) * unit, p.z));
-        }
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(p.x, p.y, 1)) - transform.position);
     }
 
     public static class RenderSettings
@@ -171,7 +146,6 @@ namespace UnityEngine
         public Keyframe[] keys = Array.Empty<Keyframe>();
         public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        public static AnimationCurve Constant(float t0, float t1, float v) => Linear(t0, v, t1, v);
         public int length => keys.Length;
         public float Evaluate(float time)
         {
@@ -188,13 +162,8 @@ namespace UnityEngine
     }
 
     public class Motion : Object { }
-    public class AnimationClip : Motion
-    {
-        public float length { get; set; } = 1;
-    }
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get; set; } = Array.Empty<AnimationClip>();
     }
 
     /// <summary>Stores its parameters; a trigger stays set until ResetTrigger.</summary>
@@ -208,10 +177,7 @@ namespace UnityEngine
         public void ResetTrigger(string name) => _parameters.Remove(name);
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetFloat(string name, float value) => _parameters[name] = value;
-        public void SetInteger(string name, int value) => _parameters[name] = value;
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public int GetInteger(string name) => _parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void Play(string stateName) => CurrentState = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => CurrentState = stateName;
         public static int StringToHash(string name) => Shader.PropertyToID(name);
@@ -229,13 +195,9 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -243,8 +205,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public class CanvasGroup : Behaviour

@@ -80,10 +80,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => Seconds = seconds;
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }

@@ -89,14 +89,6 @@ namespace UnityEngine
             Host.ActiveChanged(this, was);
         }
 
-        internal void UseRectTransform()
-        {
-            if (transform is RectTransform) return;
-            var rect = new RectTransform { _gameObject = this };
-            rect.Adopt(transform);
-            _components[0] = rect;
-        }
-
         internal void Attach(Component c)
         {
             c._gameObject = this;
@@ -106,7 +98,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
-            if (type == typeof(RectTransform)) { UseRectTransform(); return transform; }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
@@ -120,7 +111,6 @@ namespace UnityEngine
         public T GetComponent<T>() => Live.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => Live.FirstOrDefault(type.IsInstanceOfType);
         public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
-        public T[] GetComponents<T>() => Live.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy || t.gameObject._isAsset)
@@ -133,7 +123,6 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Host.Find<Transform>(false).FirstOrDefault(t => t.name == name)?.gameObject;
-        public static GameObject FindWithTag(string tag) => Host.Find<Transform>(false).FirstOrDefault(t => t.gameObject.tag == tag)?.gameObject;
     }
 
     public class Component : Object
@@ -147,11 +136,9 @@ namespace UnityEngine
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => Host.Send(_gameObject, methodName);
     }
 
     public class Behaviour : Component
@@ -179,10 +166,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutine(this, routine);
         public void StopAllCoroutines() => Host.StopAllCoroutines(this);
         public void Invoke(string methodName, float time) => Host.Invoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.Invoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Host.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
         public static void print(object message) => Debug.Log(message);
     }
 

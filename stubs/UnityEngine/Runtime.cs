@@ -87,7 +87,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string identifier { get; set; } = "com.game.arena";
         public static string version { get; set; } = "1.0";
-        public static bool isEditor => false;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         /// <summary>No network here.</summary>
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
@@ -194,32 +193,16 @@ namespace UnityEngine
 
     public enum KeyCode { None, Space = 32, Escape = 27, Return = 13, A = 97, D = 100, S = 115, W = 119, Mouse0 = 323 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public TouchPhase phase;
-    }
-
     /// <summary>Input values are set by the start's device commands and by tests through these setters.</summary>
     public static class Input
     {
         private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
         private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
-        private static readonly List<Touch> _touches = new List<Touch>();
 
-        public static Vector3 mousePosition { get; set; }
         public static float GetAxis(string axisName) => _axes.TryGetValue(axisName, out var v) ? v : 0;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-        public static bool GetKey(KeyCode key) => _held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-        public static bool GetMouseButton(int button) => _held.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => _down.Contains(KeyCode.Mouse0 + button);
-        public static int touchCount => _touches.Count;
-        public static Touch GetTouch(int index) => _touches[index];
 
         public static void SetAxis(string axisName, float value) => _axes[axisName] = value;
         public static void Press(KeyCode key)
@@ -227,11 +210,6 @@ namespace UnityEngine
             if (_held.Add(key)) _down.Add(key);
         }
         public static void Release(KeyCode key) => _held.Remove(key);
-        public static void SetTouches(params Touch[] touches)
-        {
-            _touches.Clear();
-            _touches.AddRange(touches);
-        }
 
         internal static void EndFrame() => _down.Clear();
         internal static void Reset()
@@ -239,8 +217,6 @@ namespace UnityEngine
             _axes.Clear();
             _held.Clear();
             _down.Clear();
-            _touches.Clear();
-            mousePosition = Vector3.zero;
         }
     }
 

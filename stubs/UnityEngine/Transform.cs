@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Transform and RectTransform: a hierarchy with local and world position, rotation and scale.
+// Stand-in for the Unity engine's Transform: a hierarchy with local and world position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +18,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
         public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -40,7 +39,6 @@ namespace UnityEngine
         public Transform root => _parent is null ? this : _parent.root;
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
-        public int GetSiblingIndex() => _parent?._children.IndexOf(this) ?? 0;
         public void SetSiblingIndex(int index)
         {
             if (_parent is null) return;
@@ -48,7 +46,6 @@ namespace UnityEngine
             _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -70,13 +67,6 @@ namespace UnityEngine
             Host.ActiveChanged(gameObject, wasActive);
         }
 
-        internal void Adopt(Transform old)
-        {
-            (_localPosition, _localRotation, _localScale, _parent) = (old._localPosition, old._localRotation, old._localScale, old._parent);
-            if (_parent != null) _parent._children[_parent._children.IndexOf(old)] = this;
-            foreach (var c in old._children) { c._parent = this; _children.Add(c); }
-        }
-
         internal void Detach()
         {
             _parent?._children.Remove(this);
@@ -93,7 +83,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -107,10 +96,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 t, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? TransformDirection(t) : t;
         public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(euler);
@@ -138,15 +124,5 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
         private static float Div(float a, float b) => b == 0 ? 0 : a / b;
-    }
-
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -18,11 +18,8 @@ namespace UnityEngine.AI
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
         public bool isStopped { get; set; }
         public bool hasPath { get; private set; }
-        public bool pathPending => false;
-        public bool isOnNavMesh => isActiveAndEnabled;
         public Vector3 velocity { get; set; }
         public Vector3 destination { get => _destination; set => SetDestination(value); }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, _destination) : 0;
 
         public bool SetDestination(Vector3 target)
         {

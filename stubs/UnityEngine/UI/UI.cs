@@ -9,7 +9,6 @@ namespace UnityEngine.UI
         public Color color { get; set; } = Color.white;
         public Material material { get; set; }
         public bool raycastTarget { get; set; } = true;
-        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -20,7 +19,6 @@ namespace UnityEngine.UI
         public Sprite sprite { get; set; }
         public Type type { get; set; }
         public float fillAmount { get; set; } = 1;
-        public bool preserveAspect { get; set; }
     }
 
     public class Selectable : Behaviour
@@ -46,9 +44,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : Behaviour
     {
-        public RectTransform content { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1;
-        public float horizontalNormalizedPosition { get; set; }
     }
 
     public class Mask : Behaviour { }

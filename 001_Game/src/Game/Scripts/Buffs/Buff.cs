@@ -20,7 +20,7 @@ namespace Game.Scripts.Buffs
         /// End time is a Unix timestamp taken from the state.
         /// </summary>
         public long GetEndTime() => _state.EndUnixTime;
-
+        
         /// <summary>
         /// Seconds left until the end time; setting it moves the launch time so the buff ends that
         /// many seconds from now and keeps its duration.

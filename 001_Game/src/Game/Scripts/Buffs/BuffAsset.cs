@@ -65,6 +65,6 @@ namespace Game.Scripts.Buffs
 
             state.Asset = this;
             return CloneFactory.CreateBuff(this, state);
-        }
     }
+}
 }

@@ -13,7 +13,7 @@ namespace Game.Scripts.Buffs
         public float AddMaxHpPercent;
         public float AddMoveSpeedPercent;
         public float AddAttackSpeedPercent;
-
+        
         /// <summary>
         /// Seconds a forced spawn skips of the countdown, and how long the spawn effect of a
         /// buffed spawn lasts.

@@ -54,11 +54,11 @@ namespace Game.Scripts.Clone
                 // the unit regen.
                 if (_regenData.IsAllTeleportDestinationType ||
                     _regenData.TeleportDestinationTypes.Contains(_getTeleportDestinationType.TeleportDestinationType))
-                {
-                    // No regen while dead, at full HP, blocked by the owner, or when time is
-                    // paused.
-                    if (!_health.IsDie && !_health.IsFullHp && _canRegen.CanRegen() && deltaTime > 0)
                     {
+                        // No regen while dead, at full HP, blocked by the owner, or when time is
+                        // paused.
+                    if (!_health.IsDie && !_health.IsFullHp && _canRegen.CanRegen() && deltaTime > 0)
+                        {
                         // Each RegenTime spent waiting heals once; the overshoot carries into the
                         // next wait.
                         _regenLogic.TryDoAction(deltaTime);

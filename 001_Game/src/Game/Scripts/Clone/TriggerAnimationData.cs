@@ -24,6 +24,6 @@ namespace Game.Scripts.Clone
 			yield return null;
 
 			animator.ResetTrigger(TriggerName);
-		}
 	}
+}
 }

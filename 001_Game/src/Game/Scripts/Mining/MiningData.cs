@@ -50,8 +50,8 @@ namespace Game.Scripts.Mining
             {
                 _teleportDestinationType = value;
                 OnTeleportDestinationTypeChanged?.Invoke(value);
-            }
-        }
+    }
+}
 
         public event Action<ITargetData> OnDie;
         public event Action<TeleportDestinationType> OnTeleportDestinationTypeChanged;

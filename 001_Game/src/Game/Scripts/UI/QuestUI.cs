@@ -140,7 +140,7 @@ namespace Game.Scripts.UI
             }
             
             _adsNotReadyToolTip.Hide();
-            PlayCompleteMiniQuestEffect();
+                PlayCompleteMiniQuestEffect();
             yield return new WaitForSecondsRealtime(_hideAnimStateTime);
             yield return new WaitForSecondsRealtime(_winTextTime);
             
@@ -213,8 +213,8 @@ namespace Game.Scripts.UI
         {
             bool isActive = AdsRewardedLogic.IsRewardedVideoReady;
 
-            if (!isActive)
-            {
+                if (!isActive)
+                {
                 // The ads-not-ready tooltip is only shown when no rewarded video is available.
                 _adsNotReadyToolTip.Show(GeneralSettings.Instance.AdsNotReadyToolTipText, _adsNotReadyToolTipDummy.position);
             }

@@ -37,7 +37,7 @@ namespace Game.Scripts.Upgrades
 				}
 
 				return index;
-			}
-		}
+	}
+}
 	}
 }

@@ -13,7 +13,7 @@ namespace GeneralPackage.Items.Scripts
         private List<ItemInstance> _giveItems;
 
         public List<ItemInstance> GiveItems => _giveItems;
-
+        
         public override List<ItemInstance> Items => _giveItems;
         
         

@@ -352,11 +352,11 @@ namespace GeneralPackage.Scripts.Ads
         private static void ReportInterstitialCooldown(long waitSeconds)
         {
             ProxyAnalytics.SendInterstitialCooldown(
-                // Целая дата (используется для TOP retention, LTV, etc)
+            // Целая дата (используется для TOP retention, LTV, etc)
                 TimeUtils.GetCurrentServerDateTime().ToString(TimeUtils.STYLE_ANALYTICS_DATETIME),
                 TimeUtils.GetCurrentServerDateTimeSecond().ToString(),
                 waitSeconds.ToString(),
-                // Falls back to AppLovin when UpdateCooldownAds returns false.
+            // Falls back to AppLovin when UpdateCooldownAds returns false.
                 (Mediator.Ads.UpdateCooldownAds() ? Mediator.Ads.CooldownAds : AdsData.AdsTypes.AppLovin).ToString(),
                 SaveManager.GameState.TutorialState.IsTutorial);
         }

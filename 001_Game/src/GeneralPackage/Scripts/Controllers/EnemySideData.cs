@@ -40,6 +40,6 @@ namespace GeneralPackage.Scripts.Controllers
             Base.SetActive(isVisible);
             NameText.gameObject.SetActive(isVisible);
             CloneSideIcon.gameObject.SetActive(isVisible);
-        }
     }
+}
 }

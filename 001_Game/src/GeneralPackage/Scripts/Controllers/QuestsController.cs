@@ -28,12 +28,12 @@ namespace GeneralPackage.Scripts.Controllers
         {
             _state = SaveManager.GameState.QuestsState;
             
-            SetCurrentQuest();
+                SetCurrentQuest();
 
             // SetCurrentQuest already starts the quest, so a second Start would subscribe the
             // mini quests twice.
             if (_quest == null)
-                SetNextQuest();
+                    SetNextQuest();
         }
 
         private void SetNextQuest()
@@ -113,7 +113,7 @@ namespace GeneralPackage.Scripts.Controllers
             _state.CurrentQuests.RemoveFirst();
             
             _state.LastCompletedQuestAssetName = _quest.Asset.name;
-
+            
             if (_state.CompletedQuests.Contains(_quest.Asset.name) == false)
                 _state.CompletedQuests.Add(_quest.Asset.name);
             

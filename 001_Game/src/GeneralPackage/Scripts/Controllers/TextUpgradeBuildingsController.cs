@@ -30,15 +30,15 @@ namespace GeneralPackage.Scripts.Controllers
             foreach (var data in _weaponDatas)
             {
                 var emptyBuilding = data.EmptyBuilding;
-
+                
                 if (emptyBuilding != null && emptyBuilding.gameObject.activeInHierarchy)
                     UpdateText(emptyBuilding, $"{data.Object.Damage:#.###}{_weaponPostfix}");
             }
-
+            
             foreach (var data in _armorDatas)
             {
                 var emptyBuilding = data.EmptyBuilding;
-
+                
                 if (emptyBuilding != null && emptyBuilding.gameObject.activeInHierarchy)
                     UpdateText(emptyBuilding, $"{data.Object.MaxHp}{_armorPostfix}");
             }

@@ -23,6 +23,6 @@ namespace GeneralPackage.Scripts.Inventory
         public Dictionary<string, double> GetItems()
         {
             return inventoryItemDatas ??= new Dictionary<string, double>();
-        }
     }
+}
 }

@@ -53,7 +53,7 @@ namespace GeneralPackage.Scripts.UI
 
                 return null;
             }
-        }
+        }      
         
         /// <summary>
         /// The out value is the whole instance, and the return value is its RVButton. The prefab

@@ -27,6 +27,6 @@ namespace MapManagerPackage.Scripts.Conditions
         public static bool TryGetConditionSubscriber(string conditionKey, string mapId, out ConditionSubscriber subscriber)
         {
             return _subscribers.TryGetValue((conditionKey, mapId), out subscriber);
-        }
     }
+}
 }

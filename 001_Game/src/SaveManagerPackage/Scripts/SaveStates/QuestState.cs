@@ -69,6 +69,6 @@ namespace SaveManagerPackage.Scripts.SaveStates
                 MiningQuestAsset miningQuestAsset => new MiningQuest(miningQuestAsset, this),
                 _ => new KillQuest(QuestAsset, this)
             };
-        }
     }
+}
 }

@@ -29,6 +29,6 @@ namespace SaveManagerPackage.Scripts.SaveStates
             CurrentQuests.Clear();
             CompletedQuests?.Clear();
             LastCompletedQuestAssetName = null;
-        }
     }
+}
 }

@@ -6,7 +6,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
     public class ConePlayerAttackLogic : PlayerAttackLogic
     {
         public override bool CanRotateUnitInIdle => false;
-
+        
         public ConePlayerAttackLogic(IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
             : base(getUnlocked, playerAttackData)
         {

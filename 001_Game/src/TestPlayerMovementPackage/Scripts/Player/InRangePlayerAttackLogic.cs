@@ -9,7 +9,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
         /// Unlike the cone variant, the unit may rotate while idle.
         /// </summary>
         public override bool CanRotateUnitInIdle => true;
-
+        
         public InRangePlayerAttackLogic(IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
             : base(getUnlocked, playerAttackData)
         {

@@ -143,7 +143,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
         {
             Transform shotPoint = unitData.WeaponsHolder.CurrentWeapon.ShotPoint;
             Object.Instantiate(bullet, shotPoint.position, shotPoint.rotation);
-            yield break;
+                yield break;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Game.Scripts.Clone.AI
         public AttackActionResolver(UnitAI context) : base(context)
         {
         }
-
+        
         public override void Init() { }
 
         public override void Clear() { }

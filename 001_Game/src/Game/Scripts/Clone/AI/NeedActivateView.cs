@@ -38,6 +38,6 @@ namespace Game.Scripts.Clone.AI
             _wasShown = true;
             gameObject.SetActive(true);
             Init();
-        }
     }
+}
 }

@@ -5,7 +5,7 @@ namespace Game.Scripts.Clone.AI
     public class PlayerData : UnitData
     {
         private readonly DummyEnemyData _dummyEnemyData;
-
+        
         /// <summary>
         /// The player's own drones gather at DronePoint.
         /// </summary>

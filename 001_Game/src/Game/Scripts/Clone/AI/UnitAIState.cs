@@ -70,6 +70,6 @@ namespace Game.Scripts.Clone.AI
 
             Data.SetEnemy(enemy);
             return true;
-        }
     }
+}
 }

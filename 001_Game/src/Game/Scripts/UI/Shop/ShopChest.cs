@@ -160,11 +160,11 @@ namespace Game.Scripts.UI.Shop
         private void TryOpenChest()
         {
             TryGetAdsAnalytics(out var itemId, out var value);
-
+            
             if (!AdsRewardedLogic.IsRewardedVideoReady)
-            {
-                _toolTipAdsNotReady.transform.position = _startAdsNotReadyPoint.position;
-                _toolTipAdsNotReady.gameObject.SetActive(true);
+                {
+                    _toolTipAdsNotReady.transform.position = _startAdsNotReadyPoint.position;
+                    _toolTipAdsNotReady.gameObject.SetActive(true);
                 _toolTipAdsNotReady.Show(_adsNotReadyText, _startAdsNotReadyPoint.position);
                 return;
             }
@@ -182,19 +182,19 @@ namespace Game.Scripts.UI.Shop
         {
             itemId = null;
             value = 0;
-
+            
             var items = GeneralSettings.Instance.AdsSettings.ShopChestData.RewardData?.Items;
 
             if (items != null && items.Count > 0)
             {
                 itemId = items[0].ItemAsset.Id;
                 value = items[0].Count;
-            }
-            else
-            {
-                Debug.LogError($"{GetType().Name}: OpenChestByAds: Please remove this chest from the sequence as it does not contain any rewards.");
-            }
-        }
+                        }
+                        else
+                        {
+                            Debug.LogError($"{GetType().Name}: OpenChestByAds: Please remove this chest from the sequence as it does not contain any rewards.");
+                        }
+                }
 
         /// <summary>
         /// Counts the watched ad before the cooldown is computed in OpenChest, so the penalty

@@ -1,3 +1,4 @@
+using Game.Scripts.Buildings;
 using GeneralPackage.Scripts.Common.Purchases;
 using MapManagerPackage.Scripts.Conditions;
 using System;
@@ -89,16 +90,16 @@ namespace Game.Scripts.UI.Shop
             // A product whose lock condition is not met shows the condition's progress instead
             // of its price, or is hidden when HideIfLock is set.
             if (!Product.LockCondition.IsSafeReady())
-            {
-                if (HideIfLock)
                 {
-                    Hide();
-                    return;
-                }
-
-                ShowLockView();
-
-                if (_priceText != null)
+                    if (HideIfLock)
+                    {
+                        Hide();
+                        return;
+                    }
+           
+                        ShowLockView();
+                        
+                        if (_priceText != null)
                     _priceText.text = Product.LockCondition.GetCurrentProgressText();
             }
             else

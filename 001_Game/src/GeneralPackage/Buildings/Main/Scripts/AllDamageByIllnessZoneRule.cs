@@ -1,5 +1,6 @@
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
+using Game.Scripts.Clone.AI;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {

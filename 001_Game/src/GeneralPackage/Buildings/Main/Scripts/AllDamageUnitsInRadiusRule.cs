@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
+using Game.Scripts.Clone.AI;
 using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts

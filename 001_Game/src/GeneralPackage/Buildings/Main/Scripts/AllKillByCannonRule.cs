@@ -1,4 +1,6 @@
+using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
+using Game.Scripts.Clone.AI;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -16,7 +18,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void KillAllUnitsOnArenaByCannon(CloneSide from)
         {
             var isPlayer = IsPlayerSide(from);
-
+            
             // The list is taken before the kills, so deaths do not change it while it is walked.
             foreach (var unit in GetAliveUnits())
             {
@@ -26,12 +28,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
                     : side == CloneSide.Player;
 
                 if (isTarget)
-                {
+                    {
                     KillByCannon(unit);
-                }
+                    }
             }
         }
-
+        
         /// <summary>
         /// The shot comes from no unit, so a kill counts for no side; the unit's own death raises
         /// the kill and death events.
@@ -39,8 +41,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void KillByCannon(Unit to)
         {
             to.Data.Health.Damage(null, to.Data.Health.CurrentHp, out _);
-        }
-
+            }
+            
         private static bool IsPlayerSide(CloneSide side) => side == CloneSide.Player || side == CloneSide.Hell;
+        }
     }
-}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Game.Scripts.ArenaEvent;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
 using UnityEngine;
@@ -40,20 +41,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         private void KillAllUnitsInRadius(ITargetData from, CloneSide except, Vector3 center, float radius)
-        {
-            foreach (var unit in GetAliveUnits().Where(unit => unit.Data.CloneSide != except))
             {
+            foreach (var unit in GetAliveUnits().Where(unit => unit.Data.CloneSide != except))
+                {
                 // Uses a squared distance, so units at exactly the radius survive.
                 var kill = (unit.transform.position - center).sqrMagnitude < radius * radius;
 
-                if (kill == false)
-                {
-                    continue;
-                }
+                    if (kill == false)
+                    {
+                        continue;
+                    }
 
                 // A kill is a blow of all the unit's remaining health.
                 unit.Data.Health.Damage(from, unit.Data.Health.CurrentHp, out _);
+                }
             }
         }
     }
-}

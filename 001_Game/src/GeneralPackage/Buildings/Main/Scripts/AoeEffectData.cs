@@ -44,6 +44,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public void Hide()
         {
             _shownEffect.Stop();
-        }
     }
+}
 }

@@ -63,7 +63,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (IsPlaced)
             {
                 BuyManager.OnBuyBuilding?.Invoke(Asset);
-            }
-        }
+    }
+}
     }
 }

@@ -51,7 +51,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // Items are spent first; the buff's saved state is created only once they are paid.
             if (!InventoryManager.HasEnough(changeCostLogic.CurrentCost))
                 return false;
-
+            
             InventoryManager.Withdraw(changeCostLogic.CurrentCost);
             
             SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);

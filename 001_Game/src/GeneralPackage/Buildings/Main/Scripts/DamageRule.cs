@@ -19,6 +19,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
             return UnityEngine.Object.FindObjectsOfType<Unit>()
                 .Where(unit => unit.Data != null && unit.Data.IsDead == false)
                 .ToList();
-        }
     }
+}
 }

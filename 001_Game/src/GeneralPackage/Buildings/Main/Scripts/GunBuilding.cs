@@ -152,7 +152,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             {
                 InventoryManager.Withdraw(GunBuildingAsset.StartShotCost);
             }
-
+            
             _gunBuildingView.PlayMuzzleEffect();
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.StartShotTime);
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.AoeEffectDelay);
@@ -164,7 +164,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 var damage = enemy.Data.Health.MaxHp * GunBuildingAsset.AutoAttackPercent / 100 / 100 *
                     (float)GunBuildingAsset.StartShotCost.Count;
 
-                // Floor of 10 so a shot always deals some damage.
+            // Floor of 10 so a shot always deals some damage.
                 enemy.Data.Health.Damage(null, Mathf.Max(10, damage), out _);
             }
 

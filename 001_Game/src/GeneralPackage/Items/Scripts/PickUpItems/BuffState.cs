@@ -61,6 +61,6 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         public void ChangeHp(float value)
         {
             Value = value;
-        }
     }
+}
 }

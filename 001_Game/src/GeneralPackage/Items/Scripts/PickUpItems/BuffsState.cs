@@ -86,6 +86,6 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             buff.State.Id = buff.BuffAsset.Id;
             buff.State.Asset = buff.BuffAsset;
             BuffStates[buff.BuffAsset.Id] = buff.State;
-        }
     }
+}
 }

@@ -92,7 +92,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             items = rewardData.Items.Select(item => item.Copy()).ToList();
             return true;
         }
-
+        
         private void UpdateResourceCounter(List<ItemInstance> items)
         {
             _resourceCounter.Collect.Increase(items);

@@ -55,6 +55,6 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         public void SetActive(bool isActive)
         {
             _collider.enabled = isActive;
-        }
     }
+}
 }

@@ -20,6 +20,6 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         public PickUpItemState(string id)
         {
             Id = id;
-        }
     }
+}
 }

@@ -21,7 +21,7 @@ namespace GeneralPackage.Scripts.Common.Singleton
 		if (LoadedResource == null)
 		{
 			Debug.LogError($"No prefab resource for {typeof(T).Name}");
-			return null;
+		return null;
 		}
 
 		var instance = Instantiate(LoadedResource);

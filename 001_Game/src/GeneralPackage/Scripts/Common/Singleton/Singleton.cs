@@ -91,7 +91,7 @@ namespace GeneralPackage.Scripts.Common.Singleton
             {
                 DLog($"a second copy on {name} is destroyed");
                 Destroy(gameObject);
-                return false;
+            return false;
             }
 
             _instance = this as T;

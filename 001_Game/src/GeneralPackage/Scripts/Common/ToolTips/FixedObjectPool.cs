@@ -73,6 +73,6 @@ namespace GeneralPackage.Scripts.Common.ToolTips
 
             _items.Clear();
             _queue.Clear();
-        }
     }
+}
 }

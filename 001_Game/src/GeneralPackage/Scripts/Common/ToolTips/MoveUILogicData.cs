@@ -17,6 +17,6 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         {
             LifeTime = lifeTime;
             Distance = distance;
-        }
     }
+}
 }

@@ -170,7 +170,7 @@ namespace Game.Scripts.Clone.AI.Abilities
             // Every unit caught takes the unit's damage; units here have no knockback, so a hit is
             // damage alone.
             ITargetData unit = (ITargetData)Data;
-
+            
             foreach (Unit damageableUnit in _damageRule.Activate())
             {
                 damageableUnit.Data.Health.Damage(unit, unit.Damage, out _);

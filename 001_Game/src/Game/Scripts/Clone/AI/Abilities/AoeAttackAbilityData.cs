@@ -16,7 +16,7 @@ namespace Game.Scripts.Clone.AI.Abilities
         public CustomEffect KillEffect;
         
         public GameObject CircleVisionPrefab;
-
+        
         /// <summary>
         /// How far from the unit the attack's check and warning circle sit, and the layers of the
         /// units the attack can reach.

@@ -78,7 +78,7 @@ namespace Game.Scripts.Clone.AI.Abilities
             // The unit turns toward its enemy as the attack starts.
             Data.TransformRotator.LookTowards(
                 EnemyData.Enemy.PositionHolder.GetPosition() - Data.PositionHolder.GetPosition());
-
+            
             Data.AnimatorHolder.SetTrigger(_data.TriggerName);
             // The hit lands on the attack animation's event.
             _context.OnAttackAnim = OnAttackAnim;
@@ -103,8 +103,8 @@ namespace Game.Scripts.Clone.AI.Abilities
                 // damage alone.
                 ITargetData unit = (ITargetData)Data;
                 EnemyData.Enemy.Health.Damage(unit, unit.Damage, out _);
-            }
-
+                }
+            
             _isPlaying = false;
             // The cooldown restarts when the hit lands, not when the attack is cast.
             _cooldown = _data.Cooldown;

@@ -34,7 +34,7 @@ namespace Game.Scripts.Clone.AI.States
             // Enemy units would be steered each frame toward the first point of the player's side
             // patrol path; with no such path held they stop here, as without path data.
             if (!Data.CloneSide.IsPlayerSide())
-                return;
+                    return;
 
             UpdateRotation();
         }

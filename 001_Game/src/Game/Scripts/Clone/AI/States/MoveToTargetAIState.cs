@@ -1,4 +1,5 @@
 using System;
+using Game.Scripts.Clone.AI.Abilities;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common;
 using UnityEngine;
@@ -64,8 +65,8 @@ namespace Game.Scripts.Clone.AI.States
                         Data.EnemyData.Enemy.PositionHolder.GetPosition(), Data.MoveAgent.transform.position, weapon.AttackRadius))
                 {
                     _context.ChangeState(UnitActionType.Attack);
+                    }
                 }
             }
         }
     }
-}

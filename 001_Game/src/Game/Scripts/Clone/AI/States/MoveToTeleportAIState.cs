@@ -1,4 +1,6 @@
 using System;
+using Game.Scripts.Clone.AI.Abilities;
+using GeneralPackage.Scripts.Common;
 
 namespace Game.Scripts.Clone.AI.States
 {
@@ -24,6 +26,6 @@ namespace Game.Scripts.Clone.AI.States
             // The unit would stay here while any teleport ability is still available; with none, it
             // drops back to free at once.
             _context.ChangeState(UnitActionType.Free);
+            }
         }
     }
-}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using GeneralPackage.Scripts.Inventory;
+using Start;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class InventoryTests
+    {
+        [Fact]
+        public void CoinsAreAddedReportedAndWithdrawnAndUnknownItemsIgnored()
+        {
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Save();
+            Scenes.Boot();
+            InventoryManager.Load();
+            var changes = new List<(string, double)>();
+            void Record(string id, double total) => changes.Add((id, total));
+            InventoryManager.OnInventoryChanged += Record;
+            try
+            {
+                InventoryManager.AddToItem(InventoryManager.CoinId, 30);
+                InventoryManager.AddToItem(InventoryManager.CoinId, 20);
+                InventoryManager.AddToItem(InventoryManager.GemId, 3);
+                Assert.Equal(new[] { (InventoryManager.CoinId, 30d), (InventoryManager.CoinId, 50d), (InventoryManager.GemId, 3d) }, changes);
+                Assert.Equal(50, InventoryManager.GetItemCount(InventoryManager.CoinId));
+
+                Assert.True(InventoryManager.HasEnough(InventoryManager.CoinId, 50));
+                Assert.False(InventoryManager.HasEnough(InventoryManager.CoinId, 51));
+                InventoryManager.Withdraw(InventoryManager.CoinId, 45);
+                Assert.Equal(5, InventoryManager.GetItemCount(InventoryManager.CoinId));
+                Assert.Equal((InventoryManager.CoinId, 5d), changes[^1]);
+
+                InventoryManager.AddToItem("NoSuchItem", 10);
+                Assert.Equal(0, InventoryManager.GetItemCount("NoSuchItem"));
+                Assert.Equal(4, changes.Count);
+            }
+            finally
+            {
+                InventoryManager.OnInventoryChanged -= Record;
+            }
+        }
+    }
+}
