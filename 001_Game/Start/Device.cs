@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -13,7 +14,7 @@ namespace Start
     /// </summary>
     public class Device
     {
-        public const string Help = "hold X Y SECONDS | tap NAME | wait SECONDS | look | quit";
+        public const string Help = "hold X Y SECONDS | tap NAME | type NAME TEXT | wait SECONDS | look | quit";
 
         /// <summary>Runs one command; answers what it shows, or null on quit.</summary>
         public string Execute(string line)
@@ -28,6 +29,8 @@ namespace Start
                         return "";
                     case "tap":
                         return Tap(string.Join(' ', words.Skip(1))) ? "" : $"No button to tap on '{string.Join(' ', words.Skip(1))}'.";
+                    case "type":
+                        return Type(words[1], string.Join(' ', words.Skip(2))) ? "" : $"No input field to type in on '{words[1]}'.";
                     case "wait":
                         Host.Run(Number(words[1]));
                         return "";
@@ -56,22 +59,45 @@ namespace Start
         /// <summary>Taps the button on the active object of that name, and runs the frame the tap lands in.</summary>
         public bool Tap(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+            var button = Shown<Button>().FirstOrDefault(b => b.name == name && b.interactable);
             if (button == null) return false;
             button.Tap();
             Host.Step();
             return true;
         }
 
-        /// <summary>What the screen shows: the active texts and buttons.</summary>
+        /// <summary>Types the text into the shown input field of that name, and runs the frame it lands in.</summary>
+        public bool Type(string name, string text)
+        {
+            var field = Shown<TMP_InputField>().FirstOrDefault(f => f.name == name && f.interactable);
+            if (field == null) return false;
+            field.text = text;
+            Host.Step();
+            return true;
+        }
+
+        /// <summary>What the screen shows: the shown texts, input fields and buttons.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
-            foreach (var text in UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.enabled && t.text.Length > 0))
+            foreach (var text in Shown<TMP_Text>().Where(t => t.text.Length > 0))
                 screen.Append($"\ntext {text.name}: {text.text}");
-            foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.enabled))
+            foreach (var field in Shown<TMP_InputField>())
+                screen.Append($"\ninput {field.name}: {field.text}");
+            foreach (var button in Shown<Button>())
                 screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
             return screen.ToString();
+        }
+
+        /// <summary>The enabled components on active objects that no disabled canvas above them hides.</summary>
+        private static IEnumerable<T> Shown<T>() where T : Behaviour =>
+            UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.enabled && !HiddenByCanvas(c.transform));
+
+        private static bool HiddenByCanvas(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<Canvas>() is { enabled: false }) return true;
+            return false;
         }
 
         private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);

@@ -31,6 +31,9 @@ public class StatisticController : Singleton<StatisticController>
 
     private void Awake()
     {
+        if (!EnsureOneCopy())
+            return;
+
         _statisticState = GeneralPackage.SaveManager.GameState.StatisticState;
             SetAllProperties();
 

@@ -34,6 +34,18 @@ public class MaxSdk : MaxSdkBase
 
     public static bool IsInitialized() => _initialized;
 
+    /// <summary>A fresh player: not initialized, nothing loaded, no one listening.</summary>
+    internal static void Reset()
+    {
+        _initialized = _hasUserConsent = false;
+        _loadedInterstitials.Clear();
+        _loadedRewardedAds.Clear();
+        _banners.Clear();
+        foreach (var type in new[] { typeof(MaxSdkCallbacks), typeof(MaxSdkCallbacks.Interstitial), typeof(MaxSdkCallbacks.Rewarded) })
+        foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            if (typeof(System.Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
+    }
+
     #endregion
 
     #region Interstitials

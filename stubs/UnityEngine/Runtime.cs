@@ -151,6 +151,9 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
+                // A [SerializeReference] field keeps the concrete type of what it holds, as Unity's does.
+                if (member.IsDefined(typeof(SerializeReference)))
+                    p.TypeNameHandling = p.ItemTypeNameHandling = TypeNameHandling.Auto;
                 return p;
             }
 

@@ -11,12 +11,8 @@ namespace Game.Tests
         [Fact]
         public void RewardedVideoGrantsItsRewardAndTheNextOneLoadsAfterIt()
         {
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.Save();
-            Scenes.Boot();
-            Host.LoadScene(Scenes.Arena);
+            Launch.NewGame();
             var ads = AdsController.Instance;
-            ads.Init();
             Assert.True(ads.IsSdkInitialized);
             Assert.True(AdsRewardedLogic.IsRewardedVideoReady);
 

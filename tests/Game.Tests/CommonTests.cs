@@ -2,7 +2,7 @@ using System.Collections;
 using System.Linq;
 using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.WeightRandom;
-using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Coroutine_;
 using Start;
 using UnityEngine;
@@ -16,7 +16,7 @@ namespace Game.Tests
         public void SingletonsAreReachedThroughInstanceAndMadeOnFirstUse()
         {
             Scenes.Boot();
-            Assert.Same(Object.FindObjectOfType<CameraController>(), CameraController.Instance);
+            Assert.Same(Object.FindObjectOfType<AdsController>(), AdsController.Instance);
 
             var steps = 0;
             IEnumerator Count()

@@ -1,7 +1,5 @@
-using System.Collections.Generic;
-using System.Linq;
 using Game.Scripts.Buildings;
-using Game.Scripts.Managers;
+using GeneralPackage;
 using Start;
 using UnityEngine;
 using Xunit;
@@ -10,38 +8,56 @@ namespace Game.Tests
 {
     public class GameModeTests
     {
-        private static GameObject Root(string name) =>
-            Object.FindObjectsOfType<Transform>(true).Single(t => t.parent == null && t.name == name).gameObject;
+        [Fact]
+        public void EachModeButtonShowsItsModeAloneAndPlayBringsTheGameBack()
+        {
+            var device = Launch.NewGame();
+            Assert.Equal(GameMode.Play, GameModeManager.Mode);
+            foreach (var (button, mode) in new[] { ("ShopButton", GameMode.Shop), ("BarButton", GameMode.Bar), ("ScoreboardButton", GameMode.Scoreboard) })
+            {
+                device.Execute($"tap {button}");
+                Assert.Equal(mode, GameModeManager.Mode);
+                var screen = device.Execute("look");
+                Assert.Contains("button PlayButton", screen);
+                Assert.DoesNotContain(button, screen);
+
+                device.Execute("tap PlayButton");
+                Assert.Equal(GameMode.Play, GameModeManager.Mode);
+                Assert.Contains($"button {button}", device.Execute("look"));
+            }
+
+            device.Execute("tap FinishButton");
+            var finish = device.Execute("look");
+            Assert.Contains("text KillsText: 0", finish);
+            Assert.DoesNotContain("FinishButton", finish);
+            device.Execute("tap NextMatchButton");
+            Assert.Contains("button FinishButton", device.Execute("look"));
+            Assert.Empty(Host.Errors);
+        }
 
         [Fact]
-        public void ShopModeShowsItsSceneOverTheGameplayCanvasAndPlayBringsTheCanvasBack()
+        public void SettingsKeepTheTypedNameOpenThePrivacyPageAndCloseBackToPlay()
         {
-            Scenes.Boot();
-            Host.LoadScene(Scenes.Arena);
-            var canvas = Canvases.Instance.GameplayCanvas;
-            var shop = Root("Shop");
-            Assert.All(Scenes.ModeScenes, mode => Assert.False(Root(mode).activeSelf));
-            GameModeManager.StartPlay();
+            var device = Launch.NewGame();
+            device.Execute("tap SettingsButton");
+            var settings = device.Execute("look");
+            Assert.Contains("input NicknameInput: Player", settings);
+            Assert.Contains("button RestorePurchasesButton", settings);
 
-            var modes = new List<GameMode>();
-            GameModeManager.OnModeUpdated += modes.Add;
-            try
-            {
-                GameModeManager.StartMode(GameMode.Shop);
-                Assert.Equal(GameMode.Shop, GameModeManager.Mode);
-                Assert.True(shop.activeSelf);
-                Assert.False(canvas.enabled);
-                Assert.False(Root("Bar").activeSelf);
+            device.Execute("tap PrivacyPolicyButton");
+            Assert.Equal(GeneralPackage.Scripts.Common.GeneralSettings.Instance.PrivacyPolicyUrl, Application.OpenedUrls[^1]);
+            device.Execute("type NicknameInput Ann");
+            Assert.Equal("Ann", SaveManager.GameState.GeneralState.PlayerName);
+            device.Execute("tap CloseButton");
+            var play = device.Execute("look");
+            Assert.DoesNotContain("CloseButton", play);
+            Assert.Contains("button SettingsButton", play);
+            Assert.Equal(GameMode.Play, GameModeManager.Mode);
 
-                GameModeManager.StartPlay();
-                Assert.True(canvas.enabled);
-                Assert.False(shop.activeSelf);
-                Assert.Equal(new[] { GameMode.Shop, GameMode.Play }, modes);
-            }
-            finally
-            {
-                GameModeManager.OnModeUpdated -= modes.Add;
-            }
+            device = Launch.Again();
+            device.Execute("tap SettingsButton");
+            Assert.Contains("input NicknameInput: Ann", device.Execute("look"));
+            Assert.Empty(Host.Errors);
         }
     }
 }

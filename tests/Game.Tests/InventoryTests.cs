@@ -23,12 +23,13 @@ namespace Game.Tests
                 InventoryManager.AddToItem(InventoryManager.CoinId, 30);
                 InventoryManager.AddToItem(InventoryManager.CoinId, 20);
                 InventoryManager.AddToItem(InventoryManager.GemId, 3);
-                Assert.Equal(new[] { (InventoryManager.CoinId, 30d), (InventoryManager.CoinId, 50d), (InventoryManager.GemId, 3d) }, changes);
-                Assert.Equal(50, InventoryManager.GetItemCount(InventoryManager.CoinId));
+                var start = Scenes.StartCoins;
+                Assert.Equal(new[] { (InventoryManager.CoinId, start + 30d), (InventoryManager.CoinId, start + 50d), (InventoryManager.GemId, 3d) }, changes);
+                Assert.Equal(start + 50, InventoryManager.GetItemCount(InventoryManager.CoinId));
 
-                Assert.True(InventoryManager.HasEnough(InventoryManager.CoinId, 50));
-                Assert.False(InventoryManager.HasEnough(InventoryManager.CoinId, 51));
-                InventoryManager.Withdraw(InventoryManager.CoinId, 45);
+                Assert.True(InventoryManager.HasEnough(InventoryManager.CoinId, start + 50));
+                Assert.False(InventoryManager.HasEnough(InventoryManager.CoinId, start + 51));
+                InventoryManager.Withdraw(InventoryManager.CoinId, start + 45);
                 Assert.Equal(5, InventoryManager.GetItemCount(InventoryManager.CoinId));
                 Assert.Equal((InventoryManager.CoinId, 5d), changes[^1]);
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events: UnityAction and UnityEvent with runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction and UnityEvent with runtime listeners and the scene's persistent ones.
 using System;
 using System.Collections.Generic;
 
@@ -17,12 +17,16 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
+        private readonly List<UnityAction> _persistent = new List<UnityAction>();
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
+        /// <summary>A listener the scene sets, as the inspector's list holds it: called first, and kept by RemoveAllListeners.</summary>
+        public void AddPersistentListener(UnityAction call) => _persistent.Add(call);
         public void AddListener(UnityAction call) => _listeners.Add(call);
         public void RemoveListener(UnityAction call) => _listeners.Remove(call);
         public void RemoveAllListeners() => _listeners.Clear();
         public void Invoke()
         {
+            foreach (var l in _persistent.ToArray()) l();
             foreach (var l in _listeners.ToArray()) l();
         }
     }

@@ -167,11 +167,12 @@ namespace Game.Scripts.Buildings
 
         /// <summary>
         /// Resets subscribers, because the static event would otherwise keep references to
-        /// destroyed objects.
+        /// destroyed objects, and the mode, so the next scene starts its own.
         /// </summary>
         public static void Clear()
         {
             OnModeUpdated = delegate { };
+            _mode = GameMode.None;
         }
     }
 }

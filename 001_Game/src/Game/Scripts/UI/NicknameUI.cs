@@ -19,6 +19,8 @@ namespace Game.Scripts.UI
 
         private void Init()
         {
+            // The saved name is shown before listening, so showing it does not save it again.
+            _inputField.text = SaveManager.GameState.GeneralState.PlayerName;
             _inputField.onValueChanged.AddListener(OnValueChanged);
         }
 

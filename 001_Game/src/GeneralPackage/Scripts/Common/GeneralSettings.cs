@@ -3,6 +3,7 @@ using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common.Purchases;
 using GeneralPackage.Scripts.Inventory;
 using Game.Scripts.Clone;
+using MapManagerPackage.Scripts;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Common
@@ -111,6 +112,11 @@ namespace GeneralPackage.Scripts.Common
         
         [Space]
         public string PrivacyPolicyUrl;
+
+        /// <summary>
+        /// The maps in the order they are played; the first is where a new player starts.
+        /// </summary>
+        public List<MapAsset> Maps;
 
         /// <summary>
         /// NameColorDatas needs an entry for every side asked for here, since the result of Find is

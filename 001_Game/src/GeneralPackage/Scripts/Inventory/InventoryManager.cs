@@ -26,8 +26,20 @@ namespace GeneralPackage.Scripts.Inventory
             TryGiveStartItems();
         }
         
+        /// <summary>
+        /// The start items are given once per save.
+        /// </summary>
         private static void TryGiveStartItems()
         {
+            if (inventoryState.WasGiveStartItems)
+                return;
+
+            inventoryState.WasGiveStartItems = true;
+
+            foreach (var item in Common.GeneralSettings.Instance.StartItems)
+                AddToItem(item);
+
+            SaveManager.Save();
         }
 
         public static void AddToItem(ItemInstance itemInstance)

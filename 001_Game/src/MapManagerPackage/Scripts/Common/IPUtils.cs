@@ -18,11 +18,30 @@ namespace MapManagerPackage.Scripts.Common
         /// </summary>
         private static bool IsNetworkAvailable => Application.internetReachability != NetworkReachability.NotReachable;
 
-        public static bool IsGDPRCountry()
+        /// <summary>
+        /// The countries of the EEA, Switzerland and the United Kingdom.
+        /// </summary>
+        static IPUtils()
         {
-            return false;
+            GDPRTwoLetterCountries = new List<string>
+            {
+                "AT", "BE", "BG", "HR", "CY", "CZ", "DK", "EE", "FI", "FR", "DE", "GR", "HU", "IE", "IT", "LV", "LT",
+                "LU", "MT", "NL", "PL", "PT", "RO", "SK", "SI", "ES", "SE", "IS", "LI", "NO", "CH", "GB"
+            };
         }
 
+        /// <summary>
+        /// An unknown country asks for consent.
+        /// </summary>
+        public static bool IsGDPRCountry()
+        {
+            var country = GetCountryByIP();
+            return country == null || GDPRTwoLetterCountries.Contains(country.ToUpperInvariant());
+        }
+
+        /// <summary>
+        /// The game names no lookup address, so no request is made and the country stays unknown.
+        /// </summary>
         private static string GetCountryByIP()
         {
             return null;

@@ -1,3 +1,6 @@
+using GeneralPackage;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Inventory;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -25,6 +28,9 @@ namespace MapManagerPackage.Scripts.Loading
         [UnityEngine.RuntimeInitializeOnLoadMethod(UnityEngine.RuntimeInitializeLoadType.BeforeSceneLoad)]
         static void Initialization()
         {
+            rs = false;
+            rt = null;
+            Instance = null;
         }
 
         /// <summary>
@@ -34,22 +40,56 @@ namespace MapManagerPackage.Scripts.Loading
 
         void Awake()
         {
+            if (rt != null && rt != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
+
+            rt = this;
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+
+            if (initizlized)
+                return;
+
+            initizlized = true;
+            Load();
         }
 
+        /// <summary>
+        /// Loads the save and the inventory once per session; a player with no name gets the default one.
+        /// </summary>
         void Load()
         {
+            if (rs)
+                return;
+
+            rs = true;
+            var generalState = SaveManager.GameState.GeneralState;
+            InventoryManager.Load();
+
+            if (string.IsNullOrEmpty(generalState.PlayerName))
+            {
+                generalState.PlayerName = GeneralSettings.Instance.DefaultPlayerName;
+                SaveManager.Save();
+            }
         }
 
         public static void StopGame()
         {
+            Time.timeScale = 0;
         }
 
         public static void ResumeGame()
         {
+            Time.timeScale = 1;
         }
 
         void OnDestroy()
         {
+            if (Instance == this)
+                Instance = null;
         }
     }
 }

@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
+using GeneralPackage;
 using GeneralPackage.Scripts.Common;
 using MapManagerPackage.Scripts.Common;
+using MapManagerPackage.Scripts;
 using UnityEngine;
 
 namespace MapManagerPackage.Scripts.Loading
@@ -16,39 +18,78 @@ namespace MapManagerPackage.Scripts.Loading
         static bool InitBeforeGDPRAlreadyComplete;
         static bool InitAfterGDPRAlreadyComplete;
 
+        /// <summary>
+        /// A new start of the player begins a new session.
+        /// </summary>
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.SubsystemRegistration)]
+        static void ClearSession()
+        {
+            InitBeforeGDPRAlreadyComplete = false;
+            InitAfterGDPRAlreadyComplete = false;
+        }
+
         IEnumerator Start()
         {
-            yield break;
+            yield return null;
+            Init();
         }
 
         bool IsNeedShowGDPR()
         {
-            return false;
+            return !SaveManager.GameState.GeneralState.IsGDPRAccepted && IPUtils.IsGDPRCountry();
         }
 
         void ShowGdpr()
         {
+            GdprWindowUi.gameObject.SetActive(true);
+            GdprWindowUi.Init(() =>
+            {
+                SaveManager.GameState.GeneralState.IsGDPRAccepted = true;
+                SaveManager.Save();
+                InitAfterGDPR();
+            });
         }
 
         void Init()
         {
+            InitBeforeGDPR();
+
+            if (IsNeedShowGDPR())
+                ShowGdpr();
+            else
+                InitAfterGDPR();
         }
 
+        /// <summary>
+        /// What needs no consent: the play-time statistics.
+        /// </summary>
         void InitBeforeGDPR()
         {
+            if (InitBeforeGDPRAlreadyComplete)
+                return;
+
+            InitBeforeGDPRAlreadyComplete = true;
+            StatisticController.Activate();
         }
 
         void InitAfterGDPR()
         {
+            if (InitAfterGDPRAlreadyComplete)
+                return;
+
+            InitAfterGDPRAlreadyComplete = true;
+            StartCoroutine(InitAfterGDPRCoroutine());
         }
 
         IEnumerator InitAfterGDPRCoroutine()
         {
-            yield break;
+            yield return null;
+            Proceed();
         }
 
         void Proceed()
         {
+            MapSwitchManager.Load();
         }
     }
 }

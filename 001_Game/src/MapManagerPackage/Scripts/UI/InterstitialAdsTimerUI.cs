@@ -25,18 +25,37 @@ namespace MapManagerPackage.Scripts.UI
 
         public void Show(float leftTime)
         {
+            _currentLeftTime = leftTime + _addTime;
+            _text.enabled = true;
+            UpdateView(0);
         }
 
         public void Hide()
         {
+            _currentLeftTime = 0;
+            _text.enabled = false;
         }
 
         void Update()
         {
+            if (_text.enabled)
+                UpdateView(Time.unscaledDeltaTime);
         }
 
+        /// <summary>
+        /// Counts down in whole seconds and hides at zero.
+        /// </summary>
         void UpdateView(float deltaTime)
         {
+            _currentLeftTime -= deltaTime;
+
+            if (_currentLeftTime <= 0)
+            {
+                Hide();
+                return;
+            }
+
+            _text.text = Mathf.CeilToInt(_currentLeftTime).ToString();
         }
     }
 }

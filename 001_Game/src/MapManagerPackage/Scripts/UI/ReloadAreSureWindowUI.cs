@@ -10,6 +10,9 @@ namespace MapManagerPackage.Scripts.UI
 
         void Awake()
         {
+            _yesButton.onClick.AddListener(OnYesButtonClicked);
+            _noButton.onClick.AddListener(OnNoButtonClicked);
+            Show(false);
         }
 
         /// <summary>
@@ -17,18 +20,24 @@ namespace MapManagerPackage.Scripts.UI
         /// </summary>
         public void Show(bool isActive)
         {
+            gameObject.SetActive(isActive);
         }
 
         void OnYesButtonClicked()
         {
+            Show(false);
+            MapSwitchManager.Reload();
         }
 
         void OnNoButtonClicked()
         {
+            Show(false);
         }
 
         void OnDestroy()
         {
+            _yesButton.onClick.RemoveListener(OnYesButtonClicked);
+            _noButton.onClick.RemoveListener(OnNoButtonClicked);
         }
     }
 }

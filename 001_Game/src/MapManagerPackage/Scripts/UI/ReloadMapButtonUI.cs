@@ -14,18 +14,28 @@ namespace MapManagerPackage.Scripts.UI
 
         void Awake()
         {
+            _button.onClick.AddListener(OnButtonClicked);
+            MapSwitchManager.OnMapProgressTypeChanged += OnMapProgressTypeChanged;
+            OnMapProgressTypeChanged(MapSwitchManager.MapProgressType);
         }
 
         void OnButtonClicked()
         {
+            _windowUI.Show(true);
         }
 
+        /// <summary>
+        /// The map can be reloaded only while it is played.
+        /// </summary>
         void OnMapProgressTypeChanged(MapProgressType mapProgressType)
         {
+            gameObject.SetActive(mapProgressType == MapProgressType.Play);
         }
 
         void OnDestroy()
         {
+            _button.onClick.RemoveListener(OnButtonClicked);
+            MapSwitchManager.OnMapProgressTypeChanged -= OnMapProgressTypeChanged;
         }
     }
 }

@@ -14,10 +14,12 @@ namespace MapManagerPackage.Scripts.UI
 
         public void Show()
         {
+            gameObject.SetActive(true);
         }
 
         public void Hide()
         {
+            gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -26,10 +28,20 @@ namespace MapManagerPackage.Scripts.UI
         /// </summary>
         public static void Set(bool enable)
         {
+            if (IsAwake)
+            {
+                if (enable)
+                    Instance.Show();
+                else
+                    Instance.Hide();
+            }
+
+            OnCogSet?.Invoke(enable);
         }
 
         public static void Remove()
         {
+            CloseIfAwaken();
         }
     }
 }

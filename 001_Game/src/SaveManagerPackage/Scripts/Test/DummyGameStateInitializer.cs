@@ -1,15 +1,17 @@
 
 namespace SaveManagerPackage.Scripts.Test
 {
+    using GeneralPackage.Scripts.Inventory;
     using UnityEngine;
 
     /// <summary>
-    /// Awake is empty, so this component has no effect when added to a scene.
+    /// Loads the save and the inventory for a map scene started without the loading scene.
     /// </summary>
     public class DummyGameStateInitializer : MonoBehaviour
     {
         private void Awake()
         {
+            InventoryManager.Load();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SaveManagerPackage.Scripts.SaveStates;
+using UnityEngine;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -10,6 +11,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// <summary>
         /// Must be non-null before use; this class never creates it.
         /// </summary>
+        [SerializeReference]
         public Dictionary<string, BuildingState> BuildingPlaceStates = new Dictionary<string, BuildingState>();
         
         public T TryGetOrCreateNew<T>(string id) where T : BuildingState, new()

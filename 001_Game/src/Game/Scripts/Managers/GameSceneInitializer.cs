@@ -1,0 +1,80 @@
+using System.Linq;
+using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
+using Game.Scripts.Controllers;
+using Game.Scripts.Upgrades;
+using GeneralPackage.Scripts.Ads;
+using GeneralPackage.Scripts.Common.Purchases;
+using GeneralPackage.Scripts.Common.ToolTips;
+using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.UI;
+using MapManagerPackage.Scripts;
+using Tutorial;
+using UnityEngine;
+
+namespace Game.Scripts.Managers
+{
+    /// <summary>
+    /// Starts the map scene: each controller's Init in the order their dependencies need, then every IPostInit,
+    /// then the map and the match. A controller the scene lacks is skipped.
+    /// </summary>
+    public class GameSceneInitializer : MonoBehaviour
+    {
+        private const int TargetFrameRate = 60;
+
+        /// <summary>
+        /// The level's objects, woken once the current quest runs.
+        /// </summary>
+        [SerializeField] private GameObject _level;
+
+        private void Start()
+        {
+            Application.targetFrameRate = TargetFrameRate;
+
+            if (StartMatchController.IsAwake) StartMatchController.Instance.Prepare();
+            if (UIFactory.IsAwake) UIFactory.Instance.Init();
+            if (CameraController.IsAwake) CameraController.Instance.Init();
+            if (RenderSettingsController.IsAwake) RenderSettingsController.Instance.Init();
+
+            if (EnemyViewsController.IsAwake) EnemyViewsController.Instance.Init();
+            if (MatchInfoController.IsAwake) MatchInfoController.Instance.Init();
+            if (MatchInfoUI.IsAwake) MatchInfoUI.Instance.Init();
+
+            if (BuffController.IsAwake)
+            {
+                BuffController.Instance.Init();
+                PurchaseController.Activate();
+            }
+            if (UpgradeController.IsAwake) UpgradeController.Instance.Init();
+            if (PassiveIncomeController.IsAwake) PassiveIncomeController.Instance.Init();
+            if (QuestsController.IsAwake) QuestsController.Instance.Init();
+
+            if (_level != null) _level.SetActive(true);
+
+            var player = FindObjectOfType<Player>();
+            if (player != null)
+            {
+                player.Init();
+                if (TutorialController.IsAwake) TutorialController.Instance.Init(player);
+            }
+            if (Arena.IsAwake) Arena.Instance.Init();
+
+            foreach (var postInit in FindObjectsOfType<MonoBehaviour>().OfType<IPostInit>().ToArray())
+                postInit.Init();
+
+            if (TextUpgradeBuildingsController.IsAwake) TextUpgradeBuildingsController.Instance.Init();
+            if (EnemyBrainController.IsAwake) EnemyBrainController.Instance.Init();
+            if (BossController.IsAwake) BossController.Instance.Init();
+            if (SpawnRewardsController.IsAwake) SpawnRewardsController.Instance.Init();
+            if (AdsChestController.IsAwake) AdsChestController.Instance.Init();
+            if (AdsBuffButtonController.IsAwake) AdsBuffButtonController.Instance.Init();
+            if (AdsBuildingPlaceController.IsAwake) AdsBuildingPlaceController.Instance.Init();
+
+            // The ads persist over map loads and are started once.
+            if (AdsController.IsAwake && !AdsController.Instance.IsSdkInitialized) AdsController.Instance.Init();
+
+            MapSwitchManager.StartMap();
+            if (StartMatchController.IsAwake) StartMatchController.Instance.Init();
+        }
+    }
+}
