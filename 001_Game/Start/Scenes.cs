@@ -65,9 +65,13 @@ namespace Start
 
         #region Assets
 
-        /// <summary>Puts the assets the game loads by path into Resources, as the Resources folders would hold them.</summary>
+        /// <summary>Puts the assets the game loads by path into Resources, as the Resources folders would hold them; once,
+        /// as assets outlive a start of the player.</summary>
         private static void RegisterAssets()
         {
+            if (Resources.Assets.ContainsKey(nameof(GeneralSettings)))
+                return;
+
             var coin = RegisterItem(InventoryManager.CoinId);
             var gem = RegisterItem(InventoryManager.GemId);
             RegisterGeneralSettings(coin, gem);
@@ -104,6 +108,13 @@ namespace Start
                 Map(Arena2, new ReachedCoinCountConditionData(), 10 * StartCoins),
             });
             Resources.Assets[nameof(GeneralSettings)] = settings;
+            RegisterPlayerAssets(settings);
+            RegisterUnitAssets(settings);
+            RegisterBuildingAssets(settings);
+            RegisterArenaEventAssets(settings);
+            RegisterMatchAssets(settings);
+            RegisterShopAssets(settings);
+            RegisterTutorialAssets(settings);
         }
 
         /// <summary>A map won once the player holds the given coins; it has no lose condition.</summary>
@@ -178,9 +189,46 @@ namespace Start
             BuildMapUI(gameplay.transform);
             BuildFinish();
             BuildPopups(level.transform);
+            var map = new MapScene { Level = level.transform, Controllers = controllers, Gameplay = gameplay.transform };
             foreach (var mode in ModeScenes)
-                BuildModeRoot(mode);
+                map.Modes[mode] = BuildModeRoot(mode);
+
+            BuildPlayer(map);
+            BuildUnits(map);
+            BuildBuildings(map);
+            BuildArenaEvents(map);
+            BuildMatch(map);
+            BuildShop(map);
+            BuildTutorial(map);
         }
+
+        /// <summary>The places of a map scene where each part of the game puts its objects.</summary>
+        private class MapScene
+        {
+            /// <summary>The level's root: inactive until the controllers are ready.</summary>
+            public Transform Level;
+            public Transform Controllers;
+            /// <summary>The gameplay canvas, shown in Play mode.</summary>
+            public Transform Gameplay;
+            /// <summary>The modes' roots by name, each a canvas.</summary>
+            public readonly Dictionary<string, Transform> Modes = new Dictionary<string, Transform>();
+        }
+
+        // What each part of the game adds, in its own file: its assets and its objects in a map scene.
+        static partial void RegisterPlayerAssets(GeneralSettings settings);
+        static partial void RegisterUnitAssets(GeneralSettings settings);
+        static partial void RegisterBuildingAssets(GeneralSettings settings);
+        static partial void RegisterArenaEventAssets(GeneralSettings settings);
+        static partial void RegisterMatchAssets(GeneralSettings settings);
+        static partial void RegisterShopAssets(GeneralSettings settings);
+        static partial void RegisterTutorialAssets(GeneralSettings settings);
+        static partial void BuildPlayer(MapScene map);
+        static partial void BuildUnits(MapScene map);
+        static partial void BuildBuildings(MapScene map);
+        static partial void BuildArenaEvents(MapScene map);
+        static partial void BuildMatch(MapScene map);
+        static partial void BuildShop(MapScene map);
+        static partial void BuildTutorial(MapScene map);
 
         private static void BuildCamera()
         {
@@ -296,21 +344,22 @@ namespace Start
         }
 
         /// <summary>A mode's root, named after its GameMode, with its canvas and the button back to play.</summary>
-        private static void BuildModeRoot(string mode)
+        private static Transform BuildModeRoot(string mode)
         {
             var root = Root<Canvas>(mode);
             var play = Button("PlayButton", root.transform);
             Host.Set(play.gameObject.AddComponent<StartPlayModeButton>(), "_button", play);
             root.gameObject.SetActive(false);
+            return root.transform;
         }
 
         #endregion
 
         #region Objects
 
-        private static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+        internal static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
-        private static T Child<T>(string name, Transform parent) where T : Component
+        internal static T Child<T>(string name, Transform parent) where T : Component
         {
             var child = new GameObject(name);
             child.transform.SetParent(parent);
@@ -318,11 +367,11 @@ namespace Start
         }
 
         /// <summary>A prefab: an inactive template the game instantiates.</summary>
-        private static T Prefab<T>(string name) where T : Component => Host.Prefab(name).AddComponent<T>();
+        internal static T Prefab<T>(string name) where T : Component => Host.Prefab(name).AddComponent<T>();
 
-        private static Button Button(string name, Transform parent) => Child<Button>(name, parent);
+        internal static Button Button(string name, Transform parent) => Child<Button>(name, parent);
 
-        private static TextMeshProUGUI Text(string name, Transform parent) => Child<TextMeshProUGUI>(name, parent);
+        internal static TextMeshProUGUI Text(string name, Transform parent) => Child<TextMeshProUGUI>(name, parent);
 
         #endregion
     }
