@@ -203,9 +203,19 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         _currentBuff = null;
     }
     
+    /// <summary>
+    /// The taken offer's view goes under the button's additive dummy, and the buff is counted in
+    /// the statistics.
+    /// </summary>
     private void OnBuffAdded(BuffAsset buffAsset)
     {
-        
+        var viewPrefab = _datas?.Datas.Find(data => data.BuffAsset == buffAsset)?.ViewPrefab;
+
+        if (viewPrefab != null)
+            _currentBuffView = Instantiate(viewPrefab, _adsButtonLogic.DummyAdditiveViewButton);
+
+        if (StatisticController.IsAwake)
+            StatisticController.Instance.AddBuff(buffAsset);
     }
     
     private void StartCooldownLogic()

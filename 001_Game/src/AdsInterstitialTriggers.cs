@@ -1,5 +1,6 @@
 using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common;
+using MapManagerPackage.Scripts.UI;
 using UnityEngine;
 
 public class AdsInterstitialTriggers : MonoBehaviour
@@ -73,6 +74,8 @@ public class AdsInterstitialTriggers : MonoBehaviour
         if (_currentDelayTryCallInterstitial < _delayTryCallInterstitial)
         {
             _currentDelayTryCallInterstitial += Time.deltaTime;
+            // The countdown on screen shows the time left before the interstitial is called.
+            InterstitialAdsTimerUI.Instance.Show(_delayTryCallInterstitial - _currentDelayTryCallInterstitial);
             return;
         }
         

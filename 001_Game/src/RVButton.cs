@@ -1,4 +1,5 @@
 using System;
+using GeneralPackage.Scripts.Ads;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,32 +33,78 @@ public class RVButton : MonoBehaviour
     public bool IsShow { get; private set; }
     public Transform AdditiveViewDummy => _additiveViewDummy;
 
+    /// <summary>
+    /// Buttons placed in a scene or a prefab get no Init call, so their click is wired here.
+    /// </summary>
+    private void Awake()
+    {
+        Init(_followPoint);
+    }
+
+    /// <summary>
+    /// Wires the click once, however often it is called; a null follow point leaves the button
+    /// where it is.
+    /// </summary>
     public void Init(Transform followPoint)
     {
+        _transform = transform;
+        _followPoint = followPoint;
+
+        _startRVButton.onClick.RemoveListener(OnstartRVButtonClick);
+        _startRVButton.onClick.AddListener(OnstartRVButtonClick);
     }
 
     public void SetContent(Action onRVSuccessfully, string placement, string source, string itemId, double value)
     {
+        _onRVSuccessfully = onRVSuccessfully;
+        _placement = placement;
+        _source = source;
+        _itemId = itemId;
+        _value = value;
     }
 
     public void Show(bool withAnimation = true)
     {
+        IsShow = true;
+        gameObject.SetActive(true);
+
+        if (withAnimation)
+            _scaleUpObject.ScaleUp();
+        else
+            _scaleUpObject.ForceScaleUp();
+
+        if (_animator != null && !string.IsNullOrEmpty(_startAnim))
+            _animator.Play(_startAnim);
     }
 
+    /// <summary>
+    /// The button goes at once, so it can't be tapped while it shrinks.
+    /// </summary>
     public void Hide(bool withAnimation = true)
     {
+        IsShow = false;
+
+        if (withAnimation)
+            _scaleUpObject.ScaleDown();
+        else
+            _scaleUpObject.ForceScaleDown();
+
+        gameObject.SetActive(false);
     }
 
     public void SetUnlock(bool isUnlock)
     {
+        _isLock = !isUnlock;
     }
 
     public void SetAdditionalText(string text)
     {
+        _additionalText.text = text;
     }
 
     public void SetIcon(Sprite icon)
     {
+        _icon.sprite = icon;
     }
 
     private void LateUpdate()
@@ -72,6 +119,8 @@ public class RVButton : MonoBehaviour
     /// </summary>
     protected virtual void OnLateUpdate(float deltaTime)
     {
+        if (_followPoint != null)
+            _transform.position = _followPoint.position;
     }
 
     public void SetValue(double value)
@@ -86,7 +135,16 @@ public class RVButton : MonoBehaviour
         _itemId = itemId;
     }
 
+    /// <summary>
+    /// A locked button shows no video; the reward comes through the content's callback once the
+    /// video is watched.
+    /// </summary>
     private void OnstartRVButtonClick()
     {
+        if (_isLock)
+            return;
+
+        AdsController.SetAdsData(new AdsData { Place = _placement, Source = _source, ItemId = _itemId, Value = _value });
+        AdsController.Instance.AdsRewardedLogic.ActivateWithRewardedVideo(_onRVSuccessfully, _placement, _source, _itemId, _value);
     }
 }

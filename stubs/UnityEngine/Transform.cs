@@ -7,6 +7,9 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
+    /// <summary>A UI object's transform; the stand-in lays out no UI, so it adds nothing to Transform.</summary>
+    public class RectTransform : Transform { }
+
     public class Transform : Component, IEnumerable
     {
         private Vector3 _localPosition;

@@ -46,5 +46,11 @@ namespace UnityEngine.UI
     {
     }
 
+    /// <summary>Unity's layout system: the stand-in places no UI, so a rebuild has nothing to do.</summary>
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+
     public class Mask : Behaviour { }
 }

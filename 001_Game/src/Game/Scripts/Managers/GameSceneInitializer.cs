@@ -2,6 +2,7 @@ using System.Linq;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using Game.Scripts.Controllers;
+using Game.Scripts.UI.Shop;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common.Purchases;
@@ -45,6 +46,9 @@ namespace Game.Scripts.Managers
                 BuffController.Instance.Init();
                 PurchaseController.Activate();
             }
+            // The shop's scene stays hidden until Shop mode, so its ShopUI is not awake yet.
+            var shop = FindObjectOfType<ShopUI>(true);
+            if (shop != null) shop.Init();
             if (UpgradeController.IsAwake) UpgradeController.Instance.Init();
             if (PassiveIncomeController.IsAwake) PassiveIncomeController.Instance.Init();
             if (QuestsController.IsAwake) QuestsController.Instance.Init();

@@ -49,8 +49,9 @@ namespace Game.Scripts.UI
 		{
 			_buffAsset = buffAsset;
 
-			// An AddDamagePercent of 0.25 shows "Up +25%"; the cast truncates, so 0.257 also shows 25.
-			_title.text = $"Up +{(int)(buffAsset.AddDamagePercent * 100)}%";
+			// The percent is whole, as PlayerBuff reads it: 25 shows "Up +25%"; the cast truncates,
+			// so 25.7 also shows 25.
+			_title.text = $"Up +{(int)buffAsset.AddDamagePercent}%";
 			_icon.sprite = buffAsset.Icon;
 
 			_cost.SetIcon(buffAsset.Cost.ItemAsset.Sprite);

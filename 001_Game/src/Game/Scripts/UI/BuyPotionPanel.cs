@@ -26,15 +26,20 @@ namespace Game.Scripts.UI
 
         public bool IsInit => _isInit;
 
+        /// <summary>
+        /// The panel wakes when the bar first opens, and builds its rows then.
+        /// </summary>
         private void Awake()
         {
+            Init();
         }
 
         private void Init()
         {
             // Rows are only built for AnyMatch and Tutorial modes; in any other mode the list
-            // stays empty, but the event subscriptions are still made.
-            var currentMode = GameModeManager.Mode;
+            // stays empty, but the event subscriptions are still made. The player is in the
+            // tutorial or else in a match.
+            var currentMode = SaveManager.GameState.TutorialState.IsTutorial ? GameMode.Tutorial : GameMode.AnyMatch;
 
             if (currentMode == GameMode.AnyMatch || currentMode == GameMode.Tutorial)
             {

@@ -104,6 +104,16 @@ namespace GeneralPackage.Scripts.Ads
             Log($"rewarded failed to load: {errorInfo?.Code} {errorInfo?.Message}");
         }
 
+        public void OnRewardedDisplayed(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+            Log($"rewarded {adUnitId} displayed at {adInfo?.Placement}");
+        }
+
+        public void OnRewardedClicked(string adUnitId, MaxSdkBase.AdInfo adInfo)
+        {
+            Log($"rewarded {adUnitId} clicked at {adInfo?.Placement}");
+        }
+
         public void OnRewardedDismissed()
         {
             Log("rewarded dismissed");

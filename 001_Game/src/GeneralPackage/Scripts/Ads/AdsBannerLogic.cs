@@ -80,8 +80,14 @@ namespace GeneralPackage.Scripts.Ads
 				TryShowBanner();
 		}
 
+		/// <summary>
+		/// Drops what Init subscribed and takes the banner down.
+		/// </summary>
 		public void Clear()
 		{
+			ConditionManager.OnConditionUpdated -= OnConditionUpdated;
+			AdsController.Instance.OnAdsDisable -= InitializeBannerAds;
+			HideBanner();
 		}
 	}
 }

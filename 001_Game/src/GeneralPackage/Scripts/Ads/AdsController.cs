@@ -96,6 +96,7 @@ namespace GeneralPackage.Scripts.Ads
 		private void OnDestroy()
 		{
 			MaxSdkCallbacks.OnSdkInitializedEvent -= OnSdkInitialized;
+			AdsBannerLogic?.Clear();
 		}
 
 		private void OnSdkInitialized(MaxSdkBase.SdkConfiguration sdkConfiguration)

@@ -99,8 +99,18 @@ namespace GeneralPackage.Scripts.Ads
             // The cooldown end is the current time plus the wait in milliseconds. For example, a
             // 30 second wait adds 30000 ms. The milliseconds are added to the date, not to its
             // binary form, whose unit is 100 ns.
-            _nextTime = DateTime.Now.AddMilliseconds(TimeUtils.GetMillisecondsFromSeconds(addSeconds)).ToBinary();
+            _nextTime = TimeUtils.Now.LocalDateTime.AddMilliseconds(TimeUtils.GetMillisecondsFromSeconds(addSeconds)).ToBinary();
             ReportInterstitialCooldown(addSeconds);
+        }
+
+        /// <summary>
+        /// A new start of the player begins without a cooldown and with no show in progress.
+        /// </summary>
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.SubsystemRegistration)]
+        private static void ClearSession()
+        {
+            _nextTime = 0;
+            _isDuringTryShowing = false;
         }
 
         #endregion

@@ -205,10 +205,12 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnRewardedAdDisplayedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
+            AdsController.Analytics.OnRewardedDisplayed(adUnitId, adInfo);
         }
 
         private void OnRewardedAdClickedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
+            AdsController.Analytics.OnRewardedClicked(adUnitId, adInfo);
         }
 
         private void OnRewardedAdFailedToDisplayEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo, MaxSdkBase.AdInfo adInfo)

@@ -92,7 +92,7 @@ namespace Game.Scripts.UI.Shop
                 case ShopChestStatus.InProgress:
                     // Remaining seconds are truncated to whole seconds and may be negative after
                     // expiry.
-                    var totalSeconds = (int) _data.TimeExpiration.Subtract(DateTimeOffset.UtcNow)
+                    var totalSeconds = (int) _data.TimeExpiration.Subtract(TimeUtils.Now)
                         .TotalSeconds;
                     if (totalSeconds <= 0)
                     {
@@ -226,7 +226,7 @@ namespace Game.Scripts.UI.Shop
             _data.Status = ShopChestStatus.InProgress;
             
             ShopChestManager.IssueRewardForOpeningChest(isFree);
-            _data.TimeExpiration = DateTimeOffset.UtcNow.AddSeconds(ShopChestManager.GetTimeLeftCooldownChest());
+            _data.TimeExpiration = TimeUtils.Now.AddSeconds(ShopChestManager.GetTimeLeftCooldownChest());
             
             SaveManager.Save();
             
@@ -243,7 +243,7 @@ namespace Game.Scripts.UI.Shop
             switch (_data.Status)
             {
                 case ShopChestStatus.InProgress:
-                    var totalSeconds = (int) _data.TimeExpiration.Subtract(DateTimeOffset.UtcNow)
+                    var totalSeconds = (int) _data.TimeExpiration.Subtract(TimeUtils.Now)
                         .TotalSeconds;
                     UpdateProgress(totalSeconds);
                     if (totalSeconds <= 0)

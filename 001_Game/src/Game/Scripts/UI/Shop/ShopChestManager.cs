@@ -51,7 +51,7 @@ namespace Game.Scripts.UI.Shop
         /// </summary>
         public static void IssueRewardForOpeningChest(bool isFree)
         {
-            RewardManager.TryGiveReward(ChestSettings.RewardData, null);
+            RewardManager.TryGiveReward(ChestSettings.RewardData, new ContextRewardItemData());
             _state.ShopChestCount++;
 
             if (isFree)

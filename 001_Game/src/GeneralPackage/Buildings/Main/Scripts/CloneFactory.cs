@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
@@ -95,7 +96,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static Buff CreateBuff<T>(T buffAsset,BuffState buffState) where T : BuffAsset
         {
-            return null;
+            // Each asset class XBuffAsset has its buff class XBuff beside it, whose fields keep the
+            // asset (as BuffAsset and as its own type) and the state.
+            var buffType = typeof(Buff).Assembly.GetType(buffAsset.GetType().FullName.Replace("BuffAsset", "Buff"));
+            var buff = (Buff)Activator.CreateInstance(buffType);
+            for (var type = buffType; type != typeof(object); type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.FieldType.IsInstanceOfType(buffAsset))
+                        field.SetValue(buff, buffAsset);
+                    else if (field.FieldType == typeof(BuffState))
+                        field.SetValue(buff, buffState);
+            return buff;
         }
 
         public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;

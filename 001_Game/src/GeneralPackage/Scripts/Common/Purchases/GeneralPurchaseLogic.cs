@@ -1,3 +1,4 @@
+using AnalyticsPackage.Scripts;
 using global::Common.Analytics;
 using UnityEngine.Purchasing;
 using UnityEngine;
@@ -15,10 +16,19 @@ namespace GeneralPackage.Scripts.Common.Purchases
         public void ValidateAndroidPurchase(GooglePlayPurchaseData googlePlayPurchaseData,
             ValidatePurchaseData validatePurchaseData, Product product, MonoBehaviour purchaseControllerGameObject)
         {
+            OnPurchaseValidated(new PurchaseAnalyticsData(product.definition.id, validatePurchaseData.LocalizedPrice,
+                product.metadata.isoCurrencyCode, product.transactionID));
         }
 
+        /// <summary>
+        /// Analytics only: the reward was given when the store reported the purchase.
+        /// </summary>
         private static void OnPurchaseValidated(PurchaseAnalyticsData purchaseAnalyticsData)
         {
+            ProxyAnalytics.PurchaseCompleted(purchaseAnalyticsData);
+
+            if (StatisticController.IsAwake)
+                StatisticController.Instance.SetPaymentsProperty();
         }
     }
 }
