@@ -227,8 +227,11 @@ namespace Start
             foreach (var (kind, place) in new[] { ("GemChest", "gem_chest"), ("PassiveIncomeChest", "passive_income_chest") })
             {
                 var chest = Prefab<AdsChest>(kind);
-                Host.Set(chest, "_scaleUpObject", ScaleUp(chest.gameObject));
                 var dummy = Node($"{kind}ButtonPlace", chest.transform);
+                var scaleUp = ScaleUp(chest.gameObject);
+                Host.Set(scaleUp, "_isHide", true);
+                Host.Set(scaleUp, "_hideObjects", new List<GameObject> { dummy.gameObject });
+                Host.Set(chest, "_scaleUpObject", scaleUp);
                 AdButton(Child<RVButton>($"{kind}Button", dummy));
                 Host.Set(chest, "_adsButtonDummy", dummy);
                 Host.Set(chest, "_uiAdsSource", "ui");

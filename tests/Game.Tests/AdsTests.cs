@@ -1,4 +1,6 @@
+using GeneralPackage;
 using GeneralPackage.Scripts.Ads;
+using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Inventory;
 using Start;
 using UnityEngine;
@@ -27,5 +29,62 @@ namespace Game.Tests
             Assert.Equal(2, rewards);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void AnAdChestsButtonGivesItsRewardAndAChestLeftUnwatchedWaitsOutItsCooldown()
+        {
+            var device = Launch.NewGame();
+            var chests = AdsChestController.Instance;
+            // Nothing in the game offers a chest yet, so the test offers it as the game would.
+            chests.TryShowGemChest(Gems(5));
+            Assert.Contains("button GemChestButton", device.Execute("look"));
+
+            device.Execute("tap GemChestButton");
+            Assert.Equal(10, InventoryManager.GetItemCount(InventoryManager.GemId));
+            Assert.DoesNotContain("GemChestButton", device.Execute("look"));
+
+            chests.TryShowGemChest(Gems(5));
+            device.Execute("wait 31");
+            Assert.DoesNotContain("GemChestButton", device.Execute("look"));
+            chests.TryShowGemChest(Gems(5));
+            Assert.DoesNotContain("GemChestButton", device.Execute("look"));
+            device.Execute("wait 60");
+            chests.TryShowGemChest(Gems(5));
+            Assert.Contains("button GemChestButton", device.Execute("look"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AfterItsTimeAnInterstitialFollowsItsCountdownButNotInAPlayersFirstSession()
+        {
+            var shown = AdsController.Analytics.InterstitialAdsCount;
+            var device = Launch.NewGame();
+            device.Execute($"wait {2 * Scenes.InterstitialIdleTime + 5}");
+            Assert.Equal(shown, AdsController.Analytics.InterstitialAdsCount);
+
+            device = Launch.Again();
+            device.Execute($"wait {Scenes.InterstitialIdleTime + 5}");
+            Assert.Contains("text InterstitialTimer: ", device.Execute("look"));
+            Assert.Equal(shown, AdsController.Analytics.InterstitialAdsCount);
+            device.Execute("wait 16");
+            Assert.Equal(shown + 1, AdsController.Analytics.InterstitialAdsCount);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheBannerShowsOnceTheAdsStartUnlessTheGameSaysAdsAreOff()
+        {
+            Launch.NewGame();
+            Assert.True(MaxSdk.IsBannerShown(AdsController.BannerAdUnitId));
+
+            SaveManager.GameState.GeneralState.IsAdsDisabled = true;
+            SaveManager.Save();
+            Launch.Again();
+            Assert.False(MaxSdk.IsBannerShown(AdsController.BannerAdUnitId));
+            Assert.Empty(Host.Errors);
+        }
+
+        private static ItemInstance Gems(double count) =>
+            new ItemInstance { ItemAsset = GeneralSettings.Instance.GemAsset, Count = count };
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace GeneralPackage.Scripts.Ads
 {
     /// <summary>
@@ -6,5 +8,15 @@ namespace GeneralPackage.Scripts.Ads
     public static class Mediator
     {
         public static AdsMediator Ads { get; } = new AdsMediator();
+
+        /// <summary>
+        /// A new start of the player begins with none of the last start's ad logics listening.
+        /// </summary>
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.SubsystemRegistration)]
+        private static void ClearSession()
+        {
+            Ads.OnStartInterstitial = null;
+            Ads.OnShowFakeRewardedVideo = null;
+        }
     }
 }
