@@ -45,9 +45,9 @@ namespace Start
         {
             var coin = settings.CoinAsset;
             var gem = settings.GemAsset;
-            var gemPack = Purchase("gems_100", GemPackStoreId, ProductType.Consumable, 0.99f, ItemsReward(gem, GemPackGems));
-            var vipBuff = PlayerBuff("vip", 10, null);
-            var subscription = Purchase("vip_week", SubscriptionStoreId, ProductType.Subscription, 4.99f,
+            var gemPack = ShopPurchase("gems_100", GemPackStoreId, ProductType.Consumable, 0.99f, ShopReward(gem, GemPackGems));
+            var vipBuff = ShopBuff("vip", 10, null);
+            var subscription = ShopPurchase("vip_week", SubscriptionStoreId, ProductType.Subscription, 4.99f,
                 Host.Set(new GiveBuffRewardData(), "_buffAsset", vipBuff));
             settings.PurchaseSettings.PurchaseAssets.AddRange(new[] { gemPack, subscription });
             Host.Set(settings.PurchaseSettings, "SubscriptionAsset",
@@ -56,7 +56,7 @@ namespace Start
             var ads = settings.AdsSettings;
             Host.Set(ads, "ShopChestData", new ShopChestData
             {
-                Cooldown = ShopChestCooldown, PenaltyCooldown = 60, RewardData = ItemsReward(coin, ShopChestCoins), PlacementName = "shop_chest"
+                Cooldown = ShopChestCooldown, PenaltyCooldown = 60, RewardData = ShopReward(coin, ShopChestCoins), PlacementName = "shop_chest"
             });
             Host.Set(ads, "StartCooldownInterstitialAdsFirstTime", 30L);
             Host.Set(ads, "StartCooldownInterstitialAds", 30L);
@@ -64,10 +64,10 @@ namespace Start
             Host.Set(ads, "TimeIdleToCallInterstitial", (float)InterstitialIdleTime);
             Host.Set(ads, "TimeAfterLastRVToShowInterstitial", (long)InterstitialSessionTime);
 
-            Potions.Add(PlayerBuff(PotionId, 25, new ItemInstance { ItemAsset = coin, Count = PotionCost }));
+            Potions.Add(ShopBuff(PotionId, 25, new ItemInstance { ItemAsset = coin, Count = PotionCost }));
         }
 
-        private static PurchaseAsset Purchase(string inGameId, string storeId, ProductType type, float usd, RewardData reward)
+        private static PurchaseAsset ShopPurchase(string inGameId, string storeId, ProductType type, float usd, RewardData reward)
         {
             var asset = ScriptableObject.CreateInstance<PurchaseAsset>();
             asset.name = inGameId;
@@ -80,11 +80,11 @@ namespace Start
             return asset;
         }
 
-        private static GiveItemsRewardData ItemsReward(ItemAsset item, double count) =>
+        private static GiveItemsRewardData ShopReward(ItemAsset item, double count) =>
             Host.Set(new GiveItemsRewardData(), "_giveItems", new List<ItemInstance> { new ItemInstance { ItemAsset = item, Count = count } });
 
         /// <summary>A player buff adding the given percent of damage and of max health for a minute.</summary>
-        private static PlayerBuffAsset PlayerBuff(string id, float percent, ItemInstance cost)
+        private static PlayerBuffAsset ShopBuff(string id, float percent, ItemInstance cost)
         {
             var buff = ScriptableObject.CreateInstance<PlayerBuffAsset>();
             buff.name = id;
@@ -113,8 +113,8 @@ namespace Start
         /// button.</summary>
         private static void BuildShopMode(Transform root)
         {
-            Counter("ShopCoins", GeneralSettings.Instance.CoinAsset, root);
-            Counter("ShopGems", GeneralSettings.Instance.GemAsset, root);
+            ShopCounter("ShopCoins", GeneralSettings.Instance.CoinAsset, root);
+            ShopCounter("ShopGems", GeneralSettings.Instance.GemAsset, root);
 
             var shop = Child<ShopUI>("ShopUI", root);
             Host.Set(shop, "_closeButton", Button("CloseButton", shop.transform));
@@ -124,9 +124,9 @@ namespace Start
             ShopItem("Subscription", "VIP week", products[1], shop.transform);
 
             var chest = Child<ShopChest>("ShopChest", shop.transform);
-            var ready = Node("ChestReady", chest.transform);
+            var ready = ShopObject("ChestReady", chest.transform);
             Text("ChestFree", ready).text = "Free";
-            var notReady = Node("ChestNotReady", chest.transform);
+            var notReady = ShopObject("ChestNotReady", chest.transform);
             notReady.gameObject.SetActive(false);
             Host.Set(chest, "_panelReady", ready.gameObject);
             Host.Set(chest, "_panelNotReady", notReady.gameObject);
@@ -151,7 +151,7 @@ namespace Start
         }
 
         /// <summary>A counter of the player's items of one kind.</summary>
-        private static void Counter(string name, ItemAsset item, Transform parent)
+        private static void ShopCounter(string name, ItemAsset item, Transform parent)
         {
             var counter = Child<InventoryPanelUI>($"{name}Counter", parent);
             Host.Set(counter, "_itemAsset", item);
@@ -178,13 +178,13 @@ namespace Start
         /// <summary>The bar: the coins and a row per potion, built from the row prefab when the bar opens.</summary>
         private static void BuildBar(Transform root)
         {
-            Counter("BarCoins", GeneralSettings.Instance.CoinAsset, root);
+            ShopCounter("BarCoins", GeneralSettings.Instance.CoinAsset, root);
 
             var bar = Child<BarPanel>("BarPanel", root);
             Host.Set(bar, "_view", bar.gameObject.AddComponent<CanvasGroup>());
             var panel = Child<BuyPotionPanel>("BuyPotionPanel", bar.transform);
             Host.Set(bar, "_buyPotionPanel", panel);
-            Host.Set(panel, "_parent", Node("Potions", panel.transform));
+            Host.Set(panel, "_parent", ShopObject("Potions", panel.transform));
             Host.Set(panel, "_buffAssets", Potions);
 
             var row = Prefab<BuyPotionItemUI>("PotionRow");
@@ -201,7 +201,7 @@ namespace Start
             Host.Set(row, "_notEnoughResourceColor", Color.red);
             Host.Set(row, "_button", Button("BuyPotionButton", row.transform));
             Host.Set(row, "_icon", Child<Image>("PotionIcon", row.transform));
-            Host.Set(row, "_lockGO", Node("PotionLock", row.transform).gameObject);
+            Host.Set(row, "_lockGO", ShopObject("PotionLock", row.transform).gameObject);
             Host.Set(panel, "_prefab", row);
         }
 
@@ -227,8 +227,8 @@ namespace Start
             foreach (var (kind, place) in new[] { ("GemChest", "gem_chest"), ("PassiveIncomeChest", "passive_income_chest") })
             {
                 var chest = Prefab<AdsChest>(kind);
-                var dummy = Node($"{kind}ButtonPlace", chest.transform);
-                var scaleUp = ScaleUp(chest.gameObject);
+                var dummy = ShopObject($"{kind}ButtonPlace", chest.transform);
+                var scaleUp = AdScaleUp(chest.gameObject);
                 Host.Set(scaleUp, "_isHide", true);
                 Host.Set(scaleUp, "_hideObjects", new List<GameObject> { dummy.gameObject });
                 Host.Set(chest, "_scaleUpObject", scaleUp);
@@ -237,7 +237,7 @@ namespace Start
                 Host.Set(chest, "_uiAdsSource", "ui");
                 var name = char.ToLowerInvariant(kind[0]) + kind.Substring(1);
                 Host.Set(chests, $"_{name}Prefab", chest);
-                Host.Set(chests, $"_{name}Dummy", Node($"{kind}Place", map.Gameplay));
+                Host.Set(chests, $"_{name}Dummy", ShopObject($"{kind}Place", map.Gameplay));
                 Host.Set(chests, $"_{name}Icon", new Sprite());
                 Host.Set(chests, $"_{name}Placement", place);
                 Host.Set(chests, $"_{name}RewardDatas", new List<AdsChestRewardData> { new AdsChestRewardData { multiplierReward = 2 } });
@@ -260,20 +260,20 @@ namespace Start
             Host.Set(button, "_startRVButton", button.gameObject.AddComponent<Button>());
             Host.Set(button, "_additionalText", Text($"{button.name}Text", button.transform));
             Host.Set(button, "_icon", Child<Image>($"{button.name}Icon", button.transform));
-            Host.Set(button, "_additiveViewDummy", Node($"{button.name}View", button.transform));
-            Host.Set(button, "_scaleUpObject", ScaleUp(button.gameObject));
+            Host.Set(button, "_additiveViewDummy", ShopObject($"{button.name}View", button.transform));
+            Host.Set(button, "_scaleUpObject", AdScaleUp(button.gameObject));
             return button;
         }
 
         /// <summary>A plain object under the parent.</summary>
-        private static Transform Node(string name, Transform parent)
+        private static Transform ShopObject(string name, Transform parent)
         {
             var node = new GameObject(name).transform;
             node.SetParent(parent);
             return node;
         }
 
-        private static ScaleUpObject ScaleUp(GameObject target)
+        private static ScaleUpObject AdScaleUp(GameObject target)
         {
             var scaleUp = target.AddComponent<ScaleUpObject>();
             Host.Set(scaleUp, "_timeScaleUp", 0.2f);
