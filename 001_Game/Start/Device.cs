@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Game.Scripts.Clone;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,7 +77,8 @@ namespace Start
             return true;
         }
 
-        /// <summary>What the screen shows: the shown texts, input fields and buttons.</summary>
+        /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
+        /// health bar, and the camera.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -86,6 +88,10 @@ namespace Start
                 screen.Append($"\ninput {field.name}: {field.text}");
             foreach (var button in Shown<Button>())
                 screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
+            foreach (var unit in Shown<Unit>().Where(u => u.Data != null))
+                screen.Append($"\nunit {unit.name} {unit.Data.CloneSide} {unit.Data.Health.CurrentHp:0.#}/{unit.Data.Health.MaxHp:0.#} at {Place(unit.transform.position)}");
+            if (Camera.main is { } camera)
+                screen.Append($"\ncamera at {Place(camera.transform.position)}");
             return screen.ToString();
         }
 
@@ -99,6 +105,8 @@ namespace Start
                 if (t.GetComponent<Canvas>() is { enabled: false }) return true;
             return false;
         }
+
+        private static string Place(Vector3 p) => string.Create(CultureInfo.InvariantCulture, $"({p.x:F1}, {p.y:F1}, {p.z:F1})");
 
         private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
     }

@@ -10,6 +10,7 @@ using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
 using Game.Scripts.Buffs;
 using GeneralPackage.Scripts.Inventory;
+using GeneralPackage.Scripts.Coroutine_;
 using TestPlayerMovementPackage.Scripts.Player;
 
 public class Player : Unit, ICanRegen
@@ -63,6 +64,8 @@ public class Player : Unit, ICanRegen
         playerMove.Init(_armorAndWeaponLogic, _rigidbody, _collider, _playerAttack);
         // Syncs the rigidbody to the current transform position.
         _rigidbody.MovePosition(playerTransform.position);
+        _playerAttack.Init(_data, _armorAndWeaponLogic);
+        returnToFloorController.Init(this, null);
     }
     
     private void Update()
@@ -156,8 +159,8 @@ public class Player : Unit, ICanRegen
     }
 
     /// <summary>
-    /// Death and respawn happen in this one call: the object is deactivated, then reactivated by
-    /// RespawnAfterRobotBuff.
+    /// The object is deactivated at once, and reactivated by RespawnAfterRobotBuff once the death is
+    /// over.
     /// </summary>
     private void OnDie(ITargetData from)
     {
@@ -168,6 +171,16 @@ public class Player : Unit, ICanRegen
         GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
         UpgradeController.Instance.OnUpgrade -= OnUpgrade;
 
+        CoroutineController.Start(RespawnAfterDeath());
+    }
+
+    /// <summary>
+    /// Health lets go of its listeners and marks the death only after they have all run, so the
+    /// respawn waits for the next frame.
+    /// </summary>
+    private IEnumerator RespawnAfterDeath()
+    {
+        yield return null;
         Respawn();
     }
     
@@ -178,7 +191,7 @@ public class Player : Unit, ICanRegen
         RespawnAfterRobotBuff();
 
         // The revive cost, in gems, is charged only without the robot buff.
-        if (BuffController.Instance.HasBuffByType(typeof(RobotBuff)) == false)
+        if (BuffController.Instance.HasBuffByType(typeof(RobotBuffAsset)) == false)
         {
             GameEvents.PlayerSignals.OnRefreshStats?.Invoke();
             InventoryManager.Withdraw(InventoryManager.GemId, _reviveGemCost);
@@ -194,6 +207,11 @@ public class Player : Unit, ICanRegen
     {
         gameObject.SetActive(true);
         _data.Respawn();
+
+        // OnDie let go of these; the next death is handled like the first.
+        _data.OnDie += OnDie;
+        GameEvents.PlayerSignals.OnEnableOrDisable += UpdateCollider;
+        UpgradeController.Instance.OnUpgrade += OnUpgrade;
     }
 
     protected override void UpdateCollider(bool enabled)
@@ -232,6 +250,7 @@ public class Player : Unit, ICanRegen
     private void SetArmorAndWeapon()
     {
         _data.SetArmorAndWeapons(UpgradeController.Instance.GetCurrentArmor(), GetWeapons());
+        _armorAndWeaponLogic.SetEquipment(UpgradeController.Instance.GetCurrentArmor(), GetWeapons(), _cloneTargetType);
     }
     
     private List<Weapon> GetWeapons()
@@ -255,11 +274,13 @@ public class Player : Unit, ICanRegen
     {
         base.AttackAnim();
         _animator.SetBool(AttackAnimParam, true);
+        _playerAttack.AttackAnim();
     }
 
     public override void EndAttackAnim()
     {
         base.EndAttackAnim();
         _animator.SetBool(AttackAnimParam, false);
+        _playerAttack.EndAttackAnim();
     }
 }

@@ -38,11 +38,12 @@ public class PlayerMove : MonoBehaviour, IPositionHolder, IGetPosition, IGetAtta
 
     public Transform GetTransform
     {
-        get { return null; }
+        get { return transform; }
     }
 
     public void AddCurrentSpeedInPercent(float baseSpeed, float percentChange)
     {
+        _currentSpeed = baseSpeed + baseSpeed * percentChange;
     }
 
     public bool IsMoving { get; private set; }
@@ -50,18 +51,47 @@ public class PlayerMove : MonoBehaviour, IPositionHolder, IGetPosition, IGetAtta
     public void Init(IAnimatorHolder animatorHolder, Rigidbody rigidbody, Collider collider,
         IGetCurrentAttackLogic currentAttackLogic)
     {
+        _animatorHolder = animatorHolder;
+        _rigidbody = rigidbody;
+        _collider = collider;
+        _getCurrentAttackLogic = currentAttackLogic;
+        _moveTransform = transform;
+        _currentSpeed = StartSpeed;
+
+        // Moves only in Play, the mode at hand included.
+        OnModeUpdated(GameModeManager.Mode);
+        GameModeManager.OnModeUpdated += OnModeUpdated;
     }
 
     private void Update()
     {
+        _input = new Vector3(joystick.Horizontal, 0, joystick.Vertical);
+        IsMoving = canMove && _controlByJoystick && _input != Vector3.zero;
+
+        TryUpdateRotation(_input);
     }
 
+    /// <summary>
+    /// Faces the way it moves; standing, it faces the attack's first target where the attack lets it turn.
+    /// </summary>
     private void TryUpdateRotation(Vector3 joystickDirection)
     {
+        if (IsMoving)
+        {
+            UpdateRotation(joystickDirection);
+            return;
+        }
+
+        var logic = _getCurrentAttackLogic.Logic;
+        if (logic != null && logic.CanRotateUnitInIdle && logic.TryGetPossibleTargets(out var targets))
+            UpdateRotation(targets[0].PositionHolder.GetPosition() - _moveTransform.position);
     }
 
     private void UpdateRotation(Vector3 direction)
     {
+        var targetAngle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
+        var angle = Mathf.SmoothDampAngle(_moveTransform.eulerAngles.y, targetAngle, ref turmSmoothVelocity, turnSmoothTime);
+        _moveTransform.rotation = Quaternion.Euler(0, angle, 0);
     }
 
     /// <summary>
@@ -70,40 +100,54 @@ public class PlayerMove : MonoBehaviour, IPositionHolder, IGetPosition, IGetAtta
     /// </summary>
     private void FixedUpdate()
     {
+        if (!IsMoving)
+            return;
+
+        _rigidbody.MovePosition(_rigidbody.position + _input * (_currentSpeed * Time.fixedDeltaTime));
     }
 
     public void EnableOrDisableJoystickControl(bool isEnable)
     {
+        _controlByJoystick = isEnable;
     }
 
+    /// <summary>
+    /// Stops a move that is no longer allowed.
+    /// </summary>
     public void Validate()
     {
+        if (!canMove || !_controlByJoystick)
+            IsMoving = false;
     }
 
     public void SetPosition(Vector3 position)
     {
+        _rigidbody.MovePosition(position);
     }
 
     public Vector3 GetPosition()
     {
-        return Vector3.zero;
+        return transform.position;
     }
 
     public Vector3 GetForward()
     {
-        return Vector3.zero;
+        return transform.forward;
     }
 
     private void OnModeUpdated(GameMode mode)
     {
+        canMove = mode == GameMode.Play;
+        Validate();
     }
 
     private void OnDestroy()
     {
+        GameModeManager.OnModeUpdated -= OnModeUpdated;
     }
 
     public Vector3 GetAttackPosition(Vector3 from)
     {
-        return Vector3.zero;
+        return _collider.ClosestPoint(from);
     }
 }

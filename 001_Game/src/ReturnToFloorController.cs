@@ -17,18 +17,26 @@ public class ReturnToFloorController : MonoBehaviour
     /// </summary>
     public void Init(Player player, Vector3? returnToFloorPoint)
     {
+        _player = player;
+        // Without a point the player goes back to where it stood at Init.
+        _returnToFloorPoint = returnToFloorPoint ?? player.transform.position;
+        _isInit = true;
     }
 
     private void Update()
     {
+        if (_isInit)
+            TryReturnToFloor();
     }
 
     private bool IsUnderFloor()
     {
-        return false;
+        return _player.transform.position.y < FloorYCoord;
     }
 
     private void TryReturnToFloor()
     {
+        if (IsUnderFloor())
+            _player.transform.position = _returnToFloorPoint;
     }
 }

@@ -162,25 +162,86 @@ namespace UnityEngine
     }
 
     public class Motion : Object { }
-    public class RuntimeAnimatorController : Object
+
+    /// <summary>An animation event: the method called on the animator's object at a time into its clip.</summary>
+    public class AnimationEvent
     {
+        public string functionName;
+        public float time;
     }
 
-    /// <summary>Stores its parameters; a trigger stays set until ResetTrigger.</summary>
+    /// <summary>A clip as asset data: its length and its events.</summary>
+    public class AnimationClip : Motion
+    {
+        public float length { get; set; } = 1;
+        public AnimationEvent[] events { get; set; } = Array.Empty<AnimationEvent>();
+    }
+
+    /// <summary>The clips of an animator's states; a clip plays when the trigger or bool of its name is set.</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = Array.Empty<AnimationClip>();
+    }
+
+    /// <summary>Stores its parameters; a trigger stays set until ResetTrigger. Setting the trigger or bool a clip is
+    /// named after plays the clip: its events are called on the object's components at their times, and a bool's clip
+    /// plays again while the bool stays true.</summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+        private AnimationClip _clip;
+        private float _clipTime;
+        private bool _loops;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1;
         public string CurrentState { get; private set; }
-        public void SetTrigger(string name) => _parameters[name] = true;
+        public void SetTrigger(string name)
+        {
+            _parameters[name] = true;
+            Play(Clip(name), false);
+        }
         public void ResetTrigger(string name) => _parameters.Remove(name);
-        public void SetBool(string name, bool value) => _parameters[name] = value;
+        public void SetBool(string name, bool value)
+        {
+            _parameters[name] = value;
+            if (value && _clip?.name != name) Play(Clip(name), true);
+        }
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void Play(string stateName) => CurrentState = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => CurrentState = stateName;
         public static int StringToHash(string name) => Shader.PropertyToID(name);
+
+        private AnimationClip Clip(string name) => runtimeAnimatorController?.animationClips.FirstOrDefault(c => c.name == name);
+
+        private void Play(AnimationClip clip, bool loops)
+        {
+            if (clip is null) return;
+            _clip = clip;
+            _clipTime = 0;
+            _loops = loops;
+        }
+
+        internal static void StepAll(float dt)
+        {
+            foreach (var animator in Object.FindObjectsOfType<Animator>().Where(a => a.enabled && a._clip != null)) animator.Advance(dt * animator.speed);
+        }
+
+        /// <summary>Calls the events passed in this step; at its end a clip stops, or loops while its bool is true.</summary>
+        private void Advance(float dt)
+        {
+            var clip = _clip;
+            var from = _clipTime;
+            _clipTime += dt;
+            foreach (var e in clip.events.Where(e => e.time > from && e.time <= _clipTime).ToArray())
+            {
+                Host.Send(gameObject, e.functionName);
+                if (_clip != clip || !gameObject.activeInHierarchy) return;
+            }
+            if (_clipTime < clip.length) return;
+            if (_loops && GetBool(clip.name)) _clipTime -= clip.length;
+            else _clip = null;
+        }
     }
 
     public class AudioClip : Object

@@ -256,6 +256,32 @@ namespace UnityEngine
         public static float Ceil(float f) => MathF.Ceiling(f);
         public static float Round(float f) => MathF.Round(f, MidpointRounding.ToEven);
         public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0, length);
+
+        /// <summary>The shortest signed turn from one angle to another, in -180..180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            var delta = Repeat(target - current, 360);
+            return delta > 180 ? delta - 360 : delta;
+        }
+
+        /// <summary>Eases an angle toward a target like a critically damped spring that takes about smoothTime.</summary>
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
+        {
+            target = current + DeltaAngle(current, target);
+            var omega = 2 / MathF.Max(0.0001f, smoothTime);
+            var x = omega * Time.deltaTime;
+            var decay = 1 / (1 + x + 0.48f * x * x + 0.235f * x * x * x);
+            var change = current - target;
+            var temp = (currentVelocity + omega * change) * Time.deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * decay;
+            var output = target + (change + temp) * decay;
+            if (target - current > 0 == output > target)
+            {
+                currentVelocity = 0;
+                return target;
+            }
+            return output;
+        }
     }
 
     [Serializable]

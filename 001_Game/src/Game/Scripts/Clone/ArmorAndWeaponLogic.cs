@@ -18,18 +18,37 @@ namespace Game.Scripts.Clone
 
         public void Init(Transform armorParent, IUnitAnimEvents animEvents)
         {
+            _armorParent = armorParent;
+            _animEvents = animEvents;
+            _weaponsHolder = new WeaponsHolder();
+            _triggerAnimatorHolder = armorParent.GetComponentInParent<TriggerAnimatorHolder>();
         }
 
+        /// <summary>
+        /// Takes off what the unit wore, then puts on the armour and the weapons, held in the
+        /// armour's hands.
+        /// </summary>
         public virtual void SetEquipment(Armor armor, List<Weapon> weapons, CloneTargetType cloneTargetType)
         {
+            ClearOldEquipment();
+            SetArmor(armor);
+            _weaponsHolder.AddWeapons(weapons, _currentArmor.transform, cloneTargetType);
         }
 
+        /// <summary>
+        /// The armour's look is a copy of it under the armour parent.
+        /// </summary>
         protected virtual void SetArmor(Armor armor)
         {
+            _currentArmor = Object.Instantiate(armor, _armorParent);
         }
 
         private void ClearOldEquipment()
         {
+            if (_currentArmor != null)
+                Object.Destroy(_currentArmor.gameObject);
+
+            _weaponsHolder.Clear();
         }
 
         /// <summary>
@@ -41,13 +60,13 @@ namespace Game.Scripts.Clone
         }
 
         /// <summary>
-        /// Returns null, so IAnimatorHolder callers must handle a missing animator.
+        /// The unit's animator, above its armour; callers must handle a unit without one.
         /// </summary>
-        public Animator GetAnimator()=> null;
+        public Animator GetAnimator()=> _armorParent.GetComponentInParent<Animator>();
 
         public void SetTrigger(string name)
         {
-
+            _triggerAnimatorHolder.SetTrigger(name);
         }
 
         /// <summary>

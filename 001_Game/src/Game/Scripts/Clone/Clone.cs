@@ -50,6 +50,12 @@ namespace Game.Scripts.Clone
 
             Data.OnDie += OnDie;
 
+            // The clone wears its armour and carries its weapons; its death pays its kill reward.
+            InitArmorAndWeaponLogic();
+            _armorAndWeaponLogic.SetEquipment(armor, weapons, cloneTargetType);
+            _moveAgent.Init(_collider);
+            _moveAgent.UpdatePriority();
+
             _nameText.Init(_data.AutoNumber.ToString());
 
             CloneManager.Register(this);

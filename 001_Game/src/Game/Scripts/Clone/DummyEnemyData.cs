@@ -8,6 +8,7 @@ namespace Game.Scripts.Clone
 
         public override void SetEnemy(ITargetData enemy)
         {
+            Enemy = enemy;
         }
     }
 }

@@ -32,6 +32,8 @@ namespace Game.Scripts.Clone
         protected virtual void InitArmorAndWeaponLogic()
         {
             var armorLogic = new UnitArmorAndWeaponLogic();
+            armorLogic.Init(_armorParent, this);
+            armorLogic.SetData(Data);
             _armorAndWeaponLogic = armorLogic;
         }
 

@@ -12,6 +12,8 @@ namespace Game.Scripts.Clone
         public void SetData(UnitData data)
         {
             _data = data;
+            _weaponsHolder.SetData(data);
+            data.SetWeaponsHolder(_weaponsHolder);
         }
 
         private double GetKillReward()

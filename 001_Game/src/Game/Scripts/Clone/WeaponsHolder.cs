@@ -13,6 +13,10 @@ namespace Game.Scripts.Clone
     {
         private Weapon _currentWeapon;
         private List<Weapon> _weapons;
+        /// <summary>
+        /// The copies of the weapons the unit carries, the ones shown.
+        /// </summary>
+        private readonly List<Weapon> _weaponViews = new List<Weapon>();
         private UnitData _data;
 
         public Action<Weapon> OnCurrentWeaponChanged;
@@ -65,6 +69,7 @@ namespace Game.Scripts.Clone
             weaponObject.gameObject.SetActive(false);
 
             armor.TryAddWeaponView(weaponObject);
+            _weaponViews.Add(weaponObject);
         }
 
         public bool TryAutoShowForPlayer(PlayerAttackData data)
@@ -102,7 +107,7 @@ namespace Game.Scripts.Clone
 
         public bool Show(WeaponType type)
         {
-            var weapon = _weapons
+            var weapon = _weaponViews
                 .Where(weapon => weapon.OnGround == false)
                 .ToList()
                 .Find(w => w.WeaponType == type);
@@ -149,6 +154,7 @@ namespace Game.Scripts.Clone
         public void Clear()
         {
             _weapons?.ForEach(weapon => weapon.Clear());
+            _weaponViews.Clear();
 
             // Clears each weapon but keeps the list; _weapons may be null if AddWeapons never ran.
             _currentWeapon = null;

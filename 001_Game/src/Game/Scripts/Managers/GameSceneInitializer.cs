@@ -1,6 +1,7 @@
 using System.Linq;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
+using Game.Scripts.Clone;
 using Game.Scripts.Controllers;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Ads;
@@ -57,6 +58,11 @@ namespace Game.Scripts.Managers
                 player.Init();
                 if (TutorialController.IsAwake) TutorialController.Instance.Init(player);
             }
+            // The sides' first leaders, at their spawn points, before the rival brains look for them.
+            if (CloneLeaderController.IsAwake)
+                foreach (CloneSide side in System.Enum.GetValues(typeof(CloneSide)))
+                    if (CloneLeaderController.GetLeaderSpawnData(side) is { SpawnPoint: { } point })
+                        CloneLeaderController.TryInstantiate(side, point.position);
             if (Arena.IsAwake) Arena.Instance.Init();
 
             foreach (var postInit in FindObjectsOfType<MonoBehaviour>().OfType<IPostInit>().ToArray())

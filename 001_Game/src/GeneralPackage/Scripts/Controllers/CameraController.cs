@@ -17,6 +17,7 @@ namespace GeneralPackage.Scripts.Controllers
 
         public void Init()
         {
+            _cameraShaker.Init();
         }
     }
 }

@@ -31,6 +31,10 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         private void FixedUpdate()
         {
+            // A mode without an entry, or no mode yet, leaves the camera where it is.
+            if (_currentData == null)
+                return;
+
             // Closes a fraction speed × fixedDeltaTime of the gap each step; speed 5 at 0.02 s
             // closes 10%.
             transform.position = Vector3.Lerp(transform.position, 

@@ -35,7 +35,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
                 // currentShakeAmount is captured by the closure, so this factor compounds across
                 // frames within one Shake call.
-                currentShakeAmount *= decreaseFactor * Time.deltaTime;
+                currentShakeAmount *= decreaseFactor;
 
                 Quaternion shakeRotation = Quaternion.AngleAxis(
                     (currentShakeAmount) * Mathf.Sin(2 * val * Mathf.Deg2Rad),

@@ -47,7 +47,13 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         public override void DoUpdate(float deltaTime)
         {
-            // Each frame only tries to start an attack; ending goes through EndAttack.
+            // Each frame ends an attack that has lost its enemy, or else tries to start one.
+            if (CanEndAttack())
+            {
+                EndAttack();
+                return;
+            }
+
             TryStartAttack();
         }
 
@@ -62,7 +68,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         protected virtual bool CanStartAttack()
         {
-            return false;
+            return IsUnlocked && Data.EnemyData.Enemy == null && !_isAttack;
         }
 
         private void StartAttack()
@@ -108,7 +114,7 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         protected virtual bool CanEndAttack()
         {
-            return false;
+            return IsUnlocked && Data.EnemyData.Enemy == null && _isAttack;
         }
 
         private bool TryFindTarget()
@@ -138,11 +144,17 @@ namespace TestPlayerMovementPackage.Scripts.Player
 
         /// <summary>
         /// A new copy of the bullet prefab is created at the weapon's shot point.
+        /// The hit lands when its flight is over; an enemy found dead then is let go.
         /// </summary>
         private IEnumerator ShotCoroutine(float timeFlightBullet, GameObject bullet, UnitData unitData, ITargetData enemyData)
         {
             Transform shotPoint = unitData.WeaponsHolder.CurrentWeapon.ShotPoint;
             Object.Instantiate(bullet, shotPoint.position, shotPoint.rotation);
+            yield return new WaitForSeconds(timeFlightBullet);
+
+            DamageManager.Damage(unitData, enemyData, unitData.HitEffectData, true);
+            if (enemyData.IsDead && unitData.EnemyData.Enemy == enemyData)
+                unitData.SetEnemy(null);
                 yield break;
         }
     }

@@ -135,9 +135,18 @@ namespace GeneralPackage.Buildings.Main.Scripts
             };
         }
 
+        /// <summary>
+        /// The weapon's attack type picks the logic: within its radius, or within its cone; a weapon
+        /// that does not attack gets the logic that never does.
+        /// </summary>
         public static AbstractAttackLogic CreatePlayerAttackLogic(Weapon weapon, IGetUnlocked getUnlocked, PlayerAttackData playerAttackData)
         {
-            return null;
+            return weapon.AttackType switch
+            {
+                AttackType.InRange => new InRangePlayerAttackLogic(getUnlocked, playerAttackData),
+                AttackType.Cone => new ConePlayerAttackLogic(getUnlocked, playerAttackData),
+                _ => new DummyPlayerAttackLogic(),
+            };
         }
 
         public static GameObject CreateRobotConeGameObject(UnitData unitData, GameObject prefab)
@@ -165,12 +174,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override Armor GetArmor()
         {
-            return default;
+            return Armor;
         }
 
         public override List<Weapon> GetWeapons()
         {
-            return default;
+            return Weapons;
         }
 
         public override float GetMaxHp()
@@ -190,12 +199,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override double GetKillReward()
         {
-            return default;
+            return KillReward;
         }
 
         public override int GetLevel()
         {
-            return default;
+            return Level;
         }
     }
 
@@ -258,10 +267,21 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static void Damage(ITargetData from, ITargetData to, CustomEffectData effectData, bool isShowKillText)
         {
+            Damage(from, to, from.Damage, effectData, isShowKillText);
         }
         
         public static void Damage(ITargetData from, ITargetData to, float damage, CustomEffectData effectData, bool isShowKillText)
         {
+            _damageRule ??= new DefaultDamageRule();
+            _damageRule.Damage(new DamageInfo
+            {
+                From = from,
+                FromSide = from is UnitData unit ? unit.CloneSide : CloneSide.None,
+                To = to,
+                Damage = damage,
+                EffectData = effectData,
+                IsShowKillText = isShowKillText,
+            });
         }
         
         public static void TryUpdateEnemyHealthBar(ITargetData to, bool isPlayer, bool isPlayerDrone)
@@ -316,10 +336,19 @@ namespace GeneralPackage.Buildings.Main.Scripts
     {
         public override void Damage(DamageInfo damageInfo)
         {
+            Damage(damageInfo.From, damageInfo.To, damageInfo.Damage, damageInfo.EffectData, damageInfo.IsShowKillText);
         }
 
+        /// <summary>
+        /// A target already dead takes no more blows.
+        /// </summary>
         private void Damage(ITargetData from, ITargetData to, float damage, CustomEffectData effectData, bool isShowKillText)
         {
+            if (to.IsDead)
+                return;
+
+            to.Health.Damage(from, damage, out bool wasKill);
+            DamageManager.TryShowHitEffect(effectData);
         }
 
         /// <summary>
