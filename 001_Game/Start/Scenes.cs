@@ -51,6 +51,8 @@ namespace Start
             RegisterAssets();
             Host.Scenes = new List<string> { Loading }.Concat(Maps).ToList();
             Host.Boot(typeof(LoadingManager).Assembly, Build, Loading);
+            // The player shows its first frame before the user can touch the screen.
+            Host.Step();
         }
 
         public static void Build(string scene)

@@ -30,8 +30,8 @@ namespace MapManagerPackage.Scripts.Loading
 
         IEnumerator Start()
         {
-            yield return null;
             Init();
+            yield break;
         }
 
         bool IsNeedShowGDPR()
