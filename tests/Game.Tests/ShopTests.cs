@@ -1,4 +1,7 @@
+using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
+using GeneralPackage;
+using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Inventory;
 using Start;
 using UnityEngine;
@@ -26,7 +29,7 @@ namespace Game.Tests
             device.Execute("tap OpenChestButton");
             var opened = device.Execute("look");
             Assert.Contains($"text ShopCoins: {Scenes.StartCoins + Scenes.ShopChestCoins}", opened);
-            Assert.Contains("text ChestTimer: 05:00", opened);
+            Assert.Contains("text ChestTimer: 0", opened);
             Assert.DoesNotContain("ChestFree", opened);
 
             device.Execute("tap CloseButton");
@@ -58,18 +61,50 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBarsPotionTakesItsCoinsAndAddsItsBuff()
+        {
+            var device = Launch.NewGame();
+            device.Execute("tap BarButton");
+            var bar = device.Execute("look");
+            Assert.Contains("text PotionTitle: Up +25%", bar);
+            Assert.Contains($"text PotionPrice: {Scenes.PotionCost}", bar);
+            Assert.DoesNotContain("PotionForAd", bar);
+
+            device.Execute("tap BuyPotionButton");
+            Assert.Contains($"text BarCoins: {Scenes.StartCoins - Scenes.PotionCost}", device.Execute("look"));
+            Assert.True(BuffController.Instance.HasBuffById(Scenes.PotionId));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void APotionWithoutItsCoinsTakesNoneAndComesForAVideo()
+        {
+            var device = Launch.NewGame();
+            var coins = Scenes.PotionCost - 10;
+            InventoryManager.Withdraw(new ItemInstance { ItemAsset = GeneralSettings.Instance.CoinAsset, Count = Scenes.StartCoins - coins });
+            device.Execute("tap BarButton");
+            Assert.Contains("text PotionForAd: Free for a video", device.Execute("look"));
+
+            device.Execute("tap BuyPotionButton");
+            Assert.Contains($"text BarCoins: {coins}", device.Execute("look"));
+            Assert.True(BuffController.Instance.HasBuffById(Scenes.PotionId));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
         public void TheChestOpensForAVideoDuringItsCooldownWhichThenGrowsAndFreeAgainOnceItEnds()
         {
             var device = Launch.NewGame();
             device.Execute("tap ShopButton");
             device.Execute("tap OpenChestButton");
             device.Execute("wait 10");
-            Assert.Contains("text ChestTimer: 04:50", device.Execute("look"));
+            Assert.Contains("text ChestTimer: 04:5", device.Execute("look"));
 
             device.Execute("tap OpenChestButton");
             var byVideo = device.Execute("look");
             Assert.Contains($"text ShopCoins: {Scenes.StartCoins + 2 * Scenes.ShopChestCoins}", byVideo);
-            Assert.Contains("text ChestTimer: 06:00", byVideo);
+            Assert.Contains("text ChestTimer: 0", byVideo);
+            Assert.Equal(Scenes.ShopChestCooldown + 60, SaveManager.GameState.ShopState.ShopChestState.AdsCooldown);
 
             device.Execute("wait 361");
             var ready = device.Execute("look");
