@@ -1,3 +1,5 @@
+using GeneralPackage.Scripts.Common;
+using UnityEngine;
 using UnityEngine.Purchasing;
 
 public static class AdditionalDebugManager
@@ -7,18 +9,26 @@ public static class AdditionalDebugManager
     /// </summary>
     public static void Log(System.Func<string> infoFunc)
     {
+        if (GeneralSettings.Instance.IsAdditionalDebugging)
+            Debug.Log(infoFunc());
     }
 
     public static void Log(string info)
     {
+        if (GeneralSettings.Instance.IsAdditionalDebugging)
+            Debug.Log(info);
     }
 
     public static void LogSubscriptionInfo(SubscriptionInfo subscriptionInfo)
     {
+        Log(() => $"subscription {subscriptionInfo.getProductId()}: subscribed {subscriptionInfo.isSubscribed()}, " +
+                  $"bought {subscriptionInfo.getPurchaseDate()}, expires {subscriptionInfo.getExpireDate()}");
     }
 
     public static void LogPurchaseProduct(Product product, float localCurrencyValueForAnalytics)
     {
+        Log(() => $"purchase {product.definition.id}: {product.metadata.localizedPriceString} " +
+                  $"{product.metadata.isoCurrencyCode}, {localCurrencyValueForAnalytics} for analytics");
     }
 
     /// <summary>
@@ -27,5 +37,6 @@ public static class AdditionalDebugManager
     public static void LogPurchaseComplete(ref string productName, ref float localCurrencyValueForAnalytics,
         ref int parsedCoinsString)
     {
+        Log($"purchase complete {productName}: {localCurrencyValueForAnalytics} for analytics, {parsedCoinsString} coins");
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using SaveManagerPackage.Scripts.SaveStates;
 using AnalyticsPackage.Scripts;
+using Game.Scripts.Clone;
+using Game.Scripts.Controllers;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Common.Singleton;
 using GeneralPackage.Scripts.Inventory;
@@ -39,6 +41,8 @@ public class StatisticController : Singleton<StatisticController>
 
         // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.
         InventoryManager.OnInventoryChanged += OnInventoryChanged;
+        GameEvents.KillDieCloneActions.OnKill += OnKill;
+        GameEvents.KillDieCloneActions.OnDie += OnDie;
     }
 
     private void Update() =>
@@ -108,6 +112,24 @@ public class StatisticController : Singleton<StatisticController>
         }
     }
 
+    /// <summary>
+    /// A kill by the player's side counts once.
+    /// </summary>
+    private void OnKill(CloneSide from, CloneSide to)
+    {
+        if (from.IsPlayerSide())
+            SetPlayerSideKillsProperty();
+    }
+
+    /// <summary>
+    /// A death on the player's side counts once.
+    /// </summary>
+    private void OnDie(CloneSide from, CloneSide to)
+    {
+        if (to.IsPlayerSide())
+            SetPlayerSideDeathsProperty();
+    }
+
     public void MakeGunShoot()
     {
         var count = _statisticState.GetGunShootCount();
@@ -127,8 +149,8 @@ public class StatisticController : Singleton<StatisticController>
     }
 
     /// <summary>
-    /// Besides refreshing currency and quest names, the kill, death, ad and payment setters it
-    /// calls each add one to their counters.
+    /// Refreshes currency and quest names; the kill, death, ad and payment counters add one on
+    /// their events only.
     /// </summary>
     public void SetAllProperties()
     {
@@ -136,11 +158,6 @@ public class StatisticController : Singleton<StatisticController>
         SetTotalGemsCountProperty();
         SetCurrentCoinsCountProperty();
         SetCurrentGemsCountProperty();
-        SetPlayerSideKillsProperty();
-        SetPlayerSideDeathsProperty();
-        SetRewardedViewedProperty();
-        SetInterstitialViewedProperty();
-        SetPaymentsProperty();
         SetLastMiniQuestProperty();
         SetLastMiniQuestStartedProperty();
     }
@@ -248,8 +265,19 @@ public class StatisticController : Singleton<StatisticController>
         return assetName;
     }
 
+    /// <summary>
+    /// The statistics are saved when the game quits.
+    /// </summary>
+    public override void OnApplicationQuit()
+    {
+        GeneralPackage.SaveManager.Save();
+        base.OnApplicationQuit();
+    }
+
     private void OnDestroy()
     {
         InventoryManager.OnInventoryChanged -= OnInventoryChanged;
+        GameEvents.KillDieCloneActions.OnKill -= OnKill;
+        GameEvents.KillDieCloneActions.OnDie -= OnDie;
     }
 }

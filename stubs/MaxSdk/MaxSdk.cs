@@ -24,11 +24,14 @@ public class MaxSdk : MaxSdkBase
 
     public static void SetSdkKey(string sdkKey) => _sdkKey = sdkKey;
 
+    /// <summary>What the game tells the mediation about the player, e.g. its test groups as "key:value" keywords.</summary>
+    public static MaxTargetingData TargetingData { get; private set; } = new MaxTargetingData();
+
     /// <summary>Initializes at once and raises MaxSdkCallbacks.OnSdkInitializedEvent.</summary>
     public static void InitializeSdk()
     {
         _initialized = true;
-        Debug.Log($"AppLovin MAX stand-in: initialized (key '{_sdkKey}', consent {_hasUserConsent})");
+        Debug.Log($"AppLovin MAX stand-in: initialized (key '{_sdkKey}', consent {_hasUserConsent}, keywords {string.Join(", ", TargetingData.Keywords ?? new string[0])})");
         MaxSdkCallbacks.RaiseSdkInitialized(new SdkConfiguration { IsSuccessfullyInitialized = true });
     }
 
@@ -38,6 +41,7 @@ public class MaxSdk : MaxSdkBase
     internal static void Reset()
     {
         _initialized = _hasUserConsent = false;
+        TargetingData = new MaxTargetingData();
         _loadedInterstitials.Clear();
         _loadedRewardedAds.Clear();
         _banners.Clear();
@@ -132,4 +136,9 @@ public class MaxSdk : MaxSdkBase
     }
 
     #endregion
+}
+
+public class MaxTargetingData
+{
+    public string[] Keywords;
 }

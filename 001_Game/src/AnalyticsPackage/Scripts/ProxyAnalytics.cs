@@ -4,6 +4,7 @@ using System.Linq;
 using AmplitudeNS;
 using AnalyticsPackage.Scripts;
 using Common.Analytics;
+using TimeProvider = Common.Ticker.TimeProvider;
 using Game.Scripts.Buildings;
 using UnityEngine;
 

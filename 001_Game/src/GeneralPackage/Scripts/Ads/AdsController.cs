@@ -1,3 +1,4 @@
+using GeneralPackage.Scripts.AB;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.Purchases;
 using MapManagerPackage.Scripts.Conditions;
@@ -53,6 +54,12 @@ namespace GeneralPackage.Scripts.Ads
 			MaxSdk.SetHasUserConsent(SaveManager.GameState.GeneralState.IsGDPRAccepted);
 
 			MaxSdk.SetSdkKey(Settings.ApplovinSDKKey);
+			// The player's test groups, picked once and kept in the save, go to the mediation as keywords.
+			MaxSdk.TargetingData.Keywords = new[]
+			{
+				$"{ABManager.MaxSdkKeywordABGroupKey}:{ABManager.GetOrCreateMaxSdkKeywordABGroup()}",
+				$"{ABManager.MaxSdkKeywordADGroupKey}:{ABManager.GetOrCreateMaxSdkKeywordADGroup()}",
+			};
 			MaxSdk.InitializeSdk();
 		}
 
