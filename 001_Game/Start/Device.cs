@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text;
 using Game.Scripts.Clone;
 using TMPro;
+using Tutorial;
+using TutorialPackage.Scripts.Arrow;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -78,7 +80,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar, and the camera.</summary>
+        /// health bar, the tutorial's arrow and hands, and the camera.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -90,6 +92,10 @@ namespace Start
                 screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
             foreach (var unit in Shown<Unit>().Where(u => u.Data != null))
                 screen.Append($"\nunit {unit.name} {unit.Data.CloneSide} {unit.Data.Health.CurrentHp:0.#}/{unit.Data.Health.MaxHp:0.#} at {Place(unit.transform.position)}");
+            foreach (var arrow in Shown<TutorialArrow>())
+                screen.Append($"\narrow at {Place(arrow.transform.position)}");
+            foreach (var hand in Shown<TutorialHandUI>())
+                screen.Append($"\nhand {hand.name}");
             if (Camera.main is { } camera)
                 screen.Append($"\ncamera at {Place(camera.transform.position)}");
             return screen.ToString();

@@ -21,8 +21,11 @@ public class TutorialArrowData
     /// </summary>
     [NonSerialized] public bool IsEnable;
 
+    /// <summary>
+    /// The long distance for a long range, else the default one.
+    /// </summary>
     public float GetChangeOffsetDistance(TutorialPackage.Scripts.Arrow.TutorialArrowRange range)
     {
-        return 0f;
+        return range == TutorialPackage.Scripts.Arrow.TutorialArrowRange.Long ? LongChangeOffsetDistance : DefaultChangeOffsetDistance;
     }
 }

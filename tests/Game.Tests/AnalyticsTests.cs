@@ -21,6 +21,7 @@ namespace Game.Tests
             var events = AmplitudeService.Events.Select(e => e.Name).ToList();
             Host.Quit();
 
+            Assert.Contains("tutorial_step", events);
             Assert.Equal(new[] { 1, 3, 5, 15, 30, 60 }.Select(s => $"TimeFunnel_{s}sec_FINISHED"),
                 events.Where(e => e.StartsWith("TimeFunnel")));
             Launch.Again();

@@ -38,7 +38,7 @@ namespace Game.Tests
         [Fact]
         public void SettingsKeepTheTypedNameOpenThePrivacyPageAndCloseBackToPlay()
         {
-            var device = Launch.NewGame();
+            var device = Launch.NewGame(finishTutorial: true);
             device.Execute("tap SettingsButton");
             var settings = device.Execute("look");
             Assert.Contains("input NicknameInput: Player", settings);

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using AnalyticsPackage.Scripts;
+using GeneralPackage;
 using GeneralPackage.Scripts.Common.Singleton;
 using MapManagerPackage.Scripts.Conditions;
 using TutorialPackage.Scripts.Arrow;
@@ -41,8 +43,8 @@ namespace Tutorial
         /// </summary>
         public void Init(Player player)
         {
-            // This list starts empty, and only capacity is reserved. Nothing shown adds to it, so
-            // TryPlayTutorialSequence finds no candidate as written.
+            // This list starts empty, and only capacity is reserved. PrepareSteps adds the
+            // sequences that can still be played.
             _preparedSequences = new List<TutorialSequence>(_sequences.Count);
            
             _tutorialArrow.Init(player.transform);
@@ -55,14 +57,21 @@ namespace Tutorial
         {
             foreach (var sequence in _sequences)
             {
+                if (!CanPrepareSequence(sequence))
+                    continue;
+
                 sequence.PrepareSteps(_tutorialArrow);
                 sequence.OnSequenceEnd += ReactOnTutorialEvent;
+                _preparedSequences.Add(sequence);
             }
         }
 
+        /// <summary>
+        /// Sequences play only while the save says the tutorial is on.
+        /// </summary>
         private bool CanPrepareSequence(TutorialSequence tutorialSequence)
         {
-            return false;
+            return SaveManager.GameState.TutorialState.IsTutorial;
         }
         
         private bool TryForceCompleteTutorialSequence(TutorialSequence tutorialSequence)
@@ -85,6 +94,14 @@ namespace Tutorial
             _preparedSequences.Remove(tutorialSequence);
             _tutorialState = TutorialPlayState.NONE;
             _currentTutorialSequence = null;
+            ProxyAnalytics.SendTutorialCompleted(tutorialSequence.Name, isForce);
+
+            // The last sequence done ends the tutorial for good.
+            if (_preparedSequences.Count == 0)
+            {
+                SaveManager.GameState.TutorialState.IsTutorial = false;
+                SaveManager.Save();
+            }
             
             Destroy(tutorialSequence.gameObject);
             

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AnalyticsPackage.Scripts;
 using MapManagerPackage.Scripts.Conditions;
 using TutorialPackage.Scripts.Arrow;
 using UnityEngine;
@@ -43,6 +44,8 @@ namespace Tutorial
         private void OnDestroy()
         {
             OnSequenceEnd = null;
+            foreach (var step in _steps)
+                step.OnDestroy();
         }
 
         /// <summary>
@@ -63,9 +66,12 @@ namespace Tutorial
             TryStartNextStep();
         }
 
+        /// <summary>
+        /// A sequence with no start condition can play at once.
+        /// </summary>
         public bool CanPlay()
         {
-            return true;
+            return _startConditionData.IsSafeReady();
         }
 
         public bool CanForceComplete()
@@ -90,6 +96,7 @@ namespace Tutorial
             }
             
             _currentTutorialStep = _steps[_currentIndexStep];
+            ProxyAnalytics.SendTutorialStep(_name, _currentIndexStep, _currentTutorialStep.Name);
             _currentTutorialStep.Start();
             _isPlay = true;
             

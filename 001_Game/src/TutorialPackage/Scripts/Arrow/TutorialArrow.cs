@@ -125,7 +125,7 @@ namespace TutorialPackage.Scripts.Arrow
 
             if (GetDistanceToTargetToChangeOffset() > 0.01f)
             {
-                // When the offset is shorter than 3, it is pulled back along the direction. For
+                // When the offset is shorter than the change distance (e.g. 3), it is pulled back. For
                 // example, an offset of 1 gives -2, so the final offset is -1 along the line.
                 var currentOffset = offset.magnitude - GetDistanceToTargetToChangeOffset();
                 if (currentOffset > 0f)
@@ -183,7 +183,7 @@ namespace TutorialPackage.Scripts.Arrow
 
         private float GetDistanceToTargetToChangeOffset()
         {
-            return 3f;
+            return _data.GetChangeOffsetDistance(_range);
         }
 
         private float GetZRotation()
