@@ -29,8 +29,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public void Init()
         {
             _asset.Init();
-            TryCompleteBuilding(_asset);
             OnInit();
+            TryCompleteBuilding(_asset);
         }
 
         protected virtual void OnInit()

@@ -59,7 +59,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             TryInitPrice();
 
-            if (State.IsPlaced)
+            // Through the asset, so the completion on init does not run a second time.
+            if (State.IsPlaced && Asset.TryCompleteBuilding())
             {
                 OnBuildingComplete();
             }
@@ -106,6 +107,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         protected override void Clear()
         {
             _buildingPlace.Clear();
+            base.Clear();
         }
     }
 }

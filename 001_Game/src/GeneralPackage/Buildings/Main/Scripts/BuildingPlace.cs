@@ -4,6 +4,7 @@ using BuildingPlaceMechanics.Scripts;
 using Game.Scripts;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Scripts;
+using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Coroutine_;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI;
@@ -73,7 +74,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _buildingPlaceView.Init(this, asset.Sprite, cost.ItemAsset, count);
             
             
-            _showConditionSubscriber = new ConditionSubscriber(asset.ShowPlaceConditions).AddAction(TryShow);
+            // A second init (a placed building priced again) drops the earlier subscriber first.
+            _showConditionSubscriber?.Clear();
+            _showConditionSubscriber = new ConditionSubscriber(asset.ShowPlaceConditions).AddAction(Show);
+            // Conditions already met show the place at once; the subscriber tells of later ones.
+            if (_showConditionSubscriber.IsReady)
+                Show();
 
             _playerChecker.Init(null, OnPlayerEnter, OnPlayerExit);
             // Called once directly, so the site starts with the full build delay whether or not
@@ -91,8 +97,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private void OnPlayerExit()
         {
-            // Zero skips the delay, so spending is only gated by the withdraw check in
-            // TryPlaceBuilding.
+            // Zero ends the delay; spending stops anyway while the player is away.
             _timeToTryBuilding = 0;
             
             TryShowAdsButton();
@@ -112,7 +117,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 _state.BuildingProgress = 0;
                 OnProgressChanged?.Invoke();
             }
-            else
+            // Pays only while the player stands here and no lock condition holds the place.
+            else if (_playerChecker.HasPlayer() && _asset.LockPlaceConditions.IsAllCompleted())
             {
                 TryPlaceBuilding(deltaTime);
             }
@@ -177,8 +183,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
             
             _previousLeftToBuildItem = LeftToBuildItem;
             _delayedLeftCount = LeftToBuildItem - currentWithdrawInstance;
+            // The remainder is committed at once, so a payment in the next frame starts from it.
+            LeftToBuildItem = _delayedLeftCount;
+            _state.LeftToBuildItem = LeftToBuildItem;
             // A remainder below 1% counts as full progress.
-            _state.BuildingProgress = this.LeftToBuildNormalValue < .01f ? 1f : this.LeftToBuildNormalValue;
+            _state.BuildingProgress = this.LeftToBuildNormalValue < .01f ? 1f : 1 - this.LeftToBuildNormalValue;
             OnProgressChanged?.Invoke();
 
             float cur = 0;
@@ -197,11 +206,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 cur += Time.deltaTime;
                 yield return null;
             }
-            
-            // The remainder is committed after the animation, so the state and the view agree at
-            // the end.
-            LeftToBuildItem = _delayedLeftCount;
-            _state.LeftToBuildItem = LeftToBuildItem;
+
 
             _buildingPlaceView.UpdateView(LeftToBuildItem.Count);
 
@@ -210,6 +215,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (LeftToBuildItem.Count == 0)
             {
                 _state.IsPlaced = true;
+                SaveManager.Save();
                 OnProgressChanged?.Invoke();
             }
         }
@@ -217,6 +223,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private void TryShowAdsButton()
         {
             _adsButtonDummy.gameObject.SetActive(CanShowAdsButton());
+            AdsBuildingPlaceController.Instance.TryShowAdsButton(this);
         }
 
         public float GetProgress()

@@ -31,9 +31,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public bool IsPlaced => BuildingPlaceState != null && BuildingPlaceState.IsPlaced;
 
         /// <summary>
-        /// Construction progress from 0 to 1; a placed building is complete.
+        /// The building's progress for its stages: 1 once placed, 0 while its site is still paid.
         /// </summary>
-        public float Progress => IsPlaced ? 1 : BuildingPlaceState?.BuildingProgress ?? 0;
+        public float Progress => IsPlaced ? 1 : 0;
 
         /// <summary>
         /// True once the stages view has hidden the whole building.
@@ -62,8 +62,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             if (IsPlaced)
             {
+                // The building's stage shows, then the stages end: the end views show and the
+                // site's views hide.
+                StagesView.CheckNextStage(false);
+                StagesView.CheckNextStage(false);
                 BuyManager.OnBuyBuilding?.Invoke(Asset);
-    }
-}
+            }
+        }
     }
 }

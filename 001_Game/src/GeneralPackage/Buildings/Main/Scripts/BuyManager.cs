@@ -19,6 +19,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 SaveManager.GameState.BuildingsState.TryGet(asset.Id, out BuildingState buildingState) ? buildingState.BuildingPlaceState : null;
             if (TryBuy(asset, state))
             {
+                // Bought outright: nothing is left to pay, and the building stands.
+                state.LeftToBuildItem.Count = 0;
+                state.IsPlaced = true;
+                SaveManager.Save();
                 // The event fires only when the state lookup returned a BuildingPlaceState.
                 OnBuyBuilding?.Invoke(asset);
                 return true;
