@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using Game.Scripts.Buffs;
+using Game.Scripts.Buildings;
+using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Upgrades;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Ads;
@@ -20,25 +24,141 @@ namespace Start
     /// </summary>
     public static partial class Scenes
     {
-        /// <summary>Where the first building's place is: three metres apart, a row per kind.</summary>
+        /// <summary>Where the first building's place is: places stand four metres apart, a row per kind.</summary>
         public static readonly Vector3 Site1Position = new Vector3(9, 0, 0);
         public const int Site1Cost = 50;
         public const int Site1Income = 2;
         /// <summary>Coins a place takes per second while the player stands on it.</summary>
         public const float PlaceSpendPerSecond = 50;
 
+        /// <summary>The buff stations' row: each station stands on its place, and its buff is sold there too.</summary>
+        public static readonly Vector3 BuffStationPosition = new Vector3(13, 0, 0);
+        public static readonly Vector3 RobotStationPosition = new Vector3(13, 0, 4);
+        public static readonly Vector3 CloneBuffStationPosition = new Vector3(13, 0, 12);
+        public static readonly Vector3 DroneStationPosition = new Vector3(13, 0, 8);
+        public const int StationCost = 20;
+        public const int BuffCost = 10;
+        /// <summary>Seconds a station waits after a sale before it sells again.</summary>
+        public const float StationBuffTime = 5;
+        public const float PowerBuffPercent = 50;
+        public const float RobotMaxHp = 300;
+
         private static ItemAsset _coin;
+        private static PlayerBuffAsset _powerBuff;
+        private static RobotBuffAsset _robotBuff;
+        private static CloneBuffAsset _cloneBuff;
+        private static DroneBuffAsset _droneBuff;
 
         static partial void RegisterBuildingAssets(GeneralSettings settings)
         {
             _coin = settings.CoinAsset;
+            _powerBuff = Buff<PlayerBuffAsset>("power");
+            _powerBuff.AddDamagePercent = _powerBuff.AddMaxHpPercent = PowerBuffPercent;
+            _robotBuff = Buff<RobotBuffAsset>("robot");
+            _robotBuff.Armor = Armor("RobotArmor", RobotMaxHp);
+            _robotBuff.Weapons = new List<Weapon> { Weapon("RobotSword", 30) };
+            _robotBuff.RegenData = new RegenData { RegenTime = 1, RegenCount = 10, IsAllTeleportDestinationType = true };
+            _cloneBuff = Buff<CloneBuffAsset>("clones");
+            _cloneBuff.AddMoveSpeedPercent = _cloneBuff.AddAttackSpeedPercent = 25;
+            _cloneBuff.SpawnInterval = _cloneBuff.SpawnDuration = 1;
+            _droneBuff = Buff<DroneBuffAsset>("drone");
+            _droneBuff.Prefab = Drone();
+            _droneBuff.Armor = Armor("DroneArmor", 50);
+            _droneBuff.Weapons = new List<Weapon> { Weapon("DroneGun", 5) };
+            _droneBuff.RegenData = new RegenData { RegenTime = 1, RegenCount = 5, IsAllTeleportDestinationType = true };
+            _droneBuff.TeleportDestinationType = TeleportDestinationType.Arena;
+        }
+
+        /// <summary>A drone that flies beside the player, with no abilities of its own.</summary>
+        private static Drone Drone()
+        {
+            var drone = Prefab<Drone>("Drone");
+            Host.Set(drone, "_droneMove", Host.Set(drone.gameObject.AddComponent<DroneMove>(), "_moveSpeed", PlayerSpeed));
+            Host.Set(drone, "_abilityDatas", new List<Game.Scripts.Clone.AI.Abilities.AbilityData>());
+            Host.Set(drone, "_collider", drone.gameObject.AddComponent<BoxCollider>());
+            Host.Set(drone, "_armorParent", Point("ArmorParent", drone.transform, Vector3.zero));
+            Host.Set(drone, "_healthBarPoint", Point("HealthBarPoint", drone.transform, Vector3.up));
+            Host.Set(drone, "_centerPoint", Point("CenterPoint", drone.transform, Vector3.zero));
+            Host.Set(drone, "_spawnEffectPoint", Point("SpawnEffectPoint", drone.transform, Vector3.zero));
+            return drone;
+        }
+
+        /// <summary>A buff an hour long, kept in the saved game, sold for its cost from the start.</summary>
+        private static T Buff<T>(string id) where T : BuffAsset
+        {
+            var buff = ScriptableObject.CreateInstance<T>();
+            buff.name = buff.Id = buff.DisplayName = id;
+            buff.IsOnCloudState = true;
+            buff.Duration = 3600;
+            buff.Cost = buff.StartCost = Coins(BuffCost);
+            buff.Icon = new Sprite();
+            return buff;
         }
 
         static partial void BuildBuildings(MapScene map)
         {
+            var library = Resources.Load<BuffLibrary>(nameof(BuffLibrary)).List;
+            foreach (var buff in new BuffAsset[] { _powerBuff, _robotBuff, _cloneBuff, _droneBuff })
+                if (!library.Contains(buff))
+                    library.Add(buff);
+
             BuildBuildingControllers(map);
             Building<EmptyBuilding, EmptyBuildingAsset>(map, "Site1", Site1Position, Site1Cost, asset =>
                 asset.IncomePerSecondInstance = Coins(Site1Income));
+
+            var station = Station<BuffBuilding, BuffBuildingAsset>(map, "BuffStation", BuffStationPosition, asset =>
+                (asset.BuffAsset, asset.StartBuffTime) = (_powerBuff, StationBuffTime));
+            Host.Set(station, "_view", StationView(Model(station), "BuffStation"));
+            var robot = Station<RobotBuilding, RobotBuildingAsset>(map, "RobotStation", RobotStationPosition, asset =>
+                (asset.BuffAsset, asset.StartBuffTime) = (_robotBuff, StationBuffTime));
+            Host.Set(robot, "_view", StationView(Model(robot), "RobotStation"));
+            var drone = Station<DroneBuilding, DroneBuildingAsset>(map, "DroneStation", DroneStationPosition, asset =>
+                (asset.BuffAsset, asset.StartBuffTime) = (_droneBuff, StationBuffTime));
+            Host.Set(drone, "_view", StationView(Model(drone), "DroneStation"));
+            var clones = Station<CloneBuffBuilding, CloneBuffBuildingAsset>(map, "CloneBuffStation", CloneBuffStationPosition, asset =>
+                (asset.BuffAsset, asset.StartBuffTime) = (_cloneBuff, StationBuffTime));
+            var cloneView = Child<CloneBuffBuildingView>("CloneBuffStationView", Model(clones));
+            Host.Set(cloneView, "_progressBarUI", Bar("CloneBuffStationBar", cloneView.transform));
+            Host.Set(cloneView, "_costText", Text("CloneBuffStationCost", cloneView.transform));
+            Host.Set(cloneView, "_timeText", Text("CloneBuffStationTime", cloneView.transform));
+            Host.Set(clones, "_view", cloneView);
+        }
+
+        /// <summary>
+        /// A building that sells its buff to the player standing on it, a second after it stands: where the player
+        /// stands to buy and to be offered the ad, and the point the ad button follows.
+        /// </summary>
+        private static T Station<T, TAsset>(MapScene map, string name, Vector3 position, System.Action<TAsset> setAsset)
+            where T : AbstractBuilding where TAsset : BuildingAsset
+        {
+            var station = Building<T, TAsset>(map, name, position, StationCost, setAsset);
+            Host.Set(station, "_delayStartBuyBuffAfterBuilding", 1f);
+            Host.Set(station, "_playerChecker", Zone(Point($"{name}Zone", station.transform, position).gameObject));
+            Host.Set(station, "_adsPlayerChecker", Zone(Point($"{name}AdsZone", station.transform, position).gameObject));
+            Host.Set(station, "_dummyAdsButton", Point($"{name}AdsButtonPoint", station.transform, position + Vector3.up));
+            return station;
+        }
+
+        /// <summary>A station's view: the bar of the wait to its next sale and the buff's price.</summary>
+        private static RobotBuildingView StationView(Transform station, string name)
+        {
+            var view = Child<RobotBuildingView>($"{name}View", station);
+            Host.Set(view, "_progressBarUI", Bar($"{name}Bar", view.transform));
+            Host.Set(view, "_costText", Text($"{name}Cost", view.transform));
+            Host.Set(view, "_additionalBuffView", new List<GameObject>());
+            Host.Set(view, "_defaultCostColor", Color.white);
+            Host.Set(view, "_notEnoughCostColor", Color.red);
+            return view;
+        }
+
+        /// <summary>The building's model, shown once it stands; its views go under it.</summary>
+        private static Transform Model(Component building) => building.transform.Find($"{building.name}Model");
+
+        private static ProgressBarUI Bar(string name, Transform parent)
+        {
+            var bar = Child<ProgressBarUI>(name, parent);
+            Host.Set(bar, "_fillImage", bar.gameObject.AddComponent<Image>());
+            return bar;
         }
 
         /// <summary>The passive income the buildings add to, and the ad offered on a place that is mostly paid.</summary>
@@ -62,7 +182,7 @@ namespace Start
         /// <summary>
         /// A building of its kind at the position, with its asset (id and display name the building's name, its cost
         /// in coins, no conditions, no income unless set), its place there and its stages: the building's model
-        /// shows once it stands, and then its place hides.
+        /// shows once it stands, and its place goes.
         /// </summary>
         private static T Building<T, TAsset>(MapScene map, string name, Vector3 position, int cost, System.Action<TAsset> setAsset = null)
             where T : AbstractBuilding where TAsset : BuildingAsset
@@ -89,7 +209,7 @@ namespace Start
             var stages = Child<BuildingStagesView>($"{name}Stages", building.transform);
             Host.Set(stages, "_buildingParts", new List<GameObject> { model.gameObject });
             Host.Set(stages, "_endActivateViews", new List<NeedActivateView>());
-            Host.Set(stages, "_hideAfterBuildViews", new List<GameObject> { place.transform.GetChild(0).gameObject });
+            Host.Set(stages, "_hideAfterBuildViews", new List<GameObject> { place.gameObject });
             Host.Set(stages, "_hideExternalViews", new List<GameObject>());
             Host.Set(building, "_stagesView", stages);
             building.transform.position = position;
@@ -104,9 +224,7 @@ namespace Start
             Zone(place.gameObject);
             var view = Child<CanvasGroup>($"{name}PlaceView", place.transform);
             var placeView = view.gameObject.AddComponent<BuildingPlaceView>();
-            var bar = Child<ProgressBarUI>($"{name}Progress", view.transform);
-            Host.Set(bar, "_fillImage", bar.gameObject.AddComponent<Image>());
-            Host.Set(placeView, "_progressBar", bar);
+            Host.Set(placeView, "_progressBar", Bar($"{name}Progress", view.transform));
             Host.Set(placeView, "_icon", Child<Image>($"{name}Icon", view.transform));
             Host.Set(placeView, "_priceText", Text($"{name}Price", view.transform));
             view.gameObject.SetActive(false);

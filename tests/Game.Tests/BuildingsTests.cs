@@ -13,6 +13,24 @@ namespace Game.Tests
         private static double Coins(string screen) =>
             double.Parse(Regex.Match(screen, @"text Coins: ([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 
+        /// <summary>Holds the joystick from one point straight to another.</summary>
+        private static void Walk(Device device, Vector3 from, Vector3 to)
+        {
+            var way = to - from;
+            var (x, y, t) = (way.x / way.magnitude, way.z / way.magnitude, way.magnitude / Scenes.PlayerSpeed);
+            device.Execute(string.Create(System.Globalization.CultureInfo.InvariantCulture, $"hold {x} {y} {t}"));
+        }
+
+        /// <summary>Walks from the start onto the building's place, waits it built, and steps off and on again to
+        /// stand at the building.</summary>
+        private static void BuildAndStand(Device device, Vector3 from, Vector3 place)
+        {
+            Walk(device, from, place);
+            device.Execute("wait 2");
+            device.Execute("hold 0 -1 0.6");
+            device.Execute("hold 0 1 0.6");
+        }
+
         [Fact]
         public void StandingOnAPlacePaysItsCostToABuildingThatEarnsAndStandsAfterARestart()
         {
@@ -63,6 +81,53 @@ namespace Game.Tests
             Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.Site1Cost}", built);
             Assert.Contains("text Site1Model: Site1", built);
             Assert.Empty(Host.Errors);
+        }
+    
+        [Fact]
+        public void AStationSellsItsBuffOnceToThePlayerStandingAtItAndItsWaitCountsDown()
+        {
+            var device = Launch.NewGame();
+            BuildAndStand(device, Vector3.zero, Scenes.BuffStationPosition);
+            device.Execute("wait 1.5");
+            var bought = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.BuffCost}", bought);
+            Assert.Contains("text BuffStationCost: Coin = 10", bought);
+            Assert.Matches(@"unit Player Player \d+/150 ", bought);
+
+            // The station's bar shows its wait to the next sale, which runs while the player stays.
+            var bar = GameObject.Find("BuffStationBar");
+            Assert.True(bar.activeSelf);
+            var progress = bar.GetComponent<UnityEngine.UI.Image>().fillAmount;
+            device.Execute("wait 2");
+            Assert.True(bar.GetComponent<UnityEngine.UI.Image>().fillAmount > progress);
+            device.Execute("wait 5");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.BuffCost}", device.Execute("look"));
+            Assert.Equal(1, GeneralPackage.SaveManager.GameState.StatisticState.GetBuffAdd());
+            Assert.Empty(Host.Errors);
+        }
+    
+        [Fact]
+        public void TheRobotDroneAndCloneStationsEachSellTheirBuff()
+        {
+            var device = Launch.NewGame();
+            BuildAndStand(device, Vector3.zero, Scenes.RobotStationPosition);
+            device.Execute("wait 1.5");
+            var robot = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.BuffCost}", robot);
+            Assert.Matches(@"unit Player Player \d+/30\d ", robot);
+
+            BuildAndStand(device, Scenes.RobotStationPosition, Scenes.DroneStationPosition);
+            device.Execute("wait 1.5");
+            var drone = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - 2 * (Scenes.StationCost + Scenes.BuffCost)}", drone);
+            Assert.Contains("unit Drone(Clone) Player 50/50", drone);
+
+            BuildAndStand(device, Scenes.DroneStationPosition, Scenes.CloneBuffStationPosition);
+            device.Execute("wait 1.5");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - 3 * (Scenes.StationCost + Scenes.BuffCost)}", device.Execute("look"));
+            Assert.True(Game.Scripts.Buffs.BuffController.Instance.TryGetActiveCloneBuffAsset(out _));
+            Assert.Equal(3, GeneralPackage.SaveManager.GameState.StatisticState.GetBuffAdd());
+            Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         }
     }
 }

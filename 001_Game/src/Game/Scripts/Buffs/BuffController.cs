@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GeneralPackage;
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Items.Scripts.PickUpItems;
 using GeneralPackage.Scripts.Common.Singleton;
 using UnityEngine;
@@ -32,6 +33,23 @@ namespace Game.Scripts.Buffs
             _generalState = SaveManager.GameState.GeneralBuffsState;
             
             InitBuffs();
+
+            // A buff bought at a building or for a video is added here, once.
+            BuyManager.OnBuyPlayerBuff += OnBuyBuff;
+        }
+
+        /// <summary>
+        /// Counts the bought buff and adds it.
+        /// </summary>
+        private void OnBuyBuff(BuffAsset buffAsset)
+        {
+            StatisticController.Instance.AddBuff(buffAsset);
+            AddBuff(buffAsset);
+        }
+
+        private void OnDestroy()
+        {
+            BuyManager.OnBuyPlayerBuff -= OnBuyBuff;
         }
 
         private void InitBuffs()
@@ -225,10 +243,10 @@ namespace Game.Scripts.Buffs
         {
             buffAsset = null;
 
-            if (HasBuffByType(typeof(CloneBuff)) == false)
+            if (HasBuffByType(typeof(CloneBuffAsset)) == false)
                 return false;
             
-            buffAsset = (CloneBuffAsset) _buffs.Keys.First(buff => buff.GetType() == typeof(CloneBuff));
+            buffAsset = (CloneBuffAsset) _buffs.Keys.First(buff => buff.GetType() == typeof(CloneBuffAsset));
             return true;
         }
         

@@ -112,9 +112,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
             UpdateIsBuffReady();
         }
 
+        /// <summary>
+        /// The player stands at the building, its delay is over and no buff of it is on.
+        /// </summary>
         private bool CanStartBuyBuff()
         {
-            return true;
+            return _playerChecker.HasPlayer() && _isBuffReady;
         }
 
         /// <summary>
@@ -190,6 +193,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void OnInventoryChanged(string itemId, double valueChanged)
         {
+            UpdateView();
         }
 
         protected override void Clear()
@@ -202,6 +206,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             BuffController.Instance.OnBuffAdded -= OnBuffAdded;
             BuffController.Instance.OnBuffEnded -= OnBuffEnded;
             InventoryManager.OnInventoryChanged -= OnInventoryChanged;
+            base.Clear();
         }
     }
 }

@@ -35,8 +35,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _state.OnInit = OnInit;
             _state.OnBuildingComplete = OnBuildingComplete;
 
-            // The lambda is never unsubscribed, so the handler lives as long as the event.
-            InventoryManager.OnInventoryChanged += (x, y) => TryInitPrice();
+            // Unsubscribed in Clear, so a destroyed building is not priced again.
+            InventoryManager.OnInventoryChanged += TryInitPriceOnInventoryChanged;
+        }
+
+        private void TryInitPriceOnInventoryChanged(string itemId, double count)
+        {
+            TryInitPrice();
         }
 
         /// <summary>
@@ -107,6 +112,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         protected override void Clear()
         {
             _buildingPlace.Clear();
+            InventoryManager.OnInventoryChanged -= TryInitPriceOnInventoryChanged;
             base.Clear();
         }
     }

@@ -117,8 +117,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 _state.BuildingProgress = 0;
                 OnProgressChanged?.Invoke();
             }
-            // Pays only while the player stands here and no lock condition holds the place.
-            else if (_playerChecker.HasPlayer() && _asset.LockPlaceConditions.IsAllCompleted())
+            // Pays only while the place is shown, the player stands here and no lock condition holds
+            // the place.
+            else if (StateValue && _playerChecker.HasPlayer() && _asset.LockPlaceConditions.IsAllCompleted())
             {
                 TryPlaceBuilding(deltaTime);
             }

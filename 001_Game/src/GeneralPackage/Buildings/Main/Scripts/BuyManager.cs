@@ -39,15 +39,18 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public static bool CanBuy(BuffAsset asset)
         {
-            // A buff counts as buyable only while no saved state with its id exists yet.
+            // A buff counts as buyable only while no saved state with its id exists yet; the states
+            // whose time is over go first.
+            SaveManager.GameState.GeneralBuffsState.TryRemoveOldBuffs();
             return asset != null && !SaveManager.GameState.GeneralBuffsState.TryGet(asset.Id, out _);
         }
         
         public static void ForceBuy(BuffAsset asset)
         {
             // This skips any cost check: the buff's saved state is created and the buy event fires.
-            SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
+            // The buff is added before its saved state is asked for, so the state is the buff's own.
             OnBuyPlayerBuff?.Invoke(asset);
+            SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
         }
 
         public static bool TryBuy(BuffAsset asset, ChangeCostLogic changeCostLogic)
@@ -57,6 +60,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 return false;
             
             InventoryManager.Withdraw(changeCostLogic.CurrentCost);
+            OnBuyPlayerBuff?.Invoke(asset);
             
             SaveManager.GameState.GeneralBuffsState.TryGetOrCreateNew(asset.Id);
             return true;

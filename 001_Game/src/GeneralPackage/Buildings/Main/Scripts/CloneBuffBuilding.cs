@@ -84,8 +84,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private bool CanStartBuyBuff()
         {
-            // Always true, so buying is gated only by the countdown and the cost.
-            return true;
+            // The building stands, the player is at it and no clone buff is on.
+            return State.IsPlaced && _playerChecker.HasPlayer() && BuffController.Instance.CanAddBuff(CloneBuffBuildingAsset.BuffAsset);
         }
 
         private void OnPlayerEnter()
@@ -98,6 +98,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // Unsubscribed again in case the player never entered.
             _playerChecker.OnPlayerEnter -= OnPlayerEnter;
+            base.Clear();
         }
     }
 }

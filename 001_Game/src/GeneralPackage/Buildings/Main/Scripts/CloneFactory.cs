@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
@@ -9,7 +10,9 @@ using Game.Scripts.Upgrades;
 using TestPlayerMovementPackage.Scripts.Player;
 
 using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI.ResourceCounter;
 using SaveManagerPackage.Scripts.SaveStates;
 
@@ -95,7 +98,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static Buff CreateBuff<T>(T buffAsset,BuffState buffState) where T : BuffAsset
         {
-            return null;
+            // Each asset class XBuffAsset has its buff class XBuff beside it, whose fields keep the
+            // asset (as BuffAsset and as its own type) and the state.
+            var buffType = typeof(Buff).Assembly.GetType(buffAsset.GetType().FullName.Replace("BuffAsset", "Buff"));
+            var buff = (Buff)Activator.CreateInstance(buffType);
+            for (var type = buffType; type != typeof(object); type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.FieldType.IsInstanceOfType(buffAsset))
+                        field.SetValue(buff, buffAsset);
+                    else if (field.FieldType == typeof(BuffState))
+                        field.SetValue(buff, buffState);
+            return buff;
         }
 
         public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;
@@ -149,9 +162,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
             };
         }
 
+        /// <summary>
+        /// The cone rides on the unit; without a prefab there is none.
+        /// </summary>
         public static GameObject CreateRobotConeGameObject(UnitData unitData, GameObject prefab)
         {
-            return null;
+            if (prefab == null)
+                return null;
+
+            return UnityEngine.Object.Instantiate(prefab, unitData.PositionHolder.GetTransform);
         }
     }
     
@@ -386,38 +405,67 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private DroneBuildingAsset _droneBuildingAsset;
 
-        private DroneBuildingAsset DroneBuildingAsset => null;
+        private DroneBuildingAsset DroneBuildingAsset => _droneBuildingAsset;
         private BuyBuffLogic _buyBuffLogic;
         private ChangeCostLogic _changeCostLogic;
         private GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic _startBaseInfoLogic;
         
         private float _timeToStartBuyBuff;
 
-        public bool GetIsUnlocked => default;
+        public bool GetIsUnlocked => State.IsPlaced;
         
         protected override void OnInit()
         {
+            _droneBuildingAsset = (DroneBuildingAsset)Asset;
+
+            // The buff's own prices: its start cost until its condition is met, then its cost.
+            var buffAsset = DroneBuildingAsset.BuffAsset;
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, _view);
+            _startBaseInfoLogic = new GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic();
+            _buyBuffLogic = new BuyBuffLogic();
+            var startLogic = new WaitTimeLogic();
+            _buyBuffLogic.Init(startLogic, buffAsset, DroneBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff,
+                _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, _startBaseInfoLogic, Asset.Sprite, Asset.Id);
+            // The bar shows the countdown to the next buy.
+            _view.Init(startLogic);
+            _adsPlayerChecker.Init(null, OnPlayerEnter);
         }
 
         protected override void OnBuildingComplete()
         {
+            base.OnBuildingComplete();
+            _playerChecker.Init(null, OnPlayerEnter);
+            _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
         }
         
         private void Update()
         {
+            if (State.IsPlaced == false)
+                return;
+
+            _timeToStartBuyBuff = Mathf.Max(0, _timeToStartBuyBuff - Time.deltaTime);
+            _buyBuffLogic.DoUpdate(Time.deltaTime);
+            _view.UpdateView(_timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(DroneBuildingAsset.BuffAsset),
+                InventoryManager.HasEnough(_changeCostLogic.CurrentCost));
         }
 
         private bool CanStartBuyBuff()
         {
-            return default;
+            return _playerChecker.HasPlayer() && _timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(DroneBuildingAsset.BuffAsset);
         }
 
         private void OnPlayerEnter()
         {
+            _changeCostLogic.Show();
         }
 
         protected override void Clear()
         {
+            if (_playerChecker != null)
+                _playerChecker.Clear();
+
+            base.Clear();
         }
     }
     

@@ -51,10 +51,24 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private RobotBuildingAsset RobotBuildingAsset => _robotBuildingAsset;
 
-        public bool GetIsUnlocked { get; }
+        public bool GetIsUnlocked => State.IsPlaced;
 
         protected override void OnInit()
         {
+            _robotBuildingAsset = (RobotBuildingAsset)Asset;
+
+            // The buff's own prices: its start cost until its condition is met, then its cost.
+            var buffAsset = RobotBuildingAsset.BuffAsset;
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, _view);
+            _startBaseInfoLogic = new StartBaseInfoLogic();
+            _buyBuffLogic = new BuyBuffLogic();
+            var startLogic = new WaitTimeLogic();
+            _buyBuffLogic.Init(startLogic, buffAsset, RobotBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff,
+                _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, _startBaseInfoLogic, Asset.Sprite, Asset.Id);
+            // The bar shows the countdown to the next buy.
+            _view.Init(startLogic);
+            _adsPlayerChecker.Init(null, OnPlayerEnter);
         }
 
         /// <summary>
@@ -62,10 +76,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         protected override void OnBuildingComplete()
         {
+            base.OnBuildingComplete();
+            _playerChecker.Init(null, OnPlayerEnter);
+            _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
         }
 
         private void Update()
         {
+            if (State.IsPlaced == false)
+                return;
+
+            _timeToStartBuyBuff = Mathf.Max(0, _timeToStartBuyBuff - Time.deltaTime);
+            _buyBuffLogic.DoUpdate(Time.deltaTime);
+            _view.UpdateView(_timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(RobotBuildingAsset.BuffAsset),
+                InventoryManager.HasEnough(_changeCostLogic.CurrentCost));
         }
 
         /// <summary>
@@ -73,15 +97,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private bool CanStartBuyBuff()
         {
-            return default;
+            return _playerChecker.HasPlayer() && _timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(RobotBuildingAsset.BuffAsset);
         }
 
         private void OnPlayerEnter()
         {
+            _changeCostLogic.Show();
         }
 
         protected override void Clear()
         {
+            if (_playerChecker != null)
+                _playerChecker.Clear();
+
+            base.Clear();
         }
     }
 }

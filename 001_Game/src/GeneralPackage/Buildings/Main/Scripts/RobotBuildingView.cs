@@ -40,10 +40,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public void Init(IGetProgress getProgress)
         {
+            _getProgress = getProgress;
         }
 
         public void UpdateCost(ItemInstance cost)
         {
+            _costText.text = cost.ToStringWithIcon();
         }
 
         /// <summary>
@@ -51,14 +53,28 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public void UpdateView(bool canBuff, bool hasItems)
         {
+            _costText.color = hasItems ? _defaultCostColor : _notEnoughCostColor;
+            UpdateProgressBar(canBuff);
+            UpdateAdditionalView(!canBuff);
         }
 
+        /// <summary>
+        /// The bar shows the progress while no buff can be bought, and hides once one can.
+        /// </summary>
         private void UpdateProgressBar(bool canBuff)
         {
+            _progressBarUI.ToProgress(_getProgress?.GetProgress() ?? 0, !canBuff);
         }
 
+        /// <summary>
+        /// The extra views show while the buff is on.
+        /// </summary>
         private void UpdateAdditionalView(bool isActive)
         {
+            foreach (var view in _additionalBuffView)
+            {
+                view.SetActive(isActive);
+            }
         }
     }
 }
