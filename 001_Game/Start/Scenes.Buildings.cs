@@ -3,6 +3,7 @@ using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Mining;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
 using GeneralPackage.Buildings.Main.Scripts;
@@ -36,7 +37,18 @@ namespace Start
         public static readonly Vector3 RobotStationPosition = new Vector3(13, 0, 4);
         public static readonly Vector3 CloneBuffStationPosition = new Vector3(13, 0, 12);
         public static readonly Vector3 DroneStationPosition = new Vector3(13, 0, 8);
+        public static readonly Vector3 GunPosition = new Vector3(17, 0, 0);
+        public static readonly Vector3 MinePosition = new Vector3(17, 0, 4);
+        /// <summary>The one-time crystal, shown from the start, beside the mine.</summary>
+        public static readonly Vector3 CrystalPosition = new Vector3(21, 0, -4);
+        public const float RockMaxHp = 20;
+        public const int RockReward = 10;
+        public const long MineReloadTime = 5;
         public const int StationCost = 20;
+        public const int GunShotCost = 5;
+        public const long GunReloadTime = 5;
+        /// <summary>A shot takes this share of an enemy's max health per coin paid, in hundredths of a percent.</summary>
+        public const float GunAttackPercent = 1000;
         public const int BuffCost = 10;
         /// <summary>Seconds a station waits after a sale before it sells again.</summary>
         public const float StationBuffTime = 5;
@@ -48,10 +60,12 @@ namespace Start
         private static RobotBuffAsset _robotBuff;
         private static CloneBuffAsset _cloneBuff;
         private static DroneBuffAsset _droneBuff;
+        private static CustomEffect _effect;
 
         static partial void RegisterBuildingAssets(GeneralSettings settings)
         {
             _coin = settings.CoinAsset;
+            _effect = Host.Set(Prefab<CustomEffect>("Effect"), "_lifetime", 1f);
             _powerBuff = Buff<PlayerBuffAsset>("power");
             _powerBuff.AddDamagePercent = _powerBuff.AddMaxHpPercent = PowerBuffPercent;
             _robotBuff = Buff<RobotBuffAsset>("robot");
@@ -122,6 +136,68 @@ namespace Start
             Host.Set(cloneView, "_costText", Text("CloneBuffStationCost", cloneView.transform));
             Host.Set(cloneView, "_timeText", Text("CloneBuffStationTime", cloneView.transform));
             Host.Set(clones, "_view", cloneView);
+
+            BuildGun(map);
+            BuildMine(map);
+        }
+
+        /// <summary>The mine with its rock, which gives its coins when broken and comes back after the reload; and a
+        /// crystal that is there once.</summary>
+        private static void BuildMine(MapScene map)
+        {
+            var mine = Building<MiningObjectBuilding, MiningObjectBuildingAsset>(map, "Mine", MinePosition, StationCost, asset =>
+            {
+                asset.ReloadTime = MineReloadTime;
+                asset.BaseInfoIcon = new Sprite();
+            });
+            var view = Child<MiningObjectBuildingView>("MineView", Model(mine));
+            Host.Set(view, "_progressBarUI", Bar("MineBar", view.transform));
+            Host.Set(view, "_timeText", Text("MineTime", view.transform));
+            Host.Set(mine, "_view", view);
+            Host.Set(mine, "_miningObject", Rock("Rock", mine.transform, MinePosition + Vector3.forward * 1.5f));
+
+            var crystal = Child<OneTimeMiningObject>("Crystal", map.Level);
+            Host.Set(crystal, "_guid", new System.Guid("6d1f3c52-4a8e-4c1a-9d3b-2f7e5a0b8c11"));
+            Host.Set(crystal, "_miningObject", Rock("CrystalRock", crystal.transform, CrystalPosition));
+        }
+
+        /// <summary>A mining object: its health, the coins it gives when broken and where they show.</summary>
+        private static MiningObject Rock(string name, Transform parent, Vector3 position)
+        {
+            var rock = Child<MiningObject>(name, parent);
+            rock.transform.position = position;
+            Host.Set(rock, "_itemAsset", _coin);
+            Host.Set(rock, "_maxHp", RockMaxHp);
+            Host.Set(rock, "_dieResourceCount", (double)RockReward);
+            Host.Set(rock, "_collider", rock.gameObject.AddComponent<BoxCollider>());
+            Host.Set(rock, "_healthBarPoint", Point($"{name}HealthBarPoint", rock.transform, position + Vector3.up));
+            Host.Set(rock, "_resourceCounterPoint", Point($"{name}CounterPoint", parent, position + 2 * Vector3.up));
+            return rock;
+        }
+
+        /// <summary>The gun: once it stands, every reload it takes its shot cost and hits the enemy clones.</summary>
+        private static void BuildGun(MapScene map)
+        {
+            var gun = Building<GunBuilding, GunBuildingAsset>(map, "Gun", GunPosition, StationCost, asset =>
+            {
+                asset.ShotCost = asset.StartShotCost = Coins(GunShotCost);
+                asset.ReloadTime = GunReloadTime;
+                asset.StartShotTime = asset.AoeEffectDelay = asset.ShotAfterEffectDelay = 0.2f;
+                asset.AutoAttackPercent = GunAttackPercent;
+            });
+            var view = Child<GunBuildingView>("GunView", Model(gun));
+            Host.Set(view, "_progressBarUI", Bar("GunBar", view.transform));
+            Host.Set(view, "_timeText", Text("GunTime", view.transform));
+            Host.Set(view, "_costText", Text("GunCost", view.transform));
+            Host.Set(view, "_defaultCostColor", Color.white);
+            Host.Set(view, "_notEnoughCostColor", Color.red);
+            Host.Set(view, "_muzzleEffectData", new CustomEffectData { Effect = _effect });
+            Host.Set(gun, "_gunBuildingView", view);
+            Host.Set(gun, "_gunMorpherSequence", Host.Set(Child<GunMorpherSequence>("GunMorpher", gun.transform), "Datas", new List<GunMorpherSequence.GunMorpherData>()));
+            Host.Set(gun, "_hideObjectsDuringShoot", new List<GameObject>());
+            Host.Set(gun, "_playerChecker", Zone(Point("GunZone", gun.transform, GunPosition).gameObject));
+            Host.Set(gun, "_adsPlayerChecker", Zone(Point("GunAdsZone", gun.transform, GunPosition).gameObject));
+            Host.Set(gun, "_dummyAdsButton", Point("GunAdsButtonPoint", gun.transform, GunPosition + Vector3.up));
         }
 
         /// <summary>

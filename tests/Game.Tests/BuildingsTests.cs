@@ -129,5 +129,77 @@ namespace Game.Tests
             Assert.Equal(3, GeneralPackage.SaveManager.GameState.StatisticState.GetBuffAdd());
             Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         }
+    
+        [Fact]
+        public void TheGunTakesItsShotCostEachReloadOnceItStandsAndHitsTheEnemies()
+        {
+            var device = Launch.NewGame();
+            device.Execute("wait 6");
+            Assert.Contains("unit EnemyClone(Clone) Enemy 30/30", device.Execute("look"));
+
+            Walk(device, Vector3.zero, Scenes.GunPosition);
+            device.Execute("wait 2");
+            var built = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost}", built);
+            Assert.Contains("text GunCost: Coin = 5", built);
+            Assert.Matches(@"text GunTime: 00:0[34]", built);
+
+            device.Execute($"wait {Scenes.GunReloadTime}");
+            var shot = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.GunShotCost}", shot);
+            Assert.Contains("unit EnemyClone(Clone) Enemy 15/30", shot);
+            Assert.Equal(1, GeneralPackage.SaveManager.GameState.StatisticState.GetGunShootCount());
+            Assert.True(Host.Set(new Conditions.ReachedGunShootCountConditionData(), "_count", 1d).IsReady());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void ABrokenRockGivesItsCoinsAndComesBackAfterItsReload()
+        {
+            var device = Launch.NewGame();
+            var rock = GameObject.Find("Rock");
+            Assert.Null(rock);
+
+            Walk(device, Vector3.zero, Scenes.MinePosition);
+            device.Execute("wait 2.5");
+            rock = GameObject.Find("Rock");
+            var data = rock.GetComponent<Game.Scripts.Mining.MiningObject>().Data;
+            var player = Object.FindObjectOfType<Player>().Data;
+            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
+            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
+            device.Execute("wait 0.1");
+            var broken = device.Execute("look");
+            Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", broken);
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost + Scenes.RockReward}", broken);
+            Assert.False(rock.activeSelf);
+            Assert.Contains("text MineTime: 00:0", broken);
+
+            device.Execute($"wait {Scenes.MineReloadTime}");
+            Assert.True(rock.activeSelf);
+            Assert.Equal(Scenes.RockMaxHp, data.Health.CurrentHp);
+            Assert.DoesNotContain("MineTime", device.Execute("look"));
+
+            // Broken again, it pays again and goes for another reload.
+            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp, null, false);
+            device.Execute("wait 0.1");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost + 2 * Scenes.RockReward}", device.Execute("look"));
+            Assert.False(rock.activeSelf);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AOneTimeCrystalOnceBrokenStaysGoneAfterARestart()
+        {
+            Launch.NewGame();
+            var crystal = GameObject.Find("CrystalRock").GetComponent<Game.Scripts.Mining.MiningObject>();
+            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(Object.FindObjectOfType<Player>().Data, crystal.Data, Scenes.RockMaxHp, null, false);
+            Host.Step();
+            Assert.Null(GameObject.Find("CrystalRock"));
+            Assert.Equal(Scenes.StartCoins + Scenes.RockReward, InventoryManager.GetItemCount(InventoryManager.CoinId));
+
+            Launch.Again();
+            Assert.Null(GameObject.Find("CrystalRock"));
+            Assert.Empty(Host.Errors);
+        }
     }
 }

@@ -19,6 +19,12 @@ namespace Game.Scripts.Mining
         private readonly IPositionHolder _positionHolder;
         private TeleportDestinationType _teleportDestinationType;
 
+        public MiningData(Health health, IPositionHolder positionHolder)
+        {
+            _health = health;
+            _positionHolder = positionHolder;
+        }
+
         public Health Health => _health;
 
         /// <summary>

@@ -2,6 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Controllers;
+using GeneralPackage.Buildings.Main.Scripts;
+using GeneralPackage.Scripts.Coroutine_;
 using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI.ResourceCounter;
 using UnityEngine;
@@ -50,14 +53,23 @@ namespace Game.Scripts.Mining
         public Transform GetTransform => _transform;
 
         /// <summary>
-        /// Returns Vector3.zero whatever the object's transform, so distance checks against it
-        /// measure from the world origin.
+        /// Where the object stands.
         /// </summary>
-        public Vector3 GetPosition() => Vector3.zero;
+        public Vector3 GetPosition() => _transform.position;
         public ItemInstance DieResourceCount { get => _dieResourceItem; private set => _dieResourceItem = value; }
 
+        /// <summary>
+        /// Builds the object's data, health and reward, and hides it until it is respawned.
+        /// </summary>
         public void Init()
         {
+            _transform = transform;
+            var health = new Health();
+            health.SetBaseMaxHp(_maxHp);
+            _data = new MiningData(health, this) { CenterPoint = _transform, BuffPoint = _transform };
+            _dieResourceItem = new ItemInstance { ItemAsset = _itemAsset, Count = _dieResourceCount };
+            _resourceCounter = CloneFactory.CreateResourceCounter(_resourceCounterPoint);
+            UpdateVisibility(false);
         }
 
         private void OnEnable()
@@ -70,46 +82,83 @@ namespace Game.Scripts.Mining
             _miningObjects.Remove(this);
         }
 
+        /// <summary>
+        /// The object takes the given health now and shows itself after the delay.
+        /// </summary>
         public void StartRespawn(float delay, float newHp)
         {
+            _data.Health.Respawn(newHp);
+            CoroutineController.Start(RespawnWithDelay(delay));
         }
 
         private IEnumerator RespawnWithDelay(float delay)
         {
-            return null;
+            yield return new WaitForSeconds(delay);
+            Respawn();
         }
 
+        /// <summary>
+        /// Health lets its listeners go on a death, so they are hooked again.
+        /// </summary>
         private void Respawn()
         {
+            _data.Health.OnGetDamage -= OnGetDamage;
+            _data.Health.OnGetDamage += OnGetDamage;
+            _data.Health.OnDie -= OnDie;
+            _data.Health.OnDie += OnDie;
+            UpdateVisibility(true);
         }
 
+        /// <summary>
+        /// A force-hidden object stays hidden.
+        /// </summary>
         private void UpdateVisibility(bool isActive)
         {
+            gameObject.SetActive(isActive && !_isForceHide);
         }
 
         public void ForceHide()
         {
-            
+            _isForceHide = true;
+            UpdateVisibility(false);
         }
 
+        /// <summary>
+        /// An object that pays by damage gives its share of the reward with each blow.
+        /// </summary>
         private void OnGetDamage(ITargetData from, float damage)
         {
-            
+            if (_isGiveResourcesByDamage)
+                GiveResources(_dieResourceCount * damage / _maxHp);
         }
 
         private void OnDie(ITargetData from)
         {
-            
+            if (!_isGiveResourcesByDamage)
+                GiveResources(_dieResourceCount);
+
+            _data.RaiseDie(from);
+            GameEvents.Collected.OnAfterBlockDestroy?.Invoke();
+            UpdateVisibility(false);
         }
 
+        /// <summary>
+        /// The items go to the inventory and show over the object's counter point.
+        /// </summary>
         private void GiveResources(double resourceCount)
         {
-            
+            var item = new ItemInstance { ItemAsset = _itemAsset, Count = resourceCount };
+            InventoryManager.AddToItem(item);
+            _resourceCounter.Collect.Increase(new List<ItemInstance> { item });
         }
 
         private void OnDestroy()
         {
-            
+            if (_data == null)
+                return;
+
+            _data.Health.OnGetDamage -= OnGetDamage;
+            _data.Health.OnDie -= OnDie;
         }
 
         /// <summary>
@@ -120,11 +169,12 @@ namespace Game.Scripts.Mining
 
         public void SetPosition(Vector3 position)
         {
+            _transform.position = position;
         }
 
         /// <summary>
         /// The from argument is ignored; every attacker gets the same point.
         /// </summary>
-        public Vector3 GetAttackPosition(Vector3 from) => Vector3.zero;
+        public Vector3 GetAttackPosition(Vector3 from) => _transform.position;
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Controllers;
+using GeneralPackage;
+using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 
 namespace Game.Scripts.Mining
@@ -21,40 +24,72 @@ namespace Game.Scripts.Mining
 
         private MapManagerPackage.Scripts.Conditions.ConditionSubscriber _conditionSubscriber;
 
+        /// <summary>
+        /// The ids of the one-time objects already mined; none on a new save.
+        /// </summary>
+        private static HashSet<string> CompletedMiningObjects =>
+            SaveManager.GameState.MiningObjectsState.CompletedMiningObjects ??= new HashSet<string>();
+
         private bool CanShowMiningObject
         {
             get
             {
-                // Always false, so any show check built on this property never passes.
-                return false;
+                // Not mined yet, and its show condition holds.
+                return !CompletedMiningObjects.Contains(_guid.ToString()) && _showConditionData.IsSafeReady();
             }
         }
 
         private void Awake()
         {
+            _miningObject.Init();
+            _miningObject.Data.OnDie += OnDie;
         }
 
+        /// <summary>
+        /// A mined object stays gone; the others show once their condition holds.
+        /// </summary>
         public void Init()
         {
+            if (CompletedMiningObjects.Contains(_guid.ToString()))
+                return;
+
+            _conditionSubscriber = new ConditionSubscriber(new List<ConditionData> { _showConditionData });
+            _conditionSubscriber.AddAction(Respawn);
+            _conditionSubscriber.Subscribe();
         }
 
+        /// <summary>
+        /// Shows the object once, with its full health.
+        /// </summary>
         private void Respawn()
         {
+            if (!CanShowMiningObject)
+                return;
+
+            _conditionSubscriber.Clear();
+            _miningObject.StartRespawn(0, _miningObject.Data.Health.MaxHp);
         }
 
+        /// <summary>
+        /// Mined: its id is saved, so it does not come back.
+        /// </summary>
         private void OnDie(ITargetData data)
         {
-            
+            CompletedMiningObjects.Add(_guid.ToString());
+            SaveManager.Save();
         }
 
         private void Clear()
         {
-            
+            _conditionSubscriber?.Clear();
+
+            if (_miningObject.Data != null)
+                _miningObject.Data.OnDie -= OnDie;
         }
 
         private void OnDestroy()
         {
-            
+            Clear();
         }
     }
 }

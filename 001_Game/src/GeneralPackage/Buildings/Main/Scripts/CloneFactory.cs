@@ -89,7 +89,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public static ResourceCounter CreateResourceCounter(Transform followPoint)
         {
-            return null;
+            return new ResourceCounter(followPoint);
         }
 
         /// <summary>

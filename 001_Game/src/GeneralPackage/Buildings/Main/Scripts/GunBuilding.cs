@@ -39,9 +39,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private GunBuildingAsset GunBuildingAsset => _gunBuildingAsset;
 
         /// <summary>
-        /// Shots and the per-frame update pause outside play.
+        /// Shots and the per-frame update wait for the building to stand, and pause outside play.
         /// </summary>
-        private bool CanShot => GameModeManager.Mode == GameMode.Play;
+        private bool CanShot => State.IsPlaced && GameModeManager.Mode == GameMode.Play;
 
         protected override void OnInit()
         {
@@ -84,6 +84,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
             UpdateHideObjects(isDuringShoot);
             // The time text shows the seconds left of the reload.
             var timeLeft = TimeSpan.FromSeconds((1 - _startShotLogic.GetProgress()) * GunBuildingAsset.ReloadTime);
+            // The reload left is kept in the state, so a later start resumes it.
+            State.ReloadTime = (long)timeLeft.TotalSeconds;
             _gunBuildingView.UpdateView(!isDuringShoot, InventoryManager.HasEnough(GunBuildingAsset.ShotCost), timeLeft.PrintTime());
             _adsButtonLogic.DoUpdate(deltaTime);
         }
@@ -154,6 +156,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             }
             
             _gunBuildingView.PlayMuzzleEffect();
+            StatisticController.Instance.MakeGunShoot();
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.StartShotTime);
             yield return _gunMorpherSequence.SkipTime(GunBuildingAsset.AoeEffectDelay);
 

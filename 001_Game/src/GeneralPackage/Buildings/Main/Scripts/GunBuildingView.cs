@@ -50,6 +50,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
             {
                 _timeText.text = timeText;
             }
+
+            UpdateProgressBar(canShot);
         }
 
         /// <summary>

@@ -38,12 +38,21 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _startBaseInfoLogic = new StartBaseInfoLogic();
             _startBaseInfoLogic.Init(new BaseInfoData { Icon = MiningObjectBuildingAsset.BaseInfoIcon, CanShow = CanShowBaseInfo });
             _miningObject.Init();
-            // Removing before adding avoids duplicate handlers when init runs again.
-            _miningObject.Data.Health.OnGetDamage -= OnMiningObjectGetDamage;
-            _miningObject.Data.Health.OnGetDamage += OnMiningObjectGetDamage;
-            _miningObject.Data.Health.OnDie -= OnDieMiningObject;
-            _miningObject.Data.Health.OnDie += OnDieMiningObject;
             // Shown at init only when saved HP is positive.
+            TryShowMiningObject();
+        }
+
+        /// <summary>
+        /// A new building's object comes with its full health.
+        /// </summary>
+        protected override void OnBuildingComplete()
+        {
+            base.OnBuildingComplete();
+
+            if (State.CurrentMiningObjectHp > 0 || IsDuringReload)
+                return;
+
+            State.CurrentMiningObjectHp = _miningObject.Data.Health.MaxHp;
             TryShowMiningObject();
         }
 
@@ -56,21 +65,21 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             var deltaTime = Time.deltaTime;
 
-            // With zero HP the reload never ticks, so a dead object stays hidden by this loop.
-            if (State.CurrentMiningObjectHp <= 0)
+            // A living object has no reload; a dead one counts its reload down.
+            if (State.CurrentMiningObjectHp > 0)
             {
                 return;
             }
 
             if (IsDuringReload)
             {
-                // The cast to long truncates a sub-second delta to 0, so this subtraction has no
-                // effect at normal frame rates.
-                State.ReloadTime -= (long)deltaTime;
+                State.ReloadTime -= deltaTime;
 
-                // Shows the object once the reload reaches zero.
+                // Shows the object once the reload reaches zero, with its full health.
                 if (!IsDuringReload)
                 {
+                    State.ReloadTime = 0;
+                    State.CurrentMiningObjectHp = _miningObject.Data.Health.MaxHp;
                     TryShowMiningObject();
                 }
             }
@@ -90,9 +99,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void ShowMiningObject()
         {
-            // Showing also restarts the reload to its full length.
-            State.ReloadTime = MiningObjectBuildingAsset.ReloadTime;
             _miningObject.StartRespawn(0, State.CurrentMiningObjectHp);
+            // Removing before adding avoids duplicate handlers when init runs again.
+            _miningObject.Data.Health.OnGetDamage -= OnMiningObjectGetDamage;
+            _miningObject.Data.Health.OnGetDamage += OnMiningObjectGetDamage;
+            _miningObject.Data.Health.OnDie -= OnDieMiningObject;
+            _miningObject.Data.Health.OnDie += OnDieMiningObject;
         }
 
         private void OnMiningObjectGetDamage(ITargetData from, float damage)

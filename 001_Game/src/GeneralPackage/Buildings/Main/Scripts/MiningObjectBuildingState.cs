@@ -8,7 +8,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// <summary>
         /// Remaining reload time, saved across sessions.
         /// </summary>
-        public long ReloadTime;
+        public float ReloadTime;
         /// <summary>
         /// Saved HP of the mining object; 0 means it is dead.
         /// </summary>
