@@ -29,6 +29,10 @@ namespace Start
         public static readonly Vector3 Site1Position = new Vector3(9, 0, 0);
         public const int Site1Cost = 50;
         public const int Site1Income = 2;
+        /// <summary>The second place shows once the player holds these coins; the third is locked for good.</summary>
+        public static readonly Vector3 Site2Position = new Vector3(9, 0, 4);
+        public static readonly Vector3 Site3Position = new Vector3(9, 0, 8);
+        public const int Site2ShowCoins = 150;
         /// <summary>Coins a place takes per second while the player stands on it.</summary>
         public const float PlaceSpendPerSecond = 50;
 
@@ -44,6 +48,25 @@ namespace Start
         public const float RockMaxHp = 20;
         public const int RockReward = 10;
         public const long MineReloadTime = 5;
+        public static readonly Vector3 RegenPosition = new Vector3(17, 0, 8);
+        public static readonly Vector3 CapsulePosition = new Vector3(17, 0, 12);
+        public static readonly Vector3 BarracksPosition = new Vector3(21, 0, 0);
+        public static readonly Vector3 TriggerBarracksPosition = new Vector3(21, 0, 4);
+        /// <summary>Health the regen building gives back each second.</summary>
+        public const float BuildingRegen = 10;
+        /// <summary>The player's clones that may live at once.</summary>
+        public const int MaxPlayerClones = 2;
+        public const float BarracksSpawnInterval = 2;
+        public const float TriggerSpawnInterval = 3;
+        public const int TriggerSpawnCost = 5;
+        public static readonly Vector3 DoorsPosition = new Vector3(21, 0, 8);
+        /// <summary>How far the door slides open, and in how long.</summary>
+        public static readonly Vector3 DoorOpenOffset = new Vector3(0, 0, 2);
+        public const float DoorMoveTime = 0.5f;
+        public static readonly Vector3 TeleportPosition = new Vector3(25, 0, -6);
+        /// <summary>Where the teleport takes the player: the second floor, a square six metres wide.</summary>
+        public static readonly Vector3 SecondFloorPosition = new Vector3(25, 0, 20);
+        public const float TeleportTime = 1;
         public const int StationCost = 20;
         public const int GunShotCost = 5;
         public const long GunReloadTime = 5;
@@ -65,6 +88,8 @@ namespace Start
         static partial void RegisterBuildingAssets(GeneralSettings settings)
         {
             _coin = settings.CoinAsset;
+            settings.MaxPlayerCloneCount = MaxPlayerClones;
+            settings.PlayerTeleportTime = TeleportTime;
             _effect = Host.Set(Prefab<CustomEffect>("Effect"), "_lifetime", 1f);
             _powerBuff = Buff<PlayerBuffAsset>("power");
             _powerBuff.AddDamagePercent = _powerBuff.AddMaxHpPercent = PowerBuffPercent;
@@ -119,6 +144,10 @@ namespace Start
             BuildBuildingControllers(map);
             Building<EmptyBuilding, EmptyBuildingAsset>(map, "Site1", Site1Position, Site1Cost, asset =>
                 asset.IncomePerSecondInstance = Coins(Site1Income));
+            Building<EmptyBuilding, EmptyBuildingAsset>(map, "Site2", Site2Position, Site1Cost, asset =>
+                asset.ShowPlaceConditions.Add(Host.Set(new Conditions.ReachedCoinCountConditionData(), "_count", (double)Site2ShowCoins)));
+            Building<EmptyBuilding, EmptyBuildingAsset>(map, "Site3", Site3Position, Site1Cost, asset =>
+                asset.LockPlaceConditions.Add(new Conditions.TestLockBuildingPlaceConditionData()));
 
             var station = Station<BuffBuilding, BuffBuildingAsset>(map, "BuffStation", BuffStationPosition, asset =>
                 (asset.BuffAsset, asset.StartBuffTime) = (_powerBuff, StationBuffTime));
@@ -139,6 +168,114 @@ namespace Start
 
             BuildGun(map);
             BuildMine(map);
+
+            var regen = Building<HealthRegenBuilding, HealthRegenBuildingAsset>(map, "Regen", RegenPosition, StationCost, asset =>
+                asset.BaseRegenData = new RegenData { RegenTime = 1, RegenCount = BuildingRegen, IsAllTeleportDestinationType = true });
+            Host.Set(regen, "_text", Text("RegenText", Model(regen)));
+
+            Host.Set(BuildCloneBuildings(map), "_cloneBuffBuildings", new List<CloneBuffBuilding> { clones });
+            BuildDoorsAndTeleport(map);
+        }
+
+        /// <summary>
+        /// The doors, which slide open for the player once they stand; the teleport, which takes the player standing in
+        /// it for its time up to the second floor; the floor, shown while the player is up there, and its edge, off which
+        /// the player is back on the ground.
+        /// </summary>
+        private static void BuildDoorsAndTeleport(MapScene map)
+        {
+            var doors = Building<MoveDoorsBuilding, MoveDoorsBuildingAsset>(map, "Doors", DoorsPosition, StationCost, asset =>
+                (asset.MoveTime, asset.MoveCurve) = (DoorMoveTime, AnimationCurve.Linear(0, 0, 1, 1)));
+            var door = Child<TwoPointsMovement>("Door", doors.transform);
+            door.transform.position = DoorsPosition;
+            Host.Set(door, "_startPoint", Point("DoorClosed", doors.transform, DoorsPosition));
+            Host.Set(door, "_endPoint", Point("DoorOpen", doors.transform, DoorsPosition + DoorOpenOffset));
+            Host.Set(doors, "_doors", new List<TwoPointsMovement> { door });
+            Host.Set(doors, "_playerChecker", Zone(Point("DoorsZone", doors.transform, DoorsPosition).gameObject));
+
+            var player = Object.FindObjectOfType<Player>(true);
+            Host.Set(player.gameObject.AddComponent<TeleportBeacon>(), "_unit", player);
+            var teleport = Child<Teleport>("Teleport", map.Level);
+            teleport.transform.position = TeleportPosition;
+            Zone(teleport.gameObject);
+            var teleportView = Child<CanvasGroup>("TeleportView", teleport.transform);
+            Text("TeleportLabel", teleportView.transform).text = "Teleport";
+            Host.Set(teleport, "_view", teleportView);
+            Host.Set(teleport, "_showConditions", new List<ConditionData>());
+            Host.Set(teleport, "_toPoint", Point("TeleportDestination", map.Level, SecondFloorPosition));
+            Host.Set(teleport, "_teleportDestinationType", TeleportDestinationType.SecondFloor);
+            Host.Set(teleport, "_progressBarUI", Bar("TeleportBar", teleportView.transform));
+
+            var edge = Host.Set(Child<TeleportDestinationChanger>("SecondFloorEdge", map.Level), "_teleportDestinationType", TeleportDestinationType.SecondFloor);
+            edge.transform.position = SecondFloorPosition;
+            var edgeCollider = edge.gameObject.AddComponent<BoxCollider>();
+            (edgeCollider.isTrigger, edgeCollider.size) = (true, new Vector3(6, 1, 6));
+            var floor = Child<SecondFloorVisibility>("SecondFloor", map.Level);
+            var floorView = Child<CanvasGroup>("SecondFloorView", floor.transform);
+            Text("SecondFloorLabel", floorView.transform).text = "Second floor";
+            Host.Set(floor, "_view", floorView);
+            floorView.gameObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// The capsule that unlocks the player's clones; the barracks, which spawns them for free once the capsule is
+        /// unlocked, up to their count; the trigger barracks, which spawns one for its cost each interval; and the
+        /// controller the clone buff reaches them through.
+        /// </summary>
+        private static CloneBuffController BuildCloneBuildings(MapScene map)
+        {
+            var soldier = EnemyClone();
+            soldier.name = "Soldier";
+
+            var capsule = Building<CapsuleBuilding, CapsuleBuildingAsset>(map, "Capsule", CapsulePosition, StationCost);
+            Host.Set(capsule, "_armorParent", Point("CapsuleArmorParent", Model(capsule), CapsulePosition));
+            Host.Set(capsule, "_unlockEffectData", new CustomEffectData { Effect = _effect, SpawnPoint = capsule.transform });
+            var capsuleView = Child<CapsuleBuildingView>("CapsuleView", Model(capsule));
+            Host.Set(capsuleView, "_buffIconParent", Point("CapsuleBuffIcon", capsuleView.transform, CapsulePosition));
+            Host.Set(capsuleView, "_buffIconPoint", Point("CapsuleBuffIconPoint", capsuleView.transform, CapsulePosition + Vector3.up));
+            Host.Set(capsule, "_view", capsuleView);
+            Host.Set(capsule, "_cloneTargetType", CloneTargetType.Clone);
+
+            var barracks = Building<SpawnCloneBuilding, SpawnCloneBuildingAsset>(map, "Barracks", BarracksPosition, StationCost, asset =>
+            {
+                (asset.Prefab, asset.CloneSide, asset.CloneTargetType) = (soldier, CloneSide.Player, CloneTargetType.Clone);
+                asset.SpawnInterval = asset.FirstSpawnInterval = BarracksSpawnInterval;
+                asset.UnlockSpawnConditionData = new Conditions.ReachedCoinCountConditionData();
+            });
+            SpawnPlace(barracks, BarracksPosition);
+
+            var trigger = Building<SpawnCloneByTriggerBuilding, SpawnCloneByTriggerBuildingAsset>(map, "TriggerBarracks", TriggerBarracksPosition, StationCost, asset =>
+            {
+                (asset.Prefab, asset.CloneSide, asset.CloneTargetType) = (soldier, CloneSide.Player, CloneTargetType.Clone);
+                asset.SpawnInterval = TriggerSpawnInterval;
+                asset.SpawnCost = asset.StartSpawnCost = Coins(TriggerSpawnCost);
+                asset.UnlockGeneralCostConditionData = new Conditions.ReachedCoinCountConditionData();
+            });
+            SpawnPlace(trigger, TriggerBarracksPosition);
+            var view = Child<SpawnCloneByTriggerBuildingView>("TriggerBarracksView", Model(trigger));
+            Host.Set(view, "_progressBarUI", Bar("TriggerBarracksBar", view.transform));
+            Host.Set(view, "_costText", Text("TriggerBarracksCost", view.transform));
+            Host.Set(view, "_defaultCostColor", Color.white);
+            Host.Set(view, "_notEnoughCostColor", Color.red);
+            Host.Set(trigger, "_view", view);
+            Host.Set(trigger, "_playerChecker", Zone(Point("TriggerBarracksZone", trigger.transform, TriggerBarracksPosition).gameObject));
+            Host.Set(trigger, "_adsPlayerChecker", Zone(Point("TriggerBarracksAdsZone", trigger.transform, TriggerBarracksPosition).gameObject));
+            Host.Set(trigger, "_dummyAdsButton", Point("TriggerBarracksAdsButtonPoint", trigger.transform, TriggerBarracksPosition + Vector3.up));
+
+            var controller = Child<CloneBuffController>("CloneBuffController", map.Controllers);
+            Host.Set(controller, "_spawnCloneBuildings", new List<SpawnCloneBuilding> { barracks });
+            Host.Set(controller, "_spawnCloneByTriggerBuildings", new List<SpawnCloneByTriggerBuilding> { trigger });
+            Host.Set(controller, "_capsuleBuildings", new List<CapsuleBuilding> { capsule });
+            return controller;
+        }
+
+        /// <summary>Where a barracks' clones come out, two metres in front of it, and its spawn effect.</summary>
+        private static void SpawnPlace(Component barracks, Vector3 position)
+        {
+            Host.Set(barracks, "_spawnPoint", Point($"{barracks.name}SpawnPoint", barracks.transform, position + 2 * Vector3.right));
+            Host.Set(barracks, "_spawnEffect", Child<ParticleSystem>($"{barracks.name}SpawnEffect", barracks.transform));
+            Host.Set(barracks, "_spawnEffectSequence", Host.Set(Child<GunMorpherSequence>($"{barracks.name}Sequence", barracks.transform),
+                "Datas", new List<GunMorpherSequence.GunMorpherData>()));
         }
 
         /// <summary>The mine with its rock, which gives its coins when broken and comes back after the reload; and a

@@ -1,4 +1,6 @@
 using System.Text.RegularExpressions;
+using Game.Scripts.Clone;
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
@@ -19,6 +21,22 @@ namespace Game.Tests
             var way = to - from;
             var (x, y, t) = (way.x / way.magnitude, way.z / way.magnitude, way.magnitude / Scenes.PlayerSpeed);
             device.Execute(string.Create(System.Globalization.CultureInfo.InvariantCulture, $"hold {x} {y} {t}"));
+        }
+
+        /// <summary>Puts the player at a point, as if it had walked there, for a frame.</summary>
+        private static void Put(Vector3 at)
+        {
+            Object.FindObjectOfType<Player>().transform.position = at;
+            Host.Step();
+        }
+
+        /// <summary>Puts the player on the building's place until it stands, then off and on again to stand at it.</summary>
+        private static void BuildAt(Device device, Vector3 place)
+        {
+            Put(place);
+            device.Execute("wait 2");
+            Put(place + new Vector3(0, 0, -2));
+            Put(place);
         }
 
         /// <summary>Walks from the start onto the building's place, waits it built, and steps off and on again to
@@ -165,8 +183,8 @@ namespace Game.Tests
             rock = GameObject.Find("Rock");
             var data = rock.GetComponent<Game.Scripts.Mining.MiningObject>().Data;
             var player = Object.FindObjectOfType<Player>().Data;
-            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
-            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
+            DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
+            DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
             device.Execute("wait 0.1");
             var broken = device.Execute("look");
             Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", broken);
@@ -180,7 +198,7 @@ namespace Game.Tests
             Assert.DoesNotContain("MineTime", device.Execute("look"));
 
             // Broken again, it pays again and goes for another reload.
-            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(player, data, Scenes.RockMaxHp, null, false);
+            DamageManager.Damage(player, data, Scenes.RockMaxHp, null, false);
             device.Execute("wait 0.1");
             Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost + 2 * Scenes.RockReward}", device.Execute("look"));
             Assert.False(rock.activeSelf);
@@ -192,7 +210,7 @@ namespace Game.Tests
         {
             Launch.NewGame();
             var crystal = GameObject.Find("CrystalRock").GetComponent<Game.Scripts.Mining.MiningObject>();
-            GeneralPackage.Buildings.Main.Scripts.DamageManager.Damage(Object.FindObjectOfType<Player>().Data, crystal.Data, Scenes.RockMaxHp, null, false);
+            DamageManager.Damage(Object.FindObjectOfType<Player>().Data, crystal.Data, Scenes.RockMaxHp, null, false);
             Host.Step();
             Assert.Null(GameObject.Find("CrystalRock"));
             Assert.Equal(Scenes.StartCoins + Scenes.RockReward, InventoryManager.GetItemCount(InventoryManager.CoinId));
@@ -200,6 +218,122 @@ namespace Game.Tests
             Launch.Again();
             Assert.Null(GameObject.Find("CrystalRock"));
             Assert.Empty(Host.Errors);
+        }
+    
+        [Fact]
+        public void TheRegenBuildingAddsItsRegenToThePlayers()
+        {
+            var device = Launch.NewGame();
+            BuildAt(device, Scenes.RegenPosition);
+            var player = Object.FindObjectOfType<Player>().Data;
+            DamageManager.Damage(CloneManager.GetClones()[0].Data, player, 50, null, false);
+            device.Execute("wait 1.1");
+            Assert.Contains($"unit Player Player {50 + 5 + Scenes.BuildingRegen}/100", device.Execute("look"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheBarracksSpawnsClonesOnlyOnceTheCapsuleUnlocksThemAndUpToTheirCount()
+        {
+            var device = Launch.NewGame();
+            BuildAt(device, Scenes.BarracksPosition);
+            device.Execute($"wait {3 * Scenes.BarracksSpawnInterval}");
+            Assert.DoesNotContain("Soldier", device.Execute("look"));
+
+            BuildAt(device, Scenes.CapsulePosition);
+            Assert.True(Object.FindObjectOfType<CapsuleBuilding>().State.IsUnlocked);
+            device.Execute($"wait {2 * Scenes.BarracksSpawnInterval + 0.5f}");
+            Assert.Contains("unit Soldier(Clone) Player", device.Execute("look"));
+            device.Execute($"wait {4 * Scenes.BarracksSpawnInterval}");
+            Assert.Equal(Scenes.MaxPlayerClones, Regex.Matches(device.Execute("look"), "unit Soldier").Count);
+            Assert.Equal(Scenes.StartCoins - 2 * Scenes.StationCost, InventoryManager.GetItemCount(InventoryManager.CoinId));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheTriggerBarracksPaysForEachCloneItSpawnsAndCountsIt()
+        {
+            var device = Launch.NewGame();
+            BuildAt(device, Scenes.TriggerBarracksPosition);
+            var built = Scenes.StartCoins - Scenes.StationCost;
+            Assert.Contains($"text TriggerBarracksCost: Coin = {Scenes.TriggerSpawnCost}", device.Execute("look"));
+
+            device.Execute($"wait {Scenes.TriggerSpawnInterval + 0.2f}");
+            var first = device.Execute("look");
+            Assert.Contains($"text Coins: {built - Scenes.TriggerSpawnCost}", first);
+            Assert.Single(Regex.Matches(first, "unit Soldier"));
+            device.Execute($"wait {2 * Scenes.TriggerSpawnInterval}");
+            Assert.Contains($"text Coins: {built - 2 * Scenes.TriggerSpawnCost}", device.Execute("look"));
+            Assert.Equal(2, GeneralPackage.SaveManager.GameState.StatisticState.GetCloneSpawnable());
+            Assert.True(Host.Set(new Conditions.ReachedSpawnCloneByTriggerCountConditionData(), "_count", 2d).IsReady());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheDoorsOpenForThePlayerOnceTheyStandAndCloseBehindIt()
+        {
+            var device = Launch.NewGame();
+            BuildAt(device, Scenes.DoorsPosition);
+            var door = GameObject.Find("Door").transform;
+            device.Execute("wait 1");
+            Assert.Equal(Scenes.DoorsPosition + Scenes.DoorOpenOffset, door.position);
+
+            Put(Scenes.DoorsPosition + new Vector3(0, 0, -3));
+            device.Execute("wait 1");
+            Assert.Equal(Scenes.DoorsPosition, door.position);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheTeleportTakesThePlayerStandingInItToTheSecondFloorShownWhileItIsThere()
+        {
+            var device = Launch.NewGame();
+            Assert.DoesNotContain("SecondFloorLabel", device.Execute("look"));
+
+            Walk(device, Vector3.zero, Scenes.TeleportPosition);
+            device.Execute($"wait {Scenes.TeleportTime + 0.5f}");
+            var up = device.Execute("look");
+            Assert.Contains("text SecondFloorLabel: Second floor", up);
+            Assert.Contains("unit Player Player 100/100 at (25.0, 0.0, 20.0)", up);
+            Assert.Equal(Game.Scripts.Buildings.TeleportDestinationType.SecondFloor, Object.FindObjectOfType<Player>().Data.TeleportDestinationType);
+
+            device.Execute("hold 0 -1 1.5");
+            Assert.DoesNotContain("SecondFloorLabel", device.Execute("look"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void APlaceShowsOnceItsConditionHoldsAndALockedOneTakesNothing()
+        {
+            var device = Launch.NewGame();
+            var start = device.Execute("look");
+            Assert.DoesNotContain("Site2Price", start);
+            Assert.Contains("text Site3Price", start);
+
+            InventoryManager.AddToItem(InventoryManager.CoinId, Scenes.Site2ShowCoins - Scenes.StartCoins);
+            Assert.Contains("text Site2Price", device.Execute("look"));
+
+            Put(Scenes.Site3Position);
+            device.Execute("wait 3");
+            var locked = device.Execute("look");
+            Assert.Contains($"text Coins: {Scenes.Site2ShowCoins}", locked);
+            Assert.DoesNotContain("Site3Model", locked);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AnOrConditionJoinsItsConditionsTextsAndAnUnlockStepGivesItsCondition()
+        {
+            var coins = Host.Set(new Conditions.ReachedCoinCountConditionData(), "_count", 10d);
+            var locked = new Conditions.TestLockBuildingPlaceConditionData();
+            var or = Host.Set(new Conditions.OrConditionData(), "_conditions", new System.Collections.Generic.List<MapManagerPackage.Scripts.Conditions.ConditionData> { coins, locked });
+            Assert.Equal($"{coins.GetTextCondition()}, {locked.GetTextCondition()}", or.GetTextCondition());
+            Assert.Equal($"{coins.GetExtendedTextCondition()}, {locked.GetExtendedTextCondition()}", or.GetExtendedTextCondition());
+            Assert.Equal(", ", or.GetCurrentProgressText().Substring(coins.GetCurrentProgressText().Length, 2));
+            Assert.Null(new Conditions.OrConditionData().GetTextCondition());
+
+            var step = new Game.Scripts.Upgrades.UnlockData<Game.Scripts.Upgrades.Armor> { UnlockConditionData = coins };
+            Assert.Same(coins, step.GetUnlockConditionData());
         }
     }
 }

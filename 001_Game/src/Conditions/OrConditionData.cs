@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 
@@ -54,20 +55,32 @@ namespace Conditions
 		}
 
 		/// <summary>
-		/// All three text methods return null, so callers must handle null text.
+		/// Without a list the three text methods return null; otherwise they join the listed texts.
 		/// </summary>
 		public override string GetCurrentProgressText()
 		{
+			if (this._conditions != null)
+			{
+				return string.Join(", ", this._conditions.Select(condition => condition.GetCurrentProgressText()));
+			}
 			return null;
 		}
 
 		public override string GetTextCondition()
 		{
+			if (this._conditions != null)
+			{
+				return string.Join(", ", this._conditions.Select(condition => condition.GetTextCondition()));
+			}
 			return null;
 		}
 
 		public override string GetExtendedTextCondition()
 		{
+			if (this._conditions != null)
+			{
+				return string.Join(", ", this._conditions.Select(condition => condition.GetExtendedTextCondition()));
+			}
 			return null;
 		}
 

@@ -58,6 +58,8 @@ namespace Game.Scripts.Buildings
         {
             if (teleportDestinationType == TeleportDestinationType.None)
                 Hide();
+            else
+                UpdateView();
         }
 
         private void UpdateView()

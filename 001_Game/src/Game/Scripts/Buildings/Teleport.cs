@@ -104,6 +104,8 @@ namespace Game.Scripts.Buildings
             if (_toPoint != null)
                 beacon.transform.position = _toPoint.position;
 
+            // The unit is now at this teleport's destination, which the places there follow.
+            beacon.Unit.Data.SetTeleportDestinationType(_teleportDestinationType);
             OnTeleported?.Invoke(beacon);
         }
 

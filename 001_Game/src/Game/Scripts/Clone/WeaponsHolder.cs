@@ -51,7 +51,8 @@ namespace Game.Scripts.Clone
                 return;
             }
             
-            Show(_data.DefaultWeaponType);
+            // The clone type's weapon: also for a holder without a unit, as a capsule's.
+            Show(cloneTargetType == CloneTargetType.MiningObject ? WeaponType.Mining : WeaponType.Attack);
         }
 
         private void AddWeapon(Weapon weapon, Transform point)
@@ -137,7 +138,8 @@ namespace Game.Scripts.Clone
             // The unit hits with the damage of the weapon it holds.
             var totalBaseDamage = GetTotalBaseDamage(_currentWeapon.Damage);
 
-            _data.SetBaseDamage(totalBaseDamage);
+            // A holder without a unit (a capsule's) only shows the weapon.
+            _data?.SetBaseDamage(totalBaseDamage);
         }
 
         private float GetTotalBaseDamage(float baseDamage)

@@ -13,6 +13,6 @@ namespace Game.Scripts.Upgrades
         [SerializeReference] public ConditionData UnlockConditionData;
         [SerializeReference] public T New;
 
-        public ConditionData GetUnlockConditionData() => null;
+        public ConditionData GetUnlockConditionData() => UnlockConditionData;
     }
 }

@@ -17,6 +17,7 @@ namespace GeneralPackage.Scripts.Common
         private float _endTime;
         private bool _isRunning;
         private bool _ignoreTimeScale;
+        private bool _isProgressPaid;
         private Func<bool>[] _clearConditions;
 
         public Action OnComplete { get; set; }
@@ -208,24 +209,25 @@ namespace GeneralPackage.Scripts.Common
         }
 
         /// <summary>
-        /// Advances the wait; once it is over, pays cost from the inventory and returns true. A
-        /// forced step pays nothing; without enough items the finished wait keeps asking.
+        /// Advances the wait; once it is over, pays cost from the inventory and returns true, once
+        /// until the wait starts again. A forced step pays nothing; without enough items the
+        /// finished wait keeps asking.
         /// </summary>
         public bool TryProgress(float deltaTime, ItemInstance cost, bool isForce)
         {
             Advance(deltaTime);
 
-            if (_isRunning)
+            if (_isRunning || _isProgressPaid)
                 return false;
 
             if (isForce)
-                return true;
+                return _isProgressPaid = true;
 
             if (!InventoryManager.HasEnough(cost))
                 return false;
 
             InventoryManager.Withdraw(cost);
-            return true;
+            return _isProgressPaid = true;
         }
 
         #endregion
@@ -278,6 +280,7 @@ namespace GeneralPackage.Scripts.Common
 
         private void Begin(float timeLeft)
         {
+            _isProgressPaid = false;
             _time = _timeToWait - timeLeft;
             _endTime = CurrentTime + timeLeft;
             _isRunning = true;

@@ -24,6 +24,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public CapsuleBuildingView View => _view;
 
+        /// <summary>
+        /// The type of the clones this capsule unlocks.
+        /// </summary>
+        public CloneTargetType CloneTargetType => _cloneTargetType;
+
         private CapsuleBuildingAsset CapsuleBuildingAsset => Asset as CapsuleBuildingAsset;
         
         private CapsuleBuildingAsset _capsuleBuildingAsset;
@@ -97,6 +102,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         protected override void Clear()
         {
             _conditionSubscriber?.Clear();
+            base.Clear();
         }
     }
 }

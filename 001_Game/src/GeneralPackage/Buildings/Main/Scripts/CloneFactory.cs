@@ -113,9 +113,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;
 
+        /// <summary>
+        /// The player's clones cost nothing to spawn.
+        /// </summary>
         public static PlayerSpawnCloneData CreatePlayerSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, float defaultSpawnTime, float firstSpawnTime)
         {
-            return null;
+            return new PlayerSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                DefaultSpawnTime = defaultSpawnTime, FirstSpawnTime = firstSpawnTime,
+                SpawnCost = new ItemInstance { ItemAsset = GeneralSettings.Instance.CoinAsset, Count = 0 },
+            };
         }
         
         /// <summary>
@@ -123,7 +131,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static ConstantSpawnCloneData CreateConstantSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Armor armor, List<Weapon> weapons, float defaultSpawnTime, float firstSpawnTime, double killReward, int level, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
         {
-            return null;
+            return new ConstantSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                Armor = armor, Weapons = weapons, DefaultSpawnTime = defaultSpawnTime, FirstSpawnTime = firstSpawnTime,
+                KillReward = killReward, Level = level, TeleportDestinationType = teleportDestinationType,
+            };
         }
 
         /// <summary>
@@ -132,7 +145,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static DynamicSpawnCloneData CreateDynamicSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Func<Armor> getArmorFunc, Func<List<Weapon>> getWeaponsFunc, float defaultSpawnTime, float firstSpawnTime, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
         {
-            return null;
+            return new DynamicSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                GetArmorFunc = getArmorFunc, GetWeaponsFunc = getWeaponsFunc, DefaultSpawnTime = defaultSpawnTime,
+                FirstSpawnTime = firstSpawnTime, TeleportDestinationType = teleportDestinationType,
+            };
         }
         
         public static EnemySpawnCloneData CreateEnemySpawnCloneData(EnemySpawnHolder enemySpawnHolder, CloneSide side)

@@ -30,18 +30,44 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnInit()
         {
+            _moveDoorsBuildingAsset = (MoveDoorsBuildingAsset)Asset;
+
+            foreach (var door in _doors)
+            {
+                door.Init(MoveDoorsBuildingAsset.MoveTime, MoveDoorsBuildingAsset.MoveCurve);
+            }
+
+            _playerChecker.Init(null, OnPlayerEnter, OnPlayerExit);
         }
 
+        /// <summary>
+        /// The doors of a standing building open for the player.
+        /// </summary>
         private void OnPlayerEnter()
         {
+            if (State.IsPlaced == false)
+                return;
+
+            foreach (var door in _doors)
+            {
+                door.ToEnd();
+            }
         }
 
         private void OnPlayerExit()
         {
+            foreach (var door in _doors)
+            {
+                door.ToStart();
+            }
         }
 
         protected override void Clear()
         {
+            if (_playerChecker != null)
+                _playerChecker.Clear();
+
+            base.Clear();
         }
     }
 }

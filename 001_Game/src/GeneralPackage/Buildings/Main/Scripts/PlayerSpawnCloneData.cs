@@ -18,14 +18,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public float DefaultSpawnTime;
 
+        /// <summary>
+        /// The clones wear the gear their type has reached.
+        /// </summary>
         public override Armor GetArmor()
         {
-            return null;
+            return UpgradeController.Instance.GetCloneArmor(CloneTargetType);
         }
 
         public override List<Weapon> GetWeapons()
         {
-            return null;
+            return UpgradeController.Instance.GetCloneWeapons(CloneTargetType);
         }
 
         public override float GetMaxHp()
@@ -35,7 +38,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override float GetDefaultSpawnTime()
         {
-            return default;
+            return DefaultSpawnTime;
         }
 
         public override float GetFirstSpawnTime()
@@ -50,7 +53,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override int GetLevel()
         {
-            return default;
+            return CloneLevelHelper.GetLevel(GetArmor(), GetWeapons());
         }
     }
 }

@@ -1,6 +1,9 @@
 namespace GeneralPackage.Buildings.Main.Scripts
 {
+    using System.Collections.Generic;
+    using System.Linq;
     using Game.Scripts.Buffs;
+    using Game.Scripts.Buildings;
     using Game.Scripts.Clone;
     using Game.Scripts.Upgrades;
     using GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts;
@@ -39,8 +42,29 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private PlayerSpawnCloneData SpawnCloneData => _spawnCloneData;
 
+        /// <summary>
+        /// Spawns the clones of its type, for free, up to the settings' count of them, once its
+        /// condition holds and every capsule of its type is unlocked.
+        /// </summary>
         protected override void OnInit()
         {
+            _spawnCloneBuildingAsset = (SpawnCloneBuildingAsset)Asset;
+            _spawnCloneData = CloneFactory.CreatePlayerSpawnCloneData(SpawnCloneBuildingAsset.Prefab, SpawnCloneBuildingAsset.CloneSide,
+                SpawnCloneBuildingAsset.CloneTargetType, _spawnPoint, _spawnEffect, SpawnCloneBuildingAsset.SpawnInterval,
+                SpawnCloneBuildingAsset.FirstSpawnInterval);
+
+            List<IGetUnlocked> capsules = CloneBuffController.Instance.CapsuleBuildings
+                .Where(capsule => capsule.CloneTargetType == SpawnCloneBuildingAsset.CloneTargetType)
+                .Select(capsule => (IGetUnlocked)capsule.State).ToList();
+            System.Func<bool> canStartSpawn = () => capsules.TrueForAll(capsule => capsule.GetIsUnlocked);
+
+            _spawnCloneLogic = new SpawnCloneLogic();
+            _spawnCloneLogic.Init(SpawnCloneData, SpawnCloneBuildingAsset.UnlockSpawnConditionData, _spawnEffectSequence,
+                canStartSpawn, canStartSpawn, null, null, true,
+                GeneralSettings.Instance.GetMaxCloneCount(SpawnCloneBuildingAsset.CloneTargetType));
+
+            BuffController.Instance.OnBuffAdded += OnBuffAdded;
+            OnBuffAdded(null);
         }
 
         /// <summary>
@@ -48,10 +72,16 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private void OnBuffAdded(BuffAsset buffAsset)
         {
+            if (BuffController.Instance.TryGetActiveCloneBuffAsset(out var cloneBuffAsset))
+                SetBuffAsset(cloneBuffAsset);
         }
 
         private void Update()
         {
+            if (State.IsPlaced == false || GameModeManager.Mode != GameMode.Play)
+                return;
+
+            _spawnCloneLogic.DoUpdate(Time.deltaTime);
         }
 
         /// <summary>
@@ -59,6 +89,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         protected override void OnBuildingComplete()
         {
+            base.OnBuildingComplete();
         }
 
         /// <summary>
@@ -66,10 +97,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public void SetBuffAsset(CloneBuffAsset cloneBuffAsset)
         {
+            _spawnCloneLogic.SetBuffAsset(cloneBuffAsset);
         }
 
         protected override void Clear()
         {
+            BuffController.Instance.OnBuffAdded -= OnBuffAdded;
+            _spawnCloneLogic?.Clear();
+            base.Clear();
         }
     }
 }

@@ -2,6 +2,7 @@ using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Inventory;
+using Game.Scripts.Upgrades;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -51,17 +52,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _changeCostLogic = new ChangeCostLogic();
             _adsButtonLogic = new AdsButtonLogic();
             _startBaseInfoLogic = new GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic();
-            State.SpawnData = new DynamicSpawnCloneData
-            {
-                Prefab = SpawnCloneByTriggerBuildingAsset.Prefab,
-                CloneSide = SpawnCloneByTriggerBuildingAsset.CloneSide,
-                CloneTargetType = SpawnCloneByTriggerBuildingAsset.CloneTargetType,
-                SpawnPoint = _spawnPoint,
-                SpawnEffect = _spawnEffect,
-                SpawnCost = SpawnCloneByTriggerBuildingAsset.SpawnCost,
-                DefaultSpawnTime = SpawnCloneByTriggerBuildingAsset.SpawnInterval,
-                FirstSpawnTime = SpawnCloneByTriggerBuildingAsset.SpawnInterval,
-            };
+            // The clones wear the gear their type has reached when each is spawned, and each is paid.
+            var cloneTargetType = SpawnCloneByTriggerBuildingAsset.CloneTargetType;
+            State.SpawnData = CloneFactory.CreateDynamicSpawnCloneData(SpawnCloneByTriggerBuildingAsset.Prefab,
+                SpawnCloneByTriggerBuildingAsset.CloneSide, cloneTargetType, _spawnPoint, _spawnEffect,
+                () => UpgradeController.Instance.GetCloneArmor(cloneTargetType),
+                () => UpgradeController.Instance.GetCloneWeapons(cloneTargetType),
+                SpawnCloneByTriggerBuildingAsset.SpawnInterval, SpawnCloneByTriggerBuildingAsset.SpawnInterval);
+            State.SpawnData.SpawnCost = SpawnCloneByTriggerBuildingAsset.SpawnCost;
 
             // Not yet bought: the base info shows while spawning is locked. Otherwise the cost
             // reacts only when OnBought fires.
@@ -129,6 +127,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // Marks the base info as complete once a clone exists.
             State.StartBaseInfoState = 1;
+            StatisticController.Instance.SpawnCloneByTrigger();
         }
 
         public void SetBuffAsset(Game.Scripts.Buffs.CloneBuffAsset cloneBuffAsset)
@@ -142,6 +141,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // reference.
             _spawnCloneData = new DynamicSpawnCloneData();
             _spawnCloneLogic.Clear();
+            base.Clear();
         }
 
         private bool CanShowAdsButton()

@@ -90,6 +90,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         private void Unlock()
         {
+            // Unlocked for good: later condition updates no longer restart the countdown.
+            _unlockSpawnSubscriber?.Clear();
             RestartSpawnLogic();
             _isDuringSpawn = true;
             _isUnlocked = true;
