@@ -86,6 +86,8 @@ namespace Game.Tests
 
             device.Execute("hold 1 0 3");
             device.Execute("wait 0.7");
+            // Half paid, the place is offered the ad: the controller's button follows the place.
+            Assert.Equal(GameObject.Find("Site1AdsButtonPoint").transform.position, GameObject.Find("PlaceAdsButtonPoint").transform.position);
             device.Execute("hold -1 0 1");
             var left = Coins(device.Execute("look"));
             Assert.InRange(left, Scenes.StartCoins - Scenes.Site1Cost + 1, Scenes.StartCoins - 1);
@@ -334,6 +336,26 @@ namespace Game.Tests
 
             var step = new Game.Scripts.Upgrades.UnlockData<Game.Scripts.Upgrades.Armor> { UnlockConditionData = coins };
             Assert.Same(coins, step.GetUnlockConditionData());
+        }
+    
+        [Fact]
+        public void SavedStandingBuildingsInitBeforeTheyCompleteAndWorkAfterARestart()
+        {
+            var device = Launch.NewGame();
+            BuildAt(device, Scenes.RegenPosition);
+            BuildAt(device, Scenes.BuffStationPosition);
+            device.Execute("wait 1.5");
+            Assert.Contains($"text Coins: {Scenes.StartCoins - 2 * Scenes.StationCost - Scenes.BuffCost}", device.Execute("look"));
+
+            device = Launch.Again();
+            var again = device.Execute("look");
+            Assert.Contains("text RegenModel: Regen", again);
+            Assert.Contains("text BuffStationModel: BuffStation", again);
+            Assert.IsType<HealthRegenBuildingState>(Object.FindObjectOfType<HealthRegenBuilding>().State);
+            DamageManager.Damage(CloneManager.GetClones()[0].Data, Object.FindObjectOfType<Player>().Data, 50, null, false);
+            device.Execute("wait 1.1");
+            Assert.Contains($"unit Player Player {50 + 5 + Scenes.BuildingRegen}/100", device.Execute("look"));
+            Assert.Empty(Host.Errors);
         }
     }
 }
