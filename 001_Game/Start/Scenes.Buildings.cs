@@ -269,10 +269,11 @@ namespace Start
             return controller;
         }
 
-        /// <summary>Where a barracks' clones come out, two metres in front of it, and its spawn effect.</summary>
+        /// <summary>Where a barracks' clones come out, four metres east of it (beyond the player's reach at the barracks), and its
+        /// spawn effect.</summary>
         private static void SpawnPlace(Component barracks, Vector3 position)
         {
-            Host.Set(barracks, "_spawnPoint", Point($"{barracks.name}SpawnPoint", barracks.transform, position + 2 * Vector3.right));
+            Host.Set(barracks, "_spawnPoint", Point($"{barracks.name}SpawnPoint", barracks.transform, position + 4 * Vector3.right));
             Host.Set(barracks, "_spawnEffect", Child<ParticleSystem>($"{barracks.name}SpawnEffect", barracks.transform));
             Host.Set(barracks, "_spawnEffectSequence", Host.Set(Child<GunMorpherSequence>($"{barracks.name}Sequence", barracks.transform),
                 "Datas", new List<GunMorpherSequence.GunMorpherData>()));
