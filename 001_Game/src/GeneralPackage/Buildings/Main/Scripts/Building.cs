@@ -35,8 +35,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _state.OnInit = OnInit;
             _state.OnBuildingComplete = OnBuildingComplete;
 
-            // The lambda is never unsubscribed, so the handler lives as long as the event.
-            InventoryManager.OnInventoryChanged += (x, y) => TryInitPrice();
+            // Unsubscribed in Clear, so a destroyed building is not priced again.
+            InventoryManager.OnInventoryChanged += TryInitPriceOnInventoryChanged;
+        }
+
+        private void TryInitPriceOnInventoryChanged(string itemId, double count)
+        {
+            TryInitPrice();
         }
 
         /// <summary>
@@ -59,7 +64,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             TryInitPrice();
 
-            if (State.IsPlaced)
+            // Through the asset, so the completion on init does not run a second time.
+            if (State.IsPlaced && Asset.TryCompleteBuilding())
             {
                 OnBuildingComplete();
             }
@@ -106,6 +112,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         protected override void Clear()
         {
             _buildingPlace.Clear();
+            InventoryManager.OnInventoryChanged -= TryInitPriceOnInventoryChanged;
+            base.Clear();
         }
     }
 }

@@ -10,7 +10,9 @@ using Game.Scripts.Upgrades;
 using TestPlayerMovementPackage.Scripts.Player;
 
 using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Controllers;
+using GeneralPackage.Scripts.Inventory;
 using GeneralPackage.Scripts.UI.ResourceCounter;
 using SaveManagerPackage.Scripts.SaveStates;
 
@@ -87,7 +89,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         public static ResourceCounter CreateResourceCounter(Transform followPoint)
         {
-            return null;
+            return new ResourceCounter(followPoint);
         }
 
         /// <summary>
@@ -111,9 +113,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;
 
+        /// <summary>
+        /// The player's clones cost nothing to spawn.
+        /// </summary>
         public static PlayerSpawnCloneData CreatePlayerSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, float defaultSpawnTime, float firstSpawnTime)
         {
-            return null;
+            return new PlayerSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                DefaultSpawnTime = defaultSpawnTime, FirstSpawnTime = firstSpawnTime,
+                SpawnCost = new ItemInstance { ItemAsset = GeneralSettings.Instance.CoinAsset, Count = 0 },
+            };
         }
         
         /// <summary>
@@ -121,7 +131,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static ConstantSpawnCloneData CreateConstantSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Armor armor, List<Weapon> weapons, float defaultSpawnTime, float firstSpawnTime, double killReward, int level, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
         {
-            return null;
+            return new ConstantSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                Armor = armor, Weapons = weapons, DefaultSpawnTime = defaultSpawnTime, FirstSpawnTime = firstSpawnTime,
+                KillReward = killReward, Level = level, TeleportDestinationType = teleportDestinationType,
+            };
         }
 
         /// <summary>
@@ -130,7 +145,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static DynamicSpawnCloneData CreateDynamicSpawnCloneData(Clone prefab, CloneSide side, CloneTargetType targetType, Transform spawnPoint, ParticleSystem spawnEffect, Func<Armor> getArmorFunc, Func<List<Weapon>> getWeaponsFunc, float defaultSpawnTime, float firstSpawnTime, TeleportDestinationType teleportDestinationType = TeleportDestinationType.Base)
         {
-            return null;
+            return new DynamicSpawnCloneData
+            {
+                Prefab = prefab, CloneSide = side, CloneTargetType = targetType, SpawnPoint = spawnPoint, SpawnEffect = spawnEffect,
+                GetArmorFunc = getArmorFunc, GetWeaponsFunc = getWeaponsFunc, DefaultSpawnTime = defaultSpawnTime,
+                FirstSpawnTime = firstSpawnTime, TeleportDestinationType = teleportDestinationType,
+            };
         }
         
         public static EnemySpawnCloneData CreateEnemySpawnCloneData(EnemySpawnHolder enemySpawnHolder, CloneSide side)
@@ -160,9 +180,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
             };
         }
 
+        /// <summary>
+        /// The cone rides on the unit; without a prefab there is none.
+        /// </summary>
         public static GameObject CreateRobotConeGameObject(UnitData unitData, GameObject prefab)
         {
-            return null;
+            if (prefab == null)
+                return null;
+
+            return UnityEngine.Object.Instantiate(prefab, unitData.PositionHolder.GetTransform);
         }
     }
     
@@ -397,38 +423,67 @@ namespace GeneralPackage.Buildings.Main.Scripts
         
         private DroneBuildingAsset _droneBuildingAsset;
 
-        private DroneBuildingAsset DroneBuildingAsset => null;
+        private DroneBuildingAsset DroneBuildingAsset => _droneBuildingAsset;
         private BuyBuffLogic _buyBuffLogic;
         private ChangeCostLogic _changeCostLogic;
         private GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic _startBaseInfoLogic;
         
         private float _timeToStartBuyBuff;
 
-        public bool GetIsUnlocked => default;
+        public bool GetIsUnlocked => State.IsPlaced;
         
         protected override void OnInit()
         {
+            _droneBuildingAsset = (DroneBuildingAsset)Asset;
+
+            // The buff's own prices: its start cost until its condition is met, then its cost.
+            var buffAsset = DroneBuildingAsset.BuffAsset;
+            _changeCostLogic = new ChangeCostLogic();
+            _changeCostLogic.Init(buffAsset.UnlockGeneralCostConditionData, buffAsset.StartCost, buffAsset.Cost, _view);
+            _startBaseInfoLogic = new GeneralPackage.Scripts.Common.ToolTips.StartBaseInfoLogic();
+            _buyBuffLogic = new BuyBuffLogic();
+            var startLogic = new WaitTimeLogic();
+            _buyBuffLogic.Init(startLogic, buffAsset, DroneBuildingAsset.StartBuffTime, _playerChecker, this, CanStartBuyBuff,
+                _changeCostLogic, _adsPlayerChecker, _dummyAdsButton, _startBaseInfoLogic, Asset.Sprite, Asset.Id);
+            // The bar shows the countdown to the next buy.
+            _view.Init(startLogic);
+            _adsPlayerChecker.Init(null, OnPlayerEnter);
         }
 
         protected override void OnBuildingComplete()
         {
+            base.OnBuildingComplete();
+            _playerChecker.Init(null, OnPlayerEnter);
+            _timeToStartBuyBuff = _delayStartBuyBuffAfterBuilding;
         }
         
         private void Update()
         {
+            if (State.IsPlaced == false)
+                return;
+
+            _timeToStartBuyBuff = Mathf.Max(0, _timeToStartBuyBuff - Time.deltaTime);
+            _buyBuffLogic.DoUpdate(Time.deltaTime);
+            _view.UpdateView(_timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(DroneBuildingAsset.BuffAsset),
+                InventoryManager.HasEnough(_changeCostLogic.CurrentCost));
         }
 
         private bool CanStartBuyBuff()
         {
-            return default;
+            return _playerChecker.HasPlayer() && _timeToStartBuyBuff <= 0 && BuffController.Instance.CanAddBuff(DroneBuildingAsset.BuffAsset);
         }
 
         private void OnPlayerEnter()
         {
+            _changeCostLogic.Show();
         }
 
         protected override void Clear()
         {
+            if (_playerChecker != null)
+                _playerChecker.Clear();
+
+            base.Clear();
         }
     }
     
