@@ -384,9 +384,6 @@ namespace Start
                 new PassiveIncomeData { ItemAsset = _coin, HideObjects = new List<GameObject>(), MaxTime = 60, TimeToCollect = 1 },
             });
 
-            // The ad button's factory (its prefab a bare button here).
-            Host.Set(Child<UIFactory>("UIFactory", map.Controllers), "_RVButtonPrefab", Prefab<RVButton>("AdsButton").gameObject);
-
             var ads = Child<AdsBuildingPlaceController>("AdsBuildingPlaceController", map.Controllers);
             Host.Set(ads, "_minLeftToBuildPercent", 0.1f);
             Host.Set(ads, "_maxLeftToBuildPercent", 0.9f);

@@ -102,8 +102,6 @@ namespace Start
 
         static partial void BuildShop(MapScene map)
         {
-            if (Object.FindObjectOfType<BuffController>(true) == null)
-                Child<BuffController>("BuffController", map.Controllers);
             BuildShopMode(map.Modes["Shop"]);
             BuildBar(map.Modes["Bar"]);
             BuildAds(map);

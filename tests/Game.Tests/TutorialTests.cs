@@ -71,9 +71,7 @@ namespace Game.Tests
                 return step;
             }
 
-            var income = Host.Set(new GameObject("PassiveIncomeController").AddComponent<PassiveIncomeController>(),
-                "_passiveIncomeDatas", new List<PassiveIncomeData>());
-            income.Init();
+            var income = PassiveIncomeController.Instance;
             Started(new GetPassiveIncomeTutorialStep(), "_itemAsset", GeneralSettings.Instance.CoinAsset);
             Assert.True(arrow.gameObject.activeSelf);
             income.OnIncomeCollected?.Invoke(GeneralSettings.Instance.GemAsset);
