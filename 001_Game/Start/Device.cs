@@ -78,7 +78,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar, and the camera.</summary>
+        /// health bar and the unit it attacks, and the camera.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -88,8 +88,13 @@ namespace Start
                 screen.Append($"\ninput {field.name}: {field.text}");
             foreach (var button in Shown<Button>())
                 screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
-            foreach (var unit in Shown<Unit>().Where(u => u.Data != null))
+            var units = Shown<Unit>().Where(u => u.Data != null).ToList();
+            foreach (var unit in units)
+            {
                 screen.Append($"\nunit {unit.name} {unit.Data.CloneSide} {unit.Data.Health.CurrentHp:0.#}/{unit.Data.Health.MaxHp:0.#} at {Place(unit.transform.position)}");
+                if (units.FirstOrDefault(u => u.Data == unit.EnemyData.Enemy) is { } enemy)
+                    screen.Append($" attacking {enemy.name}");
+            }
             if (Camera.main is { } camera)
                 screen.Append($"\ncamera at {Place(camera.transform.position)}");
             return screen.ToString();

@@ -30,6 +30,8 @@ namespace Start
         private static Weapon _playerWeapon, _enemyWeapon;
         private static Clone _enemyPrefab;
         private static RuntimeAnimatorController _playerAnimations;
+        /// <summary>The sides' leaders, from which the units part adds its sides' own.</summary>
+        private static List<SpawnCloneData> _leaderSpawnDatas;
 
         static partial void RegisterPlayerAssets(GeneralSettings settings)
         {
@@ -107,7 +109,7 @@ namespace Start
             var enemyPoint = new GameObject("EnemySpawnPoint").transform;
             enemyPoint.SetParent(map.Level);
             enemyPoint.position = EnemyPosition;
-            Host.Set(Child<CloneLeaderController>("CloneLeaderController", map.Controllers), "_leaderSpawnDatas", new List<SpawnCloneData>
+            Host.Set(Child<CloneLeaderController>("CloneLeaderController", map.Controllers), "_leaderSpawnDatas", _leaderSpawnDatas = new List<SpawnCloneData>
             {
                 new ConstantSpawnCloneData
                 {

@@ -76,8 +76,9 @@ namespace Start
 
             var coin = RegisterItem(InventoryManager.CoinId);
             var gem = RegisterItem(InventoryManager.GemId);
-            RegisterGeneralSettings(coin, gem);
+            // The buff library first, so each part can add its buffs to it.
             Resources.Assets[nameof(BuffLibrary)] = Host.Set(ScriptableObject.CreateInstance<BuffLibrary>(), "List", new List<BuffAsset>());
+            RegisterGeneralSettings(coin, gem);
             Resources.Assets["StatisticController"] = Prefab<StatisticController>("StatisticController").gameObject;
             Resources.Assets["PurchaseController"] = Prefab<PurchaseController>("PurchaseController").gameObject;
         }

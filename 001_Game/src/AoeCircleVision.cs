@@ -42,11 +42,20 @@ public class AoeCircleVision : MonoBehaviour
         UpdateInsideCircle(_radius);
     }
 
+    /// <summary>
+    /// The outer circle, this object, spans the radius given.
+    /// </summary>
     public void UpdateExternalCircle(float value)
     {
+        transform.localScale = new Vector3(value * 2, transform.localScale.y, value * 2);
     }
 
+    /// <summary>
+    /// The inner circle spans the radius given, as a share of the outer circle it sits in.
+    /// </summary>
     public void UpdateInsideCircle(float value)
     {
+        float share = _radius > 0 ? value / _radius : 0;
+        _insideCircle.localScale = new Vector3(share, _insideCircle.localScale.y, share);
     }
 }

@@ -40,6 +40,7 @@ public class EnemyAbility : IGetWeight
     
     public void Clear()
     {
+        _conditionSubscriber.Clear();
     }
 
     /// <summary>

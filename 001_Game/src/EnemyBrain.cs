@@ -3,6 +3,7 @@ using System.Linq;
 using Game.Scripts.Buffs;
 using Game.Scripts.Clone;
 using Game.Scripts.Upgrades;
+using GeneralPackage.Scripts.Controllers;
 using UnityEngine;
 
 public class EnemyBrain
@@ -41,13 +42,24 @@ public class EnemyBrain
         CloneSide = leader.Data.CloneSide;
     }
 
+    /// <summary>
+    /// The brain works on the side's data shown at the match's start: its spawner takes the buffs.
+    /// </summary>
     public void Init()
     {
+        _sideData = StartBaseInfoController.IsAwake
+            ? StartBaseInfoController.Instance.EnemySideDatas.Find(data => data.EnemySpawner.CloneSide == CloneSide)
+            : null;
         InitBuff();
     }
 
     public void DoUpdate(float deltaTime)
     {
+        // A leader brought back elsewhere (CloneLeaderController, at the old one's death) becomes
+        // the side's leader, so the spawn logic does not bring a second one.
+        if (Leader == null)
+            Leader = CloneManager.GetClones().FirstOrDefault(clone => clone.AIData.IsLeader && clone.Data.CloneSide == CloneSide && clone.Data.IsDead == false);
+
         UpdateBuff();
     }
 
@@ -105,17 +117,28 @@ public class EnemyBrain
         return clone;
     }
 
+    /// <summary>
+    /// The side's spawner gives the buff to the clones it spawns.
+    /// </summary>
     private void InitBuff()
     {
         if (_state != EnemyBrainState.Buff) return;
+
+        _sideData?.EnemySpawner.SetCloneBuffAsset(_buffAsset);
     }
 
+    /// <summary>
+    /// The side's spawner stops giving a buff.
+    /// </summary>
     private void ClearBuff()
     {
+        _sideData?.EnemySpawner.SetCloneBuffAsset(null);
     }
     
     private void UpdateBuff()
     {
         if (_state != EnemyBrainState.Buff) return;
+
+        InitBuff();
     }
 }

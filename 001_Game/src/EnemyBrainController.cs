@@ -44,6 +44,8 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         _brains = CloneManager.GetClones()
             .Where(clone => clone.AIData.IsLeader)
             .ToDictionary(leader => leader.Data.CloneSide, leader => new EnemyBrain(leader));
+        foreach (var brain in _brains.Values)
+            brain.Init();
         _spawnCloneLeaderLogic = new SpawnCloneLeaderLogic();
         _spawnCloneLeaderLogic.Init(_spawnCloneLeadersData, _brains.Values.ToList());
     }
@@ -53,6 +55,7 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         if (!_isInit)
             return;
 
+        _abilities?.ForEach(ability => ability.Clear());
         _abilities?.Clear();
         _brains?.Clear();
         _conditionSubscriber.Clear();

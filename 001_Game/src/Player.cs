@@ -5,6 +5,7 @@ using GeneralPackage.Items.Scripts.PickUpItems;
 using UnityEngine;
 using UnityEngine.AI;
 using Game.Scripts.Clone;
+using GeneralPackage.Buildings.Main.Scripts;
 using Game.Scripts.Controllers;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Upgrades;
@@ -52,6 +53,8 @@ public class Player : Unit, ICanRegen
         _healthRegenLogics = new LinkedList<HealthRegenLogic>();
         _data = new PlayerData(playerMove, _dronePoints.GetNextPoint(), _cloneTargetType);
         InitArmorAndWeaponLogic();
+        var healthBar = CloneFactory.CreateHealthBar(_healthBarPoint, out _healthCanvas);
+        _data.Health.Init(new HealthBarHolder(healthBar, _data.Health, _data.Health, false, false));
         // The player always starts at full health, before the regen logic is added.
         _data.Health.RespawnWithMaxHp();
         AddHealthRegenLogic(new HealthRegenLogic(this));

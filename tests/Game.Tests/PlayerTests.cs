@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Game.Scripts.Clone;
 using GeneralPackage.Buildings.Main.Scripts;
@@ -99,13 +100,14 @@ namespace Game.Tests
             cone.DoUpdate(0);
             Assert.Null(player.EnemyData.Enemy);
             inRange.DoUpdate(0);
-            Assert.Same(CloneManager.GetClones()[0].Data, player.EnemyData.Enemy);
+            var enemy = CloneManager.GetClones().First(clone => clone.Data.CloneSide == CloneSide.Enemy).Data;
+            Assert.Same(enemy, player.EnemyData.Enemy);
 
             player.Data.SetEnemy(null);
             cone.DoUpdate(0);
             player.transform.rotation = Quaternion.Euler(0, 180, 0);
             cone.DoUpdate(0);
-            Assert.Same(CloneManager.GetClones()[0].Data, player.EnemyData.Enemy);
+            Assert.Same(enemy, player.EnemyData.Enemy);
             Assert.Empty(Host.Errors);
         }
 

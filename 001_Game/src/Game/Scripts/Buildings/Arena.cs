@@ -10,6 +10,7 @@ namespace Game.Scripts.Buildings
     /// <summary>
     /// Scene-wide holder of the references bosses need: spawn points, health bar anchor and patrol
     /// path. Values come only from the inspector; Init does nothing yet.
+    /// It also holds the clones' patrol paths per side.
     /// </summary>
     public class Arena : Singleton<Arena>
     {
@@ -22,12 +23,14 @@ namespace Game.Scripts.Buildings
         public List<Transform> BossSpawnPoints => _bossSpawnPoints;
         public Transform BossHealthBarPoint => _bossHealthBarPoint;
         public PatrolPathData BossPatrolPathData => _bossPatrolPathData;
+        public AllPatrolPathData ClonePatrolPathData => _clonePatrolPathData;
 
         [SerializeField] private MiningController _miningController;
         [SerializeField] private ArenaEventController _arenaEventController;
         [SerializeField] private List<Transform> _bossSpawnPoints;
         [SerializeField] private Transform _bossHealthBarPoint;
         [SerializeField] private PatrolPathData _bossPatrolPathData;
+        [SerializeField] private AllPatrolPathData _clonePatrolPathData;
         
         public void Init()
         {

@@ -18,6 +18,7 @@ namespace Game.Scripts.Clone
 
         public void SetGetNearestEnemyFunc(Func<ITargetData> func)
         {
+            GetNearestEnemyFunc = func;
         }
 
         public abstract void SetEnemy(ITargetData enemy);

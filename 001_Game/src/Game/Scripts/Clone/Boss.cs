@@ -26,6 +26,11 @@ namespace Game.Scripts.Clone
         private Transform _resourceCounterPoint;
         [SerializeField]
         private bool _canDieDissolve;
+        /// <summary>
+        /// How near an enemy must come for the boss to take it.
+        /// </summary>
+        [SerializeField]
+        private float _detectRadius;
 
         private AbilityUnitAI _unitAI;
         private BossAIData _data;
@@ -40,7 +45,11 @@ namespace Game.Scripts.Clone
         public void Init(CloneTargetType cloneTargetType, Armor armor, List<Weapon> weapons, TeleportDestinationType teleportDestinationType, double killReward)
         {
             // Created before the data so the death handler can always show the payout.
-            _resourceCounter = new ResourceCounter(_resourceCounterPoint);
+            _resourceCounter = CloneFactory.CreateResourceCounter(_resourceCounterPoint);
+
+            // The agent knows its body before the data looks for enemies around it.
+            _moveAgent.Init(_collider);
+            _moveAgent.UpdatePriority();
 
             _unitAI = new AbilityUnitAI();
             _data = new BossAIData(cloneTargetType, armor, weapons, _abilityDatas, killReward,
@@ -49,6 +58,9 @@ namespace Game.Scripts.Clone
             // Subscriptions follow data creation because Data returns the new data object.
             Data.OnDie += OnDie;
             Data.OnGetDamage += OnGetDamage;
+
+            _data.DetectRadius = _detectRadius;
+            InitTriggerAnimator();
         }
 
 
@@ -73,15 +85,16 @@ namespace Game.Scripts.Clone
         private void OnDie(ITargetData from)
         {
             // A null killer means removal without a kill, so no reward is paid.
-            if (from is UnitData killer && killer.KillReward != null)
+            if (from is UnitData killer)
             {
-                // The reward is the killer's KillReward, not this boss's, and goes to the killer's
-                // side; the counter over the boss shows it.
-                DamageManager.TryGiveReward(killer.CloneSide, killer.KillReward);
-                _resourceCounter.Collect.Increase(killer.KillReward.GiveItems);
+                // The boss's kill reward goes to the killer's side, and the counter over the boss
+                // shows it while the boss lies there for its die time.
+                DamageManager.TryGiveReward(killer.CloneSide, Data.KillReward);
+                if (killer.CloneSide == CloneSide.Player)
+                    _resourceCounter.Collect.Increase(Data.KillReward.GiveItems);
             }
 
-            Destroy(gameObject);
+            Destroy(gameObject, GeneralPackage.Scripts.Common.GeneralSettings.Instance.BossDieTime);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Game.Scripts.Clone.AI;
 using Game.Scripts.Controllers;
 using Game.Scripts.Tutorials;
 using Game.Scripts.Upgrades;
+using GeneralPackage.Buildings.Main.Scripts;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,6 +26,11 @@ namespace Game.Scripts.Clone
         private GameObject _circleGameObject;
         [SerializeField]
         private ScaleUpObject _spawnScaleUpObject;
+        /// <summary>
+        /// How far around a point the clone notices an enemy.
+        /// </summary>
+        [SerializeField]
+        private float _detectRadius;
 
         private UnitAI _unitAI;
         private UnitAIData _data;
@@ -55,10 +61,17 @@ namespace Game.Scripts.Clone
             _armorAndWeaponLogic.SetEquipment(armor, weapons, cloneTargetType);
             _moveAgent.Init(_collider);
             _moveAgent.UpdatePriority();
+            _data.DetectRadius = _detectRadius;
+
+            // The clone's bar over its head, shown once it is hit.
+            var healthBar = CloneFactory.CreateEnemyHealthBar(_healthBarPoint, true, out _healthCanvas);
+            _data.Health.Init(new HealthBarHolder(healthBar, _data.Health, _data.Health, true, false));
 
             _nameText.Init(_data.AutoNumber.ToString());
 
             CloneManager.Register(this);
+            InitTriggerAnimator();
+            _unitAI.SetDefaultState();
         }
 
         private void Update()
@@ -68,6 +81,10 @@ namespace Game.Scripts.Clone
 
         private void OnDie(ITargetData from)
         {
+            // A death raised again while the clone plays it changes nothing.
+            if (_unitAI.CurrentActionType == UnitActionType.Die)
+                return;
+
             // Zero means no auto number was assigned, so there is nothing to release.
             if (_data.AutoNumber != 0)
             {
@@ -86,7 +103,11 @@ namespace Game.Scripts.Clone
                 GameEvents.KillDieCloneActions.OnCloneDied?.Invoke(_data.CloneSide);
             }
 
-            Destroy(gameObject);
+            // The die state plays the death and removes the clone; one without it goes at once.
+            _unitAI.SetDieState();
+
+            if (_unitAI.CurrentActionType != UnitActionType.Die)
+                Destroy(gameObject);
         }
 
         /// <summary>

@@ -46,7 +46,15 @@ namespace Game.Scripts.Clone
                 Enemy.OnTeleportDestinationTypeChanged -= OnEnemyTeleportDestinationTypeChanged;
                 Enemy.OnDie -= OnEnemyDie;
                 Enemy.RemoveEntity(_data);
+
+                // A unit leaving the player frees its place among the player's attackers.
+                if (Enemy is PlayerData && PlayerEnemyController.IsAwake)
+                    PlayerEnemyController.Instance.TryRemove(_data);
             }
+
+            // Only as many units as the player's cap allows take the player as their enemy.
+            if (newEnemy is PlayerData && PlayerEnemyController.IsAwake && PlayerEnemyController.Instance.TryAdd(_data, false) == false)
+                newEnemy = null;
 
             // The field is set before the base checks, so a rejected enemy stays stored but
             // unsubscribed.

@@ -12,6 +12,7 @@ namespace Game.Scripts.Clone
 {
     /// <summary>
     /// Chooses enemy spawn data, moving to the next entry on every tenth level.
+    /// It spawns up to the holder's max count, the first after its first spawn time.
     /// </summary>
     public class CurrentEnemySpawnLogic
     {
@@ -21,6 +22,7 @@ namespace Game.Scripts.Clone
         private SpawnCloneData _spawnCloneData;
         private CloneBuffAsset _cloneBuffAsset;
         private bool _isDuringSpawnWait;
+        private bool _wasAnySpawn;
 
         public EnemySpawnData CurrentSpawnData => _currentSpawnData;
 
@@ -34,11 +36,8 @@ namespace Game.Scripts.Clone
 
             if (TryGetLevel(out int index))
             {
-                // Levels below 9 are treated as 9, so the computed index is at least 1 - 0 = 1.
-                if (index < 9) { index = 9; }
-
-                // For level 9 the index is 1 - 10 % 10 = 1; for level 14 it is 1 - 15 % 10 = -4.
-                _currentIndex = +1 - (index + 1) % 10;
+                // Entry 0 for levels 0 to 9, entry 1 for 10 to 19, and so on.
+                _currentIndex = index / 10;
             }
 
             TryUnlockData();
@@ -70,17 +69,23 @@ namespace Game.Scripts.Clone
         }
 
         /// <summary>
-        /// Ready when an entry is chosen and no spawn wait is running.
+        /// Ready when an entry is chosen, no spawn wait is running and fewer than the holder's max
+        /// count of its clones live.
         /// </summary>
-        public bool CanStartSpawn() => _currentSpawnData != null && !_isDuringSpawnWait;
+        public bool CanStartSpawn() => _currentSpawnData != null && !_isDuringSpawnWait &&
+                                       (_spawnCloneData is not EnemySpawnCloneData enemySpawnCloneData ||
+                                        _spawnCloneData.SpawnedCount < enemySpawnCloneData.EnemySpawnHolder.Data.MaxCloneCount);
 
         /// <summary>
-        /// Waits the current entry's SpawnTime, then spawns one unit at spawnPoint.
+        /// Waits the first spawn time, then the current entry's SpawnTime, and spawns one unit at
+        /// spawnPoint.
         /// </summary>
         public void StartSpawnUnitWait(Transform spawnPoint)
         {
             _isDuringSpawnWait = true;
-            CoroutineController.Start(SpawnUnitAfterWait(spawnPoint, _currentSpawnData.SpawnTime));
+            float spawnTime = _wasAnySpawn ? _currentSpawnData.SpawnTime : _spawnCloneData.GetFirstSpawnTime();
+            _wasAnySpawn = true;
+            CoroutineController.Start(SpawnUnitAfterWait(spawnPoint, spawnTime));
         }
 
         private IEnumerator SpawnUnitAfterWait(Transform spawnPoint, float spawnTime)

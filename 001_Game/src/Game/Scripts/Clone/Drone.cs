@@ -1,4 +1,5 @@
 using Game.Scripts.Buildings;
+using GeneralPackage.Buildings.Main.Scripts;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Abilities;
 using Game.Scripts.Upgrades;
@@ -20,6 +21,11 @@ namespace Game.Scripts.Clone
         private Transform _spawnEffectPoint;
         [SerializeField]
         private Transform _resourceCounterPoint;
+        /// <summary>
+        /// How near an enemy must come for the drone to take it.
+        /// </summary>
+        [SerializeField]
+        private float _detectRadius;
 
         private AbilityUnitAI _unitAI;
         private Game.Scripts.Clone.AI.DroneAIData _data;
@@ -44,6 +50,12 @@ namespace Game.Scripts.Clone
             Data.OnDie += OnDie;
 
             _healthRegenLogics = new LinkedList<HealthRegenLogic>();
+
+            _data.DetectRadius = _detectRadius;
+            _droneMove.Init(_collider);
+            InitTriggerAnimator();
+            var healthBar = CloneFactory.CreateDroneHealthBar(_healthBarPoint, true, out _healthCanvas);
+            _data.Health.Init(new HealthBarHolder(healthBar, _data.Health, _data.Health, false, false));
         }
 
         public void PostInit()
@@ -59,6 +71,21 @@ namespace Game.Scripts.Clone
             UpdateHealthRegenLogics(deltaTime);
 
             _unitAI.DoUpdate(deltaTime);
+            UpdateMove();
+        }
+
+        /// <summary>
+        /// The drone flies to the point it attacks its enemy from, and without one follows its point
+        /// by the player.
+        /// </summary>
+        private void UpdateMove()
+        {
+            if (_data.EnemyData.HasEnemy())
+                _droneMove.TargetPosition = _data.EnemyData.Enemy.PositionHolder.GetAttackPosition(_droneMove.GetPosition());
+            else if (_data.DronePoint != null)
+                _droneMove.TargetPosition = _data.DronePoint.position;
+
+            _droneMove.MoveToTargetPosition();
         }
 
         private void UpdateHealthRegenLogics(float deltaTime)
@@ -106,12 +133,17 @@ namespace Game.Scripts.Clone
             _data = null;
         }
 
+        /// <summary>
+        /// Animation events reach the ability that is listening, the one whose attack is playing.
+        /// </summary>
         public override void AttackAnim()
         {
+            _unitAI.OnAttackAnim?.Invoke();
         }
 
         public override void EndAttackAnim()
         {
+            _unitAI.OnEndAttackAnim?.Invoke();
         }
     }
 }

@@ -50,6 +50,7 @@ namespace Game.Scripts.Clone
 
         public void Clear()
         {
+            _currentEnemySpawnLogic.Clear();
         }
 
         #endregion

@@ -25,6 +25,22 @@ namespace Game.Scripts.Clone
 
         #endregion
         
+        #region Constructors
+
+        /// <summary>
+        /// The bar shows the hit points read from the two sources; a unit's health is both.
+        /// </summary>
+        public HealthBarHolder(HealthBar healthBar, IGetCurrentHp getCurrentHp, IGetMaxHp getMaxHp, bool isCloneHealthBar, bool isBossHealthBar)
+        {
+            _healthBar = healthBar;
+            _getCurrentHp = getCurrentHp;
+            _getMaxHp = getMaxHp;
+            _isCloneHealthBar = isCloneHealthBar;
+            _isBossHealthBar = isBossHealthBar;
+        }
+
+        #endregion
+
         #region Other
 
         public void UpdateEnemyHealthBar()

@@ -1,5 +1,7 @@
 using System.Collections;
 using Game.Scripts.Clone.AI;
+using GeneralPackage.Buildings.Main.Scripts;
+using UnityEngine;
 
 namespace Game.Scripts.Clone
 {
@@ -7,6 +9,15 @@ namespace Game.Scripts.Clone
     {
         private ITargetData _from;
         private ReflectDamageData _data;
+
+        /// <summary>
+        /// The unit that reflects, and how much and how late it sends back.
+        /// </summary>
+        public void Init(ITargetData from, ReflectDamageData data)
+        {
+            _from = from;
+            _data = data;
+        }
 
         public void StartReflect(ITargetData target, float damage)
         {
@@ -28,9 +39,21 @@ namespace Game.Scripts.Clone
             return damage * _data.ReflectDamageMultiplier;
         }
 
+        /// <summary>
+        /// After the delay the attacker, if still alive, takes the reflected hit from the reflecting
+        /// unit.
+        /// </summary>
         private IEnumerator ReflectCoroutine(ITargetData target, float reflectDamage)
         {
-            yield return null;
+            yield return new WaitForSeconds(_data.Delay);
+
+            if (target.IsDead)
+                yield break;
+
+            if (_data.Effect != null)
+                Instantiate(_data.Effect).Play(target.PositionHolder.GetPosition());
+
+            DamageManager.Damage(_from, target, reflectDamage, null, false);
         }
     }
 }

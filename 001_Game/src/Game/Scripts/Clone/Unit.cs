@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Game.Scripts.Clone.AI;
 using Game.Scripts.Clone.AI.Abilities;
 using GeneralPackage.Buildings.Main.Scripts;
@@ -21,6 +22,7 @@ namespace Game.Scripts.Clone
         [SerializeField] protected Transform _healthBarPoint;
         [SerializeField] private Transform _centerPoint;
         [SerializeField] protected Collider _collider;
+        [SerializeField] private List<TriggerAnimationData> _triggerAnimationDatas;
 
         protected UnitArmorAndWeaponLogic _armorAndWeaponLogic;
         private CustomEffect _buffEffect;
@@ -35,6 +37,17 @@ namespace Game.Scripts.Clone
             armorLogic.Init(_armorParent, this);
             armorLogic.SetData(Data);
             _armorAndWeaponLogic = armorLogic;
+        }
+
+        /// <summary>
+        /// The unit's trigger holder, when it has one, sets its triggers on the unit's animator.
+        /// </summary>
+        protected void InitTriggerAnimator()
+        {
+            if (TryGetComponent(out TriggerAnimatorHolder triggerAnimatorHolder))
+            {
+                triggerAnimatorHolder.Init(GetComponentInChildren<Animator>(), _triggerAnimationDatas);
+            }
         }
 
         public virtual void AttackAnim()

@@ -2,6 +2,7 @@ using Game.Scripts.Controllers;
 using Game.Scripts.Quests;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.Inventory;
+using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
 using UnityEngine;
 
@@ -30,12 +31,23 @@ namespace GeneralPackage.Scripts.Controllers
             BossController.Instance.BossUpdated += BossUpdated;
         }
 
+        /// <summary>
+        /// One more boss met: the next one starts at full health.
+        /// </summary>
         private void OnBossDie()
         {
+            _state.BossCount++;
+            _state.BossHp = 0;
+            SaveManager.Save();
+            NotifyOnUpdated();
         }
 
+        /// <summary>
+        /// The boss's health is kept with the quest.
+        /// </summary>
         private void BossUpdated(float newHp)
         {
+            _state.BossHp = newHp;
         }
         
         /// <summary>
@@ -60,7 +72,7 @@ namespace GeneralPackage.Scripts.Controllers
 
         public override string GetMiniQuestProgressText()
         {
-            return string.Empty;
+            return $"{Count()}/{NeedCount}";
         }
 
         /// <summary>

@@ -49,6 +49,8 @@ namespace GeneralPackage.Scripts.Controllers
             }
             
             QuestState newStateQuest = new QuestState(nextQuestAsset);
+            // A new quest is prepared from its beginning (a boss quest starts to follow the bosses).
+            newStateQuest.CurrentQuest.Prepare();
             
             _state.CurrentQuests.AddLast(newStateQuest);
             

@@ -66,6 +66,8 @@ namespace GeneralPackage.Scripts.Controllers
             float duration = data.Animator.CurrentPlaying ? data.Animator.CurrentDuration : data.Animator.ShowDuration * 2;
             
             data.ForceShow(withJoinText);
+            // A side shown at the match's start begins to spawn its clones.
+            data.EnemySpawner.Unlock();
             
             data.Animator.SetRadialNavigateForce(1, duration);
         }

@@ -59,6 +59,13 @@ namespace Game.Scripts.Clone.AI
 
         public void DoUpdate(float deltaTime)
         {
+            // The unit takes the nearest enemy in its reach, and keeps its enemy while an ability
+            // plays.
+            if (_currentAbility == null || _currentAbility.IsPlay() == false)
+            {
+                _data.EnemyData.SetEnemy(_data.IsNearEnemy() ? _data.GetNearestEnemy() : null);
+            }
+
             // The first ready ability in list order wins, so list order is priority; the found
             // target is discarded here.
             _abilities.ForEach(ability => ability.DoUpdateCooldown(deltaTime));

@@ -13,7 +13,7 @@ namespace Game.Scripts.Clone.AI
             // List.Find yields null when no entry has this side, so data may be null past this
             // point.
             var data = Datas.Find(d => d.Side == side);
-            return null;
+            return data == null ? null : new PatrolPath(data.PatrolPathDataSelector.GetNextPathAndUpdate());
         }
     }
 }

@@ -1,3 +1,4 @@
+using Game.Scripts.Buildings;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI
@@ -13,22 +14,53 @@ namespace Game.Scripts.Clone.AI
         {
         }
         
-        public override void Init() { }
+        public override void Init()
+        {
+            TrySetPath();
+        }
 
-        public override void Clear() { }
+        /// <summary>
+        /// Gives the patrol path back, so the side's next unit may take it.
+        /// </summary>
+        public override void Clear()
+        {
+            _path?.Clear();
+            _path = null;
+        }
 
+        /// <summary>
+        /// The unit goes after its enemy while it has one, and patrols otherwise.
+        /// </summary>
         public override UnitActionType GetNextAction()
         {
-            // Ability1 is the default action.
-            var actionType = UnitActionType.Ability1;
+            var actionType = EnemyData.HasEnemy() ? UnitActionType.MoveToTarget : UnitActionType.Patrol;
             return actionType;
         }
 
+        /// <summary>
+        /// The point to attack its enemy from while the unit has one; otherwise the next point of its
+        /// patrol path, or where it stands without a path.
+        /// </summary>
         public override Vector3 GetNextPosition()
         {
-            return default;
+            Vector3 position = Data.PositionHolder.GetPosition();
+
+            if (EnemyData.HasEnemy())
+                return EnemyData.Enemy.PositionHolder.GetAttackPosition(position);
+
+            return _path != null ? _path.GetPositionAndUpdate() : position;
         }
         
-        private void TrySetPath() { }
+        /// <summary>
+        /// Takes one of the side's patrol paths the arena holds, the least used.
+        /// </summary>
+        private void TrySetPath()
+        {
+            if (_path != null || Arena.IsAwake == false || Arena.Instance.ClonePatrolPathData == null)
+                return;
+
+            _path = Arena.Instance.ClonePatrolPathData.GetPath(Data.CloneSide);
+            _path?.Select();
+        }
     }
 }

@@ -39,11 +39,12 @@ namespace Game.Scripts.Clone.AI
             unitAI.Init(abilityDatas, this);
         }
 
-        public bool IsNearEnemy() { return default; }
+        public bool IsNearEnemy() { return GetNearestEnemy() != null; }
 
         /// <summary>
         /// Overrides the base nearest-enemy lookup for the boss.
+        /// It takes the nearest enemy unit within its detect radius.
         /// </summary>
-        public override ITargetData GetNearestEnemy() { return null; }
+        public override ITargetData GetNearestEnemy() { return GetNearestHostileUnit(DetectRadius); }
     }
 }

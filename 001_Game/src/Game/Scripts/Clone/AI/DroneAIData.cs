@@ -27,6 +27,8 @@ namespace Game.Scripts.Clone.AI
             : base(CloneSide.Player, cloneTargetType, droneMove)
         {
             DroneMove = droneMove;
+            // The drone keeps to the next of the player's drone points.
+            DronePoint = Object.FindObjectOfType<Player>()?.DronePoint;
             AnimatorHolder = droneMove.GetComponent<IAnimatorHolder>();
             TransformRotator = droneMove.TransformRotator;
             CloneEnemyData = new CloneEnemyData(this);
@@ -41,11 +43,12 @@ namespace Game.Scripts.Clone.AI
             unitAI.Init(abilityDatas, this);
         }
 
-        public bool IsNearEnemy() { return default; }
+        public bool IsNearEnemy() { return GetNearestEnemy() != null; }
 
         /// <summary>
         /// Overrides the base nearest-enemy lookup for the drone.
+        /// It takes the nearest enemy unit within its detect radius.
         /// </summary>
-        public override ITargetData GetNearestEnemy() { return default; }
+        public override ITargetData GetNearestEnemy() { return GetNearestHostileUnit(DetectRadius); }
     }
 }

@@ -20,9 +20,12 @@ namespace Game.Scripts.Clone.AI
             return actionType;
         }
 
+        /// <summary>
+        /// The unit stays where it stands.
+        /// </summary>
         public override Vector3 GetNextPosition()
         {
-            return default;
+            return Data.PositionHolder.GetPosition();
         }
     }
 }

@@ -14,15 +14,20 @@ namespace Game.Scripts.Clone.AI
 
         public override UnitActionType GetNextAction()
         {
-            // Ability1 is the default action for the mining resolver.
-            var actionType = UnitActionType.Ability1;
+            // A miner works the mining object it has, and looks for one otherwise.
+            var actionType = EnemyData.HasEnemy() ? UnitActionType.Mine : UnitActionType.SearchMiningObject;
 
             return actionType;
         }
 
+        /// <summary>
+        /// The point to work its mining object from, or where the unit stands without one.
+        /// </summary>
         public override Vector3 GetNextPosition()
         {
-            return default;
+            Vector3 position = Data.PositionHolder.GetPosition();
+
+            return EnemyData.HasEnemy() ? EnemyData.Enemy.PositionHolder.GetAttackPosition(position) : position;
         }
     }
 }

@@ -18,9 +18,29 @@ namespace Game.Scripts.Clone.AI
             private set => _isFree = value;
         }
 
-        public void Select() { }
+        public PatrolPath(PatrolPathData data)
+        {
+            _data = data;
+            _isFree = true;
+        }
 
-        public void Clear() { }
+        /// <summary>
+        /// A unit takes the path: it counts as one more user of the path data.
+        /// </summary>
+        public void Select()
+        {
+            IsFree = false;
+            _data.AddUserCount();
+        }
+
+        public void Clear()
+        {
+            if (IsFree)
+                return;
+
+            IsFree = true;
+            _data.RemoveUserCount();
+        }
         
         // Получить точку + обновить "счетчик" для этого пути
         public Vector3 GetPositionAndUpdate(out int pointIndex)
@@ -31,16 +51,28 @@ namespace Game.Scripts.Clone.AI
             
             Vector3 nextPosition = Vector3.zero;
 
+            // The current point, then the counter moves on to the next one.
+            if (pointIndex >= 0)
+            {
+                pointIndex = Mathf.Min(_currentPointIndex, pointIndex);
+                nextPosition = _data.PatrolPoints[pointIndex].position;
+                UpdatePointIndex();
+            }
+
             return nextPosition;
         }
 
         public Vector3 GetPositionAndUpdate()
         {
-            return default;
+            return GetPositionAndUpdate(out _);
         }
 
+        /// <summary>
+        /// After the last point the path starts again from the first.
+        /// </summary>
         private void UpdatePointIndex()
         {
+            _currentPointIndex = (_currentPointIndex + 1) % _data.PatrolPoints.Count;
         }
     }
 }

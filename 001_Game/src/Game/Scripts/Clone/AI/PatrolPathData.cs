@@ -16,9 +16,9 @@ namespace Game.Scripts.Clone.AI
         public List<Transform> PatrolPoints;
         public int UserCount => _userCount;
 
-        public void AddUserCount() { }
+        public void AddUserCount() { _userCount++; }
 
-        public void RemoveUserCount() { }
+        public void RemoveUserCount() { _userCount--; }
     }
 
     public class PatrolPathDataSelector
@@ -35,6 +35,9 @@ namespace Game.Scripts.Clone.AI
             // Indexing the first entry throws on an empty list, so the selector needs at least one
             // path.
             var result = _datas[0];
+            // One of the paths the fewest units use, so units spread over the routes.
+            var leastUsed = GetDatasWithMinUserCount();
+            result = leastUsed[UnityEngine.Random.Range(0, leastUsed.Count)];
 
             return result;
         }

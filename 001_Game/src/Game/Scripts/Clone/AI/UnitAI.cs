@@ -24,6 +24,8 @@ namespace Game.Scripts.Clone.AI
         {
             _states = states;
             _data = data;
+            // Each state reads its unit through this AI.
+            _states.ForEach(state => state.Init(this));
         }
 
         /// <summary>
@@ -31,9 +33,13 @@ namespace Game.Scripts.Clone.AI
         /// </summary>
         public UnitActionType CurrentActionType => _currentState?.Type ?? default;
 
+        /// <summary>
+        /// Gives the unit its resolver and starts it in the first of its states.
+        /// </summary>
         public void SetDefaultState()
         {
             SetResolver();
+            ChangeState(_states.FirstOrDefault()?.Type ?? UnitActionType.None);
         }
 
         /// <summary>
@@ -73,6 +79,7 @@ namespace Game.Scripts.Clone.AI
         {
             // Skipped when Init has not supplied data.
             _data?.SetResolver(UnitActionFactory.GetResolver(this));
+            _data?.Resolver?.Init();
         }
 
         private void EndResolver()

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using Game.Scripts.Mining;
 using Game.Scripts.Upgrades;
+using UnityEngine;
 
 namespace Game.Scripts.Clone.AI
 {
@@ -70,16 +73,31 @@ namespace Game.Scripts.Clone.AI
         }
 
         /// <summary>
-        /// GetNearestEnemy here always returns null, so this is always false.
+        /// Whether there is any enemy for the unit to take.
         /// </summary>
         public bool IsNearEnemy()
         {
             return GetNearestEnemy() != null;
         }
 
+        /// <summary>
+        /// A miner's nearest mining object still standing; any other unit's nearest enemy unit,
+        /// wherever it is.
+        /// </summary>
         public override ITargetData GetNearestEnemy()
         {
-            return default;
+            if (CloneTargetType == CloneTargetType.MiningObject)
+            {
+                Vector3 position = PositionHolder.GetPosition();
+
+                return MiningObject.MiningObjects
+                    .Where(miningObject => miningObject.Data.IsDead == false)
+                    .OrderBy(miningObject => (miningObject.transform.position - position).sqrMagnitude)
+                    .Select(miningObject => (ITargetData)miningObject.Data)
+                    .FirstOrDefault();
+            }
+
+            return GetNearestHostileUnit(float.PositiveInfinity);
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using Game.Scripts.Upgrades;
+using GeneralPackage.Buildings.Main.Scripts;
 using UnityEngine;
 
 namespace Game.Scripts.Clone.AI
@@ -16,6 +18,7 @@ namespace Game.Scripts.Clone.AI
         public const string RunAnimName = "Run";
         public const string DieAnimName = "Die";
         public const string InitAnimName = "Init";
+        public const string AttackAnimName = "Attack";
 
         [SerializeField] protected string _startStateAnimName;
 
@@ -53,8 +56,47 @@ namespace Game.Scripts.Clone.AI
             Data.MoveAgent.StopMove();
         }
 
+        /// <summary>
+        /// Sends the unit on to the resolver's next position.
+        /// </summary>
         protected virtual void UpdatePosition()
         {
+            Data.MoveAgent.Agent.isStopped = false;
+            Data.MoveAgent.TargetPosition = Data.Resolver.GetNextPosition();
+        }
+
+        /// <summary>
+        /// Whether the enemy stands within the attack radius of the weapon the unit holds.
+        /// </summary>
+        protected bool IsEnemyInReach()
+        {
+            Weapon weapon = Data.WeaponsHolder.CurrentWeapon;
+
+            return weapon != null && AIUnitUtils.IsNear(
+                EnemyData.Enemy.PositionHolder.GetPosition(), Data.MoveAgent.transform.position, weapon.AttackRadius);
+        }
+
+        /// <summary>
+        /// Starts a swing of the held weapon; its hit lands on the clip's attack event.
+        /// </summary>
+        protected void PlayAttack()
+        {
+            Weapon weapon = Data.WeaponsHolder.CurrentWeapon;
+
+            Data.AnimatorHolder?.SetTrigger(weapon != null && weapon.UseAnotherAttackAnimationTrigger
+                ? weapon.NewAttackAnimationTrigger
+                : AttackAnimName);
+        }
+
+        /// <summary>
+        /// The swing's hit: the enemy takes the unit's damage while it is still in reach.
+        /// </summary>
+        protected void TryHitEnemy()
+        {
+            if (EnemyData.HasEnemy() && IsEnemyInReach())
+            {
+                DamageManager.Damage(Data, EnemyData.Enemy, Data.HitEffectData, true);
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GeneralPackage.Buildings.Main.Scripts;
 using Game.Scripts.Buildings;
 using Game.Scripts.Controllers;
@@ -89,6 +90,33 @@ namespace Game.Scripts.Clone.AI
         public abstract ITargetData GetNearestEnemy();
 
         /// <summary>
+        /// The nearest live unit within the radius of a side this one fights (clones, the player,
+        /// the boss, drones); the player only while it takes one more attacker.
+        /// </summary>
+        protected ITargetData GetNearestHostileUnit(float radius)
+        {
+            Vector3 position = PositionHolder.GetPosition();
+
+            return UnityEngine.Object.FindObjectsOfType<Unit>()
+                .Select(unit => unit.Data)
+                .Where(data => data != null && data != this && data.Health.HasHp && IsHostile(data.CloneSide))
+                .Select(data => (data, sqrDistance: (data.PositionHolder.GetPosition() - position).sqrMagnitude))
+                .Where(pair => pair.sqrDistance <= radius * radius)
+                .OrderBy(pair => pair.sqrDistance)
+                .Select(pair => pair.data)
+                .FirstOrDefault(data => data is PlayerData == false || PlayerEnemyController.IsAwake == false ||
+                                        PlayerEnemyController.Instance.TryAdd(this, false));
+        }
+
+        /// <summary>
+        /// Every other side is fought, but the player's side does not fight itself.
+        /// </summary>
+        private bool IsHostile(CloneSide side)
+        {
+            return side != _cloneSide && (side.IsPlayerSide() && _cloneSide.IsPlayerSide()) == false;
+        }
+
+        /// <summary>
         /// The armour gives the base max HP and every weapon carried adds its damage to the base
         /// damage; current HP is left as it is.
         /// </summary>
@@ -116,7 +144,7 @@ namespace Game.Scripts.Clone.AI
 
         private void SubscribeHealth()
         {
-            _health.OnDie += RaiseDie;
+            _health.OnDie += OnHealthDie;
             _health.OnGetDamage += RaiseGetDamage;
         }
 
@@ -126,16 +154,20 @@ namespace Game.Scripts.Clone.AI
         }
 
         /// <summary>
-        /// The killer's side scores a kill and this side a death; a blow from something that is no
-        /// unit (a zone, a mine) counts as a kill by no side.
+        /// The killer's side scores a kill and this side a death, once, when the health runs out; a
+        /// blow from something that is no unit (a zone, a mine) counts as a kill by no side.
         /// </summary>
-        public void RaiseDie(ITargetData from)
+        private void OnHealthDie(ITargetData from)
         {
             var killerSide = from is UnitData killer ? killer.CloneSide : CloneSide.None;
 
-            GameEvents.KillDieCloneActions.OnKill?.Invoke(killerSide, _cloneSide);
-            GameEvents.KillDieCloneActions.OnDie?.Invoke(killerSide, _cloneSide);
+            DamageManager.UpdateKillsAndDeaths(killerSide, _cloneSide);
 
+            RaiseDie(from);
+        }
+
+        public void RaiseDie(ITargetData from)
+        {
             OnDie?.Invoke(from);
         }
 
@@ -178,7 +210,7 @@ namespace Game.Scripts.Clone.AI
         /// </summary>
         public virtual void Clear()
         {
-            _health.OnDie -= RaiseDie;
+            _health.OnDie -= OnHealthDie;
             _health.OnGetDamage -= RaiseGetDamage;
             _entities.Clear();
         }

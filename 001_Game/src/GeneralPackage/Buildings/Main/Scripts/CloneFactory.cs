@@ -1,19 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using Game.Scripts.Clone;
 using Game.Scripts.Clone.AI;
+using Game.Scripts.Controllers;
+using Game.Scripts.Mining;
 using Game.Scripts.Quests;
 using Game.Scripts.Upgrades;
 using TestPlayerMovementPackage.Scripts.Player;
 
 using GeneralPackage.Items.Scripts.PickUpItems;
+using GeneralPackage.Scripts.Common;
+using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Controllers;
 using GeneralPackage.Scripts.UI.ResourceCounter;
+using SaveManagerPackage.Scripts;
 using SaveManagerPackage.Scripts.SaveStates;
 
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace GeneralPackage.Buildings.Main.Scripts
 {
@@ -24,6 +31,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
     public static class CloneFactory
     {
         /// <summary>
+        /// The asset with the canvas prefabs of the bars, loaded from Resources by its type's name.
+        /// </summary>
+        private static GeneralPrefabSettings PrefabSettings => Resources.Load<GeneralPrefabSettings>(nameof(GeneralPrefabSettings));
+
+        /// <summary>
         /// isLeader defaults to false, so callers that spawn ordinary units can leave it out.
         /// </summary>
         public static Clone CreateClone(SpawnCloneData data, CloneBuffAsset cloneBuffAsset, bool isLeader = false)
@@ -31,6 +43,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
             var clone = UnityEngine.Object.Instantiate(data.Prefab, data.SpawnPoint.position, data.SpawnPoint.rotation);
             clone.Init(data.CloneSide, data.CloneTargetType, data.GetArmor(), data.GetWeapons(), data.TeleportDestinationType,
                 isLeader, data.GetKillReward(), data.GetLevel());
+
+            // The spawn data's hit points, when it sets them, replace those of the armour.
+            if (data.GetMaxHp() > 0)
+            {
+                clone.Data.Health.SetBaseMaxHp(data.GetMaxHp());
+                clone.Data.Health.RespawnWithMaxHp();
+            }
 
             // A clone buff speeds up the clones spawned while it is active.
             if (cloneBuffAsset != null)
@@ -42,9 +61,34 @@ namespace GeneralPackage.Buildings.Main.Scripts
             return clone;
         }
         
+        /// <summary>
+        /// The boss stands at its data's spawn position, or without one at one of the arena's boss
+        /// points; its kill pays CoinsPerHp for each of its hit points, and its bar is the arena's.
+        /// </summary>
         public static Boss CreateBoss(BossQuestData data,float currentHp)
         {
-            return null;
+            List<Transform> points = Arena.Instance.BossSpawnPoints;
+            Vector3 position = data.SpawnPosition != Vector3.zero || points.Count == 0
+                ? data.SpawnPosition
+                : points[UnityEngine.Random.Range(0, points.Count)].position;
+
+            var boss = Object.Instantiate(data.Prefab, position, Quaternion.identity);
+            boss.Init(CloneTargetType.Clone, data.Armor, data.Weapons, TeleportDestinationType.None,
+                data.MaxHp * GeneralSettings.Instance.CoinsPerHp);
+            boss.Data.Health.SetBaseMaxHp(data.MaxHp);
+            boss.Data.Health.Respawn(currentHp);
+            // The boss's name and the renderers that dissolve at its death sit on its body.
+            boss.Data.CenterPoint = boss.transform;
+
+            var healthBar = CreateBossHealthBar(Arena.Instance.BossHealthBarPoint, out _);
+            boss.Data.Health.Init(new HealthBarHolder(healthBar, boss.Data.Health, boss.Data.Health, false, true));
+            healthBar.OnValueUpdated(currentHp, data.MaxHp);
+
+            if (data.SpawnEffect != null)
+                Object.Instantiate(data.SpawnEffect).Play(boss.SpawnEffectPoint.position);
+
+            boss.PostInit();
+            return boss;
         }
 
         public static Drone CreateDrone(SpawnDroneData data, float currentHp)
@@ -58,8 +102,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static HealthBar CreateHealthBar(Transform followPoint,out GameObject canvas)
         {
-            canvas = null;
-            return null;
+            return CreateBar<HealthBar>(PrefabSettings.HealthBarCanvasPrefab, null, followPoint, false, out canvas);
         }
 
         /// <summary>
@@ -68,25 +111,38 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static EnemyHealthBar CreateEnemyHealthBar(Transform followPoint, bool hideWithoutDamage,out GameObject canvas)
         {
-            canvas = null;
-            return null;
+            return CreateBar<EnemyHealthBar>(PrefabSettings.EnemyHealthBarCanvasPrefab, null, followPoint, hideWithoutDamage, out canvas);
         }
         
         public static EnemyHealthBar CreateDroneHealthBar(Transform followPoint, bool hideWithoutDamage,out GameObject canvas)
         {
-            canvas = null;
-            return null;
+            return CreateBar<EnemyHealthBar>(PrefabSettings.DroneHealthBarCanvasPrefab, null, followPoint, hideWithoutDamage, out canvas);
         }
 
+        /// <summary>
+        /// The boss's bar stays at the point it is made under.
+        /// </summary>
         public static BossHealthBar CreateBossHealthBar(Transform spawnPoint,out GameObject canvas)
         {
-            canvas = null;
-            return null;
+            return CreateBar<BossHealthBar>(PrefabSettings.BossHealthBarCanvasPrefab, spawnPoint, null, false, out canvas);
+        }
+
+        /// <summary>
+        /// A copy of the canvas prefab, under the parent if one is given, with its bar following the
+        /// point in the world.
+        /// </summary>
+        private static T CreateBar<T>(GameObject canvasPrefab, Transform parent, Transform followPoint, bool hideWithoutDamage, out GameObject canvas)
+            where T : HealthBar
+        {
+            canvas = Object.Instantiate(canvasPrefab, parent);
+            var healthBar = canvas.GetComponentInChildren<T>();
+            healthBar.Init(followPoint, hideWithoutDamage, true);
+            return healthBar;
         }
         
         public static ResourceCounter CreateResourceCounter(Transform followPoint)
         {
-            return null;
+            return new ResourceCounter(followPoint);
         }
 
         /// <summary>
@@ -95,7 +151,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static Buff CreateBuff<T>(T buffAsset,BuffState buffState) where T : BuffAsset
         {
-            return null;
+            // Each asset class XBuffAsset has its buff class XBuff beside it, whose fields keep the
+            // asset (as BuffAsset and as its own type) and the state.
+            var buffType = typeof(Buff).Assembly.GetType(buffAsset.GetType().FullName.Replace("BuffAsset", "Buff"));
+            var buff = (Buff)Activator.CreateInstance(buffType);
+            for (var type = buffType; type != typeof(object); type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.FieldType.IsInstanceOfType(buffAsset))
+                        field.SetValue(buff, buffAsset);
+                    else if (field.FieldType == typeof(BuffState))
+                        field.SetValue(buff, buffState);
+            return buff;
         }
 
         public static Quest CreateQuest<T>(T questAsset,QuestState state) where T : QuestAsset => null;
@@ -184,17 +250,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public override float GetMaxHp()
         {
-            return default;
+            return Armor != null ? Armor.MaxHp : 0;
         }
 
         public override float GetDefaultSpawnTime()
         {
-            return default;
+            return DefaultSpawnTime;
         }
 
         public override float GetFirstSpawnTime()
         {
-            return default;
+            return FirstSpawnTime;
         }
 
         public override double GetKillReward()
@@ -240,7 +306,13 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public bool Validate(bool withError)
         {
-            return default;
+            // The effect plays at its spawn point, so both must be set.
+            bool isValid = Effect != null && SpawnPoint != null;
+
+            if (isValid == false && withError)
+                Debug.LogError("CustomEffectData needs an Effect and a SpawnPoint");
+
+            return isValid;
         }
     }
     
@@ -284,13 +356,26 @@ namespace GeneralPackage.Buildings.Main.Scripts
             });
         }
         
+        /// <summary>
+        /// The target's bar shows its hit points; a hit by the player or the player's drone also
+        /// shows a bar that hides without damage.
+        /// </summary>
         public static void TryUpdateEnemyHealthBar(ITargetData to, bool isPlayer, bool isPlayerDrone)
         {
+            HealthBarHolder healthBarHolder = to.Health.HealthBarHolder;
+
+            if (healthBarHolder == null || healthBarHolder.HealthBar == null)
+                return;
+
+            if ((isPlayer || isPlayerDrone) && healthBarHolder.HealthBar is EnemyHealthBar enemyHealthBar)
+                enemyHealthBar.OnDamage(to.Health.HasHp);
+
+            healthBarHolder.UpdateEnemyHealthBar();
         }
         
         public static void TryShowHitEffect(CustomEffectData data)
         {
-            if (data?.Effect != null)
+            if (data != null && data.Validate(false))
                 CustomEffect.Create(data, data.SpawnPoint.position, out _);
         }
 
@@ -309,10 +394,23 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public static void TrySendPlayerKillAnalytics(bool isPlayer, bool isPlayerDrone)
         {
+            if (isPlayer || isPlayerDrone)
+                AnalyticsPackage.Scripts.ProxyAnalytics.SendPlayerKill();
         }
 
+        /// <summary>
+        /// A mined-out mining object is hidden at once.
+        /// </summary>
         public static void ForceHideMiningObject(ITargetData to)
         {
+            if (to is not MiningData)
+                return;
+
+            foreach (MiningObject miningObject in MiningObject.MiningObjects)
+            {
+                if (miningObject.Data == to)
+                    miningObject.ForceHide();
+            }
         }
 
         /// <summary>
@@ -321,14 +419,29 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static void UpdateKillsAndDeaths(CloneSide fromSide, CloneSide toSide)
         {
+            // The match keeps the tallies of the player's side and of the sides against it; a
+            // blow from no unit is a kill by no side.
+            MatchState matchState = SaveManager.GameState.MatchState;
+
+            if (fromSide != CloneSide.None)
+                (fromSide.IsPlayerSide() ? matchState.Player : matchState.Enemy).Kills++;
+
+            (toSide.IsPlayerSide() ? matchState.Player : matchState.Enemy).Deaths++;
+
+            NotifyOnKill(fromSide, toSide);
+            NotifyOnDie(fromSide, toSide);
         }
         
         public static void NotifyOnKill(CloneSide from, CloneSide to)
         { 
+            OnKill?.Invoke(from, to);
+            GameEvents.KillDieCloneActions.OnKill?.Invoke(from, to);
         }
         
         public static void NotifyOnDie(CloneSide from, CloneSide to)
         { 
+            OnDie?.Invoke(from, to);
+            GameEvents.KillDieCloneActions.OnDie?.Invoke(from, to);
         }
     }
     
@@ -349,17 +462,47 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             to.Health.Damage(from, damage, out bool wasKill);
             DamageManager.TryShowHitEffect(effectData);
+
+            // The player's own blows and its drones' show the bars they hit.
+            bool isPlayer = from is PlayerData;
+            bool isPlayerDrone = from is DroneAIData;
+            DamageManager.TryUpdateEnemyHealthBar(to, isPlayer, isPlayerDrone);
+            TryKill(wasKill, from, to, isPlayer, isPlayerDrone, isShowKillText);
         }
 
         /// <summary>
         /// wasKill is passed in by the caller rather than recomputed here.
+        /// The death itself is counted and paid once by the dead unit (UnitData.RaiseDie, its kill
+        /// reward); a kill adds its analytics, hides a mined-out object and shows the kill in the
+        /// match feed.
         /// </summary>
         private void TryKill(bool wasKill, ITargetData from, ITargetData to, bool isPlayer, bool isPlayerDrone, bool isShowKillText)
         {
+            if (wasKill == false)
+                return;
+
+            DamageManager.TrySendPlayerKillAnalytics(isPlayer, isPlayerDrone);
+            DamageManager.ForceHideMiningObject(to);
+
+            if (isShowKillText && to is UnitData dead)
+            {
+                CloneSide killSide = from is UnitData killer ? killer.CloneSide : CloneSide.None;
+                TryShowKillText(killSide, dead.CloneSide, dead.CloneTargetType, isPlayer, dead.KillReward);
+            }
         }
         
+        /// <summary>
+        /// The match feed shows the kill, with the reward when the killer's side is paid for it.
+        /// </summary>
         private void TryShowKillText(CloneSide killSide, CloneSide dieSide, CloneTargetType toTargetType, bool isPlayer, GeneralPackage.Items.Scripts.GiveItemsRewardData killReward)
         {
+            if (MatchInfoController.IsAwake == false)
+                return;
+
+            var giveItems = killSide == CloneSide.Player && killReward != null
+                ? killReward.GiveItems
+                : new List<GeneralPackage.Scripts.Inventory.ItemInstance>();
+            MatchInfoController.Instance.ShowKillInfo(killSide, dieSide, toTargetType, giveItems, isPlayer);
         }
     }
     

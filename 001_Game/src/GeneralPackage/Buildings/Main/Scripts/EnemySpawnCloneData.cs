@@ -5,8 +5,8 @@ using Game.Scripts.Upgrades;
 namespace GeneralPackage.Buildings.Main.Scripts
 {
     /// <summary>
-    /// Spawn clone data for enemy spawns; every getter returns a null or zero placeholder, so
-    /// callers must handle null armor, null weapons and zero stats.
+    /// Spawn clone data for enemy spawns: the stats come from the holder's current spawn data, the
+    /// armour from the side's leader.
     /// </summary>
     public class EnemySpawnCloneData : SpawnCloneData
     {
@@ -15,39 +15,41 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public EnemySpawnHolder EnemySpawnHolder;
 
+        private EnemySpawnData CurrentSpawnData => EnemySpawnHolder.CurrentEnemySpawnLogic.CurrentSpawnData;
+
         public override Armor GetArmor()
         {
-            return null;
+            return CloneLeaderController.GetLeaderSpawnData(CloneSide)?.GetArmor();
         }
 
         public override List<Weapon> GetWeapons()
         {
-            return null;
+            return new List<Weapon> { CurrentSpawnData.Weapon };
         }
 
         public override float GetMaxHp()
         {
-            return 0;
+            return CurrentSpawnData.NewHp;
         }
 
         public override float GetDefaultSpawnTime()
         {
-            return 0;
+            return CurrentSpawnData.SpawnTime;
         }
 
         public override float GetFirstSpawnTime()
         {
-            return 0;
+            return EnemySpawnHolder.Data.FirstSpawnTime;
         }
 
         public override double GetKillReward()
         {
-            return 0;
+            return CurrentSpawnData.NewKillArmorReward;
         }
 
         public override int GetLevel()
         {
-            return 0;
+            return CurrentSpawnData.Level;
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Game.Scripts.Clone.AI.Abilities
             
             foreach (Unit damageableUnit in _damageRule.Activate())
             {
-                damageableUnit.Data.Health.Damage(unit, unit.Damage, out _);
+                DamageManager.Damage(unit, damageableUnit.Data, null, true);
             }
             
             _isPlaying = false;

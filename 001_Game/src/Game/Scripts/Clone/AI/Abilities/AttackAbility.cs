@@ -1,3 +1,4 @@
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts;
 using UnityEngine;
 
@@ -82,17 +83,23 @@ namespace Game.Scripts.Clone.AI.Abilities
             Data.AnimatorHolder.SetTrigger(_data.TriggerName);
             // The hit lands on the attack animation's event.
             _context.OnAttackAnim = OnAttackAnim;
+            _context.OnEndAttackAnim = OnEndAttackAnim;
 
             _isPlaying = true;
         }
 
         /// <summary>
-        /// Empty, so nothing here ends the attack; _isPlaying and the cooldown are reset only in
+        /// Keeps the unit turned toward its enemy while the swing plays; nothing here ends the attack:
+        /// _isPlaying and the cooldown are reset only in
         /// OnAttackAnim.
         /// </summary>
         public override void DoUpdate(float delta)
         {
-            
+            if (_isPlaying && EnemyData.HasEnemy())
+            {
+                Data.TransformRotator.LookTowards(
+                    EnemyData.Enemy.PositionHolder.GetPosition() - Data.PositionHolder.GetPosition());
+            }
         }
 
         private void OnAttackAnim()
@@ -102,7 +109,7 @@ namespace Game.Scripts.Clone.AI.Abilities
                 // The enemy takes the unit's damage; units here have no knockback, so a hit is
                 // damage alone.
                 ITargetData unit = (ITargetData)Data;
-                EnemyData.Enemy.Health.Damage(unit, unit.Damage, out _);
+                DamageManager.Damage(unit, EnemyData.Enemy, (unit as UnitData)?.HitEffectData, true);
                 }
             
             _isPlaying = false;
@@ -110,8 +117,13 @@ namespace Game.Scripts.Clone.AI.Abilities
             _cooldown = _data.Cooldown;
         }
         
+        /// <summary>
+        /// The clip is over: its events no longer reach this ability.
+        /// </summary>
         private void OnEndAttackAnim()
         {
+            _context.OnAttackAnim = null;
+            _context.OnEndAttackAnim = null;
         }
 
         public override void Clear(bool onDestroy)

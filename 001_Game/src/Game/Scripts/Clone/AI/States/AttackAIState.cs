@@ -9,7 +9,7 @@ namespace Game.Scripts.Clone.AI.States
         public override UnitActionType Type => UnitActionType.Attack;
 
         /// <summary>
-        /// Snaps to the resolver's position, then faces it and stops the agent; units of the
+        /// Snaps to the resolver's position, then faces it, stops the agent and swings; units of the
         /// player's side immediately leave for Run.
         /// </summary>
         public override void Start()
@@ -22,6 +22,7 @@ namespace Game.Scripts.Clone.AI.States
 
             UpdateRotation();
             StopMove();
+            PlayAttack();
 
             // Enemy units would head for the first point of the player's side patrol path; no unit
             // holds that path here, so, as without path data, they stay stopped.
@@ -31,6 +32,13 @@ namespace Game.Scripts.Clone.AI.States
 
         public override void DoUpdate(float delta)
         {
+            // With its enemy gone the unit is free again.
+            if (EnemyData.HasEnemy() == false)
+            {
+                _context.ChangeState(UnitActionType.Free);
+                return;
+            }
+
             // Enemy units would be steered each frame toward the first point of the player's side
             // patrol path; with no such path held they stop here, as without path data.
             if (!Data.CloneSide.IsPlayerSide())
@@ -65,12 +73,14 @@ namespace Game.Scripts.Clone.AI.States
                 modelRenderer.material.SetFloat("_Metallic", 0);
             }
 
-            // The held weapon starts the on-attack effects listed for it.
+            // The held weapon starts the on-attack effects listed for it, and the hit lands.
             Data.WeaponsHolder.CurrentWeapon.StartAttackEffect();
+            TryHitEnemy();
         }
 
         /// <summary>
         /// Sets the opposite side's tint to the one used at the attack hit.
+        /// Then the unit swings again while its enemy stays in reach, or goes after it.
         /// </summary>
         private void OnEndAttackAnim()
         {
@@ -92,6 +102,11 @@ namespace Game.Scripts.Clone.AI.States
 
                 modelRenderer.material.SetFloat("_Metallic", 0);
             }
+
+            if (EnemyData.HasEnemy() && IsEnemyInReach())
+                PlayAttack();
+            else
+                _context.ChangeState(EnemyData.HasEnemy() ? UnitActionType.MoveToTarget : UnitActionType.Free);
         }
 
         private void UpdateRotation()

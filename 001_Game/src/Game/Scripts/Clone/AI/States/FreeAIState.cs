@@ -23,7 +23,6 @@ namespace Game.Scripts.Clone.AI.States
 
         public override void DoUpdate(float delta)
         {
-            // This never switches state; leaving the free state is left to other code.
             TryEnd();
         }
 
@@ -31,9 +30,11 @@ namespace Game.Scripts.Clone.AI.States
         {
             // Once the wait has elapsed, a new timer is started with the same duration, so the
             // cycle begins again.
+            // The resolver picks what the unit does next.
             if (_waitTimeLogic.TryUpdate())
             {
                 _waitTimeLogic = new WaitTimeLogic(_waitTime);
+                _context.ChangeState(Data.Resolver.GetNextAction());
             }
         }
     }

@@ -24,12 +24,12 @@ namespace Game.Scripts.Clone.AI.States
         }
 
         /// <summary>
-        /// The enemy, and so the destination, change only when an enemy is found inside the detect
-        /// radius; otherwise the previous destination is kept.
+        /// The enemy changes only when an enemy is found inside the detect radius; the destination
+        /// follows the enemy the unit has.
         /// </summary>
         protected override void UpdatePosition()
         {
-            if (TrySetNearestEnemy(Data.MoveAgent.transform.position))
+            if (TrySetNearestEnemy(Data.MoveAgent.transform.position) || Data.EnemyData.HasEnemy())
             {
                 base.UpdatePosition();
             }

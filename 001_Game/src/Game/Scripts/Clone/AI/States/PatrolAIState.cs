@@ -24,15 +24,18 @@ namespace Game.Scripts.Clone.AI.States
         /// </summary>
         protected override void UpdatePosition()
         {
-            if (TrySetNearestEnemy(Data.Resolver.GetNextPosition()))
+            Vector3 point = Data.Resolver.GetNextPosition();
+
+            if (TrySetNearestEnemy(point))
             {
                 base.UpdatePosition();
             }
             else
             {
-                // If no enemy is near the chosen point, a simple wait replaces the restarting
-                // timer, so the idle cycle ends after this wait.
-                _idleLogic = new WaitTimeLogic(_idleTime);
+                // If no enemy is near the chosen point, the unit walks there and looks again once
+                // the next idle period ends.
+                Data.MoveAgent.Agent.isStopped = false;
+                Data.MoveAgent.TargetPosition = point;
             }
         }
 
