@@ -33,7 +33,7 @@ namespace Start
         public const CloneSide SpawnSide = CloneSide.Enemy1;
         public const CloneSide RivalSide = CloneSide.Enemy2;
         public const float SoldierHp = 40;
-        public const float SoldierSpawnTime = 2;
+        public const float SoldierSpawnTime = 1.5f;
         public const int MaxSoldierCount = 4;
         public const float BossHp = 100;
         public const float CoinsPerBossHp = 0.5f;
@@ -254,7 +254,7 @@ namespace Start
             Host.Set(drone, "_droneMove", move);
             Host.Set(drone, "_collider", drone.gameObject.AddComponent<BoxCollider>());
             Host.Set(drone, "_abilityDatas", new List<AbilityData> { new AttackAbilityData { TriggerName = UnitAIState.AttackAnimName, Cooldown = 1 } });
-            Host.Set(drone, "_detectRadius", 3f);
+            Host.Set(drone, "_detectRadius", 4f);
             Host.Set(drone, "_spawnEffectPoint", Point("SpawnEffectPoint", drone.transform, Vector3.zero));
             Host.Set(drone, "_healthBarPoint", Point("HealthBarPoint", drone.transform, new Vector3(0, 1, 0)));
             Animate(drone);
@@ -264,7 +264,7 @@ namespace Start
             asset.Duration = 60;
             asset.Prefab = drone;
             asset.Armor = Armor("DroneArmor", 50);
-            asset.Weapons = new List<Weapon> { Weapon("DroneGun", 6) };
+            asset.Weapons = new List<Weapon> { Weapon("DroneGun", 25) };
             asset.RegenData = new RegenData { RegenTime = 1, RegenCount = 1, IsAllTeleportDestinationType = true };
             return asset;
         }

@@ -95,7 +95,9 @@ namespace Game.Scripts.Clone
         {
             // Unhooks from the sender before retargeting, since SetEnemy only unhooks the current
             // enemy.
-            from.OnDie -= OnEnemyDie;
+            // A blow from no unit (the cannon, a zone) comes with nothing to unhook from.
+            if (from != null)
+                from.OnDie -= OnEnemyDie;
             TrySetNewEnemy();
         }
 

@@ -79,9 +79,8 @@ namespace Game.Scripts.Clone
         {
             if (target != null && _reflectDamageLogic != null)
             {
-                // The reflected amount equals the full incoming damage; it comes from no unit, so
-                // it is not reflected back again.
-                target.Health.Damage(null, damage, out _);
+                // The reflect logic sends back its share of the damage after its delay.
+                _reflectDamageLogic.StartReflect(target, damage);
             }
         }
 
