@@ -6,8 +6,8 @@ using Game.Scripts.Clone.AI;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Controllers;
-using GeneralPackage.Scripts.Inventory;
 using GeneralPackage;
+using GeneralPackage.Scripts.Inventory;
 using Start;
 using UnityEngine;
 using Xunit;
@@ -84,9 +84,11 @@ namespace Game.Tests
 
             DamageManager.Damage(player, enemy, 12, null, true);
             Assert.Equal(18f / 30, bar.GetComponentInChildren<UnityEngine.UI.Image>().fillAmount, 3);
+            // The kill, then a blow on the dead and its death raised again (as an attacker finding it dead does):
+            // neither counts nor pays again.
             DamageManager.Damage(player, enemy, 20, null, true);
             DamageManager.Damage(player, enemy, 20, null, true);
-            Assert.False(enemy.EnemyData.HasEnemy());
+            enemy.RaiseDie(player);
             device.Execute("wait 0.1");
 
             var screen = device.Execute("look");
@@ -95,6 +97,7 @@ namespace Game.Tests
             Assert.Contains("text EnemyScoreboardDeaths: 1", screen);
             Assert.True(bar == null);
             Assert.Equal(1, SaveManager.GameState.MatchState.Player.Kills);
+            Assert.Single(CloneManager.GetClones(), clone => clone.AIData.IsLeader && clone.Data.CloneSide == CloneSide.Enemy && !clone.Data.IsDead);
             Assert.Empty(Host.Errors);
         }
 

@@ -81,8 +81,9 @@ namespace Game.Scripts.Clone
 
         private void OnDie(ITargetData from)
         {
-            // A death raised again while the clone plays it changes nothing.
-            if (_unitAI.CurrentActionType == UnitActionType.Die)
+            // The health marks the death after this first call, so a death raised again (by an attacker that
+            // finds the clone dead) changes nothing.
+            if (_data.IsDead)
                 return;
 
             // Zero means no auto number was assigned, so there is nothing to release.
