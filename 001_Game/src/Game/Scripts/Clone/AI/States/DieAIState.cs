@@ -19,6 +19,8 @@ namespace Game.Scripts.Clone.AI.States
         public override void Start()
         {
             StopMove();
+            // A fallen unit attacks no more.
+            Data.SetEnemy(null);
             Data.AnimatorHolder?.SetTrigger(DieAnimName);
             _dieLogic = new WaitTimeLogic(GeneralSettings.Instance.DieTime);
         }
