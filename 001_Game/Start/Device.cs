@@ -80,7 +80,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar, the tutorial's arrow and hands, and the camera.</summary>
+        /// health bar and the unit it attacks, the tutorial's arrow and hands, and the camera.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -90,8 +90,13 @@ namespace Start
                 screen.Append($"\ninput {field.name}: {field.text}");
             foreach (var button in Shown<Button>())
                 screen.Append($"\nbutton {button.name}{(button.interactable ? "" : " (disabled)")}");
-            foreach (var unit in Shown<Unit>().Where(u => u.Data != null))
+            var units = Shown<Unit>().Where(u => u.Data != null).ToList();
+            foreach (var unit in units)
+            {
                 screen.Append($"\nunit {unit.name} {unit.Data.CloneSide} {unit.Data.Health.CurrentHp:0.#}/{unit.Data.Health.MaxHp:0.#} at {Place(unit.transform.position)}");
+                if (units.FirstOrDefault(u => u.Data == unit.EnemyData.Enemy) is { } enemy)
+                    screen.Append($" attacking {enemy.name}");
+            }
             foreach (var arrow in Shown<TutorialArrow>())
                 screen.Append($"\narrow at {Place(arrow.transform.position)}");
             foreach (var hand in Shown<TutorialHandUI>())

@@ -82,7 +82,6 @@ namespace Start
         private static PlayerBuffAsset _powerBuff;
         private static RobotBuffAsset _robotBuff;
         private static CloneBuffAsset _cloneBuff;
-        private static DroneBuffAsset _droneBuff;
         private static CustomEffect _effect;
 
         static partial void RegisterBuildingAssets(GeneralSettings settings)
@@ -100,26 +99,11 @@ namespace Start
             _cloneBuff = Buff<CloneBuffAsset>("clones");
             _cloneBuff.AddMoveSpeedPercent = _cloneBuff.AddAttackSpeedPercent = 25;
             _cloneBuff.SpawnInterval = _cloneBuff.SpawnDuration = 1;
-            _droneBuff = Buff<DroneBuffAsset>("drone");
-            _droneBuff.Prefab = Drone();
-            _droneBuff.Armor = Armor("DroneArmor", 50);
-            _droneBuff.Weapons = new List<Weapon> { Weapon("DroneGun", 5) };
-            _droneBuff.RegenData = new RegenData { RegenTime = 1, RegenCount = 5, IsAllTeleportDestinationType = true };
-            _droneBuff.TeleportDestinationType = TeleportDestinationType.Arena;
-        }
-
-        /// <summary>A drone that flies beside the player, with no abilities of its own.</summary>
-        private static Drone Drone()
-        {
-            var drone = Prefab<Drone>("Drone");
-            Host.Set(drone, "_droneMove", Host.Set(drone.gameObject.AddComponent<DroneMove>(), "_moveSpeed", PlayerSpeed));
-            Host.Set(drone, "_abilityDatas", new List<Game.Scripts.Clone.AI.Abilities.AbilityData>());
-            Host.Set(drone, "_collider", drone.gameObject.AddComponent<BoxCollider>());
-            Host.Set(drone, "_armorParent", Point("ArmorParent", drone.transform, Vector3.zero));
-            Host.Set(drone, "_healthBarPoint", Point("HealthBarPoint", drone.transform, Vector3.up));
-            Host.Set(drone, "_centerPoint", Point("CenterPoint", drone.transform, Vector3.zero));
-            Host.Set(drone, "_spawnEffectPoint", Point("SpawnEffectPoint", drone.transform, Vector3.zero));
-            return drone;
+            // The drone station sells the units' part's drone buff, kept and priced as the other stations' buffs.
+            _droneBuff.IsOnCloudState = true;
+            _droneBuff.Duration = 3600;
+            _droneBuff.Cost = _droneBuff.StartCost = Coins(BuffCost);
+            _droneBuff.Icon = new Sprite();
         }
 
         /// <summary>A buff an hour long, kept in the saved game, sold for its cost from the start.</summary>

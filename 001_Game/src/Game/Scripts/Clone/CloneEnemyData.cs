@@ -46,7 +46,15 @@ namespace Game.Scripts.Clone
                 Enemy.OnTeleportDestinationTypeChanged -= OnEnemyTeleportDestinationTypeChanged;
                 Enemy.OnDie -= OnEnemyDie;
                 Enemy.RemoveEntity(_data);
+
+                // A unit leaving the player frees its place among the player's attackers.
+                if (Enemy is PlayerData && PlayerEnemyController.IsAwake)
+                    PlayerEnemyController.Instance.TryRemove(_data);
             }
+
+            // Only as many units as the player's cap allows take the player as their enemy.
+            if (newEnemy is PlayerData && PlayerEnemyController.IsAwake && PlayerEnemyController.Instance.TryAdd(_data, false) == false)
+                newEnemy = null;
 
             // The field is set before the base checks, so a rejected enemy stays stored but
             // unsubscribed.
@@ -87,7 +95,9 @@ namespace Game.Scripts.Clone
         {
             // Unhooks from the sender before retargeting, since SetEnemy only unhooks the current
             // enemy.
-            from.OnDie -= OnEnemyDie;
+            // A blow from no unit (the cannon, a zone) comes with nothing to unhook from.
+            if (from != null)
+                from.OnDie -= OnEnemyDie;
             TrySetNewEnemy();
         }
 
