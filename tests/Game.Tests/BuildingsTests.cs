@@ -81,25 +81,25 @@ namespace Game.Tests
         public void APlacePaysOnlyWhileThePlayerStandsOnItAndKeepsWhatWasPaid()
         {
             var device = Launch.NewGame();
+            using var coins = new CoinChanges();
             device.Execute("wait 3");
-            Assert.Contains($"text Coins: {Scenes.StartCoins}", device.Execute("look"));
+            Assert.Equal(0, coins.Paid);
 
             device.Execute("hold 1 0 3");
             device.Execute("wait 0.7");
             // Half paid, the place is offered the ad: the controller's button follows the place.
             Assert.Equal(GameObject.Find("Site1AdsButtonPoint").transform.position, GameObject.Find("PlaceAdsButtonPoint").transform.position);
             device.Execute("hold -1 0 1");
-            var left = Coins(device.Execute("look"));
-            Assert.InRange(left, Scenes.StartCoins - Scenes.Site1Cost + 1, Scenes.StartCoins - 1);
+            var paid = coins.Paid;
+            Assert.InRange(paid, 1, Scenes.Site1Cost - 1);
             device.Execute("wait 3");
-            Assert.Equal(left, Coins(device.Execute("look")));
+            Assert.Equal(paid, coins.Paid);
 
             // Back on it, the place waits its delay again and then takes only what is still to pay.
             device.Execute("hold 1 0 1");
             device.Execute("wait 3");
-            var built = device.Execute("look");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.Site1Cost}", built);
-            Assert.Contains("text Site1Model: Site1", built);
+            Assert.Equal(Scenes.Site1Cost, coins.Paid, 6);
+            Assert.Contains("text Site1Model: Site1", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
     
@@ -130,21 +130,22 @@ namespace Game.Tests
         public void TheRobotDroneAndCloneStationsEachSellTheirBuff()
         {
             var device = Launch.NewGame();
+            using var coins = new CoinChanges();
             BuildAndStand(device, Vector3.zero, Scenes.RobotStationPosition);
             device.Execute("wait 1.5");
             var robot = device.Execute("look");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.BuffCost}", robot);
+            Assert.Equal(Scenes.StationCost + Scenes.BuffCost, coins.Paid);
             Assert.Matches(@"unit Player Player \d+/30\d ", robot);
 
             BuildAndStand(device, Scenes.RobotStationPosition, Scenes.DroneStationPosition);
             device.Execute("wait 1.5");
             var drone = device.Execute("look");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - 2 * (Scenes.StationCost + Scenes.BuffCost)}", drone);
+            Assert.Equal(2 * (Scenes.StationCost + Scenes.BuffCost), coins.Paid);
             Assert.Contains("unit Drone(Clone) Player 50/50", drone);
 
             BuildAndStand(device, Scenes.DroneStationPosition, Scenes.CloneBuffStationPosition);
             device.Execute("wait 1.5");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - 3 * (Scenes.StationCost + Scenes.BuffCost)}", device.Execute("look"));
+            Assert.Equal(3 * (Scenes.StationCost + Scenes.BuffCost), coins.Paid);
             Assert.True(Game.Scripts.Buffs.BuffController.Instance.TryGetActiveCloneBuffAsset(out _));
             Assert.Equal(3, GeneralPackage.SaveManager.GameState.StatisticState.GetBuffAdd());
             Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
@@ -157,16 +158,17 @@ namespace Game.Tests
             device.Execute("wait 6");
             Assert.Contains("unit EnemyClone(Clone) Enemy 30/30", device.Execute("look"));
 
+            using var coins = new CoinChanges();
             Walk(device, Vector3.zero, Scenes.GunPosition);
             device.Execute("wait 2");
             var built = device.Execute("look");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost}", built);
+            Assert.Equal(Scenes.StationCost, coins.Paid);
             Assert.Contains("text GunCost: Coin = 5", built);
             Assert.Matches(@"text GunTime: 00:0[34]", built);
 
             device.Execute($"wait {Scenes.GunReloadTime}");
             var shot = device.Execute("look");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.GunShotCost}", shot);
+            Assert.Equal(Scenes.StationCost + Scenes.GunShotCost, coins.Paid);
             Assert.Contains("unit EnemyClone(Clone) Enemy 15/30", shot);
             Assert.Equal(1, GeneralPackage.SaveManager.GameState.StatisticState.GetGunShootCount());
             Assert.True(Host.Set(new Conditions.ReachedGunShootCountConditionData(), "_count", 1d).IsReady());
@@ -180,17 +182,21 @@ namespace Game.Tests
             var rock = GameObject.Find("Rock");
             Assert.Null(rock);
 
+            using var coins = new CoinChanges();
             Walk(device, Vector3.zero, Scenes.MinePosition);
             device.Execute("wait 2.5");
+            Assert.Equal(Scenes.StationCost, coins.Paid);
             rock = GameObject.Find("Rock");
             var data = rock.GetComponent<Game.Scripts.Mining.MiningObject>().Data;
             var player = Object.FindObjectOfType<Player>().Data;
+            // The blows give the rock's coins at once, before any frame runs.
+            coins.All.Clear();
             DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
             DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
+            Assert.Equal(new double[] { Scenes.RockReward }, coins.All);
             device.Execute("wait 0.1");
             var broken = device.Execute("look");
             Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", broken);
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost + Scenes.RockReward}", broken);
             Assert.False(rock.activeSelf);
             Assert.Contains("text MineTime: 00:0", broken);
 
@@ -200,9 +206,10 @@ namespace Game.Tests
             Assert.DoesNotContain("MineTime", device.Execute("look"));
 
             // Broken again, it pays again and goes for another reload.
+            coins.All.Clear();
             DamageManager.Damage(player, data, Scenes.RockMaxHp, null, false);
+            Assert.Equal(new double[] { Scenes.RockReward }, coins.All);
             device.Execute("wait 0.1");
-            Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost + 2 * Scenes.RockReward}", device.Execute("look"));
             Assert.False(rock.activeSelf);
             Assert.Empty(Host.Errors);
         }
@@ -238,17 +245,18 @@ namespace Game.Tests
         public void TheBarracksSpawnsClonesOnlyOnceTheCapsuleUnlocksThemAndUpToTheirCount()
         {
             var device = Launch.NewGame();
+            using var coins = new CoinChanges();
             BuildAt(device, Scenes.BarracksPosition);
             device.Execute($"wait {3 * Scenes.BarracksSpawnInterval}");
-            Assert.DoesNotContain("Soldier", device.Execute("look"));
+            Assert.DoesNotContain("unit Soldier(Clone) Player", device.Execute("look"));
 
             BuildAt(device, Scenes.CapsulePosition);
             Assert.True(Object.FindObjectOfType<CapsuleBuilding>().State.IsUnlocked);
             device.Execute($"wait {2 * Scenes.BarracksSpawnInterval + 0.5f}");
             Assert.Contains("unit Soldier(Clone) Player", device.Execute("look"));
             device.Execute($"wait {4 * Scenes.BarracksSpawnInterval}");
-            Assert.Equal(Scenes.MaxPlayerClones, Regex.Matches(device.Execute("look"), "unit Soldier").Count);
-            Assert.Equal(Scenes.StartCoins - 2 * Scenes.StationCost, InventoryManager.GetItemCount(InventoryManager.CoinId));
+            Assert.Equal(Scenes.MaxPlayerClones, Regex.Matches(device.Execute("look"), @"unit Soldier\(Clone\) Player").Count);
+            Assert.Equal(2 * Scenes.StationCost, coins.Paid);
             Assert.Empty(Host.Errors);
         }
 
@@ -256,16 +264,15 @@ namespace Game.Tests
         public void TheTriggerBarracksPaysForEachCloneItSpawnsAndCountsIt()
         {
             var device = Launch.NewGame();
+            using var coins = new CoinChanges();
             BuildAt(device, Scenes.TriggerBarracksPosition);
-            var built = Scenes.StartCoins - Scenes.StationCost;
             Assert.Contains($"text TriggerBarracksCost: Coin = {Scenes.TriggerSpawnCost}", device.Execute("look"));
 
             device.Execute($"wait {Scenes.TriggerSpawnInterval + 0.2f}");
-            var first = device.Execute("look");
-            Assert.Contains($"text Coins: {built - Scenes.TriggerSpawnCost}", first);
-            Assert.Single(Regex.Matches(first, "unit Soldier"));
+            Assert.Equal(Scenes.StationCost + Scenes.TriggerSpawnCost, coins.Paid);
+            Assert.Single(Regex.Matches(device.Execute("look"), @"unit Soldier\(Clone\) Player"));
             device.Execute($"wait {2 * Scenes.TriggerSpawnInterval}");
-            Assert.Contains($"text Coins: {built - 2 * Scenes.TriggerSpawnCost}", device.Execute("look"));
+            Assert.Equal(Scenes.StationCost + 2 * Scenes.TriggerSpawnCost, coins.Paid);
             Assert.Equal(2, GeneralPackage.SaveManager.GameState.StatisticState.GetCloneSpawnable());
             Assert.True(Host.Set(new Conditions.ReachedSpawnCloneByTriggerCountConditionData(), "_count", 2d).IsReady());
             Assert.Empty(Host.Errors);

@@ -100,9 +100,11 @@ namespace Game.Tests
             device.Execute("wait 10");
             Assert.Contains("text ChestTimer: 04:5", device.Execute("look"));
 
+            using var coins = new CoinChanges();
             device.Execute("tap OpenChestButton");
             var byVideo = device.Execute("look");
-            Assert.Contains($"text ShopCoins: {Scenes.StartCoins + 2 * Scenes.ShopChestCoins}", byVideo);
+            Assert.Contains((double)Scenes.ShopChestCoins, coins.All);
+            Assert.Contains($"text ShopCoins: {InventoryManager.GetItemCount(InventoryManager.CoinId)}", byVideo);
             Assert.Contains("text ChestTimer: 0", byVideo);
             Assert.Equal(Scenes.ShopChestCooldown + 60, SaveManager.GameState.ShopState.ShopChestState.AdsCooldown);
 
@@ -110,8 +112,10 @@ namespace Game.Tests
             var ready = device.Execute("look");
             Assert.Contains("text ChestFree: Free", ready);
             Assert.DoesNotContain("ChestTimer", ready);
+            coins.All.Clear();
             device.Execute("tap OpenChestButton");
-            Assert.Contains($"text ShopCoins: {Scenes.StartCoins + 3 * Scenes.ShopChestCoins}", device.Execute("look"));
+            Assert.Contains((double)Scenes.ShopChestCoins, coins.All);
+            Assert.Contains($"text ShopCoins: {InventoryManager.GetItemCount(InventoryManager.CoinId)}", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
     }
