@@ -80,7 +80,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar and the unit it attacks, the tutorial's arrow and hands, and the camera.</summary>
+        /// health bar and the unit it attacks, the tutorial's arrow and hands, the camera and the fog.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -103,6 +103,9 @@ namespace Start
                 screen.Append($"\nhand {hand.name}");
             if (Camera.main is { } camera)
                 screen.Append($"\ncamera at {Place(camera.transform.position)}");
+            if (RenderSettings.fog)
+                screen.Append(string.Create(CultureInfo.InvariantCulture,
+                    $"\nfog ({RenderSettings.fogColor.r:F1}, {RenderSettings.fogColor.g:F1}, {RenderSettings.fogColor.b:F1})"));
             return screen.ToString();
         }
 

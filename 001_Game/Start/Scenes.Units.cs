@@ -25,7 +25,7 @@ namespace Start
 {
     /// <summary>
     /// Units and combat: the enemy sides with their leaders, spawners and patrol paths, the rival brains and their
-    /// cannon, the boss cycle, the cap on the player's attackers, the bars over the units and the kill scoreboards.
+    /// cannon, the boss cycle, the cap on the player's attackers and the bars over the units.
     /// </summary>
     public static partial class Scenes
     {
@@ -212,12 +212,12 @@ namespace Start
             return boss;
         }
 
-        /// <summary>The first quest: bosses to beat, and the enemy sides' spawners.</summary>
+        /// <summary>The first quest: its bosses and the enemy sides' spawners (the match part adds its mini-quests and
+        /// the next quest).</summary>
         private static BossQuestAsset BossQuest()
         {
             var quest = ScriptableObject.CreateInstance<BossQuestAsset>();
             quest.name = quest.Id = "BossQuest";
-            quest.MiniQuestDatas = new List<MiniQuestData> { new MiniQuestData { Name = "Beat the bosses", TargetCount = 3 } };
             quest.BossQuestDatas = new List<BossQuestData>
             {
                 new BossQuestData { Name = "Golem", MaxHp = BossHp, Prefab = _bossPrefab, Armor = Armor("BossArmor", BossHp), Weapons = new List<Weapon> { Weapon("BossFist", 15) } },
@@ -260,7 +260,7 @@ namespace Start
             Animate(drone);
 
             var asset = ScriptableObject.CreateInstance<DroneBuffAsset>();
-            asset.name = asset.Id = "Drone";
+            asset.name = asset.Id = asset.DisplayName = "Drone";
             asset.Duration = 60;
             asset.Prefab = drone;
             asset.Armor = Armor("DroneArmor", 50);
@@ -286,9 +286,6 @@ namespace Start
 
         static partial void BuildUnits(MapScene map)
         {
-            Host.Set(Child<ConfigsController>("ConfigsController", map.Controllers), "_unlocalizedProject",
-                Host.Set(ScriptableObject.CreateInstance<ProjectConfigAsset>(), "QuestAssets", new List<QuestAsset> { _bossQuest }));
-            Child<QuestsController>("QuestsController", map.Controllers);
             // The pool's entry type is its own; the scene file would list it the same way.
             var bossDieEntry = System.Activator.CreateInstance(typeof(PoolController).GetNestedType("TypedPrefab", System.Reflection.BindingFlags.NonPublic));
             Host.Set(bossDieEntry, "Type", PoolObjectTyping.FXOnBossDie);
@@ -300,8 +297,6 @@ namespace Start
             BuildArena(map);
             BuildSides(map);
             BuildBrains(map);
-            BuildScoreboard("PlayerScoreboard", CloneSide.Player, new Vector3(-4, 0, -8), map.Level);
-            BuildScoreboard("EnemyScoreboard", SpawnSide, new Vector3(4, 0, -8), map.Level);
         }
 
         /// <summary>The arena: the boss's point and bar, and each enemy side's patrol path from its corner to the
@@ -395,16 +390,6 @@ namespace Start
                     Weight = 1000, ActiveConditions = new List<ConditionData> { Host.Set(new ReachedCoinCountConditionData(), "_count", (double)CannonCoins) },
                 },
             });
-        }
-
-        /// <summary>A side's kills and deaths, on a board in the world.</summary>
-        private static void BuildScoreboard(string name, CloneSide side, Vector3 position, Transform level)
-        {
-            var board = Child<KillDieScoreboard>(name, level);
-            board.transform.position = position;
-            Host.Set(board, "_cloneSide", side);
-            Host.Set(board, "_killText", Child<TextMeshPro>($"{name}Kills", board.transform));
-            Host.Set(board, "_dieText", Child<TextMeshPro>($"{name}Deaths", board.transform));
         }
     }
 }

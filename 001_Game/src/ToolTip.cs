@@ -27,6 +27,7 @@ public class ToolTip : ActivateView
     private void Show(string text)
     {
         _text.text = text;
+        base.Show();
         // Starts at zero scale so the hint pops in; StartMove resets it again before growing to 1
         // over 0.2 s.
         transform.localScale = Vector3.zero;

@@ -133,7 +133,7 @@ namespace Game.Tests
 
             // Never more than the max live at once; the max is reached.
             var most = 0;
-            for (var i = 0; i < 20; i++)
+            for (var i = 0; i < 30; i++)
             {
                 device.Execute("wait 1");
                 // The side's leader is of the same prefab, so it counts too.

@@ -17,7 +17,7 @@ namespace Game.Scripts.UI
     /// Shows mini-quest progress, the reward and the complete button, and auto-collects the reward
     /// when the timer runs out.
     /// </summary>
-    public class QuestUI : ActivateView
+    public class QuestUI : ActivateView, IPostInit
     {
         [SerializeField] private TextMeshProUGUI _text;
         [SerializeField] private MiniQuestsProgressUI _miniQuestsProgressUI;
@@ -57,6 +57,41 @@ namespace Game.Scripts.UI
         private WaitTimeLogic _waitCompleteMiniQuestButtonClick;
         private WaitTimeLogic _waitShowCompleteMiniQuestButtonPrompt;
 
+        protected override void OnInit()
+        {
+            _completeMiniQuestButton.onClick.AddListener(OnCompleteMiniQuestButtonClick);
+        }
+
+        /// <summary>
+        /// Shows the current quest once the quests run, and each next quest as it starts.
+        /// </summary>
+        public void Init()
+        {
+            QuestsController.Instance.OnComplete += OnQuestStarted;
+            OnQuestStarted();
+        }
+
+        /// <summary>
+        /// The current quest from its present progress; a quest that runs no mini-quest (ended in an
+        /// earlier run) hides the panel.
+        /// </summary>
+        private void OnQuestStarted()
+        {
+            Quest quest = QuestsController.Instance.Quest;
+
+            if (quest.NeedCount == 0)
+            {
+                SetActive(false);
+                return;
+            }
+
+            SetContent(quest);
+            OnMiniQuestUpdated();
+
+            if (quest.CanCollectRewardMiniQuest())
+                OnMiniQuestCompleted();
+        }
+
         public void SetContent(IQuestView questView)
         {
             _questView = questView;
@@ -80,6 +115,8 @@ namespace Game.Scripts.UI
         
         private void Update()
         {
+            _waitCompleteMiniQuestButtonClick?.OnUpdate();
+
             // The progress bar only updates while the quest is unfinished and no completion is in
             // progress.
             if (_questView?.IsComplete() == false && !_isDuringComplete)
@@ -205,8 +242,10 @@ namespace Game.Scripts.UI
 
         private void UpdateRewardItemCell()
         {
-            // Only the first item of the current reward is shown, so it must have one.
-            _rewardItemCell.Init(_questView.GetCurrentRewardData().Items[0]);
+            // Only the first item of the current reward is shown; once every reward is collected
+            // there is none.
+            if (_questView.GetCurrentRewardData() is { } rewardData)
+                _rewardItemCell.Init(rewardData.Items[0]);
         }
 
         private void TryShowToolTip()

@@ -48,6 +48,7 @@ namespace Game.Scripts.UI
             
             CreateLine(CloneSide.Player, _state.Player);
             CreateLine(CloneSide.Enemy, _state.Enemy);
+            UpdateView();
         }
         
         private void CreateLine(CloneSide side, SideStatisticMatchState state)
@@ -76,6 +77,7 @@ namespace Game.Scripts.UI
                 line.transform.SetSiblingIndex(
                     _lines.IndexOf(line)
                 );
+                line.UpdateView(_lines.IndexOf(line) + 1);
             }
         }
 

@@ -79,11 +79,8 @@ namespace GeneralPackage.Scripts.Controllers
 
         private void OnKill(CloneSide killer, CloneSide killed)
         {
+            // Kill and boss quests count every enemy the player's side kills, bosses among them.
             if (killer != CloneSide.Player)
-                return;
-
-            // A boss quest counts only bosses; a kill quest counts every enemy.
-            if (_quest.Asset.QuestType == QuestType.Boss && killed != CloneSide.Boss)
                 return;
 
             AddProgress(1);
@@ -190,7 +187,7 @@ namespace GeneralPackage.Scripts.Controllers
             State.MiniQuestsState[index].IsCompletedReward = true;
             State.CollectRewardMiniQuestCount++;
 
-            RewardManager.TryGiveReward(Datas[index].RewardData, null);
+            RewardManager.TryGiveReward(Datas[index].RewardData, new ContextRewardItemData());
             ProxyAnalytics.SendMiniQuestGetReward(_quest.Asset.Id, index + 1, type.ToString());
 
             bool isAllCompleted = TryGetCurrentIndex(out int nextIndex) == false;

@@ -58,7 +58,6 @@ namespace GeneralPackage.Scripts.Controllers
             _miniQuestsLogic.OnMiniQuestUpdated += NotifyOnMiniQuestUpdated;
             _miniQuestsLogic.OnMiniQuestCompleted += NotifyOnMiniQuestCompleted;
             _miniQuestsLogic.OnMiniQuestCollectReward += NotifyOnMiniQuestCollectReward;
-            // Finishing all mini-quests only writes the end flag; OnCompleted is not raised here.
             _miniQuestsLogic.OnAllMiniQuestCompleted += End;
             
             _miniQuestsLogic.Init();
@@ -98,6 +97,16 @@ namespace GeneralPackage.Scripts.Controllers
         private void End()
         {
             PlayerPrefsHelper.SetBool($"IsEndTutorialQuest_{_asset.Id}", true);
+            OnCompleted?.Invoke();
+        }
+
+        /// <summary>
+        /// Stops counting: the mini-quest logic lets go of the game's events until the next Start.
+        /// </summary>
+        public void Stop()
+        {
+            _miniQuestsLogic?.Destroy();
+            _miniQuestsLogic = null;
         }
         
         public int GetCompletedMiniQuestCount()

@@ -197,6 +197,11 @@ namespace GeneralPackage.Scripts.Controllers
 
         private void OnDestroy()
         {
+            if (_quest == null)
+                return;
+
+            _quest.OnCompleted -= OnQuestCompleted;
+            _quest.Stop();
         }
     }
 }

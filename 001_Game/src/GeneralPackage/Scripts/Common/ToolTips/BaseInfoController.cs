@@ -21,6 +21,15 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         private WaitTimeLogic _cooldownTimeLogic;
         private WaitTimeLogic _lifeTimeLogic;
 
+        /// <summary>
+        /// The queue starts empty and the first tip may show at once.
+        /// </summary>
+        private void Awake()
+        {
+            _baseInfoDatas = new Queue<BaseInfoData>();
+            _cooldownTimeLogic = new WaitTimeLogic();
+        }
+
         private void Update()
         {
             float deltaTime = Time.deltaTime;

@@ -4,6 +4,7 @@ using System.Linq;
 using Game.Scripts.Clone;
 using Game.Scripts.Upgrades;
 using GeneralPackage.Scripts.Common.Singleton;
+using SaveManagerPackage.Scripts.SaveStates;
 using UnityEngine;
 
 namespace GeneralPackage.Scripts.Common.ToolTips
@@ -43,6 +44,12 @@ namespace GeneralPackage.Scripts.Common.ToolTips
                 Sprite avatarIcon = GetRandomAvatarIcon(out var avatarIconIndex);
                 _enemyAvatarIcons.Add(side, avatarIcon);
                 _avatarIconIndexes.Remove(avatarIconIndex);
+
+                // The match knows each side by its name and the views picked for it.
+                SaveManager.GameState.MatchState.Enemies[side] = new EnemyMatchState
+                {
+                    Name = side.ToString(), ArmorIndex = armorIndex, AvatarIconIndex = avatarIconIndex,
+                };
             }
         }
 

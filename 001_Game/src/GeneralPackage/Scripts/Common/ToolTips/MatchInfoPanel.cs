@@ -26,24 +26,41 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             _returnToObjectPool = returnToObjectPool;
         }
 
+        /// <summary>
+        /// The panel moves itself and hides at the end of its move.
+        /// </summary>
+        protected override void OnInit()
+        {
+            _moveUILogic = new MoveUILogic();
+            _moveUILogic.Init(_moveData, transform, gameObject);
+        }
+
         public void Return()
         {
-            
+            Clear();
+            _returnToObjectPool.Return(this);
         }
 
         public void SetContent(MatchInfoData data)
         {
-            
+            _data = data;
+            _text.text = data.Text;
+            Show();
+            _moveUILogic.StartMove(data.StartPosition);
         }
 
+        /// <summary>
+        /// A hidden panel goes back to the pool.
+        /// </summary>
         protected override void OnHide()
         {
-            
+            Return();
         }
 
         private void Clear()
         {
-            
+            _moveUILogic?.Clear();
+            _data = null;
         }
         
         /// <summary>

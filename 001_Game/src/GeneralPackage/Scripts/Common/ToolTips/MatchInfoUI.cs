@@ -22,12 +22,20 @@ namespace GeneralPackage.Scripts.Common.ToolTips
 
         public void Init()
         {
-            
+            _panelsPool = new FixedObjectPool<MatchInfoPanel>();
+            _panelsPool.Init(_prefab, _parent, MaxInfoCount);
+            _dataQueue = new Queue<MatchInfoData>();
+            _delayLogic = new WaitTimeLogic();
         }
         
+        /// <summary>
+        /// The entry starts at the feed's start point and waits its turn.
+        /// </summary>
         public void AddData(MatchInfoData data)
         {
-            
+            data.StartPosition = _startPoint.position;
+            _dataQueue.Enqueue(data);
+            TryShow();
         }
 
         /// <summary>
@@ -39,14 +47,24 @@ namespace GeneralPackage.Scripts.Common.ToolTips
                 StartDelay();
         }
 
+        /// <summary>
+        /// Shows the next entry on a free panel, then waits _delay before the next; with every
+        /// panel in use the entry waits another delay.
+        /// </summary>
         private void StartDelay()
         {
-            
+            if (_delayLogic.IsDuringWait)
+                return;
+
+            _delayLogic.Restart(TryShow, _delay);
+
+            if (_panelsPool.TryGet(out MatchInfoPanel panel))
+                panel.SetContent(_dataQueue.Dequeue());
         }
         
         private void Update()
         {
-            
+            _delayLogic?.DoUpdate(Time.deltaTime);
         }
         
         /// <summary>
