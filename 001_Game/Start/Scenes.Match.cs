@@ -179,6 +179,9 @@ namespace Start
             var prompt = Text("CompleteMiniQuestPrompt", view.transform);
             prompt.text = "Tap to collect!";
             Host.Set(quest, "_completeMiniQuestButtonPrompt", prompt.gameObject);
+            // Both show once a mini-quest is complete.
+            button.gameObject.SetActive(false);
+            prompt.gameObject.SetActive(false);
             var bar = Child<ProgressBarUI>("AutoCollectBar", view.transform);
             Host.Set(bar, "_fillImage", bar.gameObject.AddComponent<Image>());
             Host.Set(quest, "_autoClickProgressBar", bar);
