@@ -28,7 +28,7 @@ namespace Start
         /// <summary>The gems the gem pack gives, the coins the shop chest gives and its cooldown in seconds.</summary>
         public const int GemPackGems = 100;
         public const int ShopChestCoins = 50;
-        public const int ShopChestCooldown = 300;
+        public const int ShopChestCooldown = 60;
 
         /// <summary>The bar's potion and the coins it costs.</summary>
         public const string PotionId = "potion_damage";

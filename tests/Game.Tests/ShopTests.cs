@@ -98,7 +98,7 @@ namespace Game.Tests
             device.Execute("tap ShopButton");
             device.Execute("tap OpenChestButton");
             device.Execute("wait 10");
-            Assert.Contains("text ChestTimer: 04:5", device.Execute("look"));
+            Assert.Contains("text ChestTimer: 00:5", device.Execute("look"));
 
             using var coins = new CoinChanges();
             device.Execute("tap OpenChestButton");
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.Contains("text ChestTimer: 0", byVideo);
             Assert.Equal(Scenes.ShopChestCooldown + 60, SaveManager.GameState.ShopState.ShopChestState.AdsCooldown);
 
-            device.Execute("wait 361");
+            device.Execute($"wait {Scenes.ShopChestCooldown + 61}");
             var ready = device.Execute("look");
             Assert.Contains("text ChestFree: Free", ready);
             Assert.DoesNotContain("ChestTimer", ready);
