@@ -29,15 +29,31 @@ namespace Game.Scripts.ArenaEvent
         /// <summary>
         /// Subclasses override this to block selection while they cannot start.
         /// </summary>
-        public virtual bool IsReady { get; }
+        public virtual bool IsReady => _isActivate == false && _conditionSubscriber.IsReady;
         public bool IsActivate => _isActivate;
+
+        /// <summary>
+        /// An event gets its data where the data creates it.
+        /// </summary>
+        protected ArenaEvent(ArenaEventData data)
+        {
+            Data = data;
+            InitConditionSubscriber();
+        }
 
         private void InitConditionSubscriber()
         {
+            _conditionSubscriber = new ConditionSubscriber();
+            _conditionSubscriber.Init(_data.ActivateCondition, null, null, null);
         }
 
+        /// <summary>
+        /// Starts the event for its duration; subclasses add what it brings into the arena.
+        /// </summary>
         public virtual void Activate()
         {
+            _isActivate = true;
+            _durationLogic = new WaitTimeLogic(_data.Duration, Deactivate);
         }
 
         /// <summary>
@@ -45,6 +61,14 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public void DoUpdate(float deltaTime)
         {
+            if (_isActivate == false)
+                return;
+
+            // The duration may end the event; the rest of the frame's work is then skipped.
+            _durationLogic.DoUpdate(deltaTime);
+
+            if (_isActivate)
+                OnUpdated(deltaTime);
         }
 
         protected virtual void OnUpdated(float deltaTime)
@@ -53,6 +77,9 @@ namespace Game.Scripts.ArenaEvent
 
         public virtual void Deactivate()
         {
+            _isActivate = false;
+            _durationLogic?.Stop();
+            Clear(false);
         }
 
         /// <summary>
@@ -61,8 +88,10 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public virtual void Clear(bool onDestroy)
         {
+            if (onDestroy)
+                _conditionSubscriber.Clear();
         }
 
-        public float GetWeight { get; }
+        public float GetWeight => _data.Weight;
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
 {
@@ -8,6 +10,21 @@ namespace Game.Scripts.ArenaEvent
     [Serializable]
     public abstract class ArenaEventData
     {
+        /// <summary>
+        /// How likely the event is picked among the ready ones; 0 never.
+        /// </summary>
+        public float Weight;
+
+        /// <summary>
+        /// Seconds the event runs once it starts.
+        /// </summary>
+        public float Duration;
+
+        /// <summary>
+        /// The event can start only while this holds; none means always.
+        /// </summary>
+        [SerializeReference] public ConditionData ActivateCondition;
+
         public abstract ArenaEvent CreateArenaEvent();
     }
 }

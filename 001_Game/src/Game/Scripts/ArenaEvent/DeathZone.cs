@@ -109,8 +109,19 @@ namespace Game.Scripts.ArenaEvent
             _isLocked = false;
         }
 
+        /// <summary>
+        /// The zone deals no more damage.
+        /// </summary>
         private void Clear()
         {
+            _data = null;
+            _damageIntervalLogic = null;
+            _damageDelayLogic = null;
+        }
+
+        private void OnDestroy()
+        {
+            Clear();
         }
     }
 }

@@ -13,18 +13,33 @@ namespace Game.Scripts.ArenaEvent
         /// <summary>
         /// Overrides base readiness so a zone event cannot start while its zones are still active.
         /// </summary>
-        public override bool IsReady { get; }
+        public override bool IsReady => base.IsReady && _zones == null;
+
+        public DeathZoneEvent(DeathZoneEventData data) : base(data)
+        {
+            _data = data;
+        }
 
         public override void Activate()
         {
+            base.Activate();
+            _zones = new List<DeathZoneEventElement>();
+
+            foreach (DeathZoneEventElementData data in _data.DeathZones)
+                CreateDeathZoneEventElement(data);
         }
 
         private void CreateDeathZoneEventElement(DeathZoneEventElementData data)
         {
+            var zone = new DeathZoneEventElement();
+            zone.Init(data);
+            _zones.Add(zone);
         }
 
         protected override void OnUpdated(float deltaTime)
         {
+            foreach (DeathZoneEventElement zone in _zones)
+                zone.DoUpdate(deltaTime);
         }
 
         /// <summary>
@@ -32,6 +47,15 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public override void Clear(bool onDestroy)
         {
+            base.Clear(onDestroy);
+
+            if (_zones == null)
+                return;
+
+            foreach (DeathZoneEventElement zone in _zones)
+                zone.Clear();
+
+            _zones = null;
         }
     }
 }

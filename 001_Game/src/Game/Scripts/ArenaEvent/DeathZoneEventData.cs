@@ -14,6 +14,6 @@ namespace Game.Scripts.ArenaEvent
         /// <summary>
         /// Creates a new event instance on each call, so events share no runtime state.
         /// </summary>
-        public override ArenaEvent CreateArenaEvent() => new DeathZoneEvent();
+        public override ArenaEvent CreateArenaEvent() => new DeathZoneEvent(this);
     }
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
 {
@@ -10,8 +11,20 @@ namespace Game.Scripts.ArenaEvent
         private DeathZone _zone;
         private MoveDeathZoneLogic _moveDeathZoneLogic;
 
+        /// <summary>
+        /// The zone appears where its prefab stands and moves only when its data lets it.
+        /// </summary>
         public void Init(DeathZoneEventElementData data)
         {
+            _data = data;
+            _zone = Object.Instantiate(_data.Prefab);
+            _zone.Init(_data.DeathZoneData);
+
+            if (_data.MoveDeathZoneData.CanMove == false)
+                return;
+
+            _moveDeathZoneLogic = new MoveDeathZoneLogic();
+            _moveDeathZoneLogic.Init(_zone, _data.MoveDeathZoneData);
         }
 
         /// <summary>
@@ -19,10 +32,15 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public void DoUpdate(float deltaTime)
         {
+            _moveDeathZoneLogic?.DoUpdate(deltaTime);
         }
 
         public void Clear()
         {
+            _moveDeathZoneLogic?.Clear();
+
+            if (_zone != null)
+                Object.Destroy(_zone.gameObject);
         }
     }
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
 {
@@ -9,8 +10,19 @@ namespace Game.Scripts.ArenaEvent
         private IllnessZone _zone;
         private IllnessZoneEventData _data;
 
+        public IllnessEvent(IllnessZoneEventData data) : base(data)
+        {
+            _data = data;
+        }
+
+        /// <summary>
+        /// The zone appears where its prefab stands and hurts on its own interval.
+        /// </summary>
         public override void Activate()
         {
+            base.Activate();
+            _zone = Object.Instantiate(_data.Prefab);
+            _zone.Init(_data.IllnessZoneData);
         }
 
         protected override void OnUpdated(float deltaTime)
@@ -22,6 +34,12 @@ namespace Game.Scripts.ArenaEvent
         /// </summary>
         public override void Clear(bool onDestroy)
         {
+            base.Clear(onDestroy);
+
+            if (_zone != null)
+                Object.Destroy(_zone.gameObject);
+
+            _zone = null;
         }
     }
 }

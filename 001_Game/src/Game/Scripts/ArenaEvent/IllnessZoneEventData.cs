@@ -14,7 +14,7 @@ namespace Game.Scripts.ArenaEvent
 
         public override ArenaEvent CreateArenaEvent()
         {
-            return null;
+            return new IllnessEvent(this);
         }
     }
 }

@@ -89,8 +89,13 @@ namespace Game.Scripts.ArenaEvent
             Activate();
         }
 
+        /// <summary>
+        /// A mine gone before it went off is used up too.
+        /// </summary>
         private void OnDestroy()
         {
+            if (_info != null)
+                _info.IsUsed = true;
         }
     }
 }

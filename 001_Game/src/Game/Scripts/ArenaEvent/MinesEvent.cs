@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Game.Scripts.ArenaEvent
@@ -12,8 +13,14 @@ namespace Game.Scripts.ArenaEvent
         private LinkedList<MineInfo> _mines;
         private MinesEventData _data;
 
+        public MinesEvent(MinesEventData data) : base(data)
+        {
+            _data = data;
+        }
+
         public override void Activate()
         {
+            base.Activate();
             // Never more mines than points: 5 mines with 3 points places 3.
             int minesCount = Math.Min(_data.MinesCount, _data.Points.Count);
             Transform[] selection = GeneralPackage.Scripts.Common.RandomUtils.GetRandomSelection(_data.Points, minesCount);
@@ -41,12 +48,21 @@ namespace Game.Scripts.ArenaEvent
             UpdateMines();
         }
 
+        /// <summary>
+        /// A mine that went off has turned itself off; once every mine is used the event is over.
+        /// </summary>
         private void UpdateMines()
         {
+            foreach (MineInfo info in _mines)
+                info.IsUsed |= info.Mine == null || info.Mine.gameObject.activeSelf == false;
+
+            if (_mines.All(info => info.IsUsed))
+                Deactivate();
         }
 
         public override void Clear(bool onDestroy)
         {
+            base.Clear(onDestroy);
             ClearAllMines(onDestroy);
         }
 

@@ -20,7 +20,7 @@ namespace Game.Scripts.ArenaEvent
 
         public override ArenaEvent CreateArenaEvent()
         {
-            return null;
+            return new MinesEvent(this);
         }
     }
 }

@@ -29,6 +29,8 @@ namespace Game.Scripts.ArenaEvent
 
         public void DoUpdate(float deltaTime)
         {
+            // The wait before the next point runs on the clock.
+            _changeTargetLogic?.OnUpdate();
             UpdateMovement(deltaTime);
             TryStartChangeTarget();
         }
@@ -73,9 +75,13 @@ namespace Game.Scripts.ArenaEvent
             _isMoving = false;
         }
 
+        /// <summary>
+        /// Stops the zone where it is, with no wait pending.
+        /// </summary>
         public void Clear()
         {
-            
+            _changeTargetLogic = null;
+            _isMoving = false;
         }
 
         private Transform GetRandomPoint()

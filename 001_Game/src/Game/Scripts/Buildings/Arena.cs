@@ -9,7 +9,7 @@ namespace Game.Scripts.Buildings
 
     /// <summary>
     /// Scene-wide holder of the references bosses need: spawn points, health bar anchor and patrol
-    /// path. Values come only from the inspector; Init does nothing yet.
+    /// path. Values come only from the inspector; Init starts the arena's events.
     /// It also holds the clones' patrol paths per side.
     /// </summary>
     public class Arena : Singleton<Arena>
@@ -34,7 +34,8 @@ namespace Game.Scripts.Buildings
         
         public void Init()
         {
-            
+            if (_arenaEventController != null)
+                _arenaEventController.Init();
         }
     }
 }
