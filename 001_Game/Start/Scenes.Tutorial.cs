@@ -45,6 +45,7 @@ namespace Start
                 TutorialStep(new DummyTutorialStep(), "Start"),
                 ShowUIStep("Welcome", TutorialWelcomeText),
                 GoToTargetStep("GoToTarget", target),
+                IncomeTutorialStep("Income"),
                 ShowUIStep("Fight", TutorialFightText),
             });
             Host.Set(controller, "_sequences", new List<TutorialSequence> { sequence });

@@ -77,6 +77,8 @@ namespace Start
             var buffs = Resources.Load<BuffLibrary>(nameof(BuffLibrary)).List;
             _shotCannonBuff = ScriptableObject.CreateInstance<ShotCannonBuffAsset>();
             _shotCannonBuff.name = _shotCannonBuff.Id = "ShotCannon";
+            // The shot has no time of its own: the buff lasts as long as the shot.
+            _shotCannonBuff.IsAlways = true;
             _droneBuff = DroneBuff();
             buffs.Add(_shotCannonBuff);
             buffs.Add(_droneBuff);

@@ -11,7 +11,7 @@ namespace Game.Tests
     internal static class Launch
     {
         /// <param name="finishTutorial">Plays the tutorial a new player starts with to its end first, through its own
-        /// windows and target, and walks back to the start.</param>
+        /// windows, target and income point, and walks back to the start.</param>
         public static Device NewGame(bool finishTutorial = false)
         {
             PlayerPrefs.DeleteAll();
@@ -20,7 +20,7 @@ namespace Game.Tests
             device.Execute("tap OkButton");
             device.Execute("wait 1");
             if (finishTutorial)
-                foreach (var command in new[] { "tap TutorialCloseButton", "hold 1 0 1.5", "tap TutorialCloseButton", "hold -1 0 1.5" })
+                foreach (var command in new[] { "tap TutorialCloseButton", "hold 1 0 1.5", "hold 0 -1 1", "tap TutorialCloseButton", "hold 0 1 1", "hold -1 0 1.5" })
                     device.Execute(command);
             return device;
         }

@@ -29,7 +29,11 @@ namespace Game.Tests
             Assert.Contains("arrow at (1.0, 0.0, 0.0)", goToTarget);
             Assert.Contains("hand JoystickHand", goToTarget);
 
+            // At the target the arrow turns to the income point, where the step ends as the income is collected.
             device.Execute("hold 1 0 1.5");
+            Assert.Contains("arrow at", device.Execute("look"));
+            Assert.DoesNotContain("TutorialText", device.Execute("look"));
+            device.Execute("hold 0 -1 1");
             var fight = device.Execute("look");
             Assert.Contains($"text TutorialText: {Scenes.TutorialFightText}", fight);
             Assert.DoesNotContain("arrow at", fight);
@@ -56,6 +60,8 @@ namespace Game.Tests
             device.Execute("hold -1 0 1");
             Assert.Contains("hand JoystickHand", device.Execute("look"));
             device.Execute("hold 1 0 2.5");
+            Assert.DoesNotContain(Scenes.TutorialFightText, device.Execute("look"));
+            device.Execute("hold 0 -1 1");
             Assert.Contains(Scenes.TutorialFightText, device.Execute("look"));
 
             var arrow = Object.FindObjectOfType<TutorialArrow>(true);

@@ -123,6 +123,8 @@ namespace Game.Tests
         public void TheMatchStartUnlocksOneSpawnerWhoseClonesComeOnTheirTimerUpToTheMax()
         {
             var device = Launch.NewGame();
+            // The rival brains' big clones count against the side's max too; they stay out of this.
+            Object.FindObjectOfType<EnemyBrainController>().enabled = false;
             var soldier = $@"unit Soldier\(Clone\) {Scenes.SpawnSide} \d+/{Scenes.SoldierHp}";
             Assert.Equal(0, Count(device.Execute("look"), soldier));
 

@@ -1,8 +1,10 @@
+using UnityEngine;
+
 namespace Game.Scripts.Buffs
 {
 
     /// <summary>
-    /// Buff that never finishes on its own and has no effect on activation or deactivation.
+    /// Buff that heals the player to full as it starts; it does not finish by itself, only on its time.
     /// </summary>
     public class AidKitBuff : Buff
     {
@@ -12,6 +14,10 @@ namespace Game.Scripts.Buffs
 
         public override void Activate()
         {
+            var health = Object.FindObjectOfType<Player>().Data.Health;
+
+            if (health.HasHp)
+                health.Add(health.MaxHp);
         }
 
         public override void Deactivate()

@@ -20,6 +20,11 @@ namespace Game.Scripts.Buffs
         /// End time is a Unix timestamp taken from the state.
         /// </summary>
         public long GetEndTime() => _state.EndUnixTime;
+
+        /// <summary>
+        /// A buff that is not always on is over once its time has run out.
+        /// </summary>
+        public bool IsExpired => _buffAsset.IsAlways == false && SecondsToExpire <= 0;
         
         /// <summary>
         /// Seconds left until the end time; setting it moves the launch time so the buff ends that

@@ -24,7 +24,7 @@ namespace Game.Scripts.Buffs
         public bool IsOnCloudState;
 
         /// <summary>
-        /// Presumably marks a buff with no time limit; nothing here reads it.
+        /// Marks a buff with no time limit: it lasts until it finishes by itself.
         /// </summary>
         public bool IsAlways;
 

@@ -21,6 +21,14 @@ namespace Game.Scripts.Buffs
         private BuffsState _matchState;
         private BuffsState _generalState;
         private Dictionary<BuffAsset, Buff> _buffs;
+        /// <summary>
+        /// The buff HUD, which hides itself as it wakes.
+        /// </summary>
+        private PlayerBuffUI _playerBuffUI;
+        /// <summary>
+        /// Saved buffs start again on the first update, once the player they act on is ready.
+        /// </summary>
+        private readonly List<Buff> _savedBuffs = new List<Buff>();
         
         public Action OnBuffEnded;
         public Action<BuffAsset> OnBuffAdded;
@@ -31,6 +39,7 @@ namespace Game.Scripts.Buffs
             // Cloud-backed state; buffs whose asset sets IsOnCloudState are restored from it on
             // Init.
             _generalState = SaveManager.GameState.GeneralBuffsState;
+            _playerBuffUI = FindObjectOfType<PlayerBuffUI>(true);
             
             InitBuffs();
 
@@ -72,7 +81,7 @@ namespace Game.Scripts.Buffs
             BuffAsset buffAsset = ResourcesData.BuffLibrary.List.FirstOrDefault(asset => asset.Id == id);
 
             if (buffAsset != null)
-                AddBuff(buffAsset.CreateBuff(state));
+                _savedBuffs.Add(buffAsset.CreateBuff(state));
         }
 
         /// <summary>
@@ -117,12 +126,33 @@ namespace Game.Scripts.Buffs
             _buffs[buff.BuffAsset] = buff;
             
             buff.Activate();
+            UpdateBuffUI();
             
             OnBuffAdded?.Invoke(buff.BuffAsset);
         }
 
         /// <summary>
-        /// Without isForce, a buff ends only once IsFinished is true; removal happens before
+        /// The buff HUD shows the first active buff that has a HUD icon, and hides when there is none.
+        /// </summary>
+        private void UpdateBuffUI()
+        {
+            if (_playerBuffUI == null)
+                return;
+
+            Buff shown = _buffs.Values.FirstOrDefault(buff => buff.BuffAsset is IGetBuffUIIcon);
+
+            if (shown == null)
+            {
+                _playerBuffUI.Hide();
+                return;
+            }
+
+            _playerBuffUI.SetContent(shown.BuffAsset, (IGetBuffUIIcon)shown.BuffAsset);
+            _playerBuffUI.Show();
+        }
+
+        /// <summary>
+        /// Without isForce, a buff ends only once IsFinished is true or it has expired; removal happens before
         /// Deactivate so handlers see it gone.
         /// </summary>
         private bool TryEndBuff(Buff buff, bool isForce = false)
@@ -130,7 +160,7 @@ namespace Game.Scripts.Buffs
             if (_buffs.ContainsKey(buff.BuffAsset) == false)
                 return false;
             
-            if (isForce == false && buff.IsFinished == false)
+            if (isForce == false && buff.IsFinished == false && buff.IsExpired == false)
                 return false;
             
             _buffs.Remove(buff.BuffAsset);
@@ -138,12 +168,18 @@ namespace Game.Scripts.Buffs
             buff.Deactivate();
             // Marks the saved state so the buff is not restored on the next Init.
             buff.State.Deactivated = true;
+            UpdateBuffUI();
 
             return true;
         }
 
         private void Update()
         {
+            foreach (Buff buff in _savedBuffs)
+                AddBuff(buff);
+
+            _savedBuffs.Clear();
+
             // Iterates over a copy because TryEndBuff removes from _buffs; notifies once per ended
             // buff.
             foreach (Buff buff in _buffs.Values.ToList())

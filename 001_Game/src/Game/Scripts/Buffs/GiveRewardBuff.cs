@@ -1,3 +1,6 @@
+using GeneralPackage.Scripts.Rewards;
+using UnityEngine;
+
 namespace Game.Scripts.Buffs
 {
     /// <summary>
@@ -9,7 +12,13 @@ namespace Game.Scripts.Buffs
         
         public override bool IsFinished => true;
 
-        public override void Activate() {}
+        /// <summary>
+        /// Gives the asset's rewards to the player.
+        /// </summary>
+        public override void Activate()
+        {
+            RewardManager.TryGiveReward(_giveRewardBuffAsset.RewardDatas, new ContextRewardItemData { Player = Object.FindObjectOfType<Player>() });
+        }
 
         public override void Deactivate() {}
     }

@@ -15,9 +15,13 @@ namespace Game.Scripts.Clone
 
         public T CurrentData => _currentData;
 
+        /// <summary>
+        /// Starts on Default, before any entry is unlocked.
+        /// </summary>
         public UnlockLogic(GeneralUnlockData<T> data)
         {
             _data = data;
+            _currentIndex = -1;
         }
 
         /// <summary>
@@ -49,6 +53,8 @@ namespace Game.Scripts.Clone
             _data = data;
             _onUnlock = onUnlock;
             
+            // Every condition update may reach a further entry.
+            ConditionManager.OnConditionUpdated += OnConditionUpdated;
             OnConditionUpdated();
         }
 
@@ -67,8 +73,13 @@ namespace Game.Scripts.Clone
 
         private void TryUnlockData(ref bool wasUnlock)
         {
-            // Takes the entry after the current index, e.g. current index 2 selects skin 3.
-            _currentIndex = _data.CurrentUnlockIndex + 1;
+            // Takes the entry the conditions now reach, once, e.g. current index 2 selects skin 3 when its condition holds.
+            int index = _data.CurrentUnlockIndex;
+
+            if (index == _currentIndex)
+                return;
+
+            _currentIndex = index;
             _currentData = GetTargetByIndex(_currentIndex);
             wasUnlock = true;
         }
@@ -85,6 +96,7 @@ namespace Game.Scripts.Clone
 
         public void Clear()
         {
+            ConditionManager.OnConditionUpdated -= OnConditionUpdated;
         }
     }
 }

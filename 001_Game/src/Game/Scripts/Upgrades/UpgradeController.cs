@@ -46,7 +46,27 @@ namespace Game.Scripts.Upgrades
             _bigCloneArmorUnlockLogic = new UnlockLogic<Armor>(_bigCloneArmorData);
             _bigCloneWeaponUnlockLogic = new UnlockLogic<Weapon>(_bigCloneWeaponData);
 
+            // Each unlock that moves on upgrades what listens.
+            _armorUnlockLogic.Init(_armorData, NotifyOnUpgrade);
+            _weaponUnlockLogic.Init(_weaponData, NotifyOnUpgrade);
+            _miningWeaponUnlockLogic.Init(_miningWeaponData, NotifyOnUpgrade);
+            _miningCloneArmorUnlockLogic.Init(_miningCloneArmorData, NotifyOnUpgrade);
+            _miningCloneWeaponUnlockLogic.Init(_miningCloneWeaponData, NotifyOnUpgrade);
+            _bigCloneArmorUnlockLogic.Init(_bigCloneArmorData, NotifyOnUpgrade);
+            _bigCloneWeaponUnlockLogic.Init(_bigCloneWeaponData, NotifyOnUpgrade);
+
             NotifyOnUpgrade();
+        }
+
+        private void OnDestroy()
+        {
+            _armorUnlockLogic?.Clear();
+            _weaponUnlockLogic?.Clear();
+            _miningWeaponUnlockLogic?.Clear();
+            _miningCloneArmorUnlockLogic?.Clear();
+            _miningCloneWeaponUnlockLogic?.Clear();
+            _bigCloneArmorUnlockLogic?.Clear();
+            _bigCloneWeaponUnlockLogic?.Clear();
         }
 
         public Armor GetPlayerArmor() =>

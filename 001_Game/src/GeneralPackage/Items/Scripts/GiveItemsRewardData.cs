@@ -79,8 +79,13 @@ namespace GeneralPackage.Items.Scripts
             TryShowCollectEffect();
         }
         
+        /// <summary>
+        /// The collector's counter shows the magnet item that came with the reward.
+        /// </summary>
         private void TryUpdateCollectorView()
         {
+            if (_contextData is ContextRewardItemData { Collector: { } collector, TemporalMagnetItem: { } magnetItem })
+                collector.UpdateView(new List<ItemInstance> { magnetItem });
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
@@ -25,10 +27,26 @@ namespace GeneralPackage.Scripts.Controllers
 
             _startBaseInfoLogic = new StartBaseInfoLogic();
             _startBaseInfoLogic.OnComplete += CollectIncome;
+            Init();
+
+            // The player stepping on the income point collects it.
+            if (_data.PlayerChecker != null)
+                _data.PlayerChecker.OnPlayerEnter += _startBaseInfoLogic.TryStart;
+
+            UpdateText();
         }
 
         /// <summary>
-        /// Prepares the collect tip with the data's icon; it can show while the trigger is shown.
+        /// The point's text shows the whole count stored since the last collection.
+        /// </summary>
+        private void UpdateText()
+        {
+            if (_data.Text != null)
+                _data.Text.text = Math.Floor(_state.LastResourceHolderCount).ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Prepares the collect tip with the data's icon; it can start (collect) while the trigger is shown.
         /// </summary>
         private void Init()
         {
@@ -37,7 +55,6 @@ namespace GeneralPackage.Scripts.Controllers
                 Icon = _data.BaseInfoIcon,
                 CanShow = () => _state.IsShowIncomeTrigger
             });
-            _startBaseInfoLogic.TryStart();
         }
 
         /// <summary>

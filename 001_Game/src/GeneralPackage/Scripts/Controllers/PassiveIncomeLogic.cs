@@ -88,6 +88,7 @@ namespace GeneralPackage.Scripts.Controllers
             _state.IsShowMaxInfo = IsMax();
             
             _startBaseInfoLogic.UpdateCountCollecting(_state.LastResourceHolderCount);
+            UpdateText();
             
             // Reschedules itself, so accumulation continues until the rate drops to zero.
             _addIncomeLogic.Restart();
@@ -153,8 +154,11 @@ namespace GeneralPackage.Scripts.Controllers
             RestartAddIncomeLogic();
             
             _startBaseInfoLogic.StartMoving(itemInstance);
+            UpdateText();
             
             HideIncomeTrigger();
+            // The trigger shows again after its wait.
+            RestartShowTriggerLogic();
         }
 
         private void HideIncomeTrigger()
@@ -203,6 +207,9 @@ namespace GeneralPackage.Scripts.Controllers
             
             if(_startBaseInfoLogic != null)
                 _startBaseInfoLogic.OnComplete -= CollectIncome;
+
+            if (_data.PlayerChecker != null && _startBaseInfoLogic != null)
+                _data.PlayerChecker.OnPlayerEnter -= _startBaseInfoLogic.TryStart;
         }
     }
 }

@@ -9,8 +9,8 @@ using UnityEngine;
 namespace GeneralPackage.Scripts.Controllers
 {
     /// <summary>
-    /// Sets the text over each configured building to the value of the weapon or armor paired
-    /// with it.
+    /// Sets the text over each configured building to the value of the player's weapon or armor and, while
+    /// it is still ahead, of the one paired with it; again on each upgrade.
     /// </summary>
     public class TextUpgradeBuildingsController : Singleton<TextUpgradeBuildingsController>
     {
@@ -25,6 +25,21 @@ namespace GeneralPackage.Scripts.Controllers
         
         public void Init()
         {
+            UpgradeController.Instance.OnUpgrade += UpdateTexts;
+            UpdateTexts();
+        }
+
+        private void OnDestroy()
+        {
+            if (UpgradeController.IsAwake)
+                UpgradeController.Instance.OnUpgrade -= UpdateTexts;
+        }
+
+        private void UpdateTexts()
+        {
+            var weapon = UpgradeController.Instance.GetPlayerWeapons()[0];
+            var armor = UpgradeController.Instance.GetPlayerArmor();
+
             // Each entry pairs a building with the weapon it shows; a building hidden in the scene
             // is skipped.
             foreach (var data in _weaponDatas)
@@ -32,7 +47,7 @@ namespace GeneralPackage.Scripts.Controllers
                 var emptyBuilding = data.EmptyBuilding;
                 
                 if (emptyBuilding != null && emptyBuilding.gameObject.activeInHierarchy)
-                    UpdateText(emptyBuilding, $"{data.Object.Damage:#.###}{_weaponPostfix}");
+                    UpdateText(emptyBuilding, GetText(weapon.Damage, data.Object.Damage, _weaponPostfix));
             }
             
             foreach (var data in _armorDatas)
@@ -40,15 +55,22 @@ namespace GeneralPackage.Scripts.Controllers
                 var emptyBuilding = data.EmptyBuilding;
                 
                 if (emptyBuilding != null && emptyBuilding.gameObject.activeInHierarchy)
-                    UpdateText(emptyBuilding, $"{data.Object.MaxHp}{_armorPostfix}");
+                    UpdateText(emptyBuilding, GetText(armor.MaxHp, data.Object.MaxHp, _armorPostfix));
             }
         }
+
+        /// <summary>
+        /// The current value, and the paired one while it is ahead: "10 dmg > 20 dmg".
+        /// </summary>
+        private static string GetText(float current, float paired, string postfix) => paired > current
+            ? $"{current:#.###}{postfix} <size=60%>></size> {paired:#.###}{postfix}"
+            : $"{current:#.###}{postfix}";
         
         private void UpdateText(EmptyBuilding building, string value)
         {
-            // Throws if the building has no text label in its children.
-            var floatingText = building.GetComponentInChildren<TextMeshProUGUI>();
-            floatingText.text = value;
+            // Throws if the building has no text label.
+            var floatingText = building.Text;
+            building.SetText(value);
 
             // Cancelling first keeps an earlier pop tween from running against this one.
             LeanTween.cancel(floatingText.gameObject);

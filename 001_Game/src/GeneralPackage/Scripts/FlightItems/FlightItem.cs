@@ -15,8 +15,12 @@ namespace GeneralPackage.Scripts.FlightItems
         private float _timeFlight;
         private float _currentTime;
         
+        /// <summary>
+        /// The item goes after its delay, wherever its flight is by then.
+        /// </summary>
         private void Start()
         {
+            Destroy(gameObject, delayToDestroy);
         }
 
         /// <summary>

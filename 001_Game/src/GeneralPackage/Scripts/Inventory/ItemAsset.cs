@@ -18,9 +18,15 @@ namespace GeneralPackage.Scripts.Inventory
         /// </summary>
         public string TextSpriteName;
 
+        /// <summary>
+        /// The TextMeshPro sprite tag of the item; empty when it has no sprite name.
+        /// </summary>
         public string GetIconString()
         {
-            return string.Empty;
+            if (string.IsNullOrEmpty(TextSpriteName))
+                return string.Empty;
+
+            return $"<sprite name=\"{TextSpriteName}\">";
         }
     }
 }

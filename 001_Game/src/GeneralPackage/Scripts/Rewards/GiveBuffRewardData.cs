@@ -19,11 +19,12 @@ namespace GeneralPackage.Scripts.Rewards
         }
 
         /// <summary>
-        /// Only the buff asset is carried. Granting does nothing here, and no collect effect is
-        /// shown.
+        /// Adds the buff; the collect effect shows as the context asks.
         /// </summary>
         public override void GiveReward()
         {
+            BuffController.Instance.AddBuff(_buffAsset);
+            TryShowCollectEffect();
         }
     }
 }

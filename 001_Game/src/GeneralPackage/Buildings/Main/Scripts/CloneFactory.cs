@@ -691,8 +691,12 @@ namespace GeneralPackage.Buildings.Main.Scripts
     public class EmptyBuilding : Building<EmptyBuildingState>
     {
         [SerializeField] private TMPro.TextMeshProUGUI _text;
+
+        public TMPro.TextMeshProUGUI Text => _text;
+
         public void SetText(string text)
         {
+            _text.text = text;
         }
     }
     

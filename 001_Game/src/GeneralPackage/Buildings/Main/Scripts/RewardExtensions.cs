@@ -1,5 +1,6 @@
 namespace GeneralPackage.Buildings.Main.Scripts
 {
+    using System.Collections.Generic;
     using GeneralPackage.Items.Scripts;
     using GeneralPackage.Scripts.Inventory;
     using GeneralPackage.Scripts.Rewards;
@@ -11,7 +12,9 @@ namespace GeneralPackage.Buildings.Main.Scripts
     {
         public static GiveItemsRewardData CreateGiveItemsRewardData(ItemInstance giveItem)
         {
-            return null;
+            var data = new GiveItemsRewardData();
+            data.InitItems(new List<ItemInstance> { giveItem });
+            return data;
         }
 
         /// <summary>
@@ -19,7 +22,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public static bool Validate(this ItemInstance itemInstance, bool canZero)
         {
-            return default;
+            if (itemInstance == null || itemInstance.ItemAsset == null)
+                return false;
+
+            return canZero ? itemInstance.Count >= 0 : itemInstance.Count > 0;
         }
 
         /// <summary>
@@ -28,7 +34,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public static bool TryGetGiveItemsRewardData(this RewardData data, out GiveItemsRewardData result)
         {
             result = null;
-            return default;
+
+            if (data is GiveItemsRewardData giveItemsRewardData)
+                result = giveItemsRewardData;
+
+            return result != null;
         }
     }
 }

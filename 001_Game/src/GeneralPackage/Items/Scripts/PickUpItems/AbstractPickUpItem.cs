@@ -29,6 +29,15 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         }
 
         /// <summary>
+        /// An item placed in the scene gives the reward of its data, unless something inits it.
+        /// </summary>
+        private void Start()
+        {
+            if (_data.IsInitManually == false)
+                TryInit(_data.RewardData);
+        }
+
+        /// <summary>
         /// Stores the reward on every call, but only the first call loads saved state and builds
         /// the delay timer; later calls just swap the reward.
         /// </summary>
@@ -46,6 +55,14 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
             // saved state.
             _state = SaveManager.GameState.PickUpItemsState.TryGetOrCreateNew(_data.SaveId);
             _delayLogic = new WaitTimeLogic(_data.PickUpDelay, EndDelay);
+
+            // A saved item collected once is gone for good.
+            if (_data.IsNeedSave && _state.IsCollected)
+            {
+                Destroy(gameObject);
+                return;
+            }
+
             TryStartPickUp();
         }
 
@@ -102,6 +119,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         /// </summary>
         private void OnMoveToCollectorEnded()
         {
+            _state.IsCollected = true;
             RewardManager.TryGiveReward(_rewardData, new ContextRewardItemData { Collector = _collector });
             _collector.Collect(_rewardData);
             Destroy();
@@ -113,7 +131,8 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         /// </summary>
         private void TryStartPickUp()
         {
-            if (SaveManager.GameState.TutorialState.IsTutorial == false)
+            // Items are picked up once the tutorial is over.
+            if (SaveManager.GameState.TutorialState.IsTutorial)
             {
                 return;
             }

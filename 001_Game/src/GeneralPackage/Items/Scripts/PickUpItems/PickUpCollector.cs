@@ -66,6 +66,10 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
         
         public void UpdateView(List<ItemInstance> items)
         {
+            // A reward without items, such as a buff, shows nothing.
+            if (items == null)
+                return;
+
             // Works on copies so the caller's item list and instances are left unchanged.
             items = items.Select(item => item.Copy()).ToList();
             UpdateResourceCounter(items);

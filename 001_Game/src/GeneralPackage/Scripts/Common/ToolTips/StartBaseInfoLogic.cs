@@ -60,17 +60,27 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         
         public void Init(BaseInfoData data)
         {
-            
+            _data = data;
+            _isStarted = false;
         }
 
+        /// <summary>
+        /// Starts once while the tip can show, completing it: e.g. the income collected as the player steps on
+        /// its point. The next start waits for ForceEndOnComplete.
+        /// </summary>
         public void TryStart()
         {
-            
+            if (_isStarted || _data == null || _data.CanShow() == false)
+                return;
+
+            _isStarted = true;
+            OnComplete?.Invoke();
         }
 
         public void Clear()
         {
-            
+            _data = null;
+            _isStarted = false;
         }
     }
 }

@@ -59,9 +59,7 @@ namespace GeneralPackage.Scripts.UI.ResourceCounter
 
         private static string GetIcon(ItemAsset itemAsset)
         {
-            return string.IsNullOrEmpty(itemAsset.TextSpriteName)
-                ? itemAsset.Id
-                : $"<sprite name=\"{itemAsset.TextSpriteName}\">";
+            return string.IsNullOrEmpty(itemAsset.TextSpriteName) ? itemAsset.Id : itemAsset.GetIconString();
         }
 
         /// <summary>
