@@ -117,7 +117,6 @@ namespace Start
             RegisterArenaEventAssets(settings);
             RegisterMatchAssets(settings);
             RegisterShopAssets(settings);
-            RegisterTutorialAssets(settings);
         }
 
         /// <summary>A map won once the player holds the given coins; it has no lose condition.</summary>
@@ -224,7 +223,6 @@ namespace Start
         static partial void RegisterArenaEventAssets(GeneralSettings settings);
         static partial void RegisterMatchAssets(GeneralSettings settings);
         static partial void RegisterShopAssets(GeneralSettings settings);
-        static partial void RegisterTutorialAssets(GeneralSettings settings);
         static partial void BuildPlayer(MapScene map);
         static partial void BuildUnits(MapScene map);
         static partial void BuildBuildings(MapScene map);
