@@ -80,7 +80,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar and the unit it attacks, the tutorial's arrow and hands, the camera and the fog.</summary>
+        /// health, its shown bar and the unit it attacks, the tutorial's arrow and hands, the camera and the fog.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -94,6 +94,9 @@ namespace Start
             foreach (var unit in units)
             {
                 screen.Append($"\nunit {unit.name} {unit.Data.CloneSide} {unit.Data.Health.CurrentHp:0.#}/{unit.Data.Health.MaxHp:0.#} at {Place(unit.transform.position)}");
+                var bar = unit.Data.Health.HealthBarHolder?.HealthBar;
+                if (bar != null && bar.GetComponent<CanvasGroup>() is not { alpha: 0 })
+                    screen.Append($" bar {bar.GetComponentInChildren<Image>().fillAmount * 100:0}%");
                 if (units.FirstOrDefault(u => u.Data == unit.EnemyData.Enemy) is { } enemy)
                     screen.Append($" attacking {enemy.name}");
             }

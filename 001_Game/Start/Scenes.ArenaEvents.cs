@@ -213,17 +213,18 @@ namespace Start
         }
 
         /// <summary>
-        /// The player's gear, unlocked at a coin count (the other tracks have no steps), and the smithy whose label
-        /// shows the player's damage and the next sword's.
+        /// The player's gear, unlocked at a coin count (the miners' tracks hold their gear alone, the others none), and
+        /// the smithy whose label shows the player's damage and the next sword's.
         /// </summary>
         private static void BuildUpgrades(MapScene map)
         {
             var upgrades = map.Controllers.GetComponentInChildren<UpgradeController>();
             Host.Set(upgrades, "_armorData", Unlocks(_playerArmor, _heavyArmor));
             Host.Set(upgrades, "_weaponData", Unlocks(_playerWeapon, _strongSword));
-            foreach (var track in new[] { "_miningCloneArmorData", "_bigCloneArmorData" })
-                Host.Set(upgrades, track, Unlocks<Armor>(null));
-            foreach (var track in new[] { "_miningWeaponData", "_miningCloneWeaponData", "_bigCloneWeaponData" })
+            Host.Set(upgrades, "_miningCloneArmorData", Unlocks(_minerArmor));
+            Host.Set(upgrades, "_miningCloneWeaponData", Unlocks(_pickaxe));
+            Host.Set(upgrades, "_bigCloneArmorData", Unlocks<Armor>(null));
+            foreach (var track in new[] { "_miningWeaponData", "_bigCloneWeaponData" })
                 Host.Set(upgrades, track, Unlocks<Weapon>(null));
 
             var smithy = Building<EmptyBuilding, EmptyBuildingAsset>(map, "Smithy", SmithyPosition, StationCost);

@@ -52,6 +52,13 @@ namespace Start
         public static readonly Vector3 CapsulePosition = new Vector3(17, 0, 12);
         public static readonly Vector3 BarracksPosition = new Vector3(21, 0, 0);
         public static readonly Vector3 TriggerBarracksPosition = new Vector3(21, 0, 4);
+        /// <summary>The barracks of the miners, which need no capsule, and the miners that may live at once.</summary>
+        public static readonly Vector3 MinerBarracksPosition = new Vector3(21, 0, 12);
+        public const int MaxMiners = 1;
+        public const float MinerHp = 30;
+        public const float PickaxeDamage = 5;
+        /// <summary>The share of a blow that a mining object sends back to its miner, a fifth of a second later.</summary>
+        public const float RockReflect = 0.5f;
         /// <summary>Health the regen building gives back each second.</summary>
         public const float BuildingRegen = 10;
         /// <summary>The player's clones that may live at once.</summary>
@@ -83,11 +90,19 @@ namespace Start
         private static RobotBuffAsset _robotBuff;
         private static CloneBuffAsset _cloneBuff;
         private static CustomEffect _effect;
+        private static Clone _minerPrefab;
+        private static Armor _minerArmor;
+        private static Weapon _pickaxe;
 
         static partial void RegisterBuildingAssets(GeneralSettings settings)
         {
             _coin = settings.CoinAsset;
             settings.MaxPlayerCloneCount = MaxPlayerClones;
+            settings.MaxMiningCloneCount = MaxMiners;
+            _minerPrefab = Soldier("Miner", true);
+            _minerArmor = Armor("MinerArmor", MinerHp);
+            _pickaxe = Weapon("Pickaxe", PickaxeDamage);
+            Host.Set(_pickaxe, "_weaponType", WeaponType.Mining);
             settings.PlayerTeleportTime = TeleportTime;
             _effect = Host.Set(Prefab<CustomEffect>("Effect"), "_lifetime", 1f);
             _powerBuff = Buff<PlayerBuffAsset>("power");
@@ -208,8 +223,7 @@ namespace Start
         /// </summary>
         private static CloneBuffController BuildCloneBuildings(MapScene map)
         {
-            var soldier = EnemyClone();
-            soldier.name = "Soldier";
+            var soldier = _soldierPrefab;
 
             var capsule = Building<CapsuleBuilding, CapsuleBuildingAsset>(map, "Capsule", CapsulePosition, StationCost);
             Host.Set(capsule, "_armorParent", Point("CapsuleArmorParent", Model(capsule), CapsulePosition));
@@ -227,6 +241,13 @@ namespace Start
                 asset.UnlockSpawnConditionData = new Conditions.ReachedCoinCountConditionData();
             });
             SpawnPlace(barracks, BarracksPosition);
+            var miners = Building<SpawnCloneBuilding, SpawnCloneBuildingAsset>(map, "MinerBarracks", MinerBarracksPosition, StationCost, asset =>
+            {
+                (asset.Prefab, asset.CloneSide, asset.CloneTargetType) = (_minerPrefab, CloneSide.Player, CloneTargetType.MiningObject);
+                asset.SpawnInterval = asset.FirstSpawnInterval = BarracksSpawnInterval;
+                asset.UnlockSpawnConditionData = new Conditions.ReachedCoinCountConditionData();
+            });
+            SpawnPlace(miners, MinerBarracksPosition);
 
             var trigger = Building<SpawnCloneByTriggerBuilding, SpawnCloneByTriggerBuildingAsset>(map, "TriggerBarracks", TriggerBarracksPosition, StationCost, asset =>
             {
@@ -247,7 +268,7 @@ namespace Start
             Host.Set(trigger, "_dummyAdsButton", Point("TriggerBarracksAdsButtonPoint", trigger.transform, TriggerBarracksPosition + Vector3.up));
 
             var controller = Child<CloneBuffController>("CloneBuffController", map.Controllers);
-            Host.Set(controller, "_spawnCloneBuildings", new List<SpawnCloneBuilding> { barracks });
+            Host.Set(controller, "_spawnCloneBuildings", new List<SpawnCloneBuilding> { barracks, miners });
             Host.Set(controller, "_spawnCloneByTriggerBuildings", new List<SpawnCloneByTriggerBuilding> { trigger });
             Host.Set(controller, "_capsuleBuildings", new List<CapsuleBuilding> { capsule });
             return controller;
@@ -291,6 +312,7 @@ namespace Start
             Host.Set(rock, "_itemAsset", _coin);
             Host.Set(rock, "_maxHp", RockMaxHp);
             Host.Set(rock, "_dieResourceCount", (double)RockReward);
+            Host.Set(rock, "_reflectDamageData", new ReflectDamageData { ReflectDamageMultiplier = RockReflect, Delay = 0.2f });
             Host.Set(rock, "_collider", rock.gameObject.AddComponent<BoxCollider>());
             Host.Set(rock, "_healthBarPoint", Point($"{name}HealthBarPoint", rock.transform, position + Vector3.up));
             Host.Set(rock, "_resourceCounterPoint", Point($"{name}CounterPoint", parent, position + 2 * Vector3.up));

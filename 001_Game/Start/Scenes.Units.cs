@@ -162,14 +162,14 @@ namespace Start
             return Host.Set(move, "_transformRotator", rotator);
         }
 
-        /// <summary>A clone that patrols its side's path, chases, attacks, frees itself, mines and dies; its number
-        /// under it, its bar over it.</summary>
-        private static Clone Soldier(string name)
+        /// <summary>A clone that patrols its side's path, chases, attacks, frees itself, mines and dies (a miner looks
+        /// for a mining object first); its number under it, its bar over it.</summary>
+        private static Clone Soldier(string name, bool isMiner = false)
         {
             var clone = Prefab<Clone>(name);
             clone.gameObject.layer = 3;
             Host.Set(clone, "_moveAgent", Agent(clone, 3, 0.6f));
-            Host.Set(clone, "_states", new List<UnitAIState>
+            var states = new List<UnitAIState>
             {
                 Host.Set(new PatrolAIState(), "_idleTime", 2f),
                 Host.Set(new MoveToTargetAIState(), "_updatePositionTime", 0.5f),
@@ -177,11 +177,12 @@ namespace Start
                 new RunAIState(),
                 Host.Set(new FreeAIState(), "_waitTime", 0.5f),
                 new MoveToTeleportAIState(),
-                Host.Set(new SearchMiningObjectAIState(), "_searchDelay", 1f),
                 new MineAIState(),
                 new IdleAIState(),
                 new DieAIState(),
-            });
+            };
+            states.Insert(isMiner ? 0 : 6, Host.Set(new SearchMiningObjectAIState(), "_searchDelay", 1f));
+            Host.Set(clone, "_states", states);
             Host.Set(clone, "_detectRadius", 7f);
             Host.Set(clone, "_collider", clone.gameObject.AddComponent<BoxCollider>());
             Host.Set(clone, "_armorParent", Point("ArmorParent", clone.transform, Vector3.zero));
@@ -315,6 +316,8 @@ namespace Start
                 {
                     PatrolPath(SpawnSide, arena.transform, new Vector3(7, 0, 7), new Vector3(1, 0, 1)),
                     PatrolPath(RivalSide, arena.transform, new Vector3(-7, 0, 7), new Vector3(-1, 0, 1)),
+                    // The player's clones cross the arena between the enemy sides' corners.
+                    PatrolPath(CloneSide.Player, arena.transform, new Vector3(7, 0, 7), new Vector3(-7, 0, 7)),
                 },
             });
         }

@@ -35,6 +35,7 @@ public class Player : Unit, ICanRegen
     private const string AttackAnimParam = "Attack";
 
     private PlayerData _data;
+    private HealthView _healthView;
     public Transform ShowHealPoint => _showHealPoint;
     public Transform DronePoint => _dronePoints.GetNextPoint();
     public PickUpCollector Collector => _collector;
@@ -53,8 +54,8 @@ public class Player : Unit, ICanRegen
         _healthRegenLogics = new LinkedList<HealthRegenLogic>();
         _data = new PlayerData(playerMove, _dronePoints.GetNextPoint(), _cloneTargetType);
         InitArmorAndWeaponLogic();
-        var healthBar = CloneFactory.CreateHealthBar(_healthBarPoint, out _healthCanvas);
-        _data.Health.Init(new HealthBarHolder(healthBar, _data.Health, _data.Health, false, false));
+        _healthView = new HealthView(_healthBarPoint);
+        _healthView.Init(_data);
         // The player always starts at full health, before the regen logic is added.
         _data.Health.RespawnWithMaxHp();
         AddHealthRegenLogic(new HealthRegenLogic(this));
@@ -209,6 +210,7 @@ public class Player : Unit, ICanRegen
     private void RespawnAfterRobotBuff()
     {
         gameObject.SetActive(true);
+        _healthView.Init(_data);
         _data.Respawn();
 
         // OnDie let go of these; the next death is handled like the first.

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Game.Scripts.Clone;
 using GeneralPackage.Buildings.Main.Scripts;
@@ -170,47 +171,45 @@ namespace Game.Tests
             var shot = device.Execute("look");
             Assert.Equal(Scenes.StationCost + Scenes.GunShotCost, coins.Paid);
             Assert.Contains("unit EnemyClone(Clone) Enemy 15/30", shot);
+            // The shot lowers its target's bar too, though it passes no damage rule.
+            var enemy = CloneManager.GetClones().First(clone => clone.Data.CloneSide == CloneSide.Enemy).Data;
+            Assert.Equal(0.5f, enemy.Health.HealthBarHolder.HealthBar.GetComponentInChildren<UnityEngine.UI.Image>().fillAmount, 3);
             Assert.Equal(1, GeneralPackage.SaveManager.GameState.StatisticState.GetGunShootCount());
             Assert.True(Host.Set(new Conditions.ReachedGunShootCountConditionData(), "_count", 1d).IsReady());
             Assert.Empty(Host.Errors);
         }
 
         [Fact]
-        public void ABrokenRockGivesItsCoinsAndComesBackAfterItsReload()
+        public void MinersBreakTheRockForItsCoinsBearItsReflectAndBreakItAgainOnceItIsBack()
         {
             var device = Launch.NewGame();
-            var rock = GameObject.Find("Rock");
-            Assert.Null(rock);
+            Assert.Null(GameObject.Find("Rock"));
 
             using var coins = new CoinChanges();
-            Walk(device, Vector3.zero, Scenes.MinePosition);
-            device.Execute("wait 2.5");
-            Assert.Equal(Scenes.StationCost, coins.Paid);
-            rock = GameObject.Find("Rock");
+            BuildAt(device, Scenes.MinePosition);
+            BuildAt(device, Scenes.MinerBarracksPosition);
+            Assert.Equal(2 * Scenes.StationCost, coins.Paid);
+            var rock = GameObject.Find("Rock");
             var data = rock.GetComponent<Game.Scripts.Mining.MiningObject>().Data;
-            var player = Object.FindObjectOfType<Player>().Data;
-            // The blows give the rock's coins at once, before any frame runs.
-            coins.All.Clear();
-            DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
-            DamageManager.Damage(player, data, Scenes.RockMaxHp / 2, null, false);
-            Assert.Equal(new double[] { Scenes.RockReward }, coins.All);
-            device.Execute("wait 0.1");
-            var broken = device.Execute("look");
-            Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", broken);
-            Assert.False(rock.activeSelf);
-            Assert.Contains("text MineTime: 00:0", broken);
 
+            // The miner comes out, goes to the rock, the nearer mining object, and breaks it for its coins.
+            for (var i = 0; i < 150 && rock.activeSelf; i++)
+                device.Execute("wait 0.1");
+            var broken = device.Execute("look");
+            Assert.False(rock.activeSelf);
+            Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", broken);
+            Assert.Contains("text MineTime: 00:0", broken);
+            var miner = CloneManager.GetClones().Single(clone => clone.Data.CloneTargetType == CloneTargetType.MiningObject);
+            Assert.InRange(miner.Data.Health.CurrentHp, 1, Scenes.MinerHp - Scenes.PickaxeDamage * Scenes.RockReflect);
+
+            // Back after its reload at full health, it is broken again.
             device.Execute($"wait {Scenes.MineReloadTime}");
             Assert.True(rock.activeSelf);
             Assert.Equal(Scenes.RockMaxHp, data.Health.CurrentHp);
-            Assert.DoesNotContain("MineTime", device.Execute("look"));
-
-            // Broken again, it pays again and goes for another reload.
-            coins.All.Clear();
-            DamageManager.Damage(player, data, Scenes.RockMaxHp, null, false);
-            Assert.Equal(new double[] { Scenes.RockReward }, coins.All);
-            device.Execute("wait 0.1");
+            for (var i = 0; i < 200 && rock.activeSelf; i++)
+                device.Execute("wait 0.1");
             Assert.False(rock.activeSelf);
+            Assert.Contains($"text ResourceCounter: +{Scenes.RockReward} Coin", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
 
@@ -254,8 +253,16 @@ namespace Game.Tests
             Assert.True(Object.FindObjectOfType<CapsuleBuilding>().State.IsUnlocked);
             device.Execute($"wait {2 * Scenes.BarracksSpawnInterval + 0.5f}");
             Assert.Contains("unit Soldier(Clone) Player", device.Execute("look"));
+            // The player beside its own soldier does not strike it.
+            var soldier = CloneManager.GetClones().First(clone => clone.Data.CloneSide == CloneSide.Player);
+            Put(soldier.transform.position);
+            device.Execute("wait 1");
+            Assert.Equal(soldier.Data.Health.MaxHp, soldier.Data.Health.CurrentHp);
             device.Execute($"wait {4 * Scenes.BarracksSpawnInterval}");
-            Assert.Equal(Scenes.MaxPlayerClones, Regex.Matches(device.Execute("look"), @"unit Soldier\(Clone\) Player").Count);
+            var screen = device.Execute("look");
+            Assert.Equal(Scenes.MaxPlayerClones, Regex.Matches(screen, @"unit Soldier\(Clone\) Player").Count);
+            // The soldiers walk off to fight the enemy sides.
+            Assert.Matches(@"unit Soldier\(Clone\) Player .* attacking Soldier", screen);
             Assert.Equal(2 * Scenes.StationCost, coins.Paid);
             Assert.Empty(Host.Errors);
         }

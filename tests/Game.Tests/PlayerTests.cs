@@ -124,7 +124,8 @@ namespace Game.Tests
                 device.Execute("wait 0.1");
                 DamageManager.Damage(enemy, player.Data, 100, null, false);
                 device.Execute("wait 0.1");
-                Assert.Contains("unit Player Player 100/100 at (0.0, 0.0, 0.0)", device.Execute("look"));
+                // Its bar, gone at the death, is back and full.
+                Assert.Contains("unit Player Player 100/100 at (0.0, 0.0, 0.0) bar 100%", device.Execute("look"));
                 Assert.Equal(2 * Scenes.ReviveGemCost - death * Scenes.ReviveGemCost, InventoryManager.GetItemCount(InventoryManager.GemId));
             }
 
@@ -132,7 +133,7 @@ namespace Game.Tests
             device.Execute("wait 0.9");
             Assert.Contains("unit Player Player 80/100", device.Execute("look"));
             device.Execute("wait 0.2");
-            Assert.Contains("unit Player Player 85/100", device.Execute("look"));
+            Assert.Contains("unit Player Player 85/100 at (0.0, 0.0, 0.0) bar 85%", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
 

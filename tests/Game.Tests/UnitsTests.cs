@@ -102,20 +102,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AReflectingUnitSendsBackItsShareAfterItsDelay()
+        public void AMiningObjectSendsBackItsShareOfABlowAfterItsDelay()
         {
             Launch.NewGame();
             var attacker = Leader(Scenes.SpawnSide).Data;
-            var reflecting = Leader(Scenes.RivalSide);
-            var reflect = reflecting.gameObject.AddComponent<ReflectDamageLogic>();
-            reflect.Init(reflecting.Data, new ReflectDamageData { ReflectDamageMultiplier = 0.25f, Delay = 0.5f });
-            reflecting.Data.Health.SetReflectDamageLogic(reflect);
+            var crystal = GameObject.Find("CrystalRock").GetComponent<Game.Scripts.Mining.MiningObject>();
 
-            DamageManager.Damage(attacker, reflecting.Data, 20, null, false);
-            Assert.Equal(40, reflecting.Data.Health.CurrentHp);
+            DamageManager.Damage(attacker, crystal.Data, 10, null, false);
+            Assert.Equal(Scenes.RockMaxHp - 10, crystal.Data.Health.CurrentHp);
             Assert.Equal(60, attacker.Health.CurrentHp);
-            Host.Run(0.6f);
-            Assert.Equal(55, attacker.Health.CurrentHp);
+            Host.Run(0.3f);
+            Assert.Equal(60 - 10 * Scenes.RockReflect, attacker.Health.CurrentHp);
             Assert.Empty(Host.Errors);
         }
 

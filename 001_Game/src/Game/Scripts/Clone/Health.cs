@@ -62,6 +62,7 @@ namespace Game.Scripts.Clone
             // Damage is not clamped, so current HP can go below zero.
             _currentHp -= damage;
             wasKill = false;
+            TryUpdateHealthBar();
 
             // Reflection happens before subscribers hear of the damage, and only when a reflect
             // logic has been set.
@@ -91,6 +92,15 @@ namespace Game.Scripts.Clone
             TryClampCurrentHp();
         }
 
+        /// <summary>
+        /// The bar, while it stands, shows the hit points whichever way they changed.
+        /// </summary>
+        private void TryUpdateHealthBar()
+        {
+            if (_healthBarHolder != null && _healthBarHolder.HealthBar != null)
+                _healthBarHolder.UpdateHealthBar();
+        }
+
         private void TryDie(ITargetData from)
         {
             if (!IsDie)
@@ -117,11 +127,13 @@ namespace Game.Scripts.Clone
             _currentHp = newHp;
 
             _isDie = false;
+            TryUpdateHealthBar();
         }
 
         public void SetBaseMaxHp(float baseMaxHp)
         {
             _baseMaxHp = baseMaxHp;
+            TryUpdateHealthBar();
         }
 
         public void SetBuffMaxHpPercent(float buffMaxHpPercent)
@@ -134,6 +146,7 @@ namespace Game.Scripts.Clone
         private void TryClampCurrentHp()
         {
             _currentHp = UnityEngine.Mathf.Clamp(_currentHp, 0, MaxHp);
+            TryUpdateHealthBar();
         }
 
         public void SetReflectDamageLogic(ReflectDamageLogic reflectDamageLogic)

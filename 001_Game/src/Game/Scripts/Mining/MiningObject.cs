@@ -59,7 +59,8 @@ namespace Game.Scripts.Mining
         public ItemInstance DieResourceCount { get => _dieResourceItem; private set => _dieResourceItem = value; }
 
         /// <summary>
-        /// Builds the object's data, health and reward, and hides it until it is respawned.
+        /// Builds the object's data, health with its reflect, and reward, and hides it until it is
+        /// respawned.
         /// </summary>
         public void Init()
         {
@@ -67,6 +68,10 @@ namespace Game.Scripts.Mining
             var health = new Health();
             health.SetBaseMaxHp(_maxHp);
             _data = new MiningData(health, this) { CenterPoint = _transform, BuffPoint = _transform };
+            // A blow on the object sends its share back to the one who struck.
+            var reflectDamageLogic = gameObject.AddComponent<ReflectDamageLogic>();
+            reflectDamageLogic.Init(_data, _reflectDamageData);
+            health.SetReflectDamageLogic(reflectDamageLogic);
             _dieResourceItem = new ItemInstance { ItemAsset = _itemAsset, Count = _dieResourceCount };
             _resourceCounter = CloneFactory.CreateResourceCounter(_resourceCounterPoint);
             UpdateVisibility(false);

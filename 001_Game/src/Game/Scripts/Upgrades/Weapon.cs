@@ -102,7 +102,7 @@ namespace Game.Scripts.Upgrades
 
             foreach (Clone.Clone clone in CloneManager.GetClones())
             {
-                if (clone.Data.IsDead)
+                if (clone.Data.IsDead || clone.Data.CloneSide.IsPlayerSide())
                     continue;
 
                 // Subtracting the squared clone radius lets large clones count from their edge.

@@ -382,7 +382,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
         
         /// <summary>
-        /// The target's bar shows its hit points; a hit by the player or the player's drone also
+        /// The target's health keeps its bar's value; a hit by the player or the player's drone also
         /// shows a bar that hides without damage.
         /// </summary>
         public static void TryUpdateEnemyHealthBar(ITargetData to, bool isPlayer, bool isPlayerDrone)
@@ -394,8 +394,6 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
             if ((isPlayer || isPlayerDrone) && healthBarHolder.HealthBar is EnemyHealthBar enemyHealthBar)
                 enemyHealthBar.OnDamage(to.Health.HasHp);
-
-            healthBarHolder.UpdateEnemyHealthBar();
         }
         
         public static void TryShowHitEffect(CustomEffectData data)
