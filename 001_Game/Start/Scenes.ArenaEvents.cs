@@ -51,7 +51,11 @@ namespace Start
         public const string RageBuffId = "rage";
         public const long RageBuffDuration = 10;
         public const float PickUpDelay = 0.5f;
-        /// <summary>An aid kit heals the player to full; a gift gives its coins at once.</summary>
+        /// <summary>An aid kit heals the player to full; a gift gives its coins at once; the cannon fires on the enemy
+        /// sides. Each lies as a pick-up west of the start.</summary>
+        public static readonly Vector3 AidKitPickUpPosition = new Vector3(-6, 0, 0);
+        public static readonly Vector3 GiftPickUpPosition = new Vector3(-6, 0, -3);
+        public static readonly Vector3 CannonPickUpPosition = new Vector3(-3, 0, -3);
         public const string AidKitBuffId = "aid_kit";
         public const string GiftBuffId = "gift";
         public const int GiftCoins = 30;
@@ -71,6 +75,8 @@ namespace Start
         private static Weapon _strongSword;
         private static Armor _heavyArmor;
         private static PlayerBuffAsset _rageBuff;
+        private static AidKitBuffAsset _aidKitBuff;
+        private static GiveRewardBuffAsset _giftBuff;
         private static DeathZone _deathZonePrefab;
         private static IllnessZone _illnessZonePrefab;
 
@@ -102,10 +108,10 @@ namespace Start
             _heavyArmor = Armor("HeavyArmor", HeavyArmorHp);
             settings.ShowPassiveIncomeInterval = 3;
 
-            var aidKit = ScriptableObject.CreateInstance<AidKitBuffAsset>();
+            var aidKit = _aidKitBuff = ScriptableObject.CreateInstance<AidKitBuffAsset>();
             aidKit.name = aidKit.Id = aidKit.DisplayName = AidKitBuffId;
             aidKit.Duration = 1;
-            var gift = ScriptableObject.CreateInstance<GiveRewardBuffAsset>();
+            var gift = _giftBuff = ScriptableObject.CreateInstance<GiveRewardBuffAsset>();
             gift.name = gift.Id = gift.DisplayName = GiftBuffId;
             gift.RewardDatas = new List<RewardData> { RewardExtensions.CreateGiveItemsRewardData(Coins(GiftCoins)) };
             Resources.Load<BuffLibrary>(nameof(BuffLibrary)).List.AddRange(new BuffAsset[] { _rageBuff, aidKit, gift });
@@ -177,7 +183,7 @@ namespace Start
             Host.Set(hud, "_timeText", Text("BuffTime", hud.transform));
         }
 
-        /// <summary>The player's collector and the pick-ups lying in the level.</summary>
+        /// <summary>The player's collector and the pick-ups lying in the level: coins and each buff the arena gives.</summary>
         private static void BuildPickUps(MapScene map)
         {
             var player = map.Level.GetComponentInChildren<Player>(true);
@@ -189,9 +195,16 @@ namespace Start
 
             PickUp("CoinPickUp", map.Level, CoinPickUpPosition, $"+{PickUpCoins} coins",
                 RewardExtensions.CreateGiveItemsRewardData(Coins(PickUpCoins)));
-            var rage = new GiveBuffRewardData();
-            rage.InitBuff(_rageBuff);
-            PickUp("BuffPickUp", map.Level, BuffPickUpPosition, "Rage", rage);
+            foreach (var (name, position, label, buff) in new (string, Vector3, string, BuffAsset)[]
+            {
+                ("BuffPickUp", BuffPickUpPosition, "Rage", _rageBuff), ("AidKitPickUp", AidKitPickUpPosition, "Aid kit", _aidKitBuff),
+                ("GiftPickUp", GiftPickUpPosition, "Gift", _giftBuff), ("CannonPickUp", CannonPickUpPosition, "Cannon", _shotCannonBuff),
+            })
+            {
+                var reward = new GiveBuffRewardData();
+                reward.InitBuff(buff);
+                PickUp(name, map.Level, position, label, reward);
+            }
         }
 
         /// <summary>A pick-up that gives its reward, once for good, to the player walking over it after its delay.</summary>

@@ -35,12 +35,12 @@ public class PlayerChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts with the given player inside (none for null) and replaces the enter and exit
-    /// handlers.
+    /// Starts with the given player inside, or keeps the one already inside for null, and
+    /// replaces the enter and exit handlers.
     /// </summary>
     public void Init(Player player, Action onPlayerEnter, Action onPlayerExit = null)
     {
-        PlayerNeaby = player;
+        PlayerNeaby = player ?? PlayerNeaby;
         OnPlayerEnter = onPlayerEnter;
         OnPlayerExit = onPlayerExit;
     }

@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Game.Scripts.Buffs;
+using Game.Scripts.Clone;
 using GeneralPackage;
 using GeneralPackage.Scripts.Inventory;
 using Start;
@@ -42,22 +44,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAidKitHealsThePlayerToFullAndAGiftGivesItsCoinsAndEnds()
+        public void TheAidKitHealsThePlayerToFullTheGiftGivesItsCoinsAndTheCannonFiresEachPickedUp()
         {
             var device = Launch.NewGame(finishTutorial: true);
             var health = Object.FindObjectOfType<Player>().Data.Health;
             health.Damage(null, 50, out _);
             Assert.False(health.IsFullHp);
-            BuffController.Instance.AddBuff(Buff(Scenes.AidKitBuffId));
+            WalkTo(device, Scenes.AidKitPickUpPosition);
+            device.Execute($"wait {Scenes.PickUpDelay}");
             Assert.True(health.IsFullHp);
             device.Execute("wait 2");
             Assert.False(BuffController.Instance.HasBuffById(Scenes.AidKitBuffId));
 
-            var coins = InventoryManager.GetItemCount(InventoryManager.CoinId);
-            BuffController.Instance.AddBuff(Buff(Scenes.GiftBuffId));
-            Assert.Equal(coins + Scenes.GiftCoins, InventoryManager.GetItemCount(InventoryManager.CoinId));
+            using (var coins = new CoinChanges())
+            {
+                WalkTo(device, Scenes.GiftPickUpPosition);
+                device.Execute($"wait {Scenes.PickUpDelay}");
+                Assert.Contains((double)Scenes.GiftCoins, coins.All);
+            }
             device.Execute("wait 0.1");
             Assert.False(BuffController.Instance.HasBuffById(Scenes.GiftBuffId));
+
+            var enemies = Object.FindObjectsOfType<Unit>().Where(unit => unit.Data != null && !unit.Data.IsDead && !unit.Data.CloneSide.IsPlayerSide()).ToList();
+            WalkTo(device, Scenes.CannonPickUpPosition);
+            device.Execute($"wait {Scenes.PickUpDelay + 0.5f}");
+            Assert.All(enemies, unit => Assert.True(unit == null || unit.Data == null || unit.Data.IsDead));
             Assert.Empty(Host.Errors);
         }
     

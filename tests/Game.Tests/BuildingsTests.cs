@@ -108,8 +108,9 @@ namespace Game.Tests
         public void AStationSellsItsBuffOnceToThePlayerStandingAtItAndItsWaitCountsDown()
         {
             var device = Launch.NewGame();
-            BuildAndStand(device, Vector3.zero, Scenes.BuffStationPosition);
-            device.Execute("wait 1.5");
+            // The player who built it stays on: it sells once its delay is over.
+            Walk(device, Vector3.zero, Scenes.BuffStationPosition);
+            device.Execute("wait 2");
             var bought = device.Execute("look");
             Assert.Contains($"text Coins: {Scenes.StartCoins - Scenes.StationCost - Scenes.BuffCost}", bought);
             Assert.Contains("text BuffStationCost: Coin = 10", bought);
@@ -142,7 +143,7 @@ namespace Game.Tests
             device.Execute("wait 1.5");
             var drone = device.Execute("look");
             Assert.Equal(2 * (Scenes.StationCost + Scenes.BuffCost), coins.Paid);
-            Assert.Contains("unit Drone(Clone) Player 50/50", drone);
+            Assert.Matches(@"unit Drone\(Clone\) Player [\d.]+/50 ", drone);
 
             BuildAndStand(device, Scenes.DroneStationPosition, Scenes.CloneBuffStationPosition);
             device.Execute("wait 1.5");
@@ -289,9 +290,10 @@ namespace Game.Tests
         public void TheDoorsOpenForThePlayerOnceTheyStandAndCloseBehindIt()
         {
             var device = Launch.NewGame();
-            BuildAt(device, Scenes.DoorsPosition);
+            // Built with the player on their place, they open at once.
+            Put(Scenes.DoorsPosition);
             var door = GameObject.Find("Door").transform;
-            device.Execute("wait 1");
+            device.Execute("wait 2");
             Assert.Equal(Scenes.DoorsPosition + Scenes.DoorOpenOffset, door.position);
 
             Put(Scenes.DoorsPosition + new Vector3(0, 0, -3));

@@ -61,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBarsPotionTakesItsCoinsAndAddsItsBuff()
+        public void TheBarsPotionTakesItsCoinsAndAddsItsBuffAndBoughtAgainFillsItAgain()
         {
             var device = Launch.NewGame();
             device.Execute("tap BarButton");
@@ -73,6 +73,16 @@ namespace Game.Tests
             device.Execute("tap BuyPotionButton");
             Assert.Contains($"text BarCoins: {Scenes.StartCoins - Scenes.PotionCost}", device.Execute("look"));
             Assert.True(BuffController.Instance.HasBuffById(Scenes.PotionId));
+
+            // Bought again while on, it takes its coins and its buff starts its time over.
+            device.Execute("wait 10");
+            using (var coins = new CoinChanges())
+            {
+                device.Execute("tap BuyPotionButton");
+                Assert.Equal(Scenes.PotionCost, coins.Paid);
+            }
+            device.Execute("tap PlayButton");
+            Assert.Matches(@"text BuffTime: (00:59|01:00)\n", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
 

@@ -17,5 +17,17 @@ namespace Game.Scripts.Buffs
         public Sprite BuffIcon;
 
         public Sprite GetBuffUIIcon() => BuffIcon;
+
+        /// <summary>
+        /// A bought potion: its buff starts, or, while it is on, is filled again to its whole
+        /// duration.
+        /// </summary>
+        public void UpgradeBuffFill()
+        {
+            if (BuffController.Instance.TryGetBuff(this, out Buff buff))
+                buff.SecondsToExpire = Duration;
+            else
+                BuffController.Instance.AddBuff(this);
+        }
     }
 }

@@ -118,11 +118,13 @@ namespace Game.Scripts.UI
 		}
 		
 		/// <summary>
-		/// Applies the buff and redraws the view so the current price shows.
+		/// Applies the buff, then moves the price on to its next step and redraws the view so the
+		/// new price shows.
 		/// </summary>
 		private void ForceBuyBuff()
 		{
-			BuffController.Instance.AddBuff(_buffAsset);
+			_buffAsset.UpgradeBuffFill();
+			_changeCostLogic.OnSpendingResource();
 			
 			UpdateView();
 		}

@@ -7,6 +7,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
     public class ChangeCostLogic
     {
         private ItemInstance _currentCost;
+        private ItemInstance _generalCost;
         
         private ConditionSubscriber _conditionSubscriber;
         
@@ -19,6 +20,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public void Init(ConditionData conditionData, ItemInstance startCost, ItemInstance generalCost, IUpdateCost updateCost)
         {
             _updateCost = updateCost;
+            _generalCost = generalCost;
             
             // The start cost is shown straight away; the general cost replaces it once the
             // condition is met.
@@ -36,6 +38,15 @@ namespace GeneralPackage.Buildings.Main.Scripts
         public void Show()
         {
             _updateCost.UpdateCost(_currentCost);
+        }
+
+        /// <summary>
+        /// A paid price moves on to its next step: the start cost is paid once, the general cost
+        /// after it.
+        /// </summary>
+        public void OnSpendingResource()
+        {
+            UpdateCost(_generalCost);
         }
 
         private void UpdateCost(ItemInstance cost)

@@ -41,6 +41,17 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         /// <summary>
+        /// Doors built with the player at them open at once.
+        /// </summary>
+        protected override void OnBuildingComplete()
+        {
+            base.OnBuildingComplete();
+
+            if (_playerChecker.HasPlayer())
+                OnPlayerEnter();
+        }
+
+        /// <summary>
         /// The doors of a standing building open for the player.
         /// </summary>
         private void OnPlayerEnter()
