@@ -67,6 +67,7 @@ namespace Start
             Potions.Add(ShopBuff(PotionId, 25, new ItemInstance { ItemAsset = coin, Count = PotionCost }));
         }
 
+        /// <summary>A purchase asset, its product in the store's catalog at its dollar price.</summary>
         private static PurchaseAsset ShopPurchase(string inGameId, string storeId, ProductType type, float usd, RewardData reward)
         {
             var asset = ScriptableObject.CreateInstance<PurchaseAsset>();
@@ -77,6 +78,7 @@ namespace Start
             asset.RewardDatas = new List<RewardData> { reward };
             Host.Set(asset, "AppleStoreId", storeId);
             Host.Set(asset, "GooglePlayId", storeId);
+            UnityPurchasing.Catalog[storeId] = (decimal)usd;
             return asset;
         }
 

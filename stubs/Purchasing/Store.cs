@@ -1,6 +1,7 @@
-// Stand-in for Unity IAP's store: initializes with the game's products, answers every purchase as unpaid, restores nothing; only TestStore, called by a test, makes a purchase pay.
+// Stand-in for Unity IAP's store: initializes with the game's products at the prices of its catalog, answers every purchase as unpaid, restores nothing; only TestStore, called by a test, makes a purchase pay.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.Purchasing.Extension;
 using UnityEngine.Purchasing.MiniJSON;
 
@@ -40,7 +41,11 @@ namespace UnityEngine.Purchasing
     {
         internal static StandInStore Current { get; private set; }
 
-        /// <summary>Answers at once: OnInitialized with the builder's products, or OnInitializeFailed when it has none.</summary>
+        /// <summary>Stand-in only: the store's catalog, store id → price in dollars, as the store's console holds it; the
+        /// start gives it. A product not in it costs $0.00.</summary>
+        public static readonly Dictionary<string, decimal> Catalog = new Dictionary<string, decimal>();
+
+        /// <summary>Answers at once: OnInitialized with the builder's products at their catalog prices, or OnInitializeFailed when it has none.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             if (builder.Products.Count == 0)
@@ -51,7 +56,10 @@ namespace UnityEngine.Purchasing
             }
             var products = new List<Product>();
             foreach (var definition in builder.Products)
-                products.Add(new Product(definition, new ProductMetadata("$0.00", definition.id, "", "USD", 0m)));
+            {
+                Catalog.TryGetValue(definition.id, out var price);
+                products.Add(new Product(definition, new ProductMetadata("$" + price.ToString("0.00", CultureInfo.InvariantCulture), definition.id, "", "USD", price)));
+            }
             Current = new StandInStore(listener, new ProductCollection(products));
             Debug.Log($"Unity IAP stand-in: initialized with {products.Count} products");
             listener.OnInitialized(Current, Current);

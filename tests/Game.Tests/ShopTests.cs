@@ -1,3 +1,5 @@
+using System.Linq;
+using AmplitudeNS;
 using Game.Scripts.Buffs;
 using Game.Scripts.Buildings;
 using GeneralPackage;
@@ -19,8 +21,8 @@ namespace Game.Tests
             device.Execute("tap ShopButton");
             var shop = device.Execute("look");
             Assert.Contains("text GemPackTitle: 100 Gems", shop);
-            Assert.Contains("text GemPackPrice: $0.00", shop);
-            Assert.Contains("text SubscriptionPrice: $0.00", shop);
+            Assert.Contains("text GemPackPrice: $0.99", shop);
+            Assert.Contains("text SubscriptionPrice: $4.99", shop);
             Assert.Contains("text ShopGems: 0", shop);
 
             device.Execute("tap GemPack");
@@ -38,7 +40,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnlyAPaidPurchaseGivesItsRewardOnceAndNoSubscriptionOrRestoreGivesMore()
+        public void OnlyAPaidPurchaseGivesItsRewardAndIsReportedWithItsPriceOnceAndNoSubscriptionOrRestoreGivesMore()
         {
             var device = Launch.NewGame();
             device.Execute("tap ShopButton");
@@ -49,14 +51,20 @@ namespace Game.Tests
             Assert.Equal(PurchaseProcessingResult.Complete, TestStore.CompletePurchase(Scenes.GemPackStoreId));
             Assert.Equal(Scenes.GemPackGems, InventoryManager.GetItemCount(InventoryManager.GemId));
             Assert.Contains($"text ShopGems: {Scenes.GemPackGems}", device.Execute("look"));
+            var paid = Assert.Single(AmplitudeService.Events, e => e.Name == "revenue").Properties;
+            Assert.Equal((Scenes.GemPackStoreId, 0.99m), ((string)paid["ProductId"], System.Convert.ToDecimal(paid["Price"])));
+            Assert.Equal(1, SaveManager.GameState.StatisticState.GetPaymentsCount());
 
             TestStore.CompletePurchase(Scenes.SubscriptionStoreId);
             Assert.False(Game.Scripts.Buffs.BuffController.Instance.HasBuffById("vip"));
+            Assert.Equal(4.99m, System.Convert.ToDecimal(AmplitudeService.Events.Last(e => e.Name == "revenue").Properties["Price"]));
 
             device.Execute("tap CloseButton");
             device.Execute("tap SettingsButton");
             device.Execute("tap RestorePurchasesButton");
             Assert.Equal(Scenes.GemPackGems, InventoryManager.GetItemCount(InventoryManager.GemId));
+            Assert.Equal(2, AmplitudeService.Events.Count(e => e.Name == "revenue"));
+            Assert.Equal(1, SaveManager.GameState.StatisticState.GetPaymentsCount());
             Assert.Empty(Host.Errors);
         }
 

@@ -215,7 +215,8 @@ namespace GeneralPackage.Scripts.Common.Purchases
         /// </summary>
         private void ValidatePurchase(Product product)
         {
-            var validatePurchaseData = new ValidatePurchaseData();
+            var validatePurchaseData = new ValidatePurchaseData(product, product.definition.id, CurrentPurchaseAsset.Usd,
+                product.metadata.localizedPrice, global::System.DateTime.Now.ToString());
             if (!validatePurchaseData.IsValid)
             {
                 Debug.Log($"Purchase of {product.definition.id} is not validated: no purchase data");

@@ -13,6 +13,16 @@ namespace GeneralPackage.Scripts.Common.Purchases
 
 		private decimal _localizedPrice;
 
+		public ValidatePurchaseData(Product product, string productName, float localCurrencyValueForAnalytics,
+			decimal localizedPrice, string purchaseTimeDate)
+		{
+			_product = product;
+			_productName = productName;
+			_localCurrencyValueForAnalytics = localCurrencyValueForAnalytics;
+			_localizedPrice = localizedPrice;
+			PurchaseTimeDate = purchaseTimeDate;
+		}
+
 		public Product Product => _product;
 
 		public string ProductName => _productName;
