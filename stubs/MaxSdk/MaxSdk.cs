@@ -1,4 +1,4 @@
-// Stand-in for AppLovin MAX: initializes at once, loads every ad, shows it (displayed, revenue, reward, hidden) through MaxSdkCallbacks, and records banners.
+// Stand-in for AppLovin MAX: initializes at once, loads every ad, shows it (displayed, revenue, reward, hidden) through MaxSdkCallbacks, a rewarded one watched and closed on a later frame, and records banners.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -89,7 +89,8 @@ public class MaxSdk : MaxSdkBase
 
     public static bool IsRewardedAdReady(string adUnitIdentifier) => _loadedRewardedAds.Contains(adUnitIdentifier);
 
-    /// <summary>Shows a loaded rewarded ad to its end: it grants the reward, then closes; one not loaded fails to display.</summary>
+    /// <summary>Shows a loaded rewarded ad; on the next frame it is watched to its end: it grants the reward, then closes. One not
+    /// loaded fails to display.</summary>
     public static void ShowRewardedAd(string adUnitIdentifier, string placement = null, string customData = null)
     {
         var adInfo = new AdInfo(adUnitIdentifier, placement);
@@ -101,8 +102,38 @@ public class MaxSdk : MaxSdkBase
         Debug.Log($"AppLovin MAX stand-in: rewarded ad {adUnitIdentifier} shown");
         MaxSdkCallbacks.Rewarded.RaiseDisplayed(adUnitIdentifier, adInfo);
         MaxSdkCallbacks.Rewarded.RaiseRevenuePaid(adUnitIdentifier, adInfo);
-        MaxSdkCallbacks.Rewarded.RaiseReceivedReward(adUnitIdentifier, new Reward { Label = "", Amount = 0 }, adInfo);
-        MaxSdkCallbacks.Rewarded.RaiseHidden(adUnitIdentifier, adInfo);
+        NextFrame(() =>
+        {
+            MaxSdkCallbacks.Rewarded.RaiseReceivedReward(adUnitIdentifier, new Reward { Label = "", Amount = 0 }, adInfo);
+            MaxSdkCallbacks.Rewarded.RaiseHidden(adUnitIdentifier, adInfo);
+        });
+    }
+
+    #endregion
+
+    #region Runner
+
+    /// <summary>The hidden "~MaxSdk" object whose coroutines report what the device reports on a later frame.</summary>
+    private class Runner : MonoBehaviour { }
+
+    private static Runner _runner;
+
+    /// <summary>Makes the runner on first use, and again once Host.Reset has destroyed it (dropping the old world's reports).</summary>
+    private static void NextFrame(System.Action report)
+    {
+        if (_runner == null)
+        {
+            var go = new GameObject("~MaxSdk");
+            Object.DontDestroyOnLoad(go);
+            _runner = go.AddComponent<Runner>();
+        }
+        _runner.StartCoroutine(AfterAFrame(report));
+    }
+
+    private static System.Collections.IEnumerator AfterAFrame(System.Action report)
+    {
+        yield return null;
+        report();
     }
 
     #endregion

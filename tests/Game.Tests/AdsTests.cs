@@ -1,3 +1,4 @@
+using AmplitudeNS;
 using GeneralPackage;
 using GeneralPackage.Scripts.Ads;
 using GeneralPackage.Scripts.Common;
@@ -20,12 +21,18 @@ namespace Game.Tests
 
             var rewards = 0;
             ads.AdsRewardedLogic.ActivateWithRewardedVideo(() => rewards++, "test", "tests", InventoryManager.CoinId, 10);
+            Assert.Equal(0, rewards);
+            Host.Step();
             Assert.Equal(1, rewards);
             Assert.False(AdsRewardedLogic.IsRewardedVideoReady);
+            // Its complete time is the seconds it was watched, a frame here.
+            var completed = Assert.Single(AmplitudeService.Events, e => e.Name == "rewarded_video_completed");
+            Assert.InRange(System.Convert.ToInt64(completed.Properties["complete_time"]), 0, 1);
 
             Host.Run(0.5f);
             Assert.True(AdsRewardedLogic.IsRewardedVideoReady);
             ads.AdsRewardedLogic.ActivateWithRewardedVideo(() => rewards++, "test", "tests", InventoryManager.CoinId, 10);
+            Host.Step();
             Assert.Equal(2, rewards);
             Assert.Empty(Host.Errors);
         }

@@ -64,6 +64,7 @@ namespace Game.Tests
             var player = Object.FindObjectOfType<Player>();
             DamageManager.Damage(null, player.Data, 100, null, false);
             AdsController.Instance.AdsRewardedLogic.ActivateWithRewardedVideo(() => { }, "test", "tests", InventoryManager.CoinId, 1);
+            Host.Step();
             statistic = SaveManager.GameState.StatisticState;
             Assert.Equal((1, 1, 1), (statistic.GetPlayerSideKills(), statistic.GetPlayerSideDeaths(), statistic.GetInterstitialViewedRewarded()));
             Assert.Empty(Host.Errors);
