@@ -42,6 +42,9 @@ namespace Start
         /// <summary>The coins a new player starts with.</summary>
         public const int StartCoins = 100;
 
+        /// <summary>The deaths of the player's side in a match that lose a map.</summary>
+        public const int DeathsToLose = 2;
+
         /// <summary>The roots of the modes that own a scene, named after their GameMode, kept loaded and inactive.</summary>
         public static readonly string[] ModeScenes = { "Bar", "Shop", "Scoreboard" };
 
@@ -119,14 +122,15 @@ namespace Start
             RegisterShopAssets(settings);
         }
 
-        /// <summary>A map won once the player holds the given coins; it has no lose condition.</summary>
+        /// <summary>A map won once the player holds the given coins, lost once the player's side has died DeathsToLose
+        /// times in the match.</summary>
         private static MapAsset Map(string scene, ReachedCoinCountConditionData win, int coins)
         {
             var map = ScriptableObject.CreateInstance<MapAsset>();
             map.name = scene;
             map.SceneName = scene;
             map.WinConditions = new List<ConditionData> { Host.Set(win, "_count", (double)coins) };
-            map.LoseConditions = new List<ConditionData>();
+            map.LoseConditions = new List<ConditionData> { Host.Set(new ReachedDeathCountConditionData(), "_count", DeathsToLose) };
             return map;
         }
 

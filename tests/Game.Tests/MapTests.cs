@@ -1,9 +1,6 @@
-using System.Collections.Generic;
-using Conditions;
 using Game.Scripts.Managers;
-using GeneralPackage.Scripts.Common;
+using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Inventory;
-using MapManagerPackage.Scripts.Conditions;
 using Start;
 using UnityEngine;
 using Xunit;
@@ -51,28 +48,27 @@ namespace Game.Tests
             Assert.NotSame(canvases, Canvases.Instance);
             Assert.Contains("button ReloadMapButton", device.Execute("look"));
 
-            var lose = Host.Set(new ReachedGemCountConditionData(), "_count", 1d);
-            var map = GeneralSettings.Instance.Maps[0];
-            map.LoseConditions = new List<ConditionData> { lose };
-            try
+            // The player falls to blows as among the enemies, and respawns; the death that makes the map's count
+            // loses it at once.
+            var player = Object.FindObjectOfType<Player>();
+            for (var death = 1; death <= Scenes.DeathsToLose; death++)
             {
-                device.Execute("tap ReloadMapButton");
-                device.Execute("tap YesButton");
                 device.Execute("wait 1");
-                InventoryManager.AddToItem(InventoryManager.GemId, 1);
-                Assert.Contains("button RetryButton", device.Execute("look"));
-                map.LoseConditions = new List<ConditionData>();
-                device.Execute("tap RetryButton");
-                device.Execute("wait 1");
-                var again = device.Execute("look");
-                Assert.StartsWith("scene Arena,", again);
-                Assert.DoesNotContain("RetryButton", again);
-                Assert.Contains("button ReloadMapButton", again);
+                Assert.DoesNotContain("RetryButton", device.Execute("look"));
+                DamageManager.Damage(null, player.Data, player.Data.Health.MaxHp, null, false);
             }
-            finally
-            {
-                map.LoseConditions = new List<ConditionData>();
-            }
+            var lost = device.Execute("look");
+            Assert.Contains("button RetryButton", lost);
+            Assert.DoesNotContain("ReloadMapButton", lost);
+            Assert.Contains($"text PlayerScoreboardDeaths: {Scenes.DeathsToLose}", lost);
+
+            device.Execute("tap RetryButton");
+            device.Execute("wait 1");
+            var again = device.Execute("look");
+            Assert.StartsWith("scene Arena,", again);
+            Assert.DoesNotContain("RetryButton", again);
+            Assert.Contains("button ReloadMapButton", again);
+            Assert.Contains("text PlayerScoreboardDeaths: 0", again);
             Assert.Empty(Host.Errors);
         }
     }

@@ -9,6 +9,7 @@ namespace Conditions
         ReachedGemCount,
         ReachedShootGunCount,
         ReachedSpawnedBallCountUsingPistolMachine,
-        GetInventoryForAdsOnly
+        GetInventoryForAdsOnly,
+        ReachedDeathCount
     }
 }

@@ -28,8 +28,12 @@ namespace MapManagerPackage.Scripts.UI
             gameObject.SetActive(mapProgressType == MapProgressType.Lose);
         }
 
+        /// <summary>
+        /// A retry is a new match: the deaths that lost the map are cleared with the other tallies.
+        /// </summary>
         void ReloadLevel()
         {
+            GeneralPackage.SaveManager.GameState.MatchState.ClearRewards();
             MapSwitchManager.Reload();
         }
 

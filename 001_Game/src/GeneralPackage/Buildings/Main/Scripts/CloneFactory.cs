@@ -452,6 +452,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 (fromSide.IsPlayerSide() ? matchState.Player : matchState.Enemy).Kills++;
 
             (toSide.IsPlayerSide() ? matchState.Player : matchState.Enemy).Deaths++;
+            // The player's side's deaths lose a map (ReachedDeathCountConditionData).
+            MapManagerPackage.Scripts.Conditions.ConditionManager.UpdateCondition();
 
             NotifyOnKill(fromSide, toSide);
             NotifyOnDie(fromSide, toSide);
