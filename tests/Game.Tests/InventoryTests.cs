@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using GeneralPackage.Scripts.Inventory;
 using Start;
 using UnityEngine;
@@ -41,6 +43,20 @@ namespace Game.Tests
             {
                 InventoryManager.OnInventoryChanged -= Record;
             }
+        }
+
+        [Fact]
+        public void TheCoinCounterShowsWholeCoinsAfterAPartPaidPlace()
+        {
+            var device = Launch.NewGame();
+            BuffsTests.WalkTo(device, Scenes.Site1Position);
+            device.Execute("wait 0.4");
+            device.Execute("hold -1 0 1");
+            var coins = InventoryManager.GetItemCount(InventoryManager.CoinId);
+            Assert.NotEqual(Math.Round(coins), coins);
+            Assert.InRange(coins, 1, Scenes.StartCoins - 1);
+            Assert.Equal($"{Math.Round(coins)}", Regex.Match(device.Execute("look"), @"text Coins: (.*)").Groups[1].Value);
+            Assert.Empty(Host.Errors);
         }
     }
 }

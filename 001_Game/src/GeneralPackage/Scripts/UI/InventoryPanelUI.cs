@@ -1,3 +1,4 @@
+using GeneralPackage.Scripts.Common.Extensions;
 using GeneralPackage.Scripts.Inventory;
 using MapManagerPackage.Scripts.Conditions;
 using UnityEngine;
@@ -35,7 +36,7 @@ namespace GeneralPackage.Scripts.UI
         {
             // Reads the count fresh from the inventory instead of using the event value.
             var hasEnough = InventoryManager.GetItemCount(_itemAsset.Id);
-            SetText($"{hasEnough}");
+            SetText($"{hasEnough.GetCurrencyValue()}");
         }
         
         private void OnConditionUpdated()

@@ -23,6 +23,14 @@ namespace GeneralPackage.Scripts.Common.Extensions
         }
 
         /// <summary>
+        /// A currency amount as text, rounded to whole units: 81.37 gives 81, 79.9999 gives 80.
+        /// </summary>
+        public static string GetCurrencyValue(this double value)
+        {
+            return value.ToString("0");
+        }
+
+        /// <summary>
         /// A count of seconds as time text, e.g. 75 gives 01:15.
         /// </summary>
         public static string ToSimpleFormat(this long seconds)
