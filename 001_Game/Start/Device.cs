@@ -80,7 +80,7 @@ namespace Start
         }
 
         /// <summary>What the screen shows: the shown texts, input fields and buttons; in the world, each unit with its
-        /// health bar and the unit it attacks, the tutorial's arrow and hands, the camera and the fog.</summary>
+        /// health bar and the unit it attacks, the tutorial's arrow and hands, the pick-ups, the camera and the fog.</summary>
         public string Look()
         {
             var screen = new StringBuilder($"scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {Time.time:F1} s");
@@ -101,6 +101,8 @@ namespace Start
                 screen.Append($"\narrow at {Place(arrow.transform.position)}");
             foreach (var hand in Shown<TutorialHandUI>())
                 screen.Append($"\nhand {hand.name}");
+            foreach (var item in Shown<GeneralPackage.Items.Scripts.PickUpItems.AbstractPickUpItem>())
+                screen.Append($"\npick-up {item.name} at {Place(item.transform.position)}");
             if (Camera.main is { } camera)
                 screen.Append($"\ncamera at {Place(camera.transform.position)}");
             if (RenderSettings.fog)

@@ -6,6 +6,7 @@ using Game.Scripts.Quests;
 using Game.Scripts.UI;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Items.Scripts;
+using GeneralPackage.Items.Scripts.PickUpItems;
 using GeneralPackage.Scripts.Common;
 using GeneralPackage.Scripts.Common.ToolTips;
 using GeneralPackage.Scripts.Controllers;
@@ -19,8 +20,8 @@ using UnityEngine.UI;
 namespace Start
 {
     /// <summary>
-    /// The match: the quest chain and its panel, the kill feed, the scoreboards, the enemies' views, the tips, the
-    /// fog of each mode and the loading cog.
+    /// The match: the quest chain and its panel, the first quest's ad boxes, the kill feed, the scoreboards, the
+    /// enemies' views, the tips, the fog of each mode and the loading cog.
     /// </summary>
     public static partial class Scenes
     {
@@ -35,6 +36,15 @@ namespace Start
         public const int MaxFeedLines = 3;
         public const string AdsNotReadyText = "No video ready yet";
         public static readonly Color PlayFogColor = new Color(0.6f, 0.7f, 0.8f);
+        /// <summary>The first quest's ad boxes, once the player holds some coins: one at a free point some seconds after
+        /// the last, for a shorter while, with a few coins (or, less often, more) for the player walking onto it.</summary>
+        public const int AdBoxFromCoins = StartCoins + FirstRewardCoins;
+        public static readonly Vector3[] AdBoxPoints = { new Vector3(-3, 0, -3), new Vector3(-6, 0, 0) };
+        public const float AdBoxMinDelay = 8;
+        public const float AdBoxMaxDelay = 10;
+        public const float AdBoxTime = 5;
+        public const int AdBoxCoins = 20;
+        public const int AdBoxBigCoins = 50;
 
         private static List<QuestAsset> _questAssets;
         private static EnemyViewsAsset _enemyViews;
@@ -58,6 +68,7 @@ namespace Start
             kill.EnemySpawnerDatas = _bossQuest.EnemySpawnerDatas;
             kill.AdsBuffButtonDatas = offers;
             _questAssets = new List<QuestAsset> { _bossQuest, kill };
+            _bossQuest.SpawnRewardsDatas = AdBoxes(settings);
 
             _enemyViews = ScriptableObject.CreateInstance<EnemyViewsAsset>();
             _enemyViews.Views = new List<EnemyViewData>
@@ -72,6 +83,33 @@ namespace Start
             _scoreboardLinePrefab = ScoreboardLine();
             _baseInfoCellPrefab = Prefab<BaseInfoCell>("BaseInfoCell");
             Host.Set(_baseInfoCellPrefab, "_icon", Child<Image>("BaseInfoIcon", _baseInfoCellPrefab.transform));
+        }
+
+        /// <summary>The ad boxes' data: their rewards by weight in one skin, the delays, the time each stays, and their
+        /// condition (the player's coins).</summary>
+        private static SpawnRewardsData AdBoxes(GeneralSettings settings)
+        {
+            var box = PickUp("AdBox", Host.Prefab("AdBoxes").transform, Vector3.zero, "Ad box", null);
+            Host.Set(box, "_data", new PickUpItemData { PickUpDelay = PickUpDelay, IsInitManually = true, SaveId = "AdBox" });
+            return new SpawnRewardsData
+            {
+                minDelayTimeToSpawn = AdBoxMinDelay, maxDelayTimeToSpawn = AdBoxMaxDelay, timeRelevant = AdBoxTime,
+                AvailableConditions = new List<MapManagerPackage.Scripts.Conditions.ConditionData> { CoinCount(AdBoxFromCoins) },
+                spawnRewardDatas = new List<SpawnRewardData>
+                {
+                    new SpawnRewardData { Weight = 3, PickUpItemPrefab = box, RewardData = QuestReward(settings.CoinAsset, AdBoxCoins) },
+                    new SpawnRewardData { Weight = 1, PickUpItemPrefab = box, RewardData = QuestReward(settings.CoinAsset, AdBoxBigCoins) },
+                },
+            };
+        }
+
+        /// <summary>The ad boxes' controller with its spawn points.</summary>
+        private static void BuildAdBoxPoints(Transform controllers)
+        {
+            var points = Child<SpawnRewardPoints>("AdBoxPoints", controllers);
+            for (var i = 0; i < AdBoxPoints.Length; i++)
+                Point($"AdBoxPoint{i + 1}", points.transform, AdBoxPoints[i]);
+            Host.Set(Child<SpawnRewardsController>("SpawnRewardsController", controllers), "_rewardPoints", points);
         }
 
         /// <summary>Kills to make (by the player or its side), the first for coins, the next for gems.</summary>
@@ -112,6 +150,7 @@ namespace Start
             Host.Set(Child<ConfigsController>("ConfigsController", map.Controllers), "_unlocalizedProject",
                 Host.Set(ScriptableObject.CreateInstance<ProjectConfigAsset>(), "QuestAssets", _questAssets));
             Child<QuestsController>("QuestsController", map.Controllers);
+            BuildAdBoxPoints(map.Controllers);
             Host.Set(Child<EnemyViewsController>("EnemyViewsController", map.Controllers), "_enemyViewsAsset", _enemyViews);
             Child<MatchInfoController>("MatchInfoController", map.Controllers);
             var fog = Child<RenderSettingsController>("RenderSettingsController", map.Controllers);

@@ -18,7 +18,7 @@ using UnityEngine;
 /// </summary>
 public class SpawnRewardsController : Singleton<SpawnRewardsController>
 {
-    private SpawnRewardPoints _rewardPoints;
+    [SerializeField] private SpawnRewardPoints _rewardPoints;
     private SpawnRewardsData _rewardsDatas;
     private LinkedList<SpawnRewardHolder> _holders = new LinkedList<SpawnRewardHolder>();
     private WaitTimeLogic _trySpawnWaitTimeLogic;
@@ -55,7 +55,6 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
 
     private void CreateSpawnRewardPoints()
     {
-        _rewardPoints = new GameObject("RewardPoints").AddComponent<SpawnRewardPoints>();
         _rewardPoints.Init();
     }
 
@@ -77,14 +76,17 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
             }
         }
         
-        // Each time the condition fires, the spawn timer restarts with a fresh random delay and
-        // the holder list is replaced by an empty one.
+        // The condition's first firing starts the spawn timer with a random delay; it fires again
+        // on every condition update (each coin change) while it holds, which leaves the timer be.
         _activateConditionSubscriber?.AddAction(() =>
         {
+            if (_trySpawnWaitTimeLogic != null)
+                return;
             float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
             _trySpawnWaitTimeLogic = new WaitTimeLogic(timeToWait, OnwaitTrySpawnEnd);
             _holders = new LinkedList<SpawnRewardHolder>();
         });
+        _activateConditionSubscriber?.Subscribe();
     }
 
     private void UpdateHolders(float deltaTime)

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using MapManagerPackage.Scripts.Conditions;
+using UnityEngine;
 
 /// <summary>
 /// Timed reward pickups of one arena: which rewards may spawn, how long to wait between spawns
@@ -17,4 +19,9 @@ public class SpawnRewardsData
     public float timeRelevant;
 
     public List<SpawnRewardData> spawnRewardDatas;
+
+    /// <summary>
+    /// Once these hold, the pickups start to spawn: the quest's "available_ad_box" condition.
+    /// </summary>
+    [SerializeReference] public List<ConditionData> AvailableConditions;
 }

@@ -27,6 +27,16 @@ namespace GeneralPackage.Scripts.Controllers
         public void Init()
         {
             _state = SaveManager.GameState.QuestsState;
+
+            // Each quest's ad boxes wait for its own conditions (SpawnRewardsController subscribes).
+            foreach (QuestAsset questAsset in ConfigsController.Instance.UnlocalizedProject.QuestAssets)
+            {
+                if (questAsset.SpawnRewardsDatas == null)
+                    continue;
+                var adBox = new ConditionSubscriber();
+                questAsset.SpawnRewardsDatas.AvailableConditions.ForEach(adBox.SubscribeTo);
+                ConditionManager.SetConditionSubscriber("available_ad_box", questAsset.Id, adBox);
+            }
             
                 SetCurrentQuest();
 
