@@ -175,6 +175,10 @@ public class Player : Unit, ICanRegen
         GameEvents.PlayerSignals.OnEnableOrDisable -= UpdateCollider;
         UpgradeController.Instance.OnUpgrade -= OnUpgrade;
 
+        // The player's own deaths in the match may lose the map (ReachedDeathCountConditionData).
+        GeneralPackage.SaveManager.GameState.MatchState.PlayerDeaths++;
+        MapManagerPackage.Scripts.Conditions.ConditionManager.UpdateCondition();
+
         CoroutineController.Start(RespawnAfterDeath());
     }
 

@@ -14,6 +14,10 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public SideStatisticMatchState Player = new SideStatisticMatchState();
         public SideStatisticMatchState Enemy = new SideStatisticMatchState();
         /// <summary>
+        /// The player's own deaths, apart from its side's.
+        /// </summary>
+        public int PlayerDeaths;
+        /// <summary>
         /// Keyed by side; a side without an entry has no name to show.
         /// </summary>
         public Dictionary<CloneSide, EnemyMatchState> Enemies = new Dictionary<CloneSide, EnemyMatchState>();
@@ -27,8 +31,8 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public string HasBeen = "has been";
 
         /// <summary>
-        /// Zeroes both sides' kills and deaths, the tallies the finish screen shows, so the next
-        /// match starts from nothing. The side objects are kept, so views holding them stay bound.
+        /// Zeroes both sides' kills and deaths and the player's deaths, the tallies the finish
+        /// screen shows, so the next match starts from nothing. The side objects are kept, so views holding them stay bound.
         /// </summary>
         public void ClearRewards()
         {
@@ -36,6 +40,7 @@ namespace SaveManagerPackage.Scripts.SaveStates
             Player.Deaths = 0;
             Enemy.Kills = 0;
             Enemy.Deaths = 0;
+            PlayerDeaths = 0;
         }
 
         public string GetEnemyName(CloneSide side)
