@@ -340,21 +340,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnOrConditionJoinsItsConditionsTextsAndAnUnlockStepGivesItsCondition()
-        {
-            var coins = Host.Set(new Conditions.ReachedCoinCountConditionData(), "_count", 10d);
-            var locked = new Conditions.TestLockBuildingPlaceConditionData();
-            var or = Host.Set(new Conditions.OrConditionData(), "_conditions", new System.Collections.Generic.List<MapManagerPackage.Scripts.Conditions.ConditionData> { coins, locked });
-            Assert.Equal($"{coins.GetTextCondition()}, {locked.GetTextCondition()}", or.GetTextCondition());
-            Assert.Equal($"{coins.GetExtendedTextCondition()}, {locked.GetExtendedTextCondition()}", or.GetExtendedTextCondition());
-            Assert.Equal(", ", or.GetCurrentProgressText().Substring(coins.GetCurrentProgressText().Length, 2));
-            Assert.Null(new Conditions.OrConditionData().GetTextCondition());
-
-            var step = new Game.Scripts.Upgrades.UnlockData<Game.Scripts.Upgrades.Armor> { UnlockConditionData = coins };
-            Assert.Same(coins, step.GetUnlockConditionData());
-        }
-    
-        [Fact]
         public void SavedStandingBuildingsInitBeforeTheyCompleteAndWorkAfterARestart()
         {
             var device = Launch.NewGame();

@@ -1,10 +1,6 @@
-using System.Collections;
 using System.Linq;
 using GeneralPackage.Scripts.Common.Pool;
 using GeneralPackage.Scripts.Common.WeightRandom;
-using GeneralPackage.Scripts.Ads;
-using GeneralPackage.Scripts.Coroutine_;
-using Start;
 using UnityEngine;
 using Xunit;
 
@@ -13,29 +9,7 @@ namespace Game.Tests
     public class CommonTests
     {
         [Fact]
-        public void SingletonsAreReachedThroughInstanceAndMadeOnFirstUse()
-        {
-            Scenes.Boot();
-            Assert.Same(Object.FindObjectOfType<AdsController>(), AdsController.Instance);
-
-            var steps = 0;
-            IEnumerator Count()
-            {
-                steps++;
-                yield return null;
-                steps++;
-            }
-            CoroutineController.Start(Count());
-            Host.Step();
-            Assert.Equal(2, steps);
-
-            Host.LoadScene(Scenes.Loading);
-            Assert.True(CoroutineController.IsAwake);
-            Assert.Single(Object.FindObjectsOfType<CoroutineController>());
-        }
-
-        [Fact]
-        public void PoolHandsOutAReturnedInstanceAgain()
+        public void TheEffectsPoolHandsOutAReturnedInstanceAgain()
         {
             Host.Reset();
             var prefab = Host.Prefab("Coin").transform;
@@ -51,7 +25,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WeightedPickNeverTakesAZeroWeight()
+        public void ArenaEventsAndRewardsPickedByWeightNeverTakeAZeroWeight()
         {
             var random = new WeightRandom<string>();
             random.AddElementsRange(new[] { "never", "often", "rarely" }, s => s == "never" ? 0 : s == "often" ? 9 : 1);

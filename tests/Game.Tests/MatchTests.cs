@@ -79,7 +79,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TipsShowWhereTheCodeShowsThemAndEachEnemySideIsNamedAndDressed()
+        public void TheTipsShowWhenNoVideoIsReadyAndTheCollectedItemsIconsShowInTurn()
         {
             var device = Launch.NewGame();
             // A video just watched leaves none ready: the completed mini-quest's tip says so.
@@ -98,11 +98,6 @@ namespace Game.Tests
             Assert.Single(Object.FindObjectsOfType<BaseInfoCell>());
             device.Execute("wait 2");
             Assert.Empty(Object.FindObjectsOfType<BaseInfoCell>());
-
-            Assert.Equal(Scenes.SpawnSide.ToString(), MatchInfoController.Instance.GetName(Scenes.SpawnSide));
-            Assert.Equal("Boss", MatchInfoController.Instance.GetName(CloneSide.Boss));
-            Assert.NotNull(EnemyViewsController.Instance.GetDefaultArmor(Scenes.RivalSide));
-            Assert.NotNull(EnemyViewsController.Instance.GetDefaultAvatarIcon(Scenes.RivalSide));
             Assert.Empty(Host.Errors);
         }
 

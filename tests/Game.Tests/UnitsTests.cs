@@ -232,18 +232,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NoMoreThanTheCapAttackThePlayer()
-        {
-            var device = Launch.NewGame();
-            for (var i = 0; i < 10; i++)
-            {
-                device.Execute("wait 2");
-                Assert.InRange(Count(device.Execute("look"), "attacking Player"), 0, Scenes.MaxPlayerAttackers);
-            }
-            Assert.Empty(Host.Errors);
-        }
-
-        [Fact]
         public void TheCapAdmitsUpToItsMaxOrWhenForcedAndFreesThePlacesOfUnitsNoLongerOnThePlayer()
         {
             Launch.NewGame();

@@ -9,7 +9,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
     public class BuildingsState : ISaveState
     {
         /// <summary>
-        /// Must be non-null before use; this class never creates it.
+        /// Made empty with the state; a loaded save brings its own.
         /// </summary>
         [SerializeReference]
         public Dictionary<string, BuildingState> BuildingPlaceStates = new Dictionary<string, BuildingState>();

@@ -169,8 +169,6 @@ namespace GeneralPackage.Scripts.Common.Purchases
         /// <summary>
         /// In Unity IAP, returning Complete finishes the transaction. Returning Pending keeps it
         /// open and redelivers it until it is confirmed.
-        /// </summary>
-        /// <summary>
         /// The only place a purchase is granted: the store calls it for a paid purchase. The buyer
         /// waiting on BuyProduct gets it; one delivered with no buyer waiting (a restored or late
         /// purchase) is rewarded here.
