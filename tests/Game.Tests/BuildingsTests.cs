@@ -32,7 +32,7 @@ namespace Game.Tests
         }
 
         /// <summary>Puts the player on the building's place until it stands, then off and on again to stand at it.</summary>
-        private static void BuildAt(Device device, Vector3 place)
+        internal static void BuildAt(Device device, Vector3 place)
         {
             Put(place);
             device.Execute("wait 2");

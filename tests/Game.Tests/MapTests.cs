@@ -32,7 +32,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReloadAsksFirstAndALostMapIsPlayedAgain()
+        public void ReloadAsksFirstAndAMapLostByTwoDeathsOnItIsPlayedAgain()
         {
             var device = Launch.NewGame();
             var canvases = Canvases.Instance;
@@ -54,24 +54,28 @@ namespace Game.Tests
             device.Execute("wait 0.1");
             Assert.DoesNotContain("RetryButton", device.Execute("look"));
 
-            // The player falls to blows as among the enemies, and respawns; the death that makes the map's count
-            // loses it at once.
+            // The player falls to blows as among the enemies, and respawns. A death before the win does not go on to
+            // the next map: there one death leaves it in play and the death that makes the map's count loses it.
             var player = Object.FindObjectOfType<Player>();
+            DamageManager.Damage(null, player.Data, player.Data.Health.MaxHp, null, false);
+            InventoryManager.AddToItem(InventoryManager.CoinId, Scenes.StartCoins);
+            device.Execute("tap NextMapButton");
             for (var death = 1; death <= Scenes.DeathsToLose; death++)
             {
                 device.Execute("wait 1");
                 Assert.DoesNotContain("RetryButton", device.Execute("look"));
+                player = Object.FindObjectOfType<Player>();
                 DamageManager.Damage(null, player.Data, player.Data.Health.MaxHp, null, false);
             }
             var lost = device.Execute("look");
             Assert.Contains("button RetryButton", lost);
             Assert.DoesNotContain("ReloadMapButton", lost);
-            Assert.Contains($"text PlayerScoreboardDeaths: {2 * Scenes.DeathsToLose}", lost);
+            Assert.Contains($"text PlayerScoreboardDeaths: {2 * Scenes.DeathsToLose + 1}", lost);
 
             device.Execute("tap RetryButton");
             device.Execute("wait 1");
             var again = device.Execute("look");
-            Assert.StartsWith("scene Arena,", again);
+            Assert.StartsWith("scene Arena2,", again);
             Assert.DoesNotContain("RetryButton", again);
             Assert.Contains("button ReloadMapButton", again);
             Assert.Contains("text PlayerScoreboardDeaths: 0", again);

@@ -146,7 +146,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFallenLeaderComesBackOnceAndTheCannonsShotKillsTheOtherSide()
+        public void AFallenLeaderComesBackOnceAndTheCannonsShotKillsTheOtherSideAndTheRivalsSparesThePlayer()
         {
             var device = Launch.NewGame();
             var player = Object.FindObjectOfType<Player>().Data;
@@ -171,12 +171,16 @@ namespace Game.Tests
                 device.Execute("wait 3");
                 Assert.False(BuffController.Instance.HasBuff(cannon));
 
-                // The rivals fire theirs once the player is rich: the player falls and comes back.
+                // The rivals fire theirs once the player is rich: the player's clone falls, the player stands.
+                BuildingsTests.BuildAt(device, Scenes.MinerBarracksPosition);
+                device.Execute($"wait {Scenes.BarracksSpawnInterval + 0.5f}");
+                Assert.Single(CloneManager.GetClones(), clone => clone.Data.CloneSide == CloneSide.Player);
                 shotDeaths.Clear();
                 InventoryManager.AddToItem(InventoryManager.CoinId, Scenes.CannonCoins);
                 device.Execute("wait 7");
                 Assert.Contains(CloneSide.Player, shotDeaths);
-                Assert.Contains("unit Player Player", device.Execute("look"));
+                Assert.False(player.IsDead);
+                Assert.Equal(0, SaveManager.GameState.MatchState.PlayerDeaths);
             }
             finally
             {

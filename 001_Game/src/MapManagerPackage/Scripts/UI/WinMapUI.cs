@@ -15,8 +15,12 @@ namespace MapManagerPackage.Scripts.UI
             OnMapProgressTypeChanged(MapSwitchManager.MapProgressType);
         }
 
+        /// <summary>
+        /// The next map is lost by the player's deaths on it alone; the scoreboards go on.
+        /// </summary>
         void OnButtonClicked()
         {
+            GeneralPackage.SaveManager.GameState.MatchState.PlayerDeaths = 0;
             MapSwitchManager.LoadNextMap();
         }
 

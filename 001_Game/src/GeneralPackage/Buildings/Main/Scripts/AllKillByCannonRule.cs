@@ -12,8 +12,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
         
         /// <summary>
-        /// Player and hell sources hit every enemy side and enemy sources hit player units; hell
-        /// units are never targeted.
+        /// Player and hell sources hit every enemy side and enemy sources hit the player's clones,
+        /// not the player; hell units are never targeted.
         /// </summary>
         private void KillAllUnitsOnArenaByCannon(CloneSide from)
         {
@@ -25,7 +25,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 var side = unit.Data.CloneSide;
                 var isTarget = isPlayer
                     ? IsPlayerSide(side) == false && side != CloneSide.None
-                    : side == CloneSide.Player;
+                    : side == CloneSide.Player && unit is Player == false;
 
                 if (isTarget)
                     {
