@@ -171,7 +171,7 @@ namespace Tutorial
         /// </summary>
         public void RemoveHand(TutorialHandType type)
         {
-            if (!_hands.TryGetValue(type, out var currentHand))
+            if (!_hands.TryGetValue(type, out var currentHand) || currentHand == null)
             {
                 return;
             }

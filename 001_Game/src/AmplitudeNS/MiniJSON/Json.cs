@@ -64,7 +64,7 @@ namespace AmplitudeNS.MiniJSON
                 get
                 {
                     var builder = new StringBuilder();
-                    while (!this.IsWordBreak(this.PeekChar))
+                    while (this.json.Peek() != -1 && !this.IsWordBreak(this.PeekChar))
                     {
                         builder.Append(this.NextChar);
                         if (this.json.Peek() == -1)
@@ -105,9 +105,11 @@ namespace AmplitudeNS.MiniJSON
                             return Parser.TOKEN.STRING;
                         case ':':
                             return Parser.TOKEN.COLON;
-                        // Any bare word that is not false, true or null is reported as NUMBER, and
-                        // the word has already been consumed, so ParseNumber gets the following
-                        // word.
+                        // A number is left for ParseNumber to read; any other bare word that is not
+                        // false, true or null is consumed and reported as NUMBER.
+                        case '-':
+                        case >= '0' and <= '9':
+                            return Parser.TOKEN.NUMBER;
                         default:
                             switch (this.NextWord)
                             {
@@ -333,9 +335,8 @@ namespace AmplitudeNS.MiniJSON
 
             private void EatWhitespace()
             {
-                // Called with input still pending; the inner Peek check stops the loop before
-                // PeekChar can convert -1.
-                while (" \t\n\r".IndexOf(this.PeekChar) != -1)
+                // The Peek checks stop the loop at end of input, before PeekChar can convert -1.
+                while (this.json.Peek() != -1 && " \t\n\r".IndexOf(this.PeekChar) != -1)
                 {
                     this.json.Read();
                     if (this.json.Peek() == -1)

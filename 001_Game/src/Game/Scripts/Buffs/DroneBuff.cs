@@ -26,6 +26,11 @@ namespace Game.Scripts.Buffs
             // Repeat activation keeps the existing drone rather than building a second.
             if (_drone != null)
                 return;
+
+            // With no player in the scene no drone is made, and IsFinished ends the buff on the next
+            // check.
+            if (Object.FindObjectOfType<Player>() == null)
+                return;
             
             _healthRegenLogic = new HealthRegenLogic(this);
 

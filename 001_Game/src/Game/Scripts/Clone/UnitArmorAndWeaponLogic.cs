@@ -30,8 +30,8 @@ namespace Game.Scripts.Clone
             var health = _currentArmor.MaxHp + _armorParent.childCount - 1;
             var maxHp = GetTotalBaseMaxHp(health);
             
-            // This subscribes on every SetArmor call, so repeated armour changes add repeated
-            // OnDie handlers.
+            // Dropped first, so a change of armour leaves one OnDie handler and one reward.
+            _data.Health.OnDie -= TryUpdateBalance;
             _data.Health.OnDie += TryUpdateBalance;
 
             _data.Health.SetBaseMaxHp(maxHp);

@@ -28,7 +28,7 @@ namespace Game.Scripts.UI
         private void Awake()
         {
             // This subscribes in Awake, before Init sets _state; a quest completing first would
-            // make UpdateView read a null _state. It is also never unsubscribed in OnDestroy.
+            // make UpdateView read a null _state. OnDestroy unsubscribes.
             QuestsController.Instance.OnComplete += UpdateView;
         }
 
@@ -79,6 +79,8 @@ namespace Game.Scripts.UI
         {
             GameEvents.KillDieCloneActions.OnKill -= OnKill;
             GameEvents.KillDieCloneActions.OnDie -= OnDie;
+            if (QuestsController.IsAwake)
+                QuestsController.Instance.OnComplete -= UpdateView;
             _miningQuestScoreboardLogic?.Clear();
         }
     }

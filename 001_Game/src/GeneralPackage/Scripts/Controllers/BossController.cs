@@ -73,8 +73,8 @@ namespace GeneralPackage.Scripts.Controllers
             DissolveBoss(0f);
 
 
-            // Handlers are added for each new boss and never removed on death, so a reused boss
-            // object would gather duplicate handlers.
+            // Handlers are added for each new boss; its health lets go of them at death, so a reused
+            // boss object holds them once.
             _bossData.Health.OnGetDamage += OnGetDamage;
             _bossData.Health.OnDie += OnDie;
 

@@ -42,6 +42,8 @@ namespace Game.Scripts.UI.Shop
         private ShopRewardItemsUI _shopRewardItemsUI;
         
         public Action<PurchaseAsset, ShopItemUI> OnClick;
+
+        private bool _isUpdatingView;
         
         public void Setup(Action<PurchaseAsset, ShopItemUI> onClick, PurchaseAsset purchaseAsset)
         {
@@ -121,8 +123,8 @@ namespace Game.Scripts.UI.Shop
         }
 
         /// <summary>
-        /// Having no product hides the object. Calling UpdateView when UpdateInEditor is set
-        /// creates a loop with UpdateView, which calls Show again.
+        /// Having no product hides the object. With UpdateInEditor set it updates the view once; the
+        /// call back to Show from that UpdateView does not update it again.
         /// </summary>
         public void Show()
         {
@@ -143,8 +145,12 @@ namespace Game.Scripts.UI.Shop
             if(Product.ShopIcon != null && _iconImage != null)
                 _iconImage.sprite = Product.ShopIcon;
             
-            if(UpdateInEditor)
+            if(UpdateInEditor && !_isUpdatingView)
+            {
+                _isUpdatingView = true;
                 UpdateView();
+                _isUpdatingView = false;
+            }
         }
         
         private void ShowLockView()

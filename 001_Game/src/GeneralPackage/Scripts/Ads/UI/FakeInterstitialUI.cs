@@ -21,7 +21,7 @@ namespace GeneralPackage.Scripts.Ads.UI
         
         public void SetContent(Action onClose)
         {
-            // Invoked once, when ShowForSeconds closes the window.
+            // Invoked once, when ShowForSeconds or the close button closes the window.
             _onClose = onClose;
         }
 
@@ -54,7 +54,11 @@ namespace GeneralPackage.Scripts.Ads.UI
         
         private void OnCloseButtonClick()
         {
+            // Closing early ends the ad as its time running out does.
+            var onClose = _onClose;
+            _onClose = null;
             Destroy(gameObject);
+            onClose?.Invoke();
         }
     }
 }

@@ -36,13 +36,13 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             foreach (CloneSide side in _enemyViewsAsset.Sides)
             {
                 EnemyViewData armor = GetRandomArmor(out var armorIndex);
-                _enemyArmors.Add(side, armor);
+                _enemyArmors[side] = armor;
                 // Removing the chosen index stops a later side from drawing the same armour while
                 // the pool still has entries.
                 _armorIndexes.Remove(armorIndex);
 
                 Sprite avatarIcon = GetRandomAvatarIcon(out var avatarIconIndex);
-                _enemyAvatarIcons.Add(side, avatarIcon);
+                _enemyAvatarIcons[side] = avatarIcon;
                 _avatarIconIndexes.Remove(avatarIconIndex);
 
                 // The match knows each side by its name and the views picked for it.
