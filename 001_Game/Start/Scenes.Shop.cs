@@ -39,6 +39,10 @@ namespace Start
         public const int InterstitialIdleTime = 20;
         public const int InterstitialSessionTime = 60;
 
+        /// <summary>Seconds the ad buff offer stays up, and of its cooldown before the next one.</summary>
+        public const float BuffOfferTime = 30;
+        public const float BuffOfferCooldown = 60;
+
         private static readonly List<PlayerBuffAsset> Potions = new List<PlayerBuffAsset>();
 
         static partial void RegisterShopAssets(GeneralSettings settings)
@@ -249,8 +253,8 @@ namespace Start
 
             var offer = Child<AdsBuffButtonController>("AdsBuffButtonController", map.Gameplay);
             AdButton(Child<RVButton>("AdsBuffButton", offer.transform));
-            Host.Set(offer, "_lifeTimeButton", 30f);
-            Host.Set(offer, "_cooldown", 60f);
+            Host.Set(offer, "_lifeTimeButton", BuffOfferTime);
+            Host.Set(offer, "_cooldown", BuffOfferCooldown);
             Host.Set(offer, "_source", "buff_offer");
         }
 

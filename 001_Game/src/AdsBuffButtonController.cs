@@ -60,10 +60,11 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
             _waitTimeLogic?.Skip();
         }
         
+        // The offer's time runs while it is up.
+        _waitTimeLogic?.DoUpdate(deltaTime);
+
         if (_currentBuff == null)
         {
-            _waitTimeLogic?.DoUpdate(deltaTime);
-
             // A new offer needs both the cooldown to be done and the screen to be free.
             if (_isBuffReady == false || canShowButton == false)
             {
@@ -198,9 +199,14 @@ public class AdsBuffButtonController : Singleton<AdsBuffButtonController>
         OnBuffAdded(_currentBuff);
     }
 
+    /// <summary>
+    /// The offer is over, taken or not: its button hides and the next one waits out the cooldown.
+    /// </summary>
     private void OnWaitEnd()
     {
         _currentBuff = null;
+        _adsButtonLogic?.DoUpdate(0);
+        StartCooldownLogic();
     }
     
     /// <summary>

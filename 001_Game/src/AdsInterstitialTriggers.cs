@@ -29,9 +29,9 @@ public class AdsInterstitialTriggers : MonoBehaviour
     
     private void UpdateTimeAfterAdsTrigger()
     {
-        // Session time only grows, so once past the threshold this trigger calls
-        // TryCallInterstitial every frame.
-        var timeSinceLLastAppOpenAd = Time.realtimeSinceStartup;
+        // Counted from the last rewarded video, or from the session's start before one; once past
+        // the threshold this trigger calls TryCallInterstitial every frame.
+        var timeSinceLLastAppOpenAd = Time.realtimeSinceStartup - (AdsController.Instance.AdsRewardedLogic?.LastVideoTime ?? 0);
         if (timeSinceLLastAppOpenAd < _timeAfterLastRVToShowInterstitial) return;
         
         TryCallInterstitial();

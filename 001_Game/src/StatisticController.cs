@@ -74,6 +74,10 @@ public class StatisticController : Singleton<StatisticController>
 
     private void TrySendStatistic(float time)
     {
+        // Every threshold has been sent.
+        if (_lastSendTimeIndex >= _timesForStatistic.Length)
+            return;
+
         var triggerTime = _timesForStatistic[_lastSendTimeIndex];
         if (time < triggerTime)
             return;
@@ -91,8 +95,8 @@ public class StatisticController : Singleton<StatisticController>
 
     private void CountLastSendTimeIndex()
     {
-        // Stops at the last entry and never wraps.
-        if (_lastSendTimeIndex < _timesForStatistic.Length - 1)
+        // Steps past the last entry once it is sent, which ends the sends.
+        if (_lastSendTimeIndex < _timesForStatistic.Length)
             _lastSendTimeIndex++;
     }
 

@@ -75,6 +75,26 @@ namespace Game.Tests
             Assert.Equal(shown, AdsController.Analytics.InterstitialAdsCount);
             device.Execute("wait 16");
             Assert.Equal(shown + 1, AdsController.Analytics.InterstitialAdsCount);
+
+            // A rewarded video watched puts the session's own call off by its time again, while the player moves.
+            AdsController.Instance.AdsRewardedLogic.ActivateWithRewardedVideo(() => { }, "test", "tests", InventoryManager.CoinId, 1);
+            Host.Step();
+            device.Execute($"hold 0.01 0 {Scenes.InterstitialSessionTime - 10}");
+            Assert.Equal(shown + 1, AdsController.Analytics.InterstitialAdsCount);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void ABuffOfferLeftUnwatchedGoesAfterItsTimeAndComesBackAfterTheCooldown()
+        {
+            var device = Launch.NewGame();
+            device.Execute("tap TutorialCloseButton");
+            device.Execute($"wait {Scenes.BuffOfferCooldown + 1}");
+            Assert.Contains("button AdsBuffButton", device.Execute("look"));
+            device.Execute($"wait {Scenes.BuffOfferTime}");
+            Assert.DoesNotContain("AdsBuffButton", device.Execute("look"));
+            device.Execute($"wait {Scenes.BuffOfferCooldown}");
+            Assert.Contains("button AdsBuffButton", device.Execute("look"));
             Assert.Empty(Host.Errors);
         }
 

@@ -26,6 +26,12 @@ namespace Game.Tests
                 events.Where(e => e.StartsWith("TimeFunnel")));
             Launch.Again();
             Assert.InRange(SaveManager.GameState.StatisticState.GetTotalPlayTime(), 62, 67);
+
+            // Past the last threshold it is sent once, not again each second.
+            SaveManager.GameState.StatisticState.SetTotalPlayTime(6 * 60 * 60);
+            Host.Quit();
+            Launch.Again().Execute("wait 16");
+            Assert.Single(AmplitudeService.Events, e => e.Name == "TimeFunnel_21600sec_FINISHED");
             Assert.Empty(Host.Errors);
         }
 

@@ -51,10 +51,10 @@ namespace Game.Tests
             Assert.Equal(1, Mines());
             Assert.Contains("text MineLabel: Mine", device.Execute("look"));
 
-            // The other one goes off once armed, and the event is over.
+            // The other one goes off once armed, and the event is over: its mines are gone.
             device.Execute($"wait {Scenes.MineActivateTime}");
             Assert.DoesNotContain("MineLabel", device.Execute("look"));
-            Assert.Equal(Scenes.MinePoints.Length, Mines(withUsed: true));
+            Assert.Equal(0, Mines(withUsed: true));
             Assert.Empty(Host.Errors);
         }
 
@@ -66,9 +66,9 @@ namespace Game.Tests
 
             // The zones wait for their gems, so the mines come back each cooldown.
             device.Execute($"wait {Scenes.ArenaEventCooldown - 0.5f}");
-            Assert.Equal(Scenes.MinePoints.Length, Mines(withUsed: true));
+            Assert.Equal(0, Mines(withUsed: true));
             device.Execute("wait 1");
-            Assert.Equal(2 * Scenes.MinePoints.Length, Mines(withUsed: true));
+            Assert.Equal(Scenes.MinePoints.Length, Mines(withUsed: true));
             Assert.Empty(Object.FindObjectsOfType<DeathZone>());
             Assert.Empty(Object.FindObjectsOfType<IllnessZone>());
 
@@ -76,9 +76,9 @@ namespace Game.Tests
             device.Execute($"wait {Scenes.ArenaEventCooldown - 1.5f}");
             CannonShotController.Instance.Play(CloneSide.Player);
             device.Execute($"wait {Scenes.ArenaEventCannonCooldown - 1}");
-            Assert.Equal(2 * Scenes.MinePoints.Length, Mines(withUsed: true));
+            Assert.Equal(0, Mines(withUsed: true));
             device.Execute("wait 2");
-            Assert.Equal(3 * Scenes.MinePoints.Length, Mines(withUsed: true));
+            Assert.Equal(Scenes.MinePoints.Length, Mines(withUsed: true));
             Assert.Empty(Host.Errors);
         }
 

@@ -94,8 +94,9 @@ namespace Game.Tests
             inRange.DoUpdate(0);
             Assert.Null(player.EnemyData.Enemy);
 
-            // In reach, with the enemy behind: the cone misses it and gives up, the range takes it.
-            player.transform.position = Scenes.EnemyPosition + new Vector3(0, 0, 2.5f);
+            // In reach of its edge, not its centre, with the enemy behind: the cone misses it and gives up,
+            // the range takes it.
+            player.transform.position = Scenes.EnemyPosition + new Vector3(0, 0, 2.9f);
             player.transform.rotation = Quaternion.identity;
             cone.DoUpdate(0);
             Assert.Null(player.EnemyData.Enemy);

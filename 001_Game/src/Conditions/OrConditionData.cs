@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Conditions
 {
 	/// <summary>
-	/// Ready only when every listed condition is ready. A null or empty list counts as ready for
+	/// Ready once any listed condition is ready. A null or empty list counts as ready for
 	/// IsReady.
 	/// </summary>
 	public class OrConditionData : ConditionData
@@ -21,12 +21,13 @@ namespace Conditions
 				{
 					while (enumerator.MoveNext())
 					{
-						if (!enumerator.Current.IsReady())
+						if (enumerator.Current.IsReady())
 						{
-							return false;
+							return true;
 						}
 					}
 				}
+				return this._conditions.Count == 0;
 			}
 			return true;
 		}
@@ -44,14 +45,14 @@ namespace Conditions
 			{
 				while (enumerator.MoveNext())
 				{
-					// Any child progress below 1 makes the whole result 0.
-					if (enumerator.Current.GetCurrentProgress() < 1)
+					// Any child progress of 1 or more makes the whole result 1.
+					if (enumerator.Current.GetCurrentProgress() >= 1)
 					{
-						return 0;
+						return 1;
 					}
 				}
 			}
-			return 1;
+			return this._conditions.Count == 0 ? 1 : 0;
 		}
 
 		/// <summary>

@@ -437,11 +437,11 @@ namespace AnalyticsPackage.Scripts
             int safeValue = 0;
             int launchCount = AmplitudeService.GetUserProperty(LaunchCount, safeValue);
             AmplitudeService.SetUserProperty(LaunchCount, launchCount + 1);
-            if (AmplitudeService.GetUserProperty(CurrentCoinsCount, safeValue) == 0)
+            if (AmplitudeService.GetUserProperty(TotalCoinsCount) == null)
             {
                 AmplitudeService.SetUserProperty(TotalCoinsCount, 0);
             }
-            if (AmplitudeService.GetUserProperty(CurrentGemsCount, safeValue) == 0)
+            if (AmplitudeService.GetUserProperty(TotalGemsCount) == null)
             {
                 AmplitudeService.SetUserProperty(TotalGemsCount, 0);
                 AmplitudeService.SetUserProperty(Payments, false);

@@ -72,9 +72,9 @@ namespace Game.Scripts.ArenaEvent
             if (_mines == null) return;
             foreach (MineInfo minesInfo in _mines)
             {
-                // Mine objects are destroyed only when onDestroy is set; otherwise the list is
-                // just dropped. The null check skips mines Unity already destroyed.
-                if (onDestroy && minesInfo.Mine != null)
+                // Every clear destroys the mine objects, spent or not. The null check skips mines
+                // Unity already destroyed.
+                if (minesInfo.Mine != null)
                     GameObject.Destroy(minesInfo.Mine.gameObject);
             }
 

@@ -58,6 +58,11 @@ namespace Game.Scripts.Buildings
                     OnConditionHide);
             }
         }
+
+        private void OnDestroy()
+        {
+            _showSubscriber?.Clear();
+        }
         
         private void OnTriggerEnter(Collider other)
         {

@@ -105,10 +105,10 @@ namespace Game.Scripts.Upgrades
                 if (clone.Data.IsDead || clone.Data.CloneSide.IsPlayerSide())
                     continue;
 
-                // Subtracting the squared clone radius lets large clones count from their edge.
-                // With radius 3, clone radius 1 and a 3.5 distance, 12.25 - 1 = 11.25 is not above
-                // 9, so it is hit.
-                if ((position - clone.transform.position).sqrMagnitude - clone.Radius * clone.Radius > radiusSqr)
+                // Clones count from their edge: the distance is held against the two radii summed,
+                // squared. With radius 3, clone radius 1 and a 3.5 distance, 12.25 is not above
+                // 9 + 1 * 7 = 16, so it is hit.
+                if ((position - clone.transform.position).sqrMagnitude > radiusSqr + clone.Radius * (2 * AttackRadius + clone.Radius))
                     continue;
 
                 // Both sides of the angle test are in radians, so the two conversions cancel and
@@ -142,7 +142,7 @@ namespace Game.Scripts.Upgrades
                 if (currentTarget.Data.Health.CurrentHp <= 0)
                     continue;
 
-                if ((position - currentTarget.transform.position).sqrMagnitude - currentTarget.Radius * currentTarget.Radius > radiusSqr)
+                if ((position - currentTarget.transform.position).sqrMagnitude > radiusSqr + currentTarget.Radius * (2 * AttackRadius + currentTarget.Radius))
                     continue;
 
                 if (checkAngle && Vector3.Angle(data.PlayerData.PositionHolder.GetForward(), currentTarget.transform.position - position) * Mathf.Deg2Rad >

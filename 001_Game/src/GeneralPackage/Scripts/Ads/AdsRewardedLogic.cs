@@ -26,6 +26,10 @@ namespace GeneralPackage.Scripts.Ads
         /// A pending in-app review counts as ready, the same as in the interstitial logic.
         /// </summary>
         public static bool IsRewardedVideoReady => IsMediatorRewardedComplete || InAppReview.IsAnyReviewExists;
+        /// <summary>
+        /// When the last rewarded video was closed, in Time.realtimeSinceStartup seconds; 0 before one.
+        /// </summary>
+        public float LastVideoTime { get; private set; }
 
         //**************************
         // Инициализация
@@ -163,6 +167,7 @@ namespace GeneralPackage.Scripts.Ads
             // Dismissal moves the rewarded cooldown 60000 ms forward, in the same units as the
             // interstitial cooldown (added to the date, not to its binary form).
             ParamsManager.RewardedTime.Value = DateTime.Now.AddMilliseconds(60 * 1000).ToBinary();
+            LastVideoTime = Time.realtimeSinceStartup;
 
             // A request closed without its reward is dropped, so the next request is not
             // rejected as outstanding.
@@ -177,6 +182,7 @@ namespace GeneralPackage.Scripts.Ads
 
             // Completion uses a ten times longer cooldown: 60 * 1000 * 10 = 600000 ms.
             ParamsManager.RewardedTime.Value = DateTime.Now.AddMilliseconds(60 * 1000 * 10).ToBinary();
+            LastVideoTime = Time.realtimeSinceStartup;
         }
 
         private void OnRewardedAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)

@@ -43,11 +43,11 @@ namespace GeneralPackage.Scripts.FlightItems
             {
                 // The end is read from the Transform every frame, so the arc follows a moving
                 // target.
-                var value = Parabola(_startPoint, _endPoint.position, _height, (Time.timeSinceLevelLoad - _currentTime) / _timeFlight);
+                var value = Parabola(_startPoint, _endPoint.position, _height, Mathf.Clamp01((Time.timeSinceLevelLoad - _currentTime) / _timeFlight));
                 
                 // The Lerp factor is the same flight progress, so the item reaches the arc point
-                // fully only at t = 1; t is not clamped past 1.
-                transform.position = Vector3.Lerp(transform.position, value, (Time.timeSinceLevelLoad - _currentTime) / _timeFlight);
+                // fully only at t = 1; past its time it stays on the target.
+                transform.position = Vector3.Lerp(transform.position, value, Mathf.Clamp01((Time.timeSinceLevelLoad - _currentTime) / _timeFlight));
                 
             }
         }

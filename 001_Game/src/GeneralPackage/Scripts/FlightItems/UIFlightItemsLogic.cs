@@ -32,9 +32,6 @@ namespace GeneralPackage.Scripts.FlightItems
             var _sprites = CreateNewSprites(quantity, positionInUI , sprite);
 
 
-            // Compares a viewport point (0..1) with a pixel-space point, so the result is mostly
-            // the large offset; it is then used as the tween duration in seconds.
-            var distance = Vector3.Distance(viewportPos, positionInUI  );
             // Every sprite gets the same delay, so all of them move together rather than one after
             // another.
             var time = _data.TimeFlightToHud / _data.MaxNumberItem;
@@ -42,7 +39,7 @@ namespace GeneralPackage.Scripts.FlightItems
             for (var i = 0; i < _sprites.Count; i++)
             {
                 var spriteObject = _sprites[i];
-                LeanTween.move(spriteObject, new Vector3(0f, 0f, positionInUI.z), distance).setDelay(time).setEase(LeanTweenType.easeInCubic).setOnComplete(() =>
+                LeanTween.move(spriteObject, new Vector3(0f, 0f, positionInUI.z), _data.TimeFlightToHud).setDelay(time).setEase(LeanTweenType.easeInCubic).setOnComplete(() =>
                 {
                     // Sprites go back to the pool when their tween completes, not get destroyed.
                     PoolController.Instance.Destroy(PoolObjectTyping.UIFlightItem, spriteObject);

@@ -14,6 +14,7 @@ namespace MapManagerPackage.Scripts.Conditions
         private List<ConditionData> _conditionDatas;
         private Action _conditionCompleted;
         private Action _conditionUpdated;
+        private Action _conditionNotReady;
         private bool _isReady;
         private bool _wasComplete;
         
@@ -62,6 +63,7 @@ namespace MapManagerPackage.Scripts.Conditions
             Action conditionUpdated, bool clearOnDestroy = true)
         {
             _conditionDatas = conditionDatas;
+            _conditionNotReady = conditionNotReady;
             var collection = _conditionDatas.FindAll(x => x is SimpleDuringCondition);
             foreach (var item in collection)
             {
@@ -186,7 +188,7 @@ namespace MapManagerPackage.Scripts.Conditions
                 var collection = _conditionDatas.FindAll(x => x is SimpleDuringCondition);
                 foreach (var item in collection)
                 {
-                    ((SimpleDuringCondition) item).ConditionNotReady -= _conditionUpdated;
+                    ((SimpleDuringCondition) item).ConditionNotReady -= _conditionNotReady;
                 }
             }
 

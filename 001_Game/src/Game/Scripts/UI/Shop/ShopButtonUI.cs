@@ -14,19 +14,15 @@ namespace Game.Scripts.UI.Shop
         #region MonoBehaviour
 
         /// <summary>
-        /// The button shows once the shop's show condition is met. The one-second update
-        /// subscribes only if the button is already visible here, so a button hidden at Awake
-        /// never appears later in this instance.
+        /// The button shows once the shop's show condition is met; the one-second update checks it
+        /// again, so a button hidden at Awake appears once the condition holds.
         /// </summary>
         private void Awake()
         {
             _button.onClick.AddListener(OnButtonClicked);
             Show(CanShowButton());
             
-            if (CanShowButton())
-            {
-                StatisticController.Instance.EveryOneSecond += OnUpdateEveryOneSecond;
-            }
+            StatisticController.Instance.EveryOneSecond += OnUpdateEveryOneSecond;
         }
 
         private bool CanShowButton()

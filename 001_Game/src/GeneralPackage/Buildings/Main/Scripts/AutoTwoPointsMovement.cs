@@ -86,7 +86,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         private void Clear()
         {
-            _tween?.reset();
+            if (_tween != null) LeanTween.cancel(_tween.uniqueId);
             _tween = null;
         }
     }

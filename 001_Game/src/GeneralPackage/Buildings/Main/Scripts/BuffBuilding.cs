@@ -158,8 +158,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
             }
 
             // Re-initialised every frame while the buff is ready, so the ad trigger follows the
-            // player's current presence.
-            _adsPlayerChecker.Init(null, OnPlayerEnter);
+            // player's current presence; leaving still hides the dummy ad button.
+            _adsPlayerChecker.Init(null, OnPlayerEnter, () => _dummyAdsButton.gameObject.SetActive(false));
         }
 
         private void OnPlayerEnter()

@@ -61,16 +61,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
                 SpawnCloneByTriggerBuildingAsset.SpawnInterval, SpawnCloneByTriggerBuildingAsset.SpawnInterval);
             State.SpawnData.SpawnCost = SpawnCloneByTriggerBuildingAsset.SpawnCost;
 
-            // Not yet bought: the base info shows while spawning is locked. Otherwise the cost
-            // reacts only when OnBought fires.
+            // Not yet bought: the base info shows while spawning is locked. Bought now or later, the
+            // cost shows again when OnBought fires.
             if (State is not SpawnCloneByTriggerBuildingState { IsPlaced: true })
             {
                 _startBaseInfoLogic.Init(new GeneralPackage.Scripts.Common.ToolTips.BaseInfoData { Icon = Asset.Sprite, CanShow = CanShowBaseInfo });
             }
-            else
-            {
-                State.OnBought += _changeCostLogic.Show;
-            }
+
+            State.OnBought += _changeCostLogic.Show;
 
             State.OnBought += _startBaseInfoLogic.TryStart;
 

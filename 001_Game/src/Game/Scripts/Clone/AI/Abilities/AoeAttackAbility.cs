@@ -131,9 +131,9 @@ namespace Game.Scripts.Clone.AI.Abilities
 
         private void UpdateAoeCircleVision(float delta)
         {
-            // This counts down every frame, even when no attack is playing, so the circle can run
-            // before an attack is cast.
-            _currentAoeDelay -= delta;
+            // This counts down only while an attack is playing, so the circle runs for that cast.
+            if (_isPlaying)
+                _currentAoeDelay -= delta;
             
             if (_circleVision != null && _currentAoeDelay <= 0 && _wasShowStartEffect)
             {
