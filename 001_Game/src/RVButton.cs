@@ -109,9 +109,9 @@ public class RVButton : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Subclasses get their per-frame time through OnLateUpdate; with deltaTime 0.02 and
-        // timeScale 0.5 they receive 0.01.
-        OnLateUpdate(Time.deltaTime * Time.timeScale);
+        // Subclasses get their per-frame time through OnLateUpdate; deltaTime is already scaled by
+        // timeScale.
+        OnLateUpdate(Time.deltaTime);
     }
 
     /// <summary>

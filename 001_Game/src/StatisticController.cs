@@ -21,8 +21,8 @@ public class StatisticController : Singleton<StatisticController>
          new[] { 1, 3, 5, 15, 30, 60, 3 * 60, 5 * 60, 10 * 60, 30 * 60, 60 * 60, 3 * 60 * 60, 6 * 60 * 60 };
 
     /// <summary>
-    /// Starts at 0 every session. After a load with a large saved play time, one threshold is sent
-    /// per second until the index catches up.
+    /// Starts after the last threshold sent, in this session or an earlier one. After a load with a
+    /// large saved play time, one threshold is sent per second until the index catches up.
     /// </summary>
     private int _lastSendTimeIndex;
     private float _currentOneSecond;
@@ -37,6 +37,9 @@ public class StatisticController : Singleton<StatisticController>
             return;
 
         _statisticState = GeneralPackage.SaveManager.GameState.StatisticState;
+        _lastSendTimeIndex = Array.FindIndex(_timesForStatistic, time => time > _statisticState.GetLastTotalPlayTimeStatsSent());
+        if (_lastSendTimeIndex < 0)
+            _lastSendTimeIndex = _timesForStatistic.Length;
             SetAllProperties();
 
         // Coin and gem stats refresh on every inventory change; OnDestroy unsubscribes.

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AmplitudeNS;
+using AnalyticsPackage.Scripts;
 using GeneralPackage;
 using GeneralPackage.Buildings.Main.Scripts;
 using GeneralPackage.Scripts.Ads;
@@ -27,11 +29,12 @@ namespace Game.Tests
             Launch.Again();
             Assert.InRange(SaveManager.GameState.StatisticState.GetTotalPlayTime(), 62, 67);
 
-            // Past the last threshold it is sent once, not again each second.
+            // The thresholds sent are not sent again, and past the last one it is sent once, not each second.
             SaveManager.GameState.StatisticState.SetTotalPlayTime(6 * 60 * 60);
             Host.Quit();
             Launch.Again().Execute("wait 16");
-            Assert.Single(AmplitudeService.Events, e => e.Name == "TimeFunnel_21600sec_FINISHED");
+            Assert.Equal(new[] { 180, 300, 600, 1800, 3600, 10800, 21600 }.Select(s => $"TimeFunnel_{s}sec_FINISHED"),
+                AmplitudeService.Events.Select(e => e.Name).Where(e => e.StartsWith("TimeFunnel")));
             Assert.Empty(Host.Errors);
         }
 
@@ -73,6 +76,9 @@ namespace Game.Tests
             Host.Step();
             statistic = SaveManager.GameState.StatisticState;
             Assert.Equal((1, 1, 1), (statistic.GetPlayerSideKills(), statistic.GetPlayerSideDeaths(), statistic.GetInterstitialViewedRewarded()));
+            // The rewarded video goes to its own history, not the interstitials'.
+            Assert.Single(AmplitudeService.GetUserProperty<List<object>>(ProxyAnalytics.RewardedViewed));
+            Assert.Null(AmplitudeService.GetUserProperty(ProxyAnalytics.InterstitialViewed));
             Assert.Empty(Host.Errors);
         }
 

@@ -149,6 +149,7 @@ namespace Game.Tests
             device.Execute("wait 1.5");
             Assert.Equal(3 * (Scenes.StationCost + Scenes.BuffCost), coins.Paid);
             Assert.True(Game.Scripts.Buffs.BuffController.Instance.TryGetActiveCloneBuffAsset(out _));
+            Assert.Contains($"text CloneBuffStationCost: Coin = {Scenes.BuffCost}", device.Execute("look"));
             Assert.Equal(3, GeneralPackage.SaveManager.GameState.StatisticState.GetBuffAdd());
             Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         }
@@ -177,6 +178,7 @@ namespace Game.Tests
             Assert.Equal(0.5f, enemy.Health.HealthBarHolder.HealthBar.GetComponentInChildren<UnityEngine.UI.Image>().fillAmount, 3);
             Assert.Equal(1, GeneralPackage.SaveManager.GameState.StatisticState.GetGunShootCount());
             Assert.True(Host.Set(new Conditions.ReachedGunShootCountConditionData(), "_count", 1d).IsReady());
+            Assert.Equal("50%", Host.Set(new Conditions.ReachedGunShootCountConditionData(), "_count", 2d).GetCurrentProgressText());
             Assert.Empty(Host.Errors);
         }
 
@@ -283,6 +285,7 @@ namespace Game.Tests
             Assert.Equal(Scenes.StationCost + 2 * Scenes.TriggerSpawnCost, coins.Paid);
             Assert.Equal(2, GeneralPackage.SaveManager.GameState.StatisticState.GetCloneSpawnable());
             Assert.True(Host.Set(new Conditions.ReachedSpawnCloneByTriggerCountConditionData(), "_count", 2d).IsReady());
+            Assert.Equal("50%", Host.Set(new Conditions.ReachedSpawnCloneByTriggerCountConditionData(), "_count", 4d).GetCurrentProgressText());
             Assert.Empty(Host.Errors);
         }
 

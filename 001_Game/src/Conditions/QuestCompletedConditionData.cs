@@ -32,13 +32,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete when the asset is missing or the quest is not completed, and
-			// NotAComplete when it is completed.
+			// This returns NotAComplete when the asset is missing or the quest is not completed, and
+			// Complete when it is completed.
 			if (this._questAsset == null || !QuestsController.IsQuestCompleted(this._questAsset))
 			{
-				return LocalizationWrapper.Complete;
+				return LocalizationWrapper.NotAComplete;
 			}
-			return LocalizationWrapper.NotAComplete;
+			return LocalizationWrapper.Complete;
 		}
 
 		public override string GetTextCondition()

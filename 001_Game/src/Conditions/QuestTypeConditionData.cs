@@ -33,12 +33,12 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete when the quest is not completed, and NotAComplete when it is.
+			// This returns NotAComplete when the quest is not completed, and Complete when it is.
 			if (!QuestsController.IsAwake || !QuestsController.Instance.IsQuestTypeCompleted(this._questType))
 			{
-				return LocalizationWrapper.Complete;
+				return LocalizationWrapper.NotAComplete;
 			}
-			return LocalizationWrapper.NotAComplete;
+			return LocalizationWrapper.Complete;
 		}
 
 		public override string GetTextCondition()
@@ -51,12 +51,12 @@ namespace Conditions
 
 		public override string GetExtendedTextCondition()
 		{
-			// The already localized condition text becomes part of a new key,
-			// "<text>_FOR_ALL_<TYPE>", which is then looked up with no parameters.
-			string textCondition = this.GetTextCondition();
+			// The condition's key, not its localized text, becomes part of a new key,
+			// "<key>_FOR_ALL_<TYPE>", which is then looked up with no parameters.
+			string keyCondition = string.Format("PROGRESS_{0}_{1}", this._questType.ToString().ToUpper(), "QUESTS_COMPLETED");
 			return LocalizationWrapper.GetParamText(string.Format("{0}_{1}_{2}_{3}", new object[]
 			{
-				textCondition,
+				keyCondition,
 				"FOR",
 				"ALL",
 				this._questType.ToString().ToUpper()

@@ -33,13 +33,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete while the purchases are below _count or the asset is missing.
-			if (this._buffAsset == null || (double)SaveManager.GameState.StatisticState.GetBuffAdd() < this._count)
+			// This returns Complete once an asset is set and the purchases reach _count.
+			if (this._buffAsset != null && (double)SaveManager.GameState.StatisticState.GetBuffAdd() >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
-			// Reached only once purchases are at or above _count. For example, 6 purchases against
-			// 4 gives "150%". A _count of zero gives "Infinity%" or "NaN%".
+			// Reached while purchases are below _count or the asset is missing. For example, 2
+			// purchases against 4 give "50%". A _count of zero without an asset gives "NaN%".
 			return string.Format("{0}%", (float)SaveManager.GameState.StatisticState.GetBuffAdd() / (float)this._count * 100f);
 		}
 

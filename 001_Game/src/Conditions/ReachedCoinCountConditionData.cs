@@ -31,14 +31,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete while the coins are below _count.
-			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) < this._count)
+			// This returns Complete once the coins reach _count.
+			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
-			// The ratio is target over current. With 200 coins and a target of 100, this gives
-			// "50%". A balance of zero only reaches here when _count is also 0 or less.
-			return string.Format("{0}%", this._count / (double)InventoryManager.GetItemCount(InventoryManager.CoinId) * 100.0);
+			// The ratio is current over target. With 50 coins and a target of 100, this gives "50%".
+			return string.Format("{0}%", (double)InventoryManager.GetItemCount(InventoryManager.CoinId) / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -30,13 +30,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete while the balance is below _count.
-			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) < this._count)
+			// This returns Complete once the balance reaches _count.
+			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
-			// The ratio is target over balance. A target of 50 with 100 gems gives "50%".
-			return string.Format("{0}%", this._count / (double)InventoryManager.GetItemCount(InventoryManager.GemId) * 100.0);
+			// The ratio is balance over target. 25 gems against a target of 50 give "50%".
+			return string.Format("{0}%", (double)InventoryManager.GetItemCount(InventoryManager.GemId) / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -30,13 +30,13 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete while there is no provider or the shoot count is below _count.
-			if ((double)SaveManager.GameState.StatisticState.GetGunShootCount() < this._count)
+			// This returns Complete once the shoot count reaches _count.
+			if ((double)SaveManager.GameState.StatisticState.GetGunShootCount() >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
-			// The ratio is target over shots. A target of 10 with 40 shots gives "25%".
-			return string.Format("{0}%", this._count / (double)SaveManager.GameState.StatisticState.GetGunShootCount() * 100.0);
+			// The ratio is shots over target. 4 shots against a target of 10 give "40%".
+			return string.Format("{0}%", (double)SaveManager.GameState.StatisticState.GetGunShootCount() / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -30,13 +30,12 @@ namespace Conditions
 
 		public override string GetCurrentProgressText()
 		{
-			// This returns Complete while there is no machine or the count is below _count.
-			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() < this._count)
+			// This returns Complete once the count reaches _count.
+			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
-			// The ratio is count over target. 30 against a target of 20 gives "150%". A _count of
-			// zero gives "Infinity%" or "NaN%".
+			// The ratio is count over target. 10 against a target of 20 gives "50%".
 			return string.Format("{0}%", (double)SaveManager.GameState.StatisticState.GetCloneSpawnable() / this._count * 100.0);
 		}
 

@@ -296,7 +296,7 @@ namespace AnalyticsPackage.Scripts
                 }
             );
 #endif
-            TrySendAdsViewed();
+            TrySendAdsViewed(RewardedViewed);
         }
 
         public static void InterstitialComplete(string placementName, long time)
@@ -311,7 +311,7 @@ namespace AnalyticsPackage.Scripts
                 }
             );
 #endif
-            TrySendAdsViewed();
+            TrySendAdsViewed(InterstitialViewed);
         }
 
 
@@ -334,35 +334,24 @@ namespace AnalyticsPackage.Scripts
 #endif
         }
 
-        private static void TrySendAdsViewed()
+        /// <summary>
+        /// Appends the time of day to the view history of the given property, keeping the last five.
+        /// </summary>
+        private static void TrySendAdsViewed(string viewedProperty)
         {
 #if AMPLITUDE_ENABLED
-            var rewardedViewed = AmplitudeService.GetUserProperty<List<object>>(RewardedViewed);
-            if (rewardedViewed == null)
+            var viewed = AmplitudeService.GetUserProperty<List<object>>(viewedProperty);
+            if (viewed == null)
             {
-                rewardedViewed = new List<object>();
-                AmplitudeService.SetUserProperty(RewardedViewed, rewardedViewed.Select(c => c.ToString()).ToList());
+                viewed = new List<object>();
+                AmplitudeService.SetUserProperty(viewedProperty, viewed.Select(c => c.ToString()).ToList());
             }
-            rewardedViewed.Add((DateTime.Now - DateTime.Now.Date).TotalSeconds);
-            if (rewardedViewed.Count > 5)
+            viewed.Add((DateTime.Now - DateTime.Now.Date).TotalSeconds);
+            if (viewed.Count > 5)
             {
-                rewardedViewed.RemoveRange(0, rewardedViewed.Count - 5);
+                viewed.RemoveRange(0, viewed.Count - 5);
             }
-            AmplitudeService.SetUserProperty(RewardedViewed, rewardedViewed.Select(c => c.ToString()).ToList());
-
-
-            var interstitialViewed = AmplitudeService.GetUserProperty<List<object>>(InterstitialViewed);
-            if (interstitialViewed == null)
-            {
-                interstitialViewed = new List<object>();
-                AmplitudeService.SetUserProperty(InterstitialViewed, interstitialViewed.Select(c => c.ToString()).ToList());
-            }
-            interstitialViewed.Add((DateTime.Now - DateTime.Now.Date).TotalSeconds);
-            if (interstitialViewed.Count > 5)
-            {
-                interstitialViewed.RemoveRange(0, interstitialViewed.Count - 5);
-            }
-            AmplitudeService.SetUserProperty(InterstitialViewed, interstitialViewed.Select(c => c.ToString()).ToList());
+            AmplitudeService.SetUserProperty(viewedProperty, viewed.Select(c => c.ToString()).ToList());
 #endif
         }
 

@@ -55,14 +55,14 @@ namespace GeneralPackage.Scripts.Common
             public static TriangleData GetConeTriangleData(Vector3 origin, Vector3 forwardDirection, float height, float angle)
             {
                 // angle is the full cone angle and is halved here. With angle 90 and height 2, tan
-                // is 1, so z1 is 2 and z2 is -2.
+                // is 1, so the far corners are at x 2 and -2, both at z 2 along the forward axis.
                 float tan = Mathf.Tan((angle / 2f) * Mathf.Deg2Rad);
 
-                float x1 = 0;
-                float z1 = height * tan;
+                float x1 = height * tan;
+                float z1 = height;
 
-                float x2 = 0;
-                float z2 = -height * tan;
+                float x2 = -height * tan;
+                float z2 = height;
 
                 // Vector3.Angle has no sign, so the sign of the cross product picks the turn
                 // direction. For forwardDirection = right, cross.y is -1 and yRotation stays 90.

@@ -36,6 +36,7 @@ namespace GeneralPackage.Scripts.Common
 
         private void InitOriginals()
         {
+            _isInit = true;
             _originals = new List<Vector3[]>();
             foreach (MeshFilter filter in filters)
             {

@@ -37,8 +37,8 @@ namespace GeneralPackage.Scripts.UI
 
         private void UpdateCanUpdate()
         {
-            // A zero or negative target never animates, so the fill stays where it is.
-            _canUpdate = _newValue > 0 && (_newValue != _fillImage.fillAmount || _fillImage.fillAmount < 1);
+            // A target of zero animates too, so a reset bar empties.
+            _canUpdate = _newValue != _fillImage.fillAmount || _fillImage.fillAmount < 1;
         }
     }
 }

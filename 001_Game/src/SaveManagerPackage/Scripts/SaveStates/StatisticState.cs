@@ -35,6 +35,7 @@ namespace SaveManagerPackage.Scripts.SaveStates
         public float GetTotalPlayTime() => _totalPlayTime;
         public void SetTotalPlayTime(float value) => _totalPlayTime = value;
 
+        public int GetLastTotalPlayTimeStatsSent() => _lastTotalPlayTimeStatsSent;
         public void SetLastTotalPlayTimeStatsSent(int value) => _lastTotalPlayTimeStatsSent = value;
 
         public int GetGunShootCount() => _gunShootCount;

@@ -81,14 +81,15 @@ namespace GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts
                 HideAfterBuildViews();
             }
 
-            // Earlier stages are fully grown; only the newest one is scaled by progress.
+            // Earlier stages are fully grown; only the newest one is scaled by its own part of the
+            // progress: 250 gives the third stage 0.5.
             for (var i = 0; i < _currentStageIndex; i++)
             {
                 _buildingParts[i].transform.localScale = Vector3.one;
             }
             
             if(_currentStageIndex > 0)
-                _buildingParts[_currentStageIndex - 1].transform.localScale = new Vector3(1, _getProgress.GetPercentProgress() / 100f, 1);
+                _buildingParts[_currentStageIndex - 1].transform.localScale = new Vector3(1, (_getProgress.GetPercentProgress() - 100f * (_currentStageIndex - 1)) / 100f, 1);
             
             return true;
         }
@@ -97,7 +98,7 @@ namespace GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts
         {
             var percent = _getProgress.GetPercentProgress();
             if (percent > 0 && _currentStageIndex > 0  && _currentStageIndex-1 < _buildingParts.Count)
-                _buildingParts[_currentStageIndex - 1].transform.localScale = new Vector3(1, percent / 100f, 1);
+                _buildingParts[_currentStageIndex - 1].transform.localScale = new Vector3(1, (percent - 100f * (_currentStageIndex - 1)) / 100f, 1);
         }
 
         public void CheckNextStage(bool isLoading)
@@ -112,6 +113,7 @@ namespace GeneralPackage.Buildings.BuildingPlaceMechanics.Scripts
                     HideAll();
                 else
                 {
+                    _currentPercent = percent;
                     if (_wasNeedActivation == false)
                     {
                         _wasNeedActivation = true;

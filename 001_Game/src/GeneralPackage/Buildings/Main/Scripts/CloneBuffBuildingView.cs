@@ -33,8 +33,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         public void UpdateCost(ItemInstance cost)
         {
-            // Shows the item logic id rather than an amount.
-            _costText.text = cost.ItemAsset.Id;
+            _costText.text = cost.ToStringWithIcon();
         }
 
         /// <summary>
