@@ -4,7 +4,7 @@ using System;
 public class EmptyEnemyAbilityData : EnemyAbilityData
 {
     /// <summary>
-    /// No fields of its own; Type Empty is its only difference.
+    /// No fields of its own; Type None is its only difference.
     /// </summary>
     public override EnemyAbilityDataType Type => EnemyAbilityDataType.None;
 }
