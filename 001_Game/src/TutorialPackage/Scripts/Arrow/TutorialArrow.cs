@@ -146,9 +146,9 @@ namespace TutorialPackage.Scripts.Arrow
                 targetPos = position + offset;
             }
             
-            // The arrow eases from where it is; Lerp's t is speed times deltaTime, so smoothing
-            // depends on frame time, and t is clamped at 1.
-            _transform.position = Vector3.Lerp(_transform.position, targetPos, speedPosition);
+            // Lerp's t is speed times deltaTime, so smoothing depends on frame time, and t is
+            // clamped at 1.
+            _transform.position = Vector3.Lerp(position + positionOffset, targetPos, speedPosition);
             
             UpdateRotation(isNearTarget);
         }
