@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABuffOfferLeftUnwatchedGoesAfterItsTimeAndComesBackAfterTheCooldown()
+        public void ABuffOfferLeftUnwatchedGoesAfterItsTimeAndComesBackAfterTheCooldownAndWatchedGivesItsBuff()
         {
             var device = Launch.NewGame();
             device.Execute("tap TutorialCloseButton");
@@ -95,6 +95,11 @@ namespace Game.Tests
             Assert.DoesNotContain("AdsBuffButton", device.Execute("look"));
             device.Execute($"wait {Scenes.BuffOfferCooldown}");
             Assert.Contains("button AdsBuffButton", device.Execute("look"));
+            device.Execute("tap AdsBuffButton");
+            device.Execute("wait 1");
+            var watched = device.Execute("look");
+            Assert.DoesNotContain("AdsBuffButton", watched);
+            Assert.Contains("unit Drone(Clone) Player", watched);
             Assert.Empty(Host.Errors);
         }
 
