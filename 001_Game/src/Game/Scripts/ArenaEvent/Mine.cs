@@ -45,14 +45,14 @@ namespace Game.Scripts.ArenaEvent
             UpdateActivation(Time.time);
         }
 
-        private void UpdateActivation(float deltaTime)
+        private void UpdateActivation(float time)
         {
             // Grows from a 2-wide disc to the trigger diameter, with y kept flat at 0.01. A
             // radius of 3 ends 6 wide.
             _activeCircle.transform.localScale = Vector3.Lerp(
                 new Vector3(2, 0.01f, 2), 
                 new Vector3(_data.DamageInRadiusData.Radius * 2, 0.01f, _data.DamageInRadiusData.Radius * 2),
-                _activateTimeLogic.GetNormalizedTime(deltaTime)
+                _activateTimeLogic.GetNormalizedTime(time)
             );
         }
 

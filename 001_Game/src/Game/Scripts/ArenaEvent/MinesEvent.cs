@@ -70,12 +70,12 @@ namespace Game.Scripts.ArenaEvent
         {
             // Clear before Activate, or a second Clear, returns here.
             if (_mines == null) return;
-            foreach (MineInfo minesInfo in _mines)
+            foreach (MineInfo mineInfo in _mines)
             {
                 // Every clear destroys the mine objects, spent or not. The null check skips mines
                 // Unity already destroyed.
-                if (minesInfo.Mine != null)
-                    GameObject.Destroy(minesInfo.Mine.gameObject);
+                if (mineInfo.Mine != null)
+                    GameObject.Destroy(mineInfo.Mine.gameObject);
             }
 
             _mines = null;

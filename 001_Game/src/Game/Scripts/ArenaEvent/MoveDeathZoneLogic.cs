@@ -7,7 +7,7 @@ using Random = UnityEngine.Random;
 namespace Game.Scripts.ArenaEvent
 {
     /// <summary>
-    /// Cycles the zone: wait WaitStay, pick a random point, move at Speed until within
+    /// Cycles the zone: wait ChangeTargetTime, pick a random point, move at Speed until within
     /// DistanceTolerance, then wait again.
     /// </summary>
     public class MoveDeathZoneLogic

@@ -244,7 +244,7 @@ namespace Game.Scripts.Buffs
             }
         }
         
-        public bool HasRobotBuff()
+        public bool HasDroneBuff()
         {
             return HasBuffByType(typeof(DroneBuff));
         }

@@ -6,7 +6,7 @@ namespace Game.Scripts.Buffs
     /// </summary>
     public class CloneBuff : Buff
     {
-        private CloneBuffAsset CloneBuffAsset;
+        private CloneBuffAsset _cloneBuffAsset;
 
         public override bool IsFinished => false;
 
@@ -19,10 +19,10 @@ namespace Game.Scripts.Buffs
 
             // The clone buildings give the asset's bonuses to the clones they spawn from now on.
             foreach (var spawnCloneBuilding in CloneBuffController.Instance.SpawnCloneBuildings)
-                spawnCloneBuilding.SetBuffAsset(CloneBuffAsset);
+                spawnCloneBuilding.SetBuffAsset(_cloneBuffAsset);
             
             foreach (var spawnCloneByTriggerBuilding in CloneBuffController.Instance.SpawnCloneByTriggerBuildings)
-                spawnCloneByTriggerBuilding.SetBuffAsset(CloneBuffAsset);
+                spawnCloneByTriggerBuilding.SetBuffAsset(_cloneBuffAsset);
         }
 
         public override void Deactivate()

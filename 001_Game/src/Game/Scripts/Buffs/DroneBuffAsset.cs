@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Game.Scripts.Buffs
 {
     /// <summary>
-    /// Settings passed to Drone.BuiltOn when the buff spawns its drone.
+    /// Settings the buff spawns its drone with.
     /// </summary>
     [CreateAssetMenu(fileName = "DroneBuffAsset", menuName = "Game/Buffs/DroneBuffAsset")]
     public class DroneBuffAsset : BuffAsset

@@ -17,6 +17,6 @@ namespace Game.Scripts.Buffs
         /// <summary>
         /// The same fixed text is shown for every instance of this asset, whatever its weapon.
         /// </summary>
-        public override string GetAdditionalText() => $"Balance: Level++";
+        public override string GetAdditionalText() => "Balance: Level++";
     }
 }

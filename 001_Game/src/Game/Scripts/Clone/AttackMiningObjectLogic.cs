@@ -30,7 +30,7 @@ namespace Game.Scripts.Clone
             // An object at another destination is out of reach.
             if (miningObject.Data.TeleportDestinationType != CurrentData.TeleportDestinationType) { return false; }
 
-            if (miningObject.DieResourceCount == null) { return false; }
+            if (miningObject.DieResourceItem == null) { return false; }
 
             // Never replaces an existing enemy, so mining only fills an empty target slot.
             if (_unit.EnemyData.HasEnemy()) { return false; }

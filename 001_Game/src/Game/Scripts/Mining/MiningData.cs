@@ -13,7 +13,7 @@ namespace Game.Scripts.Mining
         private Transform       _centerPoint;
         private Transform       _buffPoint;
         /// <summary>
-        /// Readonly fields can be set only during construction; the two points below stay
+        /// Readonly fields can be set only during construction; the two points above stay
         /// reassignable afterwards.
         /// </summary>
         private readonly IPositionHolder _positionHolder;

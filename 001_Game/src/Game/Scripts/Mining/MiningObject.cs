@@ -56,7 +56,7 @@ namespace Game.Scripts.Mining
         /// Where the object stands.
         /// </summary>
         public Vector3 GetPosition() => _transform.position;
-        public ItemInstance DieResourceCount { get => _dieResourceItem; private set => _dieResourceItem = value; }
+        public ItemInstance DieResourceItem { get => _dieResourceItem; private set => _dieResourceItem = value; }
 
         /// <summary>
         /// Builds the object's data, health with its reflect, and reward, and hides it until it is

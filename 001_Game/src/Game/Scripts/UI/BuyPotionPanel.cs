@@ -71,7 +71,7 @@ namespace Game.Scripts.UI
             _items.Add(item);
         }
 
-        private void OnBuyPlayerBuff(BuffAsset buildingAsset)
+        private void OnBuyPlayerBuff(BuffAsset buffAsset)
         {
             UpdateView();
         }

@@ -52,9 +52,7 @@ namespace Game.Scripts.UI
         private void UpdateView()
         {
             // The kill count is the player side's total from the saved match state.
-            var winState = SaveManager.GameState.MatchState.Player;
-
-            _killsText.text = winState.Kills.ToString();
+            _killsText.text = SaveManager.GameState.MatchState.Player.Kills.ToString();
         }
 
         /// <summary>

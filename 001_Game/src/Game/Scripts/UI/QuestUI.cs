@@ -250,9 +250,7 @@ namespace Game.Scripts.UI
 
         private void TryShowToolTip()
         {
-            bool isActive = AdsRewardedLogic.IsRewardedVideoReady;
-
-                if (!isActive)
+                if (!AdsRewardedLogic.IsRewardedVideoReady)
                 {
                 // The ads-not-ready tooltip is only shown when no rewarded video is available.
                 _adsNotReadyToolTip.Show(GeneralSettings.Instance.AdsNotReadyToolTipText, _adsNotReadyToolTipDummy.position);

@@ -79,7 +79,7 @@ namespace Game.Scripts.Upgrades
             _buffArmor != null ? _buffArmor : GetPlayerArmor();
 
         /// <summary>
-        /// Enemy-type clones share the player's current gear, buff included; Farm and BigClone
+        /// Clone-type clones share the player's current gear, buff included; MiningObject and BigClone
         /// clones use their own unlock tracks.
         /// </summary>
         public Armor GetCloneArmor(CloneTargetType cloneTargetType) 

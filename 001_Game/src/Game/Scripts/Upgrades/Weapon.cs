@@ -97,7 +97,7 @@ namespace Game.Scripts.Upgrades
             float radiusSqr = AttackRadius * AttackRadius;
             // Half the cone, as the target may lie either side of the aim direction; an angle of
             // 90 gives 45 degrees, about 0.785 radians.
-            float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
+            float maxAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
             Vector3 position = data.PlayerData.PositionHolder.GetPosition();
 
             foreach (Clone.Clone clone in CloneManager.GetClones())
@@ -114,7 +114,7 @@ namespace Game.Scripts.Upgrades
                 // Both sides of the angle test are in radians, so the two conversions cancel and
                 // the test matches comparing degrees.
                 if (checkAngle && Vector3.Angle(data.PlayerData.PositionHolder.GetForward(), clone.transform.position - position) * Mathf.Deg2Rad >
-                    minAngleRadian)
+                    maxAngleRadian)
                     continue;
 
                 targets = new List<ITargetData> { clone.Data };
@@ -134,7 +134,7 @@ namespace Game.Scripts.Upgrades
         {
             targets = null;
             float radiusSqr = AttackRadius * AttackRadius;
-            float minAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
+            float maxAngleRadian = AttackAngle / 2 * Mathf.Deg2Rad;
             Vector3 position = data.PlayerData.PositionHolder.GetPosition();
 
             foreach (MiningObject currentTarget in MiningObject.MiningObjects)
@@ -146,7 +146,7 @@ namespace Game.Scripts.Upgrades
                     continue;
 
                 if (checkAngle && Vector3.Angle(data.PlayerData.PositionHolder.GetForward(), currentTarget.transform.position - position) * Mathf.Deg2Rad >
-                    minAngleRadian)
+                    maxAngleRadian)
                     continue;
 
                 targets = new List<ITargetData> { currentTarget.Data };

@@ -39,9 +39,9 @@ namespace Game.Scripts.UI.Shop
 
         private string _source;
 
-        public void SetIsVisible(bool b)
+        public void SetIsVisible(bool isVisible)
         {
-            _isVisible = b;
+            _isVisible = isVisible;
             
             UpdateView();
         }
@@ -82,9 +82,7 @@ namespace Game.Scripts.UI.Shop
         /// </summary>
         public void UpdateView()
         {
-            var status = _data.Status;
-
-            switch (status)
+            switch (_data.Status)
             {
                 case ShopChestStatus.Ready:
                     UpdateVisual();
@@ -150,7 +148,7 @@ namespace Game.Scripts.UI.Shop
         private void UpdateTimer(int timeLeft)
         {
             var timeSpan = TimeSpan.FromSeconds(timeLeft);
-            _timer.text = $"{$"{timeSpan.Minutes:00}"}:{$"{timeSpan.Seconds:00}"}";
+            _timer.text = $"{timeSpan.Minutes:00}:{timeSpan.Seconds:00}";
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Game.Scripts.UI.Shop
         /// The saved chest state; Load must have run.
         /// </summary>
         public static ShopChestState State => _state;
-        private static int _chestСooldown;
+        private static int _chestCooldown;
         
         /// <summary>
         /// Creating the state for the first time sets LastOpenTime to now. ShopChestCount is reset
@@ -27,8 +27,7 @@ namespace Game.Scripts.UI.Shop
         /// </summary>
         public static void Load()
         {
-            var shopState = SaveManager.GameState.ShopState;
-            _state = shopState.ShopChestState ??= new ShopChestState { LastOpenTime = DateTime.UtcNow.ToBinary() };
+            _state = SaveManager.GameState.ShopState.ShopChestState ??= new ShopChestState { LastOpenTime = DateTime.UtcNow.ToBinary() };
             _state.ShopChestCount = 0;
             SaveManager.Save();
         }
@@ -74,12 +73,12 @@ namespace Game.Scripts.UI.Shop
         /// </summary>
         private static void SetCanOpenShopChestForAds(bool canOpenForAds)
         {
-            _chestСooldown = canOpenForAds
+            _chestCooldown = canOpenForAds
                 ? 0
                 : ChestSettings.Cooldown + _state.WatchedAdsCount * ChestSettings.PenaltyCooldown;
             
             _state.CanOpenForAds = canOpenForAds;
-            _state.AdsCooldown = _chestСooldown;
+            _state.AdsCooldown = _chestCooldown;
             SaveManager.Save();
         }
 

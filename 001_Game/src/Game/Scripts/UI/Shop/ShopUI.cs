@@ -94,12 +94,12 @@ namespace Game.Scripts.UI.Shop
         /// The shop chest opens by its own button, for an ad or on its timer, and is never bought;
         /// any other product goes to the store, and its reward comes only once it is paid.
         /// </summary>
-        private void Click(PurchaseAsset obj, ShopItemUI item)
+        private void Click(PurchaseAsset purchaseAsset, ShopItemUI item)
         {
-            if (obj.Type == PurchaseAssetType.ShopChest)
+            if (purchaseAsset.Type == PurchaseAssetType.ShopChest)
                 return;
 
-            PurchaseManager.TryBuyProduct(obj, ApplyPurchaseReward, _source, WindowUIId);
+            PurchaseManager.TryBuyProduct(purchaseAsset, ApplyPurchaseReward, _source, WindowUIId);
         }
 
 
