@@ -35,8 +35,8 @@ public static class AdditionalDebugManager
     /// Arguments are passed by reference, so callers should expect their variables may be changed.
     /// </summary>
     public static void LogPurchaseComplete(ref string productName, ref float localCurrencyValueForAnalytics,
-        ref int parsedCoinsString)
+        ref int parsedCoins)
     {
-        Log($"purchase complete {productName}: {localCurrencyValueForAnalytics} for analytics, {parsedCoinsString} coins");
+        Log($"purchase complete {productName}: {localCurrencyValueForAnalytics} for analytics, {parsedCoins} coins");
     }
 }

@@ -113,11 +113,11 @@ public class AdsChestController : Singleton<AdsChestController>
 
     private AdsChest CreateAndInitNewChest(AdsChest prefab, Transform point, string placement)
     {
-        var gameObject = point.InstantiateChildObject(prefab);
+        var chest = point.InstantiateChildObject(prefab);
         
-        gameObject.Init(placement);
+        chest.Init(placement);
 
-        return gameObject;
+        return chest;
     }
 
     /// <summary>

@@ -31,8 +31,8 @@ public class AdsInterstitialTriggers : MonoBehaviour
     {
         // Counted from the last rewarded video, or from the session's start before one; once past
         // the threshold this trigger calls TryCallInterstitial every frame.
-        var timeSinceLLastAppOpenAd = Time.realtimeSinceStartup - (AdsController.Instance.AdsRewardedLogic?.LastVideoTime ?? 0);
-        if (timeSinceLLastAppOpenAd < _timeAfterLastRVToShowInterstitial) return;
+        var timeSinceLastRewardedVideo = Time.realtimeSinceStartup - (AdsController.Instance.AdsRewardedLogic?.LastVideoTime ?? 0);
+        if (timeSinceLastRewardedVideo < _timeAfterLastRVToShowInterstitial) return;
         
         TryCallInterstitial();
     }

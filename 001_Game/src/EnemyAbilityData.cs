@@ -6,10 +6,10 @@ using UnityEngine;
 [Serializable]
 public abstract class EnemyAbilityData
 {
+    public float Weight;
     /// <summary>
     /// SerializeReference lets the conditions list hold mixed ConditionData subclasses.
     /// </summary>
-    public float Weight;
     [SerializeReference] public List<ConditionData> ActiveConditions;
 
     /// <summary>

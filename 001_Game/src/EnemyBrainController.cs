@@ -103,11 +103,11 @@ public class EnemyBrainController : Singleton<EnemyBrainController>
         if (ability == null)
             return;
 
-        var cloneLeader = GetEnemyWithMinCloneCount();
-        if (cloneLeader == null)
+        var brain = GetEnemyWithMinCloneCount();
+        if (brain == null)
             return;
         
-        ability.Use(cloneLeader);
+        ability.Use(brain);
     }
 
     /// <summary>

@@ -267,14 +267,11 @@ public class Player : Unit, ICanRegen
         return UpgradeController.Instance.GetCurrentWeapons();
     }
 
-    /// <summary>
-    /// The argument is the wait in seconds, not a frame delta.
-    /// </summary>
-    private IEnumerator EnableJoystickControlCoroutine(float deltaTime)
+    private IEnumerator EnableJoystickControlCoroutine(float waitTime)
     {
         playerMove.EnableOrDisableJoystickControl(true);
         
-        yield return new WaitForSeconds(deltaTime);
+        yield return new WaitForSeconds(waitTime);
         
         playerMove.EnableOrDisableJoystickControl(false);
     }

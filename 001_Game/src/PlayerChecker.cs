@@ -3,11 +3,11 @@ using UnityEngine;
 
 public class PlayerChecker : MonoBehaviour
 {
-    private Player _playerNeaby;
+    private Player _playerNearby;
     public Action OnPlayerEnter;
     public Action OnPlayerExit;
 
-    public Player PlayerNeaby { get => _playerNeaby; private set => _playerNeaby = value; }
+    public Player PlayerNearby { get => _playerNearby; private set => _playerNearby = value; }
 
     /// <summary>
     /// Only objects carrying a Player count; the last one to enter replaces any earlier one.
@@ -18,7 +18,7 @@ public class PlayerChecker : MonoBehaviour
         if (player == null)
             return;
 
-        PlayerNeaby = player;
+        PlayerNearby = player;
         OnPlayerEnter?.Invoke();
     }
 
@@ -28,10 +28,10 @@ public class PlayerChecker : MonoBehaviour
         if (player == null)
             return;
         
-        // Listeners run while PlayerNeaby still holds the leaving player; it is cleared
+        // Listeners run while PlayerNearby still holds the leaving player; it is cleared
         // afterwards.
         OnPlayerExit?.Invoke();
-        PlayerNeaby = null;
+        PlayerNearby = null;
     }
 
     /// <summary>
@@ -40,12 +40,12 @@ public class PlayerChecker : MonoBehaviour
     /// </summary>
     public void Init(Player player, Action onPlayerEnter, Action onPlayerExit = null)
     {
-        PlayerNeaby = player ?? PlayerNeaby;
+        PlayerNearby = player ?? PlayerNearby;
         OnPlayerEnter = onPlayerEnter;
         OnPlayerExit = onPlayerExit;
     }
 
-    public void Clear() => PlayerNeaby = null;
+    public void Clear() => PlayerNearby = null;
 
-    public bool HasPlayer() => PlayerNeaby != null;
+    public bool HasPlayer() => PlayerNearby != null;
 }

@@ -22,7 +22,7 @@ public class PlayerMove : MonoBehaviour, IPositionHolder, IGetPosition, IGetAtta
 
     private Rigidbody _rigidbody;
     private float _currentSpeed = 1.0f;
-    private float turmSmoothVelocity;
+    private float turnSmoothVelocity;
     private bool _isHideTutorialMove = false;
     private bool canMove = true;
     private bool ok;
@@ -90,7 +90,7 @@ public class PlayerMove : MonoBehaviour, IPositionHolder, IGetPosition, IGetAtta
     private void UpdateRotation(Vector3 direction)
     {
         var targetAngle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
-        var angle = Mathf.SmoothDampAngle(_moveTransform.eulerAngles.y, targetAngle, ref turmSmoothVelocity, turnSmoothTime);
+        var angle = Mathf.SmoothDampAngle(_moveTransform.eulerAngles.y, targetAngle, ref turnSmoothVelocity, turnSmoothTime);
         _moveTransform.rotation = Quaternion.Euler(0, angle, 0);
     }
 

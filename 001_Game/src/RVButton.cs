@@ -50,8 +50,8 @@ public class RVButton : MonoBehaviour
         _transform = transform;
         _followPoint = followPoint;
 
-        _startRVButton.onClick.RemoveListener(OnstartRVButtonClick);
-        _startRVButton.onClick.AddListener(OnstartRVButtonClick);
+        _startRVButton.onClick.RemoveListener(OnStartRVButtonClick);
+        _startRVButton.onClick.AddListener(OnStartRVButtonClick);
     }
 
     public void SetContent(Action onRVSuccessfully, string placement, string source, string itemId, double value)
@@ -139,7 +139,7 @@ public class RVButton : MonoBehaviour
     /// A locked button shows no video; the reward comes through the content's callback once the
     /// video is watched.
     /// </summary>
-    private void OnstartRVButtonClick()
+    private void OnStartRVButtonClick()
     {
         if (_isLock)
             return;

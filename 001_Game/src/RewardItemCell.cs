@@ -19,8 +19,7 @@ public class RewardItemCell : MonoBehaviour
 
     public void Init(ItemInstance item)
     {
-        var itemAsset = item.ItemAsset;
-        var icon = itemAsset.Sprite;
+        var icon = item.ItemAsset.Sprite;
         var text = item.Count.ToString();
         Init(icon, text);
     }
@@ -28,10 +27,9 @@ public class RewardItemCell : MonoBehaviour
     public void Init(ItemAsset itemAsset, double quantity, string prefix = "", string postfix = "")
     {
         var icon = itemAsset.Sprite;
-        var cachedQuantity = quantity;
         // The double is formatted with the current culture, so 2.5 shows as "2.5" or "2,5"; large
         // values are not abbreviated.
-        var text = $"{prefix}{cachedQuantity}{postfix}";
+        var text = $"{prefix}{quantity}{postfix}";
 
         Init(icon, text);
     }

@@ -34,7 +34,7 @@ public class SpawnRewardHolder
     /// </summary>
     public void Start()
     {
-        _pickUpItem.OnDestroy += OnPickUpitemDestroy;
+        _pickUpItem.OnDestroy += OnPickUpItemDestroy;
         _waitTimeLogic = new WaitTimeLogic(_lifeTime, OnLifeTimeEnd);
     }
 
@@ -78,7 +78,7 @@ public class SpawnRewardHolder
     /// <summary>
     /// A destroyed pickup clears the holder and reports it through OnEnd.
     /// </summary>
-    private void OnPickUpitemDestroy(AbstractPickUpItem pickUpItem)
+    private void OnPickUpItemDestroy(AbstractPickUpItem pickUpItem)
     {
         Clear();
         OnEnd?.Invoke(this);

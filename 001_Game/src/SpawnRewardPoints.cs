@@ -5,7 +5,7 @@ using UnityEngine;
 public class SpawnRewardPoints : MonoBehaviour
 {
     [SerializeField] private List<Transform> _points;
-    private List<Transform> _correctPoins;
+    private List<Transform> _correctPoints;
 
     public List<Transform> Points => GetCorrectPoints();
 
@@ -15,12 +15,12 @@ public class SpawnRewardPoints : MonoBehaviour
     public void Init()
     {
         _points = GetComponentsInChildren<Transform>().ToList();
-        _correctPoins = null;
+        _correctPoints = null;
     }
 
     /// <summary>
     /// Leaves out this object's own transform and caches the result on first read, so later changes
     /// to _points are not seen.
     /// </summary>
-    private List<Transform> GetCorrectPoints() => _correctPoins ??= _points.Where(i => i.gameObject != gameObject).ToList();
+    private List<Transform> GetCorrectPoints() => _correctPoints ??= _points.Where(i => i.gameObject != gameObject).ToList();
 }

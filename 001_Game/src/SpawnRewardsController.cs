@@ -83,7 +83,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
             if (_trySpawnWaitTimeLogic != null)
                 return;
             float timeToWait = UnityEngine.Random.Range(_rewardsDatas.minDelayTimeToSpawn, _rewardsDatas.maxDelayTimeToSpawn);
-            _trySpawnWaitTimeLogic = new WaitTimeLogic(timeToWait, OnwaitTrySpawnEnd);
+            _trySpawnWaitTimeLogic = new WaitTimeLogic(timeToWait, OnWaitTrySpawnEnd);
             _holders = new LinkedList<SpawnRewardHolder>();
         });
         _activateConditionSubscriber?.Subscribe();
@@ -107,7 +107,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
             return false;
         }
 
-        Transform dummy = GetRandomDummy();
+        Transform dummy = GetFreeDummy();
 
         if (!dummy)
         {
@@ -134,7 +134,7 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     /// A failed attempt (no reward, no free point or no item) retries after one second instead of
     /// waiting a full random delay.
     /// </summary>
-    private void OnwaitTrySpawnEnd()
+    private void OnWaitTrySpawnEnd()
     {
         if (!TrySpawnReward())
         {
@@ -172,9 +172,9 @@ public class SpawnRewardsController : Singleton<SpawnRewardsController>
     }
 
     /// <summary>
-    /// Despite the name, this returns the first free point in list order, not a random one.
+    /// Returns the first free point in list order.
     /// </summary>
-    private Transform GetRandomDummy()
+    private Transform GetFreeDummy()
     {
         foreach (Transform dummy in _rewardPoints.Points)
         {

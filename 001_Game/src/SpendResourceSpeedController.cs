@@ -53,8 +53,7 @@ public class SpendResourceSpeedController : MonoBehaviour
     public double GetCurrentResourceCountFromMaxValue(double maxValue)
     {
         // For example, count 0.5, maxValue 1000 and factor 0.1 give 50.
-        var count = _currentResourceCount * (maxValue * _resourceFactorFromMaxValue);
-        return count;
+        return _currentResourceCount * (maxValue * _resourceFactorFromMaxValue);
     }
 
     public void SetResourceCountMultiplier(int multiplier)

@@ -85,7 +85,7 @@ public class StatisticController : Singleton<StatisticController>
         if (time < triggerTime)
             return;
 
-        ProxyAnalytics.TimeFunnel((int)triggerTime);
+        ProxyAnalytics.TimeFunnel(triggerTime);
         SetLastTimeStampsProperty();
         CountLastSendTimeIndex();
     }
@@ -93,7 +93,7 @@ public class StatisticController : Singleton<StatisticController>
     public void SetLastTimeStampsProperty()
     {
         var time = _timesForStatistic[_lastSendTimeIndex];
-        _statisticState.SetLastTotalPlayTimeStatsSent((int)time);
+        _statisticState.SetLastTotalPlayTimeStatsSent(time);
     }
 
     private void CountLastSendTimeIndex()
@@ -247,9 +247,7 @@ public class StatisticController : Singleton<StatisticController>
         var quest = QuestsController.IsAwake ? QuestsController.Instance.Quest : null;
         // With no completed quests (or no quest yet) this yields null, unlike
         // GetLastMiniQuestStarted, which returns an empty string.
-        var lastOrDefault = quest?.GetCompletedMiniQuests().LastOrDefault();
-        var assetName = lastOrDefault?.Name;
-        return assetName;
+        return quest?.GetCompletedMiniQuests().LastOrDefault()?.Name;
     }
 
     public void SetLastMiniQuestStartedProperty()
@@ -268,8 +266,7 @@ public class StatisticController : Singleton<StatisticController>
 
         // The last array element is taken as the one reported.
         var result = inProgressMiniQuests[inProgressMiniQuests.Length - 1];
-        var assetName = result.Name;
-        return assetName;
+        return result.Name;
     }
 
     /// <summary>

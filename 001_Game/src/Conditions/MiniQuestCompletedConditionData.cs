@@ -48,8 +48,8 @@ namespace Conditions
 			{
 				// The key is built from the quest type in upper case, so each quest type needs its
 				// own localized entry.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "MINI_QUESTS_COMPLETED");
-				return LocalizationWrapper.GetParamText(keys, new object[]
+				string key = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "MINI_QUESTS_COMPLETED");
+				return LocalizationWrapper.GetParamText(key, new object[]
 				{
 					this.MiniQuestCompleteCount.ToString(),
 					this._questAsset.Id

@@ -47,8 +47,8 @@ namespace Conditions
 			{
 				// The key combines the quest type in upper case with QUESTS_COMPLETED. The parent
 				// quest name is its only parameter.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "QUESTS_COMPLETED");
-				return LocalizationWrapper.GetParamText(keys, new object[]
+				string key = string.Format("PROGRESS_{0}_{1}", this._questAsset.QuestType.ToString().ToUpper(), "QUESTS_COMPLETED");
+				return LocalizationWrapper.GetParamText(key, new object[]
 				{
 					this._questAsset.Id
 				});

@@ -19,12 +19,12 @@ namespace Conditions
 		{
 			// The int purchase count is widened to double. A _count of 0 is met once an asset is
 			// assigned.
-			return this._buffAsset != null && this._count <= (double)SaveManager.GameState.StatisticState.GetBuffAdd();
+			return this._buffAsset != null && this._count <= SaveManager.GameState.StatisticState.GetBuffAdd();
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if (!(this._buffAsset != null) || (double)SaveManager.GameState.StatisticState.GetBuffAdd() < this._count)
+			if (!(this._buffAsset != null) || SaveManager.GameState.StatisticState.GetBuffAdd() < this._count)
 			{
 				return 0;
 			}
@@ -34,7 +34,7 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete once an asset is set and the purchases reach _count.
-			if (this._buffAsset != null && (double)SaveManager.GameState.StatisticState.GetBuffAdd() >= this._count)
+			if (this._buffAsset != null && SaveManager.GameState.StatisticState.GetBuffAdd() >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
@@ -48,8 +48,8 @@ namespace Conditions
 			if (this._buffAsset != null)
 			{
 				// The key uses the buff type in upper case with ACTIONS_COUNT.
-				string keys = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Id.ToUpper(), "ACTIONS_COUNT");
-				return LocalizationWrapper.GetParamText(keys, new object[]
+				string key = string.Format("PROGRESS_{0}_{1}", this._buffAsset.Id.ToUpper(), "ACTIONS_COUNT");
+				return LocalizationWrapper.GetParamText(key, new object[]
 				{
 					this._count.ToString()
 				});

@@ -17,12 +17,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return (double)InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count;
+			return InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) < this._count)
+			if (InventoryManager.GetItemCount(InventoryManager.CoinId) < this._count)
 			{
 				return 0;
 			}
@@ -32,12 +32,12 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete once the coins reach _count.
-			if ((double)InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count)
+			if (InventoryManager.GetItemCount(InventoryManager.CoinId) >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is current over target. With 50 coins and a target of 100, this gives "50%".
-			return string.Format("{0}%", (double)InventoryManager.GetItemCount(InventoryManager.CoinId) / this._count * 100.0);
+			return string.Format("{0}%", InventoryManager.GetItemCount(InventoryManager.CoinId) / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

@@ -16,12 +16,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return (double)InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count;
+			return InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) < this._count)
+			if (InventoryManager.GetItemCount(InventoryManager.GemId) < this._count)
 			{
 				return 0;
 			}
@@ -31,12 +31,12 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete once the balance reaches _count.
-			if ((double)InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count)
+			if (InventoryManager.GetItemCount(InventoryManager.GemId) >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is balance over target. 25 gems against a target of 50 give "50%".
-			return string.Format("{0}%", (double)InventoryManager.GetItemCount(InventoryManager.GemId) / this._count * 100.0);
+			return string.Format("{0}%", InventoryManager.GetItemCount(InventoryManager.GemId) / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()

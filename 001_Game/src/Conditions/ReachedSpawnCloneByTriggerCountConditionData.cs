@@ -16,12 +16,12 @@ namespace Conditions
 
 		public override bool IsReady()
 		{
-			return (double)SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count;
+			return SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count;
 		}
 
 		public override int GetCurrentProgress()
 		{
-			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() < this._count)
+			if (SaveManager.GameState.StatisticState.GetCloneSpawnable() < this._count)
 			{
 				return 0;
 			}
@@ -31,12 +31,12 @@ namespace Conditions
 		public override string GetCurrentProgressText()
 		{
 			// This returns Complete once the count reaches _count.
-			if ((double)SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count)
+			if (SaveManager.GameState.StatisticState.GetCloneSpawnable() >= this._count)
 			{
 				return LocalizationWrapper.Complete;
 			}
 			// The ratio is count over target. 10 against a target of 20 gives "50%".
-			return string.Format("{0}%", (double)SaveManager.GameState.StatisticState.GetCloneSpawnable() / this._count * 100.0);
+			return string.Format("{0}%", SaveManager.GameState.StatisticState.GetCloneSpawnable() / this._count * 100.0);
 		}
 
 		public override string GetTextCondition()
