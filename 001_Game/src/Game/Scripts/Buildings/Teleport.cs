@@ -145,12 +145,12 @@ namespace Game.Scripts.Buildings
             _currentPlayerTeleportTime += deltaTime;
 
             // Fraction of the wait done; with TeleportTime 2 and 0.5 s elapsed the bar shows 0.25.
-            float normal = _currentPlayerTeleportTime / GeneralSettings.Instance.PlayerTeleportTime;
-            _progressBarUI.SetProgress(normal);
+            float progress = _currentPlayerTeleportTime / GeneralSettings.Instance.PlayerTeleportTime;
+            _progressBarUI.SetProgress(progress);
 
             // The beacon is cleared only after TeleportObject, so its guard sees it as the pending
             // player.
-            if (normal >= 1)
+            if (progress >= 1)
             {
                 _progressBarUI.Hide();
                 TeleportObject(_playerBeacon);

@@ -31,7 +31,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// The alive units on the mask's layers whose colliders reach within the radius of the
         /// centre, read at the moment of the call.
         /// </summary>
-        public List<Unit> Activate()
+        public List<Unit> GetUnitsInRadius()
         {
             return Physics.OverlapSphere(_center.position, _radius, _layerMask)
                 .Select(collider => collider.GetComponentInParent<Unit>())

@@ -192,12 +192,11 @@ namespace GeneralPackage.Buildings.Main.Scripts
             OnProgressChanged?.Invoke();
 
             float cur = 0;
-            double value = LeftToBuildItem.Count;
             // With targetFrameRate at -1 (the default), the bound is negative and the loop never
             // runs.
-            while (cur < (float)1 / Application.targetFrameRate)
+            while (cur < 1f / Application.targetFrameRate)
             {
-                if (cur > (float)0.05)
+                if (cur > 0.05f)
                 {
                     break;
                 }

@@ -36,18 +36,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
             _changeCostLogic = changeCostLogic;
             _startBaseInfoLogic = startBaseInfoLogic;
 
-            // Method groups are wrapped once here so the same delegate is handed on to both the ad
-            // and info logic.
-            Func<bool> canShowAdsButton = CanShowAdsButton;
             // The ad button follows the dummy; watching the ad buys the buff for free.
             RVButton adsButton = UIFactory.Instance.CreateAdsButton(adsButtonDummy, out _);
             _adsButtonLogic = new AdsButtonLogic();
             _adsButtonLogic.Init(adsButton, () => BuyManager.ForceBuy(_buffAsset), adsPlayerChecker,
-                canShowAdsButton, placement, placement, _buffAsset.Id, 0);
+                CanShowAdsButton, placement, placement, _buffAsset.Id, 0);
 
-            Func<bool> canShowBaseInfo = CanShowBaseInfo;
             // The info logic is optional; a null instance skips its setup entirely.
-            _startBaseInfoLogic?.Init(new BaseInfoData { Icon = baseInfoIcon, CanShow = canShowBaseInfo });
+            _startBaseInfoLogic?.Init(new BaseInfoData { Icon = baseInfoIcon, CanShow = CanShowBaseInfo });
         }
 
         public void DoUpdate(float deltaTime)
@@ -93,10 +89,10 @@ namespace GeneralPackage.Buildings.Main.Scripts
             if (!BuyManager.TryBuy(_buffAsset, _changeCostLogic))
                 return;
             
-            RestartShotLogic();
+            RestartStartLogic();
         }
         
-        private void RestartShotLogic()
+        private void RestartStartLogic()
         {
             // The three callbacks are passed as conditions that may clear the running countdown:
             // building locked, buff buyable again, or no player present.
@@ -108,22 +104,20 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             BuyManager.ForceBuy(_buffAsset);
             
-            RestartShotLogic();
+            RestartStartLogic();
         }
 
         private bool CanShowAdsButton()
         {
             // The ad button only shows once the buff is already owned and no wait countdown is
             // running.
-            bool can = !BuyManager.CanBuy(_buffAsset) && !_startLogic.IsDuringWait;
-            return can;
+            return !BuyManager.CanBuy(_buffAsset) && !_startLogic.IsDuringWait;
         }
 
         private bool CanShowBaseInfo()
         {
             // Base info follows exactly the same visibility rule as the ad button.
-            bool can = CanShowAdsButton();
-            return can;
+            return CanShowAdsButton();
         }
     }
 }

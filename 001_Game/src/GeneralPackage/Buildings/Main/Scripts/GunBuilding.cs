@@ -63,8 +63,8 @@ namespace GeneralPackage.Buildings.Main.Scripts
         }
 
         /// <summary>
-        /// Skips everything while the game is not running or while scaling, so the timer is frozen
-        /// then.
+        /// Skips everything while the gun is not placed or the game is not in Play, so the timer is
+        /// frozen then.
         /// </summary>
         private void Update()
         {

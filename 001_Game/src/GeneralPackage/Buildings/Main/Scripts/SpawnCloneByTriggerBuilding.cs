@@ -75,7 +75,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // The same CanStartSpawn guards both normal and forced spawns; ignoreLimit true with
             // int.MaxValue means no practical spawn cap.
             _spawnCloneLogic.Init(SpawnCloneData, SpawnCloneByTriggerBuildingAsset.UnlockGeneralCostConditionData, _spawnEffectSequence,
-                CanStartSpawn, CanStartSpawn, OnStartSpawn, OnStartForceSpawn, true, int.MaxValue);
+                CanStartSpawn, CanStartSpawn, OnStartSpawn, OnCloneSpawned, true, int.MaxValue);
             _view.Init(_spawnCloneLogic.GetSpawnTimeProgress);
             // The start cost shows until the unlock condition brings in the spawn cost.
             _changeCostLogic.Init(SpawnCloneByTriggerBuildingAsset.UnlockGeneralCostConditionData,
@@ -121,7 +121,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// Runs from SpawnCloneLogic.Spawn after every clone is created, forced or not. The ad
         /// button hides meanwhile, as no spawn is counting down, and reappears with the next one.
         /// </summary>
-        private void OnStartForceSpawn()
+        private void OnCloneSpawned()
         {
             // Marks the base info as complete once a clone exists.
             State.StartBaseInfoState = 1;

@@ -51,7 +51,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         #endregion
 
-        #region Private Mathods
+        #region Private Methods
 
         private void UpdateProgressBar()
         {

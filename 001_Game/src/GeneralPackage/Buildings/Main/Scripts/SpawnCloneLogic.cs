@@ -34,7 +34,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         private Func<bool> _canStartSpawnFunc;
         private Func<bool> _canStartForceSpawnFunc;
         private Action _onStartSpawn;
-        private Action _onStartForceSpawn;
+        private Action _onSpawned;
         private bool _ignoreLimit;
 
         private bool _isUnlocked;
@@ -49,14 +49,14 @@ namespace GeneralPackage.Buildings.Main.Scripts
         /// </summary>
         public void Init(SpawnCloneData data, ConditionData unlockSpawnConditionData, GunMorpherSequence spawnEffectSequence,
             Func<bool> canStartSpawnFunc, Func<bool> canStartForceSpawnFunc, Action onStartSpawn,
-            Action onStartForceSpawn, bool ignoreLimit, int maxSpawnCount)
+            Action onSpawned, bool ignoreLimit, int maxSpawnCount)
         {
             _data = data;
             _spawnEffectSequence = spawnEffectSequence;
             _canStartSpawnFunc = canStartSpawnFunc;
             _canStartForceSpawnFunc = canStartForceSpawnFunc;
             _onStartSpawn = onStartSpawn;
-            _onStartForceSpawn = onStartForceSpawn;
+            _onSpawned = onSpawned;
             _ignoreLimit = ignoreLimit;
             _maxSpawnCount = maxSpawnCount;
             // The countdown between spawns waits the data's spawn interval.
@@ -184,7 +184,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             // The factory gives the clone the buff, if one is set.
             CloneFactory.CreateClone(_data, _buffAsset);
 
-            _onStartForceSpawn?.Invoke();
+            _onSpawned?.Invoke();
         }
 
         private bool LimitByMaxCount()

@@ -61,8 +61,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             var toPoint = toStart ? _startPoint.position : _endPoint.position;
             var prevPoint = toStart == true ? _endPoint.position : _startPoint.position;
 
-            var time = _moveTime * GetTimeFactor(toPoint, currentPoint, prevPoint);
-            return time;
+            return _moveTime * GetTimeFactor(toPoint, currentPoint, prevPoint);
         }
 
         private float GetTimeFactor(Vector3 toPoint, Vector3 currentPoint, Vector3 prevPoint)
@@ -72,8 +71,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             var distanceBetweenPoints = Vector3.Distance(toPoint, prevPoint);
 
             // Coincident points give a zero denominator and a non-finite time.
-            var factor = distanceToPoint / distanceBetweenPoints;
-            return factor;
+            return distanceToPoint / distanceBetweenPoints;
         }
         
         private void Clear()

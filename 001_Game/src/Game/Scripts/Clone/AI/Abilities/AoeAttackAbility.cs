@@ -171,7 +171,7 @@ namespace Game.Scripts.Clone.AI.Abilities
             // damage alone.
             ITargetData unit = (ITargetData)Data;
             
-            foreach (Unit damageableUnit in _damageRule.Activate())
+            foreach (Unit damageableUnit in _damageRule.GetUnitsInRadius())
             {
                 DamageManager.Damage(unit, damageableUnit.Data, null, true);
             }
