@@ -90,9 +90,9 @@ namespace GeneralPackage.Scripts.Common
                 float x2, float z2, float angle1, float angle2, float y)
             {
                 var quaternion = Quaternion.Euler(0, angle1, 0);
-                var zeroVector = new Vector3(x1, y, z1);
+                var pivot = new Vector3(x1, y, z1);
 
-                return quaternion * (new Vector3(x2, y, z2) - zeroVector) + zeroVector;
+                return quaternion * (new Vector3(x2, y, z2) - pivot) + pivot;
             }
             
             /// <summary>

@@ -131,7 +131,7 @@ namespace GeneralPackage.Scripts.Common
         /// <summary>
         /// ScoreboardMoneyFactors needs an entry for every side asked for here.
         /// </summary>
-        public double GetSideMoney(CloneSide side)
+        public double GetSideMoneyFactor(CloneSide side)
         {
             var data = ScoreboardMoneyFactors.Find(d => d.Side == side);
             return data.Factor;

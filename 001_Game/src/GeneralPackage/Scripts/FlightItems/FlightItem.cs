@@ -13,7 +13,7 @@ namespace GeneralPackage.Scripts.FlightItems
         private Transform _endPoint;
         private float _height;
         private float _timeFlight;
-        private float _currentTime;
+        private float _flightStartTime;
         
         /// <summary>
         /// The item goes after its delay, wherever its flight is by then.
@@ -34,7 +34,7 @@ namespace GeneralPackage.Scripts.FlightItems
             _endPoint = end;
             _height = height;
             _timeFlight = time;
-            _currentTime = Time.timeSinceLevelLoad;
+            _flightStartTime = Time.timeSinceLevelLoad;
         }
         
         private void Update()
@@ -43,11 +43,11 @@ namespace GeneralPackage.Scripts.FlightItems
             {
                 // The end is read from the Transform every frame, so the arc follows a moving
                 // target.
-                var value = Parabola(_startPoint, _endPoint.position, _height, Mathf.Clamp01((Time.timeSinceLevelLoad - _currentTime) / _timeFlight));
+                var value = Parabola(_startPoint, _endPoint.position, _height, Mathf.Clamp01((Time.timeSinceLevelLoad - _flightStartTime) / _timeFlight));
                 
                 // The Lerp factor is the same flight progress, so the item reaches the arc point
                 // fully only at t = 1; past its time it stays on the target.
-                transform.position = Vector3.Lerp(transform.position, value, Mathf.Clamp01((Time.timeSinceLevelLoad - _currentTime) / _timeFlight));
+                transform.position = Vector3.Lerp(transform.position, value, Mathf.Clamp01((Time.timeSinceLevelLoad - _flightStartTime) / _timeFlight));
                 
             }
         }

@@ -29,16 +29,16 @@ namespace GeneralPackage.Scripts.FlightItems
             var positionInUI = new Vector3(Screen.width / 2f + 10000, Screen.height / 2f + 10000, _camera.nearClipPlane + 100);
 
             var sprite = itemAsset.Sprite;
-            var _sprites = CreateNewSprites(quantity, positionInUI , sprite);
+            var itemSprites = CreateNewSprites(quantity, positionInUI , sprite);
 
 
             // Every sprite gets the same delay, so all of them move together rather than one after
             // another.
             var time = _data.TimeFlightToHud / _data.MaxNumberItem;
 
-            for (var i = 0; i < _sprites.Count; i++)
+            for (var i = 0; i < itemSprites.Count; i++)
             {
-                var spriteObject = _sprites[i];
+                var spriteObject = itemSprites[i];
                 LeanTween.move(spriteObject, new Vector3(0f, 0f, positionInUI.z), _data.TimeFlightToHud).setDelay(time).setEase(LeanTweenType.easeInCubic).setOnComplete(() =>
                 {
                     // Sprites go back to the pool when their tween completes, not get destroyed.

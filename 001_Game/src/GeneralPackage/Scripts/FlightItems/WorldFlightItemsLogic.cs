@@ -16,8 +16,7 @@ namespace GeneralPackage.Scripts.FlightItems
         /// </summary>
         public void ShowFlightItem(FlightItem flightPrefab, Transform startPoint, Transform endPoint, int quantity, out float totalFlightTime)
         {
-            var time = _data.DelaySpawnNewItem;
-            totalFlightTime =_data.TimeFlight + (quantity * time);
+            totalFlightTime =_data.TimeFlight + (quantity * _data.DelaySpawnNewItem);
 
             CoroutineController.Start(ShowingWithDelay(flightPrefab, quantity, startPoint, endPoint));
         }

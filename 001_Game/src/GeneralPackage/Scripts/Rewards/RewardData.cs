@@ -52,18 +52,18 @@ namespace GeneralPackage.Scripts.Rewards
                     // popup and a MainMenuShowId.
                     if (currentWindow != null && _contextData.MainMenuShowId != null)
                     {
-                        var bgGo = currentWindow.transform.GetChildByName(_contextData.MainMenuShowId);
+                        var childToShow = currentWindow.transform.GetChildByName(_contextData.MainMenuShowId);
 
                         // World-space canvases wait 0.5 s before the child is shown. All other
                         // canvases use a delay of 0.
-                        var isWorld = bgGo.transform.GetComponentInParent<Canvas>().renderMode == 
+                        var isWorld = childToShow.transform.GetComponentInParent<Canvas>().renderMode == 
                             RenderMode.WorldSpace;
                         var delay = isWorld ? 0.5f : 0;
                         // The coroutine is started on the popup, so Unity stops it if that popup's
                         // object is destroyed or deactivated.
-                        currentWindow.StartCoroutine(UpdateWithDelay(() =>
+                        currentWindow.StartCoroutine(InvokeWithDelay(() =>
                         {
-                            bgGo.SetActive(true);
+                            childToShow.SetActive(true);
                             
                             var canvasGroup = currentWindow.gameObject.GetComponent<CanvasGroup>();
                             if (canvasGroup == null)
@@ -83,7 +83,7 @@ namespace GeneralPackage.Scripts.Rewards
             }
         }
 
-        private static IEnumerator UpdateWithDelay(Action action, float delay)
+        private static IEnumerator InvokeWithDelay(Action action, float delay)
         {
             yield return new WaitForSeconds(delay);
             action.Invoke();

@@ -20,7 +20,7 @@ namespace GeneralPackage.Scripts.UI
         /// <summary>
         /// Whether the view object is shown right now.
         /// </summary>
-        protected bool StateValue => _view.gameObject.activeSelf;
+        protected bool IsShown => _view.gameObject.activeSelf;
 
         /// <summary>
         /// Subclasses that declare their own Awake replace this one, and OnInit is then not called.

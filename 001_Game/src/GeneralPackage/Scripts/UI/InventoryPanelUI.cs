@@ -35,8 +35,8 @@ namespace GeneralPackage.Scripts.UI
         private void UpdateView()
         {
             // Reads the count fresh from the inventory instead of using the event value.
-            var hasEnough = InventoryManager.GetItemCount(_itemAsset.Id);
-            SetText($"{hasEnough.GetCurrencyValue()}");
+            var count = InventoryManager.GetItemCount(_itemAsset.Id);
+            SetText($"{count.GetCurrencyValue()}");
         }
         
         private void OnConditionUpdated()

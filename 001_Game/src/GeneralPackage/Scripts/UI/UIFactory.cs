@@ -62,9 +62,9 @@ namespace GeneralPackage.Scripts.UI
         public RVButton CreateAdsButton(Transform followPoint, out GameObject canvas)
         {
             // Created without a parent; placement comes from followPoint through Init.
-            var rvButton = Instantiate(_RVButtonPrefab);
-            canvas = rvButton;
-            var component = rvButton.GetComponent<RVButton>();
+            var buttonObject = Instantiate(_RVButtonPrefab);
+            canvas = buttonObject;
+            var component = buttonObject.GetComponent<RVButton>();
             component.Init(followPoint);
             return component;
         }
@@ -87,16 +87,14 @@ namespace GeneralPackage.Scripts.UI
             // Without a holder, this runs Init and returns null, so callers must handle null.
             if (!CheckHolder())
                 return null;
-            var go = Instantiate(_fakeInterstitialWindowPrefab, _holderWindows);
-            return go;
+            return Instantiate(_fakeInterstitialWindowPrefab, _holderWindows);
         }
         
         public FakeRewardedVideoUI CreateFakeRewardedVideoWindow()
         {
             if (!CheckHolder())
                 return null;
-            var go = Instantiate(_fakeRewardedVideoWindowPrefab, _holderWindows);
-            return go;
+            return Instantiate(_fakeRewardedVideoWindowPrefab, _holderWindows);
         }
 
         private bool CheckHolder()

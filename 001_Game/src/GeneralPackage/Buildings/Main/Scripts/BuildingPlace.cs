@@ -119,7 +119,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
             }
             // Pays only while the place is shown, the player stands here and no lock condition holds
             // the place.
-            else if (StateValue && _playerChecker.HasPlayer() && _asset.LockPlaceConditions.IsAllCompleted())
+            else if (IsShown && _playerChecker.HasPlayer() && _asset.LockPlaceConditions.IsAllCompleted())
             {
                 TryPlaceBuilding(deltaTime);
             }
@@ -134,7 +134,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
 
         protected override void OnShow()
         {
-            _state.IsShowed = StateValue;
+            _state.IsShowed = IsShown;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace GeneralPackage.Scripts.Common.Extensions
         /// <summary>
         /// Squared distance, for comparing against a squared radius without a square root.
         /// </summary>
-        public static float DistanceSqrt(this Vector3 from, Vector3 to)
+        public static float SqrDistance(this Vector3 from, Vector3 to)
         {
             return (from - to).sqrMagnitude;
         }

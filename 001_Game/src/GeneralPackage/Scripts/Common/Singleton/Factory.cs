@@ -14,8 +14,8 @@ namespace GeneralPackage.Scripts.Common.Singleton
 	{
 		if (LoadedResource == null)
 		{
-			var prefab = (PrefabAttribute)System.Attribute.GetCustomAttribute(typeof(T), typeof(PrefabAttribute), true);
-			LoadedResource = Resources.Load(prefab?.Name ?? typeof(T).Name);
+			var prefabAttribute = (PrefabAttribute)System.Attribute.GetCustomAttribute(typeof(T), typeof(PrefabAttribute), true);
+			LoadedResource = Resources.Load(prefabAttribute?.Name ?? typeof(T).Name);
 		}
 
 		if (LoadedResource == null)

@@ -34,45 +34,45 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             string killName = GetName(killSide);
             string dieName = GetName(dieSide);
 
-            var minfo = new MatchInfoData();
-            minfo.SetText($"{killName} {_state.Verb} <color=red>></color> {dieName}");
+            var matchInfo = new MatchInfoData();
+            matchInfo.SetText($"{killName} {_state.Verb} <color=red>></color> {dieName}");
 
             if (isPlayer)
             {
                 // Only the player's own kills get the sprite line and a vibration.
-                minfo.SetSpriteText($"{killName} <sprite=0> {dieName}");
+                matchInfo.SetSpriteText($"{killName} <sprite=0> {dieName}");
 
                 Handheld.Vibrate();
             }
 
             if (giveItems.Count != 0)
             {
-                minfo.SetHasItems(true);
-                minfo.SetItemInstance(giveItems);
+                matchInfo.SetHasItems(true);
+                matchInfo.SetItemInstance(giveItems);
             }
 
             // A capture replaces the kill wording set above, while the sprite text and items stay.
             if (toTargetType == CloneTargetType.Point)
             {
-                minfo.SetText($"{dieName} {_state.HasBeen} captured by {killName}");
+                matchInfo.SetText($"{dieName} {_state.HasBeen} captured by {killName}");
             }
             
-            MatchInfoUI.Instance.AddData(minfo);
+            MatchInfoUI.Instance.AddData(matchInfo);
         }
 
         public void ShowGunKillInfo(CloneSide side, List<ItemInstance> giveItems)
         {
             string killName = GetName(side);
             
-            var minfo = new MatchInfoData();
-            minfo.SetText($"{killName} has cut off his finger");
-            minfo.SetSpriteText($"{killName} <sprite=1>");
-            minfo.SetHasItems(true);
-            minfo.SetItemInstance(giveItems);
+            var matchInfo = new MatchInfoData();
+            matchInfo.SetText($"{killName} has cut off his finger");
+            matchInfo.SetSpriteText($"{killName} <sprite=1>");
+            matchInfo.SetHasItems(true);
+            matchInfo.SetItemInstance(giveItems);
             
             Handheld.Vibrate();
             
-            MatchInfoUI.Instance.AddData(minfo);
+            MatchInfoUI.Instance.AddData(matchInfo);
         }
 
         public void ShowAoeBossKillInfo(bool wasPlayer, int otherUnitsCount)
@@ -80,10 +80,10 @@ namespace GeneralPackage.Scripts.Common.ToolTips
             // Only the player/enemy split is known here, so no side name is looked up.
             string killName = wasPlayer ? "You" : "Enemy";
 
-            var minfo = new MatchInfoData();
-            minfo.SetSpriteText($"{killName} <sprite=2> {otherUnitsCount}");
+            var matchInfo = new MatchInfoData();
+            matchInfo.SetSpriteText($"{killName} <sprite=2> {otherUnitsCount}");
 
-            MatchInfoUI.Instance.AddData(minfo);
+            MatchInfoUI.Instance.AddData(matchInfo);
         }
 
         /// <summary>
@@ -122,14 +122,14 @@ namespace GeneralPackage.Scripts.Common.ToolTips
         {
             string enemyName = GetEnemyName(side);
             
-            var minfo = new MatchInfoData();
+            var matchInfo = new MatchInfoData();
 
-            minfo.SetText($"{enemyName} had joined");
-            minfo.SetSpriteText($"{enemyName} <sprite=4>");
+            matchInfo.SetText($"{enemyName} had joined");
+            matchInfo.SetSpriteText($"{enemyName} <sprite=4>");
             
             Handheld.Vibrate();
             
-            MatchInfoUI.Instance.AddData(minfo);
+            MatchInfoUI.Instance.AddData(matchInfo);
         }
     }
 }
