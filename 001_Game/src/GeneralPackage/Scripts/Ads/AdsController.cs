@@ -95,7 +95,7 @@ namespace GeneralPackage.Scripts.Ads
 		/// <summary>
 		/// Starts timing the requested rewarded video for its completion report.
 		/// </summary>
-		public static void TimerPauseRewardedStart()
+		public static void StartRewardedTimer()
 		{
 			Analytics.StartRewardedTimer();
 		}

@@ -56,7 +56,7 @@ namespace GeneralPackage.Scripts.Ads
             }
             else
             {
-                // The SDK is not ready yet, so callback registration waits until AdsManager raises
+                // The SDK is not ready yet, so callback registration waits until AdsController raises
                 // Initialized.
                 AdsController.Initialized += InitOnSdkInitializedEvent;
             }
@@ -176,7 +176,7 @@ namespace GeneralPackage.Scripts.Ads
             if (IsInterstitialLoaded)
             {
                 Debug.Log("AD - META_TRY - IS_INTERSTITIAL_LOADED - SHOW AD $$$");
-                Mediator.Ads.ShowRandomInterstitial(AdsData.AdsTypes.Meta, false, onSuccessfully, place);
+                Mediator.Ads.ShowInterstitialOfType(AdsData.AdsTypes.Meta, false, onSuccessfully, place);
             }
             // иначе, грузим рекламу
             else
@@ -366,8 +366,8 @@ namespace GeneralPackage.Scripts.Ads
                 TimeUtils.GetCurrentServerDateTime().ToString(TimeUtils.STYLE_ANALYTICS_DATETIME),
                 TimeUtils.GetCurrentServerDateTimeSecond().ToString(),
                 waitSeconds.ToString(),
-            // Falls back to AppLovin when UpdateCooldownAds returns false.
-                (Mediator.Ads.UpdateCooldownAds() ? Mediator.Ads.CooldownAds : AdsData.AdsTypes.AppLovin).ToString(),
+            // Falls back to AppLovin when TryPickNextInterstitialType returns false.
+                (Mediator.Ads.TryPickNextInterstitialType() ? Mediator.Ads.NextInterstitialType : AdsData.AdsTypes.AppLovin).ToString(),
                 SaveManager.GameState.TutorialState.IsTutorial);
         }
 

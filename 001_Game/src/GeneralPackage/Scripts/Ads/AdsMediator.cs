@@ -25,9 +25,9 @@ namespace GeneralPackage.Scripts.Ads
         public Action OnShowFakeRewardedVideo;
 
         /// <summary>
-        /// The network type chosen for the next interstitial by UpdateCooldownAds.
+        /// The network type chosen for the next interstitial by TryPickNextInterstitialType.
         /// </summary>
-        public AdsData.AdsTypes CooldownAds { get; private set; } = AdsData.AdsTypes.AppLovin;
+        public AdsData.AdsTypes NextInterstitialType { get; private set; } = AdsData.AdsTypes.AppLovin;
 
         /// <summary>
         /// Seconds the simulated interstitial stays open; 0 or less skips it.
@@ -70,7 +70,7 @@ namespace GeneralPackage.Scripts.Ads
         /// <summary>
         /// Starts an interstitial of the given type; onSuccessfully runs once it is over.
         /// </summary>
-        public void ShowRandomInterstitial(AdsData.AdsTypes type, bool isFake, Action onSuccessfully, string place)
+        public void ShowInterstitialOfType(AdsData.AdsTypes type, bool isFake, Action onSuccessfully, string place)
         {
             _onInterstitialSuccessfully = onSuccessfully;
 
@@ -99,17 +99,17 @@ namespace GeneralPackage.Scripts.Ads
         /// Picks the network type for the next interstitial: AppLovin when one is loaded, the
         /// simulated one when it may stand in; false when neither.
         /// </summary>
-        public bool UpdateCooldownAds()
+        public bool TryPickNextInterstitialType()
         {
             if (IsInterstitialAdReady())
             {
-                CooldownAds = AdsData.AdsTypes.AppLovin;
+                NextInterstitialType = AdsData.AdsTypes.AppLovin;
                 return true;
             }
 
             if (FakeDelay > 0)
             {
-                CooldownAds = AdsData.AdsTypes.Fake;
+                NextInterstitialType = AdsData.AdsTypes.Fake;
                 return true;
             }
 

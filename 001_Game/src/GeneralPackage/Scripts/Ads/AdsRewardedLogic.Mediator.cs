@@ -5,6 +5,6 @@ namespace GeneralPackage.Scripts.Ads
         /// <summary>
         /// Whether the mediator has a rewarded video loaded and ready to show.
         /// </summary>
-        private static bool IsMediatorRewardedComplete => Mediator.Ads.IsRewardedAdReady();
+        private static bool IsMediatorRewardedReady => Mediator.Ads.IsRewardedAdReady();
     }
 }

@@ -25,7 +25,7 @@ namespace GeneralPackage.Scripts.Ads
         /// <summary>
         /// A pending in-app review counts as ready, the same as in the interstitial logic.
         /// </summary>
-        public static bool IsRewardedVideoReady => IsMediatorRewardedComplete || InAppReview.IsAnyReviewExists;
+        public static bool IsRewardedVideoReady => IsMediatorRewardedReady || InAppReview.IsAnyReviewExists;
         /// <summary>
         /// When the last rewarded video was closed, in Time.realtimeSinceStartup seconds; 0 before one.
         /// </summary>
@@ -91,8 +91,8 @@ namespace GeneralPackage.Scripts.Ads
             
             ShowRewardedVideo(placementName, source);
             
-            // Запуск таймера показа фейковой рекламы
-            AdsController.TimerPauseRewardedStart();
+            // Starts the rewarded video's timer for its completion report.
+            AdsController.StartRewardedTimer();
         }
 
         #endregion
@@ -105,7 +105,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void InitializeRewardedAds()
         {
-            Debug.Log("InitializeRewardedAds Maxxxx");
+            Debug.Log("InitializeRewardedAds MAX");
 
             // Attach callbacks
             MaxSdkCallbacks.Rewarded.OnAdLoadedEvent += OnRewardedAdLoadedEvent;
@@ -126,7 +126,7 @@ namespace GeneralPackage.Scripts.Ads
         // загрузка с задержкой
         private void LoadRewardedAdWithDelay(float delay)
         {
-            // The coroutine runs on AdsManager's instance because this class is not a
+            // The coroutine runs on AdsController's instance because this class is not a
             // MonoBehaviour.
             AdsController.Instance.StartCoroutine(LoadRewardedWithDelay(LoadRewardedAd, delay));
         }
@@ -187,7 +187,7 @@ namespace GeneralPackage.Scripts.Ads
 
         private void OnRewardedAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
         {
-            Debug.Log("OnRewardedAdLoadedEvent Maxxxx");
+            Debug.Log("OnRewardedAdLoadedEvent MAX");
             
             AdsController.Analytics.OnRewardedSuccessLoaded(adUnitId);
             _retryAttempt = 0;
@@ -195,7 +195,7 @@ namespace GeneralPackage.Scripts.Ads
   
         private void OnRewardedAdFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo)
         {
-            Debug.Log("OnRewardedAdFailedEvent Maxxxx");
+            Debug.Log("OnRewardedAdFailedEvent MAX");
             
             AdsController.Analytics.OnRewardedFailLoaded(errorInfo);
             

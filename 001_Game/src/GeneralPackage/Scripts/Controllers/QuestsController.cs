@@ -55,14 +55,14 @@ namespace GeneralPackage.Scripts.Controllers
             if (nextQuestAsset == null)
             {
                 // After the whole chain is done, the last configured quest is queued again.
-                nextQuestAsset = GetLastCompletedQuestAsset();
+                nextQuestAsset = GetLastQuestAsset();
             }
             
-            QuestState newStateQuest = new QuestState(nextQuestAsset);
+            QuestState newQuestState = new QuestState(nextQuestAsset);
             // A new quest is prepared from its beginning (a boss quest starts to follow the bosses).
-            newStateQuest.CurrentQuest.Prepare();
+            newQuestState.CurrentQuest.Prepare();
             
-            _state.CurrentQuests.AddLast(newStateQuest);
+            _state.CurrentQuests.AddLast(newQuestState);
             
             SaveManager.Save();
 
@@ -71,13 +71,12 @@ namespace GeneralPackage.Scripts.Controllers
 
         public static QuestAsset GetNextAsset() 
         {
-            string lastQuestId = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
-            QuestsState questState = SaveManager.GameState.QuestsState;
+            string lastQuestName = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
+            QuestsState questsState = SaveManager.GameState.QuestsState;
             // Returns null once the last configured quest is already completed at the end of the
             // queue.
-            if (questState.CurrentQuests.TryGetLast(out QuestState lastQuestState) &&
-                lastQuestState.QuestAsset.name is var asset &&
-                asset == lastQuestId && 
+            if (questsState.CurrentQuests.TryGetLast(out QuestState lastQuestState) &&
+                lastQuestState.QuestAsset.name == lastQuestName && 
                 lastQuestState.IsCompleted)
             {
                 return null;
@@ -89,15 +88,15 @@ namespace GeneralPackage.Scripts.Controllers
             return nextIndex < questAssets.Count ? questAssets[nextIndex] : null;
             
             bool IsLastCompletedQuest(QuestAsset questAsset) => 
-                questAsset.name == questState.LastCompletedQuestAssetName;
+                questAsset.name == questsState.LastCompletedQuestAssetName;
         }
 
-        public QuestAsset GetLastCompletedQuestAsset() 
+        public QuestAsset GetLastQuestAsset() 
         {
-            string lastQuestId = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
+            string lastQuestName = ConfigsController.Instance.UnlocalizedProject.QuestAssets[^1].name;
             return ConfigsController.Instance.UnlocalizedProject.QuestAssets.Find(IsLastQuest);
             
-            bool IsLastQuest(QuestAsset questAsset) => questAsset.name == lastQuestId;
+            bool IsLastQuest(QuestAsset questAsset) => questAsset.name == lastQuestName;
         }
 
         private void SetCurrentQuest()

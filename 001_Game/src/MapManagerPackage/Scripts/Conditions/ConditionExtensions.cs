@@ -12,7 +12,7 @@ namespace MapManagerPackage.Scripts.Conditions
         /// </summary>
         public static bool IsAllCompleted(this List<ConditionData> conditions)
         {
-            var senseTime = Time.GetTimeClassify();
+            var senseTime = Time.GetNow();
             return conditions.All(x =>
                 x.IsSafeReady() && !(x is GetInventoryForAdsOnlyCondition win &&
                                      senseTime > win.Activation.GetDate() &&

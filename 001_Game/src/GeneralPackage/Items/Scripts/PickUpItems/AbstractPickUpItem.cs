@@ -21,7 +21,7 @@ namespace GeneralPackage.Items.Scripts.PickUpItems
 
         public Action<AbstractPickUpItem> OnDestroy;
         public PickUpItemMovement Movement => _pickUpItemMovement;
-        public bool AlwaysPickUp => _isDelayEnded;
+        public bool IsDelayEnded => _isDelayEnded;
 
         private void Awake()
         {

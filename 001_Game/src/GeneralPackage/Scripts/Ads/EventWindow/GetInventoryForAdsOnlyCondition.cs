@@ -14,7 +14,7 @@ namespace GeneralPackage.Scripts.Ads.EventWindow
         public EventDate Activation;
         public EventDate Deactivation;
 
-        private bool IsWindowOpen => Time.GetTimeClassify() > Activation.GetDate() && Time.GetTimeClassify() < Deactivation.GetDate();
+        private bool IsWindowOpen => Time.GetNow() > Activation.GetDate() && Time.GetNow() < Deactivation.GetDate();
 
         public override TypeCondition TypeCondition => TypeCondition.GetInventoryForAdsOnly;
 

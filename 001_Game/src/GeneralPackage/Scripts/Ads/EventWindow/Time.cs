@@ -7,6 +7,6 @@ namespace GeneralPackage.Scripts.Ads.EventWindow
     /// </summary>
     public static class Time
     {
-        public static DateTime GetTimeClassify() => DateTime.Now;
+        public static DateTime GetNow() => DateTime.Now;
     }
 }
