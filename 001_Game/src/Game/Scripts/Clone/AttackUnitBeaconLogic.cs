@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Game.Scripts.Clone
 {
     /// <summary>
-    /// Offers a unit entering range to the target filter, using distance-based priority for clones
-    /// and the unit's own priority otherwise.
+    /// Makes the unit take its nearest enemy when an enemy unit enters range, and drop it when one
+    /// of its enemy's destination leaves.
     /// </summary>
     public class AttackUnitBeaconLogic
     {

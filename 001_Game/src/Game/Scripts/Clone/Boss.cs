@@ -11,8 +11,7 @@ using UnityEngine;
 namespace Game.Scripts.Clone
 {
     /// <summary>
-    /// Ability-driven enemy that grants crystals to a random active destination of its type when
-    /// killed.
+    /// Ability-driven enemy whose kill reward goes to the side that kills it.
     /// </summary>
     public class Boss : Unit
     {

@@ -10,7 +10,7 @@ using UnityEngine;
 namespace Game.Scripts.Clone
 {
     /// <summary>
-    /// Player-side unit driven by configured states; leaders respawn through the leader controller
+    /// Unit of either side driven by configured states; leaders respawn through the leader controller
     /// when they die.
     /// </summary>
     public class Clone : Unit

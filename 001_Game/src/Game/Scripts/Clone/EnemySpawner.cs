@@ -75,11 +75,11 @@ namespace Game.Scripts.Clone
                         }
                     }
 
-                    foreach (SpawnCloneLogic spawnCloneLogicEnemy in _spawnCloneLogics)
+                    foreach (SpawnCloneLogic spawnCloneLogic in _spawnCloneLogics)
                     {
                         // Spawn logics are only ticked while unlocked and in battle, so their
                         // timers pause otherwise.
-                        spawnCloneLogicEnemy.DoUpdate(Time.deltaTime);
+                        spawnCloneLogic.DoUpdate(Time.deltaTime);
                     }
                 }
             }

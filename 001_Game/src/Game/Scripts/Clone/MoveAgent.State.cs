@@ -34,7 +34,7 @@ namespace Game.Scripts.Clone
         /// Waits one frame so an agent enabled this frame is ready, then warps it to the stored
         /// target position.
         /// </summary>
-        private IEnumerator GotoToPosition()
+        private IEnumerator GoToPosition()
         {
             yield return null;
 

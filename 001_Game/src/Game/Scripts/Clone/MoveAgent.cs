@@ -67,7 +67,7 @@ namespace Game.Scripts.Clone
             
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(GotoToPosition());
+                StartCoroutine(GoToPosition());
             }
         }
 

@@ -27,8 +27,8 @@ namespace Game.Scripts.Clone
 
             // Max health is the armour's max HP plus the armour parent's child count minus one,
             // e.g. 10 HP with 3 children gives 12.
-            var health = _currentArmor.MaxHp + _armorParent.childCount - 1;
-            var maxHp = GetTotalBaseMaxHp(health);
+            var baseMaxHp = _currentArmor.MaxHp + _armorParent.childCount - 1;
+            var maxHp = GetTotalBaseMaxHp(baseMaxHp);
             
             // Dropped first, so a change of armour leaves one OnDie handler and one reward.
             _data.Health.OnDie -= TryUpdateBalance;

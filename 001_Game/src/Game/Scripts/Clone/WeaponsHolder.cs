@@ -59,7 +59,7 @@ namespace Game.Scripts.Clone
         {
             // Looks in the source list by weapon type, so with duplicate types the instantiated
             // view is added to the first matching weapon.
-            var armor = _weapons.Find(a => a.WeaponType == weapon.WeaponType);
+            var sourceWeapon = _weapons.Find(a => a.WeaponType == weapon.WeaponType);
             var weaponObject = UnityEngine.Object.Instantiate(weapon, point);
 
             // The clone's spray effect is set to the prefab's and then reparented under the clone,
@@ -69,7 +69,7 @@ namespace Game.Scripts.Clone
             // Added weapons start hidden until Show picks one.
             weaponObject.gameObject.SetActive(false);
 
-            armor.TryAddWeaponView(weaponObject);
+            sourceWeapon.TryAddWeaponView(weaponObject);
             _weaponViews.Add(weaponObject);
         }
 

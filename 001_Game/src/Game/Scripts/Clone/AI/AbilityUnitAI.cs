@@ -66,8 +66,7 @@ namespace Game.Scripts.Clone.AI
                 _data.EnemyData.SetEnemy(_data.IsNearEnemy() ? _data.GetNearestEnemy() : null);
             }
 
-            // The first ready ability in list order wins, so list order is priority; the found
-            // target is discarded here.
+            // The first ready ability in list order wins, so list order is priority.
             _abilities.ForEach(ability => ability.DoUpdateCooldown(deltaTime));
 
             var newAbility = _abilities.Find(ability => ability.IsAvailable());

@@ -33,8 +33,7 @@ namespace Game.Scripts.Clone.AI
         /// </summary>
         public override UnitActionType GetNextAction()
         {
-            var actionType = EnemyData.HasEnemy() ? UnitActionType.MoveToTarget : UnitActionType.Patrol;
-            return actionType;
+            return EnemyData.HasEnemy() ? UnitActionType.MoveToTarget : UnitActionType.Patrol;
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ namespace Game.Scripts.Clone.AI
         public override UnitActionType GetNextAction()
         {
             // Ability1 is the default action for the dummy resolver.
-            var actionType = UnitActionType.Ability1;
-
-            return actionType;
+            return UnitActionType.Ability1;
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ namespace Game.Scripts.Clone.AI
         public override UnitActionType GetNextAction()
         {
             // A miner works the mining object it has, and looks for one otherwise.
-            var actionType = EnemyData.HasEnemy() ? UnitActionType.Mine : UnitActionType.SearchMiningObject;
-
-            return actionType;
+            return EnemyData.HasEnemy() ? UnitActionType.Mine : UnitActionType.SearchMiningObject;
         }
 
         /// <summary>

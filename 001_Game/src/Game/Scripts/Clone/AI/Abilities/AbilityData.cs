@@ -11,6 +11,6 @@ namespace Game.Scripts.Clone.AI.Abilities
 	public abstract class AbilityData
 	{
 		[Token(Token = "0x60012B7")]
-		public abstract Ability CreateImplementation(AbilityUnitAI u);
+		public abstract Ability CreateImplementation(AbilityUnitAI unitAI);
 	}
 }

@@ -13,7 +13,7 @@ namespace Game.Scripts.Clone.AI.Abilities
         private bool _isPlaying;
         private float _currentAoeDelay;
         private float _startEffectDelay;
-        private bool _wasShowStartEffect;
+        private bool _isCircleVisionPending;
         private AllKillUnitsInRadiusRule _damageRule;
         
         public BossAIData BossData { get; private set; }
@@ -52,7 +52,7 @@ namespace Game.Scripts.Clone.AI.Abilities
             _startEffectDelay = _data.StartEffectDelay;
             // True here means the warning circle is still waiting to be shown for the current
             // cast.
-            _wasShowStartEffect = true;
+            _isCircleVisionPending = true;
         }
 
         public override bool IsAvailable()
@@ -135,11 +135,11 @@ namespace Game.Scripts.Clone.AI.Abilities
             if (_isPlaying)
                 _currentAoeDelay -= delta;
             
-            if (_circleVision != null && _currentAoeDelay <= 0 && _wasShowStartEffect)
+            if (_circleVision != null && _currentAoeDelay <= 0 && _isCircleVisionPending)
             {
                 _circleVision.Run();
 
-                _wasShowStartEffect = false;
+                _isCircleVisionPending = false;
             }
         }
 
@@ -185,7 +185,7 @@ namespace Game.Scripts.Clone.AI.Abilities
         {
             _currentAoeDelay = _data.AoeDelay;
             _startEffectDelay = _data.StartEffectDelay;
-            _wasShowStartEffect = true;
+            _isCircleVisionPending = true;
         }
 
         public override void Clear(bool onDestroy)

@@ -24,7 +24,7 @@ namespace Game.Scripts.Clone.AI.Abilities
         public Vector3 Offset;
         public LayerMask LayerMask;
         
-        public override Ability CreateImplementation(AbilityUnitAI u)
+        public override Ability CreateImplementation(AbilityUnitAI unitAI)
         {
             return new AoeAttackAbility(this);
         }

@@ -8,7 +8,7 @@ namespace Game.Scripts.Clone.AI.Abilities
         public string TriggerName;
         public float Cooldown;
 
-        public override Ability CreateImplementation(AbilityUnitAI u)
+        public override Ability CreateImplementation(AbilityUnitAI unitAI)
         {
             return new AttackAbility(this);
         }

@@ -12,7 +12,7 @@ namespace Game.Scripts.Clone.AI.Abilities
     {
         [SerializeReference] public List<AbilityInstruction> Instructions;
 
-        public override Ability CreateImplementation(AbilityUnitAI u)
+        public override Ability CreateImplementation(AbilityUnitAI unitAI)
         {
             return new DieAbility(this);
         }

@@ -14,8 +14,7 @@ namespace Game.Scripts.Clone.AI.States
         /// </summary>
         public override void Start()
         {
-            var transform = Data.MoveAgent.transform;
-            transform.position = Data.Resolver.GetNextPosition();
+            Data.MoveAgent.transform.position = Data.Resolver.GetNextPosition();
             
             _context.OnAttackAnim = OnAttackAnim;
             _context.OnEndAttackAnim = OnEndAttackAnim;

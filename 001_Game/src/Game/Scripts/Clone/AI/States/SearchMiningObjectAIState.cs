@@ -17,10 +17,10 @@ namespace Game.Scripts.Clone.AI.States
 
         public override void Start()
         {
-            RestartIdleLogic();
+            RestartSearchLogic();
         }
 
-        private void RestartIdleLogic()
+        private void RestartSearchLogic()
         {
             _searchLogic = new WaitTimeLogic(_searchDelay);
         }
@@ -36,7 +36,7 @@ namespace Game.Scripts.Clone.AI.States
             // another full delay.
             if (_searchLogic.TryUpdate())
             {
-                RestartIdleLogic();
+                RestartSearchLogic();
                 
                 // The nearest mining object that still stands.
                 Vector3 position = Data.PositionHolder.GetPosition();
