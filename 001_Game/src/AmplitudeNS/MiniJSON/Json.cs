@@ -284,10 +284,10 @@ namespace AmplitudeNS.MiniJSON
                                     builder.Append('\r');
                                     break;
                                 case 'u':
-                                    var uc = new char[4];
+                                    var hex = new char[4];
                                     for (var index = 0; index < 4; ++index)
-                                        uc[index] = this.NextChar;
-                                    builder.Append((char)Convert.ToInt32(new string(uc), 16));
+                                        hex[index] = this.NextChar;
+                                    builder.Append((char)Convert.ToInt32(new string(hex), 16));
                                     break;
                                 case '/':
                                     builder.Append('/');

@@ -27,7 +27,7 @@ namespace AnalyticsPackage.Scripts
         public const string LastMiniQuestStarted = "LastMiniQuestStarted";
         public const string Payments = "Payments";
 
-        public static void SendExample(string nameBuilding, double amountSpentResources, string reason)
+        public static void SendBuildingClicked(string nameBuilding, double amountSpentResources, string reason)
         {
 #if AMPLITUDE_ENABLED
             AmplitudeService.LogEvent(
@@ -444,13 +444,13 @@ namespace AnalyticsPackage.Scripts
                 AmplitudeService.SetUserProperty(PlayerSideDeaths, 0);
             }
 #endif
-            var timestamp = PlayerPrefs.GetString(LastMiniQuest);
-            if (timestamp == string.Empty)
+            var savedMiniQuest = PlayerPrefs.GetString(LastMiniQuest);
+            if (savedMiniQuest == string.Empty)
             {
                 PlayerPrefs.SetString(LastMiniQuest, string.Empty);
             }
-            timestamp = PlayerPrefs.GetString(LastMiniQuestStarted);
-            if (timestamp == string.Empty)
+            savedMiniQuest = PlayerPrefs.GetString(LastMiniQuestStarted);
+            if (savedMiniQuest == string.Empty)
             {
                 PlayerPrefs.SetString(LastMiniQuestStarted, string.Empty);
             }

@@ -12,11 +12,11 @@ namespace MapManagerPackage.Scripts.Conditions
         /// </summary>
         public static bool IsAllCompleted(this List<ConditionData> conditions)
         {
-            var senseTime = Time.GetNow();
+            var currentDate = Time.GetNow();
             return conditions.All(x =>
-                x.IsSafeReady() && !(x is GetInventoryForAdsOnlyCondition win &&
-                                     senseTime > win.Activation.GetDate() &&
-                                     senseTime < win.Deactivation.GetDate()));
+                x.IsSafeReady() && !(x is GetInventoryForAdsOnlyCondition adsOnlyCondition &&
+                                     currentDate > adsOnlyCondition.Activation.GetDate() &&
+                                     currentDate < adsOnlyCondition.Deactivation.GetDate()));
         }
 
         /// <summary>

@@ -12,9 +12,9 @@ namespace MapManagerPackage.Scripts.Loading
         /// Static flags outlive this component, so their values carry over when the loading object
         /// is destroyed or recreated.
         /// </summary>
-        static bool rs;
-        static LoadingManager rt;
-        bool initizlized;
+        static bool isSaveLoaded;
+        static LoadingManager keptInstance;
+        bool isInitialized;
         public static bool TestMode { get; set; }
         /// <summary>
         /// True only when the log filter is Error and TestMode is off; turning TestMode on makes it
@@ -28,8 +28,8 @@ namespace MapManagerPackage.Scripts.Loading
         [UnityEngine.RuntimeInitializeOnLoadMethod(UnityEngine.RuntimeInitializeLoadType.BeforeSceneLoad)]
         static void Initialization()
         {
-            rs = false;
-            rt = null;
+            isSaveLoaded = false;
+            keptInstance = null;
             Instance = null;
         }
 
@@ -40,20 +40,20 @@ namespace MapManagerPackage.Scripts.Loading
 
         void Awake()
         {
-            if (rt != null && rt != this)
+            if (keptInstance != null && keptInstance != this)
             {
                 Destroy(gameObject);
                 return;
             }
 
-            rt = this;
+            keptInstance = this;
             Instance = this;
             DontDestroyOnLoad(gameObject);
 
-            if (initizlized)
+            if (isInitialized)
                 return;
 
-            initizlized = true;
+            isInitialized = true;
             Load();
         }
 
@@ -62,10 +62,10 @@ namespace MapManagerPackage.Scripts.Loading
         /// </summary>
         void Load()
         {
-            if (rs)
+            if (isSaveLoaded)
                 return;
 
-            rs = true;
+            isSaveLoaded = true;
             var generalState = SaveManager.GameState.GeneralState;
             InventoryManager.Load();
 

@@ -4,13 +4,13 @@ namespace MapManagerPackage.Scripts.UI
 {
     public class UICog : Singleton<UICog>
     {
-        public delegate void OnCogSeDelegate(bool set);
+        public delegate void OnCogSetDelegate(bool set);
 
         /// <summary>
         /// A public delegate field, so assigning with = drops every earlier subscriber; subscribe
         /// with +=.
         /// </summary>
-        public static OnCogSeDelegate OnCogSet;
+        public static OnCogSetDelegate OnCogSet;
 
         public void Show()
         {
