@@ -179,8 +179,8 @@ namespace AmplitudeNS.MiniJSON
                         case Parser.TOKEN.CURLY_CLOSE:
                             return dictionary;
                         default:
-                            // The key is read as a string even if it is unquoted, because
-                            // ParseString drops its first character.
+                            // ParseString takes the first character as the opening quote and reads
+                            // to the next quote, so an unquoted key makes the object null.
                             var key = this.ParseString();
                             if (key == null)
                                 return null;
