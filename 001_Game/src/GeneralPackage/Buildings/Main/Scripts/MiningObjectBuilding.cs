@@ -124,7 +124,7 @@ namespace GeneralPackage.Buildings.Main.Scripts
         {
             // Fraction of the reload done; for example 30 left of 120 gives 0.75. A zero asset
             // reload time gives a NaN or infinite result.
-            return (1 - State.ReloadTime / (MiningObjectBuildingAsset.ReloadTime * 1f));
+            return 1 - State.ReloadTime / MiningObjectBuildingAsset.ReloadTime;
         }
 
         protected override void OnHideAll()
